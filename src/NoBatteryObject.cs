@@ -1,0 +1,79 @@
+using DG.Tweening;
+using SolroTix;
+using UnityEngine;
+
+
+/// <summary>
+/// Base for gadgets powered by cable rather than battery. Subclasses call base.OnConnected and
+/// base.OnDisconnected so that IsConnecting stays accurate.
+/// </summary>
+public class NoBatteryObject : MonoBehaviour
+{
+    //갖고 있는 전선.
+    [HideInInspector]
+    public Plug Plug;
+
+    [HideInInspector]
+    public HookUpObject HookUpObject;
+
+    public bool IsConnecting { get; protected set; }
+
+    [SerializeField]
+    public MyRope rope;
+
+    //전선과 연결되었는지.
+    //연결중인지 아닌지만 보면 됨.
+
+    public void SetPlug(Plug plug)
+    {
+        // A null plug is ignored, so any plug already assigned is kept.
+        if (plug)
+        {
+            this.Plug = plug;
+            plug.SetObject(this);
+        }
+    }
+
+    public void SetHookUpObject(HookUpObject hookUpObject)
+    {
+        if (hookUpObject)
+        {
+            hookUpObject.SetObject(this);
+            // Once the hook-up object is bound to this gadget, it is hidden.
+            hookUpObject.gameObject.SetActive(false);
+        }
+    }
+
+    [HideInInspector]
+    public PhoneColor color;
+
+    public virtual void Init()
+    {
+    }
+
+    /// <summary>
+    /// 전기가 공급되어서 내가 활성화 될 때 불리는 함수.
+    /// </summary>
+    public virtual void OnConnected()
+    {
+        IsConnecting = true;
+    }
+
+    protected void InitRope()
+    {
+        if (rope != null)
+        {
+            // The rope takes the local player's face color before Init, so Init sees that color.
+            rope.color = PhotonPlayerExtention.GetPlayer().faceColor;
+            rope.Init();
+        }
+    }
+
+    /// <summary>
+    /// 전기 공급이 끊겨서 비활성화 될 때 불리는 함수
+    /// </summary>
+    public virtual void OnDisconnected()
+    {
+        IsConnecting = false;
+    }
+}

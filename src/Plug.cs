@@ -1,0 +1,217 @@
+using SolroTix;
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class Plug : MonoBehaviour
+{
+    [SerializeField]
+    private RendererColorChanger colorChanger;
+    public RendererColorChanger ColorChanger => colorChanger;
+    public Transform Anchor; //アンカーの座標
+    public Direction direction; //方角
+
+    /// <summary>
+    /// Every collider here is tested against the socket colliders in IsOverlapPlug.
+    /// </summary>
+    public Collider[] Colliders; //プラグの当たり判定群
+    public Rigidbody Body;
+    [HideInInspector]
+    public MyRope rope; //ロープ
+    public bool CanConnect { get; private set; }
+
+    [HideInInspector]
+    public bool CanViewFromMouse = false;
+
+    [HideInInspector]
+    public NoBatteryObject NoBatteryObject;
+
+    public bool IsRendererd => isRendererd.IsRenderd;
+
+    public List<PlugSocket> OverlapSocketList = new List<PlugSocket>();
+    public PlugSocket ConnectingSocket;
+
+    public Action OnConnected;
+    public Action OnDisconnected;
+
+    private IsRendered isRendererd;
+
+    private GameObject pinObj;
+
+    void Awake()
+    {
+        // IsRendererd reads its IsRenderd flag.
+        isRendererd = gameObject.AddComponent<IsRendered>();
+
+        gameObject.AddComponent<ObjecComfirmer>();
+        NoBatteryObject = GetComponentInParent<NoBatteryObject>();
+
+        // Disabled, so Update's debug ray is not drawn unless something enables the component.
+        enabled = false;
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        Debug.DrawRay(transform.position, transform.rotation * Vector3.forward * 15 * 10000);
+    }
+
+    public void SetPin(GameObject pin)
+    {
+        pinObj = pin;
+        var pinComponent = pin.GetComponent<Pin>();
+        pinComponent.OnHitSocket += OnHitSocket;
+        pinComponent.OnExitSocket += OnExitSocket;
+    }
+
+    public void SetMaterial(Material mat)
+    {
+        if (rope == null)
+            rope = gameObject.GetComponentInChildren<MyRope>();
+        if (rope != null)
+            rope.SetMat(mat);
+    }
+
+    private void LateUpdate()
+    {
+        // Cleared each frame after Update; OnTriggerStay sets it again only while touching a Wall,
+        // so it holds true only during wall contact.
+        CanConnect = false;
+    }
+
+    private void OnCollisionEnter(Collision col)
+    {
+        // Sockets are collected only while the owning object is not powered on; a socket that
+        // already has a plug is left out.
+        if (col.collider.CompareTag("Socket") && !NoBatteryObject.IsPowerOn)
+        {
+            var socket = col.collider.gameObject.GetComponent<PlugSocket>()
+                ?? col.collider.gameObject.GetComponentInParent<PlugSocket>();
+            if (!socket.IsConnecting)
+                OnHitSocket(col.gameObject);
+        }
+    }
+
+    private void OnCollisionStay(Collision col)
+    {
+        if (col.collider.CompareTag("Socket") && !NoBatteryObject.IsPowerOn)
+        {
+            var socket = col.collider.gameObject.GetComponent<PlugSocket>()
+                ?? col.collider.gameObject.GetComponentInParent<PlugSocket>();
+            if (!socket.IsConnecting)
+                OnHitSocket(col.gameObject);
+        }
+    }
+
+    private void OnTriggerStay(Collider col)
+    {
+        if (col.CompareTag("Wall"))
+        {
+            CanConnect = true;
+        }
+    }
+
+    /// <summary>
+    /// Duplicates are skipped, so the list holds each socket once however many stay callbacks fire.
+    /// </summary>
+    public void OnHitSocket(GameObject socketObj)
+    {
+        PlugSocket socket = socketObj.GetComponent<PlugSocket>()
+            ?? socketObj.GetComponentInParent<PlugSocket>();
+
+        if (socket != null && !OverlapSocketList.Contains(socket))
+        {
+            OverlapSocketList.Add(socket);
+        }
+    }
+
+    public void OnExitSocket(GameObject socketObj)
+    {
+        PlugSocket socket = socketObj.GetComponent<PlugSocket>()
+            ?? socketObj.GetComponentInParent<PlugSocket>();
+
+        if (socket != null)
+        {
+            OverlapSocketList.Remove(socket);
+        }
+        else
+        {
+            OverlapSocketList.Remove(socketObj.GetComponent<PlugSocket>());
+        }
+    }
+
+
+    /// <summary>
+    /// 近くのソケットを返す
+    /// </summary>
+    public PlugSocket GetNearSocket()
+    {
+        PlugSocket answer = null;
+
+        // Any socket nearer than 100000 units wins; farther ones are never chosen.
+        float minDis = 100000;
+        for (int i = 0; i < OverlapSocketList.Count; i++)
+        {
+            if (OverlapSocketList[i].IsConnecting)
+                continue;
+            if (Vector3.Distance(transform.position, OverlapSocketList[i].transform.position) < minDis)
+            {
+                answer = OverlapSocketList[i];
+                minDis = Vector3.Distance(transform.position, OverlapSocketList[i].transform.position);
+            }
+        }
+
+        //速度が速かったら接続しない（デフォルトならOK!!）
+        if (answer != null && Body.velocity.sqrMagnitude < 0.2f)
+        {
+            return answer;
+        }
+        else
+        {
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// プラグとソケットの位置が重なっているかどうかを判定する
+    /// </summary>
+    public bool IsOverlapPlug(PlugSocket socket)
+    {
+        // A null socket counts as not overlapping.
+        if (socket == null)
+            return false;
+
+        foreach (var col in Colliders)
+        {
+            var pos1 = col.transform.position;
+            var quaternion1 = col.transform.rotation;
+
+            foreach (var c in socket.GetComponentsInChildren<Collider>())
+            {
+                var pos2 = c.transform.position;
+                var quaternion2 = c.transform.rotation;
+
+                // True as soon as any plug collider and any socket child collider overlap at their
+                // current poses.
+                if (Physics.ComputePenetration(col, pos1, quaternion1, c, pos2, quaternion2,
+                    out var direction, out var distance))
+                {
+                    return true;
+                }
+            }
+        }
+
+        return false;
+    }
+
+    /// <summary>
+    /// CubeをDrawする。
+    /// </summary>
+    public static void DrawCube(Vector3 position, Quaternion rotation, Vector3 scale)
+    {
+        var matrix = Matrix4x4.TRS(position, rotation, scale);
+        (Vector3 pos, Quaternion q, Vector3 size) = (Vector3.zero, Quaternion.identity, new Vector3(0.2f, 0.2f, 0.2f));
+        var m4 = Matrix4x4.TRS(pos, q, size);
+        var error = matrix * m4;
+    }
+}

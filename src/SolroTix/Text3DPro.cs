@@ -1,0 +1,107 @@
+using TMPro;
+using UnityEngine;
+
+namespace SolroTix
+{
+	/// <summary>
+	/// Lazily cached; the attribute guarantees GetComponent finds a TextMeshPro on this object.
+	/// </summary>
+	[RequireComponent(typeof(TextMeshPro))]
+	public class Text3DPro : AbstractTextMesh
+	{
+		private TextMeshPro textMesh;
+
+		public TextMeshPro TextMesh
+		{
+			get
+			{
+				if (this.textMesh == null)
+				{
+					this.textMesh = base.GetComponent<TextMeshPro>();
+				}
+				return this.textMesh;
+			}
+		}
+
+		public override string Text
+		{
+			get
+			{
+				return this.TextMesh.text;
+			}
+			set
+			{
+				this.TextMesh.text = value;
+			}
+		}
+
+		public override Color Color
+		{
+			get
+			{
+				return this.TextMesh.color;
+			}
+			set
+			{
+				this.TextMesh.color = value;
+			}
+		}
+
+		public override int FontSize
+		{
+			get
+			{
+				// Truncates TextMesh Pro's float size toward zero, so 12.7 reads back as 12.
+				return (int)this.TextMesh.fontSize;
+			}
+			set
+			{
+				this.TextMesh.fontSize = (float)value;
+			}
+		}
+
+		public override TextAnchor Alignment
+		{
+			get
+			{
+				return TextUtil.TextOptionToTextAnchor(this.TextMesh.alignment);
+			}
+			set
+			{
+				// Returning early when unchanged keeps the position shift below from being applied
+				// twice.
+				if (TextUtil.TextAnchorToTextOption(value) == this.TextMesh.alignment)
+				{
+					return;
+				}
+				this.TextMesh.alignment = TextUtil.TextAnchorToTextOption(value);
+				Vector3 position = base.transform.position;
+				float x = base.transform.localScale.x;
+				switch (value)
+				{
+				case TextAnchor.UpperLeft:
+				case TextAnchor.MiddleLeft:
+				case TextAnchor.LowerLeft:
+					// Shifts by text length times a fifth of the font size times x scale, e.g. 10
+					// chars at size 20, scale 1 gives 40.
+					position.x += (float)this.TextMesh.text.Length * ((float)this.TextMesh.fontSize * 0.2f) * x;
+					break;
+				case TextAnchor.UpperRight:
+				case TextAnchor.MiddleRight:
+				case TextAnchor.LowerRight:
+					position.x -= (float)this.TextMesh.text.Length * ((float)this.TextMesh.fontSize * 0.2f) * x;
+					break;
+				}
+				base.transform.position = position;
+				// Children are included even when inactive; the own mesh is skipped.
+				foreach (TextMeshPro textMeshPro in base.transform.GetComponentsInChildren<TextMeshPro>(true))
+				{
+					if (!(textMeshPro == this.TextMesh))
+					{
+						textMeshPro.alignment = TextUtil.TextAnchorToTextOption(value);
+					}
+				}
+			}
+		}
+	}
+}

@@ -1,0 +1,44 @@
+using UnityEngine;
+
+namespace SolroTix
+{
+	public abstract class UIParts : PoolMonoBehaviour, IUIParts
+	{
+		private Color tempColor;
+
+		private bool isSetDefaultAlpha;
+
+		private float defaultAlpha;
+
+		public abstract Color Color { get; set; }
+
+		public virtual float Alpha
+		{
+			get
+			{
+				return this.Color.a;
+			}
+			set
+			{
+				// Copies the whole colour and replaces only alpha, since Color is a value type.
+				this.tempColor = this.Color;
+				this.tempColor.a = value;
+				this.Color = this.tempColor;
+			}
+		}
+
+		public float DefaultAlpha
+		{
+			get
+			{
+				// The first read records the alpha at that moment; later changes never update it.
+				if (!this.isSetDefaultAlpha)
+				{
+					this.isSetDefaultAlpha = true;
+					this.defaultAlpha = this.Color.a;
+				}
+				return this.defaultAlpha;
+			}
+		}
+	}
+}

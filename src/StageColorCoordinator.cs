@@ -1,0 +1,24 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds the environment settings, with index choosing one of them.
+/// </summary>
+public class StageColorCoordinator : SolroTix.SingletonMonobehaviour<StageColorCoordinator>
+{
+    //環境設定情報
+    [SerializeField] private MyEnvironmentSetting[] settings;
+    [SerializeField] private int index;
+
+    //変更があった時
+    private void OnValidate()
+    {
+    }
+
+    public void Init()
+    {
+    }
+
+    public void ApplyEnviromentSetting(MyEnvironmentSetting setting)
+    {
+    }
+}

@@ -1,0 +1,11 @@
+namespace TalreLia.Conditions
+{
+	public class IntervalFromInstallCondition : IntervalCondition
+	{
+		public override bool IsSatisfied()
+		{
+			// Compares the time elapsed since install with span.
+			return Calculator.CompareElapsedFromInstall(span, compare);
+		}
+    }
+}

@@ -1,0 +1,11 @@
+namespace TalreLia.Conditions
+{
+	public class IntervalFromLastInterstitialAdCondition : IntervalCondition
+	{
+		public override bool IsSatisfied()
+		{
+			// Compares the time elapsed since the last interstitial with span.
+			return Calculator.CompareFromLastInterstitialAd(span, compare);
+		}
+	}
+}

@@ -1,0 +1,11 @@
+namespace TalreLia.Conditions
+{
+	public class IntervalFromLastRewardAdSuccessCondition : IntervalCondition
+	{
+		public override bool IsSatisfied()
+		{
+			// Compares the time since the last rewarded ad with span.
+			return Calculator.CompareFromLastRewardAd(span, compare);
+		}
+	}
+}

@@ -1,0 +1,13 @@
+namespace TalreLia.Conditions
+{
+    public class PlayCountFromInstallCondition : CountCondition
+    {
+        public override bool IsSatisfied()
+        {
+            // Adds 1 so the play about to start is counted: after 19 finished plays the count is
+            // 20.
+            int count = Calculator.PlayCountFromInstall() + 1;
+            return Calculator.CompareCount(count, this.count, compare);
+        }
+    }
+}

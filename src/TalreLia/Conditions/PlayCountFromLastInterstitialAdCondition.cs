@@ -1,0 +1,12 @@
+namespace TalreLia.Conditions
+{
+	public class PlayCountFromLastInterstitialAdCondition : CountCondition
+	{
+		public override bool IsSatisfied()
+		{
+			// Adds 1 so the current play is included in the count.
+			int count = Calculator.PlayCountFromLastInterstitialAd() + 1;
+			return Calculator.CompareCount(count, this.count, compare);
+		}
+	}
+}

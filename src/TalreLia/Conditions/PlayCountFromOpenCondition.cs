@@ -1,0 +1,12 @@
+namespace TalreLia.Conditions
+{
+	public class PlayCountFromOpenCondition : CountCondition
+	{
+		public override bool IsSatisfied()
+		{
+			// Adds 1 so the current play is counted.
+			int count = Calculator.PlayCountFromOpen() + 1;
+			return Calculator.CompareCount(count, this.count, compare);
+		}
+	}
+}

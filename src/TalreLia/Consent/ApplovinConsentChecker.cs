@@ -1,0 +1,135 @@
+namespace TalreLia.Consent
+{
+    using System;
+    using UnityEngine;
+
+    /// <summary>
+    /// Lazily created singleton. Init reports only after the AppLovin SDK has initialized; it reads
+    /// the AdMob sensitivity stored by an earlier AdmobConsentChecker.Init.
+    /// </summary>
+    public class ApplovinConsentChecker : ConsentChecker
+    {
+        public static ApplovinConsentChecker Instance
+        {
+            get
+            {
+                if (instance == null)
+                {
+                    instance = new ApplovinConsentChecker();
+                }
+                return instance;
+            }
+        }
+        private static ApplovinConsentChecker instance;
+
+        private ApplovinConsentChecker()
+        {
+        }
+
+        private const string KeyForSensitivity = "ApplovinSensitivity";
+        private const string KeyForConsent = "ApplovinConsent";
+
+        public override void Init(TimeSpan timespan, Action<Status> inited)
+        {
+            // Need Applovin Initialize first
+            MaxSdkCallbacks.OnSdkInitializedEvent += (con) =>
+            {
+                Log.Debug(this, $"Initialized.");
+
+                // Consent is set to true first; only the AdMob-sensitive branch below sets it back
+                // to false.
+                MaxSdk.SetHasUserConsent(true);
+
+                var applovinConsentStatus = con.ConsentFlowUserGeography;
+                switch (applovinConsentStatus)
+                {
+                    // Gdpr never calls inited, so callers waiting on Init get no answer for this
+                    // geography.
+                    case MaxSdk.ConsentFlowUserGeography.Gdpr:
+                        {
+                            // EU, UK
+                            // Must show indicator
+                            // Show indicator forever
+                        }
+                        break;
+
+                    case MaxSdk.ConsentFlowUserGeography.Other:
+                        {
+                            // Check google sensitivity
+                            var admobStatus = AdmobConsentChecker.Instance.GetSensitivity();
+
+                            // This reads stored prefs only, so Unknown also covers an AdMob check
+                            // that has not run yet.
+                            switch (admobStatus)
+                            {
+                                // Insensitive in okay.
+                                case Ternary.False:
+                                    {
+                                        MaxSdk.SetIsAgeRestrictedUser(false);
+                                        inited(Status.Insensitive);
+                                    }
+                                    break;
+
+                                // How to check the reason?
+                                case Ternary.Unknown:
+                                    {
+                                        MaxSdk.SetIsAgeRestrictedUser(false);
+                                        inited(Status.Failed);
+                                    }
+                                    break;
+
+                                // Non-personalized ads in okay.
+                                case Ternary.True:
+                                    {
+                                        // Sensitive users get consent false yet are reported as
+                                        // Consented.
+                                        MaxSdk.SetHasUserConsent(false);
+                                        inited(Status.Consented);
+                                    }
+                                    break;
+
+                                default:
+                                    throw new ImpossibleSwitchCaseException();
+                            }
+                        }
+                        break;
+                }
+            };
+        }
+
+        public override void SetConsentedAll()
+        {
+            MaxSdk.SetIsAgeRestrictedUser(false);
+            MaxSdk.SetHasUserConsent(true);
+        }
+
+        public override void Reset()
+        {
+            // Removes only the keys; SDK flags set earlier stay as they are.
+            PluginPrefs.Remove(KeyForSensitivity);
+            PluginPrefs.Remove(KeyForConsent);
+        }
+
+        public override Ternary GetSensitivity()
+        {
+            var sensitivityToDisplay = PluginPrefs.Load<bool?>(KeyForSensitivity);
+            if (sensitivityToDisplay == null)
+            {
+                return Ternary.Unknown;
+            }
+
+            return sensitivityToDisplay.Value ? Ternary.True : Ternary.False;
+        }
+
+        public override Status GetConsent()
+        {
+            var consent = PluginPrefs.Load<bool?>(KeyForConsent);
+            if (consent == null)
+            {
+                return Status.Failed;
+            }
+
+            return consent.Value ? Status.Consented : Status.Denied;
+        }
+    }
+}

@@ -1,0 +1,210 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using TalreLia.User.AchievementSystem;
+using UnityEngine;
+
+namespace TalreLia.User
+{
+	/// <summary>
+	/// Unlocks achievements from statistics and persists unlocked keys as JSON under one save-data
+	/// key.
+	/// </summary>
+	public class AchievementManager : SettingsObject<AchievementManager>, IInitializable
+	{
+		public event AchievementManager.AchievementEventHandler OnAchievementUnlocked;
+
+		public void Init()
+		{
+			this.LoadData();
+			// Forwards unlocks raised by AchievementsManager to this class's listeners as a plain
+			// list.
+			AchievementsManager.OnAchievementUnlocked += delegate(IEnumerable<AchievementsManager.AchievementContainer> achievementContainers)
+			{
+				if (this.OnAchievementUnlocked != null)
+				{
+					List<Achievement> obj = (from kp in achievementContainers
+					select kp.Achievement).ToList<Achievement>();
+					AchievementManager.AchievementEventHandler onAchievementUnlocked = this.OnAchievementUnlocked;
+					if (onAchievementUnlocked == null)
+					{
+						return;
+					}
+					onAchievementUnlocked(obj);
+				}
+			};
+		}
+
+		public void CheckAllAchievements()
+		{
+			this.CheckLoginAchievements();
+			this.CheckGameAchievements();
+		}
+
+		/// <summary>
+		/// Both lookups compare against the consecutive login day count, not the stamina or
+		/// reward-video counts their types name.
+		/// </summary>
+		public void CheckLoginAchievements()
+		{
+			int consecutiveLoginDays = AchievementsManager.Instance.StatisticsManager.ConsecutiveLoginDays;
+			List<Achievement> list = this.FindCompletedAchievements(Achievement.AchievementType.ConsecutiveStaminaRecoveryCountAchievementType, consecutiveLoginDays, "");
+			List<Achievement> list2 = this.FindCompletedAchievements(Achievement.AchievementType.ConsecutiveRewardVideoWatchCountAchievementType, consecutiveLoginDays, "");
+			this.UnlockAchievement(list);
+			this.UnlockAchievement(list2);
+		}
+
+		public void CheckGameAchievements()
+		{
+			StatisticsManager statisticsManager = AchievementsManager.Instance.StatisticsManager;
+			int playCountOfTheDay = statisticsManager.PlayCountOfTheDay;
+			int achievedPostCountOfTheDay = statisticsManager.AchievedPostCountOfTheDay;
+			int rewardVideoWatchCountOfTheDay = statisticsManager.RewardVideoWatchCountOfTheDay;
+			int staminaRecoveryCountOfTheDay = statisticsManager.StaminaRecoveryCountOfTheDay;
+			List<Achievement> list = this.FindCompletedAchievements(Achievement.AchievementType.PlayCountOfEachDayAchievementType, playCountOfTheDay, "");
+			List<Achievement> list2 = this.FindCompletedAchievements(Achievement.AchievementType.AchievedPostCountOfTheDayAchievementType, achievedPostCountOfTheDay, "");
+			List<Achievement> list3 = this.FindCompletedAchievements(Achievement.AchievementType.RewardVideoWatchCountOfTheDayAchievementType, rewardVideoWatchCountOfTheDay, "");
+			List<Achievement> list4 = this.FindCompletedAchievements(Achievement.AchievementType.StaminaRecoveryCountOfTheDayAchievementType, staminaRecoveryCountOfTheDay, "");
+			this.UnlockAchievement(list);
+			this.UnlockAchievement(list2);
+			this.UnlockAchievement(list3);
+			this.UnlockAchievement(list4);
+		}
+
+		/// <summary>
+		/// An achievement counts as completed once the value reaches or passes its threshold, e.g.
+		/// 5 plays meets thresholds 3 and 5 but not 7.
+		/// </summary>
+		private List<Achievement> FindCompletedAchievements(Achievement.AchievementType type, int value, string key = "")
+		{
+			return (from a in AchievementsManager.Instance.Achievements
+			where type == a.Type && value >= a.Value && a.IsMatchedKey(key)
+			select a).ToList<Achievement>();
+		}
+
+		/// <summary>
+		/// Creates the data holder on first use, so this may run before any save exists.
+		/// </summary>
+		private void UnlockAchievement(List<Achievement> completed)
+		{
+			if (this.data == null)
+			{
+				this.data = new AchievementManager.AchievementData();
+			}
+			if (this.data.UnlockedAchievementKeys == null)
+			{
+				this.data.UnlockedAchievementKeys = new List<string>();
+			}
+			// Deferred query: it is re-evaluated on each use, so it must be enumerated before any
+			// key is added to the list.
+			IEnumerable<Achievement> enumerable = from a in completed
+			where !this.data.UnlockedAchievementKeys.Contains(a.Key)
+			select a;
+			// Keys are recorded only when someone listens; with no subscriber nothing is marked
+			// unlocked, yet data is still saved.
+			if (this.OnAchievementUnlocked != null && enumerable.Count<Achievement>() > 0)
+			{
+				AchievementManager.AchievementEventHandler onAchievementUnlocked = this.OnAchievementUnlocked;
+				if (onAchievementUnlocked != null)
+				{
+					onAchievementUnlocked(enumerable.ToList<Achievement>());
+				}
+				foreach (Achievement achievement in enumerable)
+				{
+					this.data.UnlockedAchievementKeys.Add(achievement.Key);
+				}
+			}
+			this.SaveData();
+		}
+
+		public bool TryPurchaseAchievement(string itemName)
+		{
+			// A missing item name gives null, which the overload below rejects.
+			return this.TryPurchaseAchievement(this.achievements.OfType<PayCoinAchievement>().FirstOrDefault((PayCoinAchievement a) => itemName == a.ItemName));
+		}
+
+		public bool TryPurchaseAchievement(PayCoinAchievement item)
+		{
+			bool result;
+			if (item == null)
+			{
+				result = false;
+			}
+			else
+			{
+				// Spends the coin first; on success every achievement check runs again with the
+				// new state.
+				if (item.TargetCoin.UseAmount(item.Value))
+				{
+					this.CheckLoginAchievements();
+					this.CheckGameAchievements();
+					result = true;
+				}
+				else
+				{
+					result = false;
+				}
+			}
+			return result;
+		}
+
+		public bool IsUnlocked(AchievementBase achievement)
+		{
+			return this.data != null && this.data.UnlockedAchievementKeys != null && this.data.UnlockedAchievementKeys.Contains(achievement.GetKey(false));
+		}
+
+		/// <summary>
+		/// Unlock matching is a substring test on the raw JSON, so a key contained in another key
+		/// also matches.
+		/// </summary>
+		private void LoadData()
+		{
+			string unlocked = DataManager<SaveData>.Value.Get("AchievementDataKey", "");
+			if (!string.IsNullOrEmpty(unlocked))
+			{
+				this.data = JsonUtility.FromJson<AchievementManager.AchievementData>(unlocked);
+				foreach (AchievementBase achievementBase in this.achievements.Where((AchievementBase a) => unlocked.Contains(a.GetKey(false))))
+				{
+					achievementBase.Unlock();
+				}
+			}
+		}
+
+		private void SaveData()
+		{
+			DataManager<SaveData>.Value.Set("AchievementDataKey", JsonUtility.ToJson(this.data));
+		}
+
+		/// <summary>
+		/// Clears the stored string, relocks every asset and reloads, which leaves data null
+		/// because the empty string is skipped.
+		/// </summary>
+		[ContextMenu("Reset Data")]
+		public void ResetData()
+		{
+			DataManager<SaveData>.Value.Set("AchievementDataKey", "");
+			foreach (AchievementBase achievementBase in this.achievements)
+			{
+				achievementBase.Lock();
+			}
+			this.data = null;
+			this.LoadData();
+		}
+
+		private const string AchievementDataKey = "AchievementDataKey";
+
+		[SerializeField]
+		private List<AchievementBase> achievements;
+
+		[NonSerialized]
+		private AchievementManager.AchievementData data;
+
+		public delegate void AchievementEventHandler(List<Achievement> unlocked);
+
+		[Serializable]
+		private class AchievementData
+		{
+			public List<string> UnlockedAchievementKeys;
+		}
+	}
+}

@@ -1,0 +1,49 @@
+using UnityEngine;
+using UnityEngine.UI;
+using TalreLia.UI;
+
+namespace TalreLia.User.UI
+{
+    public class SkinSelectorDialog : MonoBehaviour
+    {
+        [SerializeField] private Image thumbnail = default;
+        [SerializeField] private Text label = default;
+        [SerializeField] private Gauge gauge = default;
+
+        /// <summary>
+        /// Counts across all groups, unlike the screen's per-group gauge. Blind skins are left out
+        /// of the total but still count when released, so the ratio can exceed 1 and is NaN with no
+        /// visible skins.
+        /// </summary>
+        public void Show( Skin skin )
+        {
+            int max = 0;
+            int current = 0;
+            foreach ( var group in AppCore.Instance.SkinData )
+            {
+                foreach ( var sinSkin in group.Skins )
+                {
+                    if ( !sinSkin.Condition.IsBlind )
+                    {
+                        max++;
+                    }
+
+                    if ( sinSkin.IsReleased )
+                    {
+                        current++;
+                    }
+                }
+            }
+
+            thumbnail.sprite = skin.Thumbnail;
+            label.text = skin.Description;
+            gauge.SetValue( (float)current / (float)max );
+            gameObject.SetActive( true );
+        }
+
+        public void Hide()
+        {
+            gameObject.SetActive( false );
+        }
+    }
+}

@@ -1,0 +1,116 @@
+using System.Collections;
+using DG.Tweening;
+using UnityEngine;
+
+public class WalkMouse : Mouse {
+	[SerializeField]
+	private float speed = 1f;
+	
+	[SerializeField]
+	private Transform startPoint;
+	
+	[SerializeField]
+	private Transform endPoint;
+	
+	private Ray ray;
+	
+	private RaycastHit hit;
+	
+	private	bool isMoveFoward;
+	
+	private	bool isMoving;
+	
+	protected override Transform mouseTransform
+	{
+		get
+		{
+			return this.transform;
+		}
+	}
+
+	private void OnEnable()
+	{
+		this.isMoving = false;
+	}
+
+	private void Start()
+	{
+		this.isMoveFoward = true;
+	}
+
+	/// <summary>
+	/// Casts down from the walker. It starts a trip only when idle and over the endpoint for the
+	/// current direction.
+	/// </summary>
+	private void Update()
+	{
+		ray.origin = base.transform.position;
+		ray.direction = -base.transform.up;
+		
+		if (Physics.Raycast(this.ray, out this.hit))
+		{
+			if (this.hit.transform.gameObject.CompareTag("StreetLampGround") == true)
+            {
+                // While the walker is over street lamp ground, the player is pinned just above the
+                // hit point at 0.3 times its x scale.
+                GamePlayManager.Instance.Mouse.transform.position = this.hit.point + Vector3.up * (GamePlayManager.Instance.Mouse.transform.localScale.x * 0.3f);
+			}
+			
+			if (this.isMoving == false)
+			{
+				if (this.isMoveFoward == true)
+				{
+					if (this.hit.transform == this.endPoint)
+					{
+						StartCoroutine(this.Move());
+					}
+				}
+				else
+				{
+					if (this.hit.transform == this.startPoint)
+					{
+						StartCoroutine(this.Move());
+					}
+				}
+			}
+		}
+	}
+
+	/// <summary>
+	/// isMoving is set only after the 0.5s wait, so Update may start more coroutines during that
+	/// wait.
+	/// </summary>
+	private IEnumerator Move()
+	{
+		yield return new WaitForSeconds(0.5f);
+		
+		this.isMoving = true;
+		
+		if (this.isMoveFoward == true)
+		{
+            // The tween hands out a growing total offset, which is added to the position each
+            // step, so the real distance moved is more than 5 units.
+            var dotween = DOTween.To(()=>Vector3.zero, x => base.transform.position += x,
+                new Vector3(0, 0, -5f), 1.5f);
+            yield return UtilClass.hcObjectPool.GetYield(()=>!dotween.IsPlaying());
+		}
+		else
+        {
+            var dotween = DOTween.To(() => Vector3.zero, x => base.transform.position += x,
+                new Vector3(0, 0, 5f), 1.5f);
+            yield return UtilClass.hcObjectPool.GetYield(() => !dotween.IsPlaying());
+            {
+	            var vector3 = new Vector3(0, 200, 0);
+	            var dot = transform.DORotate(vector3, 0.3f, RotateMode.LocalAxisAdd);
+	            yield return UtilClass.hcObjectPool.GetYield(() => !dot.IsPlaying());
+            }
+        }
+
+        yield return new WaitForSeconds(0.8f);
+		
+		this.isMoving = false;
+		
+		// Flipping the direction makes the next trip start from the other endpoint.
+		this.isMoveFoward = !this.isMoveFoward;
+	}
+}
