@@ -37,6 +37,15 @@ public class BaseEffect : MonoBehaviour
 		
 	}
 
+	/// <summary>
+	/// Shows the effect object and plays it.
+	/// </summary>
+	public void Show()
+	{
+		gameObject.SetActive(true);
+		Play();
+	}
+
 	public void Stop()
 	{
 		

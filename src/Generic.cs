@@ -36,13 +36,7 @@ public enum PhoneColor
     Purple = 3,
     Pink = 4,
     Gray = 5,
-}
-
-public enum MyAnimationCurveType
-{
-    Bounce = 0,
-    Notification = 1,
-    Scale = 2,
+    White = 6,
 }
 
 public enum GameState

@@ -8,6 +8,9 @@ public class HookUpObject : MonoBehaviour
 
     public Transform Anchor;
 
+    [HideInInspector]
+    public NoBatteryObject NoBatteryObject;
+
     /// <summary>
     /// コネクトパスの時実行される
     /// </summary>
@@ -22,6 +25,20 @@ public class HookUpObject : MonoBehaviour
     /// Nothing shown ever sets this, so it stays false.
     /// </summary>
     public bool IsConnectingPath { get; private set; }
+
+    /// <summary>
+    /// Binds the plug and this hook-up object to the gadget.
+    /// </summary>
+    public void Init(Plug plug, NoBatteryObject obj)
+    {
+        obj.SetPlug(plug);
+        obj.SetHookUpObject(this);
+    }
+
+    public void SetObject(NoBatteryObject obj)
+    {
+        NoBatteryObject = obj;
+    }
 
     public virtual void OnConnectPath()
     {

@@ -25,6 +25,8 @@ public class Mouse : StageObject
 
     private bool isDead;
 
+    public PlayerState state { get; protected set; }
+
     [SerializeField]
     private BaseEffect biteEffect;
 
@@ -107,8 +109,8 @@ public class Mouse : StageObject
         {
             
             StageManager.Current.StageCallType = StageManager.CallType.GetMouse;
-            // The stage updater runs the approach at a fixed speed of 30, ignoring moveSpeed.
-            StageManager.Current.updater.Add(this, () => MoveAtPosition(plug.transform.position, false, 30f));
+            // The mouse runs to the plug at a fixed speed of 30, ignoring moveSpeed.
+            StartCoroutine(MoveAtPosition(plug.transform.position, false, 30f));
         }
     }
 
@@ -161,8 +163,10 @@ public class Mouse : StageObject
 
     private void FindFood(System.Action<GameObject> onFound)
     {
-        // Searches within 200 units along +x only.
-        onFound(ObjectManager.Current.SearchNearbyFood(transform.position, Vector3.right, 200f, foodLayer));
+        // Searches within 200 units along +x only; without food there is nothing to walk to.
+        var food = ObjectManager.Current.SearchNearbyFood(transform.position, Vector3.right, 200f, foodLayer);
+        if (food != null)
+            onFound(food);
     }
 
     private bool CanView(Vector3 targetPos)
@@ -206,6 +210,8 @@ public class Mouse : StageObject
         }
 
         var dist = (pos - mouseTransform.position).magnitude;
+        // Faster than its walk is a run; once the move ends the mouse walks again.
+        state = speed > moveSpeed ? PlayerState.Run : PlayerState.Walk;
         while (dist > 0.1f)
         {
             var dotSpeed = new Vector3(mouseTransform.up.x, mouseTransform.up.y, 0f) * speed * Time.deltaTime;
@@ -228,8 +234,30 @@ public class Mouse : StageObject
         {
             anim.SetFloat("Speed", 0f);
         }
+        state = PlayerState.Walk;
 
         callback?.Invoke();
+    }
+
+    /// <summary>
+    /// Whether a plug is in the mouse's view where it stands now.
+    /// </summary>
+    private bool CheckMouseEvaluation()
+    {
+        foreach (var plug in PlugManager.current.PlugCoordinates)
+        {
+            if (IsViewPlug(plug, out var targetPos))
+                return true;
+        }
+        return false;
+    }
+
+    /// <summary>
+    /// End of the mouse's move: it bites when it went for a plug and has one in view.
+    /// </summary>
+    private void OnMouaseGet(bool evalution, bool isFindPlug)
+    {
+        anim.SetBool("isEat", evalution && isFindPlug);
     }
 
     private IEnumerator GameOverAnimation(Vector3 ropePos)

@@ -18,6 +18,30 @@ public class NoBatteryObject : MonoBehaviour
 
     public bool IsConnecting { get; protected set; }
 
+    /// <summary>
+    /// Set by the socket that gives this object power.
+    /// </summary>
+    public bool IsPowerOn { get; set; }
+
+    public bool IsBattery { get; protected set; }
+
+    /// <summary>
+    /// A lamp holder that lights only once the whole network is complete.
+    /// </summary>
+    public bool IsLampHolderOnlyOn;
+
+    public BetteryObject powerSupplyObj;
+
+    // Id of the connection sound while it plays.
+    [System.NonSerialized]
+    public int? soundConnectionID;
+
+    [SerializeField]
+    private Material[] skinMaterials; // in PhoneColor order
+
+    [SerializeField]
+    private Renderer[] skinRenderers;
+
     [SerializeField]
     public MyRope rope;
 
@@ -51,6 +75,28 @@ public class NoBatteryObject : MonoBehaviour
     {
     }
 
+    public Material GetMaterial(PhoneColor color)
+    {
+        return skinMaterials[(int)color];
+    }
+
+    public void ChangeSkin(PhoneColor color, Material mat)
+    {
+        this.color = color;
+        foreach (var rend in skinRenderers)
+        {
+            rend.material = mat;
+        }
+    }
+
+    public void AllCompletedReaction()
+    {
+        if (NetworkManager.Instance == null || NetworkManager.Instance.IsCompleted)
+        {
+            OnConnected();
+        }
+    }
+
     /// <summary>
     /// 전기가 공급되어서 내가 활성화 될 때 불리는 함수.
     /// </summary>
@@ -63,8 +109,6 @@ public class NoBatteryObject : MonoBehaviour
     {
         if (rope != null)
         {
-            // The rope takes the local player's face color before Init, so Init sees that color.
-            rope.color = PhotonPlayerExtention.GetPlayer().faceColor;
             rope.Init();
         }
     }

@@ -11,4 +11,11 @@ public class PhoneSkin : ReplicaSkin
 	public RendererColorChanger ColorChanger;
 
 	public Transform WeightPos;
+
+	// Background prefab and phone model that go with this skin, and its colour.
+	public GameObject Background;
+
+	public GameObject model;
+
+	public PhoneColor phoneColor;
 }

@@ -31,8 +31,41 @@ public class Plug : MonoBehaviour
     public List<PlugSocket> OverlapSocketList = new List<PlugSocket>();
     public PlugSocket ConnectingSocket;
 
+    /// <summary>
+    /// Held in a socket.
+    /// </summary>
+    public bool IsFixed => ConnectingSocket != null;
+
+    /// <summary>
+    /// Set on a plug that the stage data puts into its socket when the stage is built.
+    /// </summary>
+    [HideInInspector]
+    public bool IsFirstPlag;
+
+    /// <summary>
+    /// Start pose and rope length from the stage data; setting them applies them.
+    /// </summary>
+    public Vector3 inPlugPos
+    {
+        get { return transform.position; }
+        set { transform.position = value; }
+    }
+
+    public Vector3 inPlugRot
+    {
+        get { return transform.eulerAngles; }
+        set { transform.rotation = Quaternion.Euler(value); }
+    }
+
+    public float ropeLength
+    {
+        get { return rope.length; }
+        set { rope.length = value; }
+    }
+
     public Action OnConnected;
     public Action OnDisconnected;
+    public Func<Plug, bool> OnFixCallback;
 
     private IsRendered isRendererd;
 
@@ -45,6 +78,7 @@ public class Plug : MonoBehaviour
 
         gameObject.AddComponent<ObjecComfirmer>();
         NoBatteryObject = GetComponentInParent<NoBatteryObject>();
+        rope = GetComponentInChildren<MyRope>();
 
         // Disabled, so Update's debug ray is not drawn unless something enables the component.
         enabled = false;
@@ -54,6 +88,23 @@ public class Plug : MonoBehaviour
     void Update()
     {
         Debug.DrawRay(transform.position, transform.rotation * Vector3.forward * 15 * 10000);
+    }
+
+    public void SetObject(NoBatteryObject obj)
+    {
+        NoBatteryObject = obj;
+    }
+
+    /// <summary>
+    /// Puts the plug straight into the socket: turned like the socket, its anchor on the socket,
+    /// the body held still.
+    /// </summary>
+    public void PlugIn(PlugSocket socket)
+    {
+        transform.rotation = socket.transform.rotation;
+        transform.position += socket.transform.position - Anchor.position;
+        Body.isKinematic = true;
+        socket.PlugIn(this);
     }
 
     public void SetPin(GameObject pin)
@@ -69,7 +120,7 @@ public class Plug : MonoBehaviour
         if (rope == null)
             rope = gameObject.GetComponentInChildren<MyRope>();
         if (rope != null)
-            rope.SetMat(mat);
+            rope.SetMaterial(mat);
     }
 
     private void LateUpdate()

@@ -153,6 +153,7 @@ public class PlugSocket : MonoBehaviour
             // State is cleared before the callbacks below so they see the socket as free.
             IsConnecting = false;
             ConnectingPlug = null;
+            plug.ConnectingSocket = null;
 
             if (plug.NoBatteryObject != null && plug.NoBatteryObject.IsBattery)
             {
@@ -205,7 +206,7 @@ public class PlugSocket : MonoBehaviour
         if (IsConnecting && ConnectingPlug.ColorChanger.IsColorChanged)
         {
             ConnectingPlug.ColorChanger.IsColorChanged = false;
-            ConnectingPlug.ColorChanger.ChangeToDefaultColor();
+            ConnectingPlug.ColorChanger.SetDefaultColor();
         }
     }
 
@@ -219,7 +220,7 @@ public class PlugSocket : MonoBehaviour
 
             holeObj?.SetActive(false);
 
-            var plug = col.gameObject.GetComponent<StableColorChanger>().plug;
+            var plug = col.collider.GetComponentInParent<Plug>();
             if (!IsConnecting && plug.OverlapSocketList.Contains(this))
             {
                 //プラグの片方が電池金具の場合は強制接続する

@@ -16,4 +16,12 @@ public class SkinInfo
 {
     public int id;
     public System.Collections.Generic.List<GameObject> skins;
+
+    // The saved skin: colour, the flags that pick the ball material (StageFacade.UpdateSkin)
+    // and the phone skin id (0: the default phone).
+    public PhoneColor Item1;
+    public bool Item2;
+    public bool Item3;
+    public bool Item4;
+    public int Item5;
 }

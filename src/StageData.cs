@@ -103,6 +103,35 @@ public class StageData : ScriptableObject
 
     public TutorialType TutorialType;
 
+    // Values index the ball materials and the slots of a 7-entry model group.
+    public enum StageType
+    {
+        Normal = 0,
+        Coin = 1,
+        Skin = 2,
+        Dark = 3,
+        Plastic = 4,
+        Bonus = 5,
+        Rumba = 6,
+    }
+
+    public int DataIndex; // pack index, level % 10
+    public string StageID;
+    public StageType[] Type;
+    public int[] StageTableIndex;
+    public Transform[] TutorialObjects;
+    public Transform TutorialEnd;
+
+    // Set by StageGenerator when it builds the stage.
+    [System.NonSerialized]
+    public List<StageObject> StageObjects = new List<StageObject>();
+    [System.NonSerialized]
+    public Helper[] Helpers = new Helper[2];
+    [System.NonSerialized]
+    public Vector3 StageFirstPos;
+    [System.NonSerialized]
+    public Vector3 StageEndPos;
+
     [SerializeField] private ObjectData[] objectData; //オブジェクトの設定情報:番号一致
     [SerializeField] private SocketData[] socketData; //ソケットの設定番号:番号一致
     [SerializeField] private HookUpObjectData[] hookUpObjectData; //フックアップオブジェクトの設定情報

@@ -35,10 +35,10 @@ public class StageFacade : MonoBehaviour
 
     public void Init()
     {
-        // InitInfo must run first, because UpdateSkin is where Generator is looked up;
-        // Generator.Init would throw on null otherwise.
-        InitInfo();
+        // UpdateSkin reads the generator's current stage, so InitInfo runs after Generator.Init.
+        Generator = FindObjectOfType<StageGenerator>();
         Generator.Init(data => OnGameStart());
+        InitInfo();
 
         if (IsStageCreateMode)
             return;
@@ -188,7 +188,8 @@ public class StageFacade : MonoBehaviour
         UIManager.Instance.Panels.Game().ShowStage();
         foreach (var obj in Generator.CurrentStage.StageObjects)
             obj.OnStageStart();
-        ShowTutorial(Generator.CurrentStage);
+        if (Generator.CurrentStage.TutorialType != TutorialType.None)
+            ShowTutorial(Generator.CurrentStage);
         // Helpers[1] is started only when Helpers[0] is set. InitStage fills index 1 only together
         // with index 0.
         if (Generator.CurrentStage.Helpers[0] != null)

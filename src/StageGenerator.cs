@@ -74,6 +74,7 @@ public partial class StageGenerator : MonoBehaviour
     [SerializeField]
     public Transform currentStageParent;
 
+    [SerializeField]
     private BackgroundReplicaSkin backgroundSkinInfo;
 
     private void Awake()
@@ -87,9 +88,11 @@ public partial class StageGenerator : MonoBehaviour
     /// </summary>
     public void Init(System.Action<StageData> onStart)
     {
+        // StageFacade may call this before this object's Awake has chosen the packs.
+        ApplyStagePattern();
         var stageLevel = GameDataManager.instance.saveData.StageLevel;
         CurrentStage = GetStageData(GetDataIndex(stageLevel + 1));
-        if (GetStageDataIndexByStageTable(stageLevel + 1, StageTable) == 0)
+        if (StageTable == null || GetStageDataIndexByStageTable(stageLevel + 1, StageTable) == 0)
             StageTable = ((int)(Random.Range(1f, (float)packs.Length))).ToString();
 
         if (CurrentStage.DataIndex == 3)
@@ -98,6 +101,8 @@ public partial class StageGenerator : MonoBehaviour
                 // Only the table for the current block of ten levels is shown; for example, level
                 // 23 gives table 3.
                 bool isActive = item == stageLevel / 10 + 1;
+                if (isActive)
+                    currentFloors = packs[CurrentStage.DataIndex].GetTable(item);
                 foreach (var renderer in packs[CurrentStage.DataIndex].GetTable(item))
                     renderer.gameObject.SetActive(isActive);
             }
@@ -151,7 +156,9 @@ public partial class StageGenerator : MonoBehaviour
     /// </summary>
     private void InitStage(StageData data, Renderer[] rends, Transform parent)
     {
-        var currentModelsData = packs[data.DataIndex].GetStageData(
+        data.StageObjects.Clear();
+        System.Array.Clear(data.Helpers, 0, data.Helpers.Length);
+        var currentModelsData = packs[data.DataIndex].GetStageModels(
             GameDataManager.instance.saveData.GetStageLevel(),
             GetStageDataIndexByStageTable(GameDataManager.instance.saveData.StageLevel, StageTable));
 
@@ -315,6 +322,18 @@ public partial class StageGenerator : MonoBehaviour
     public void UpdateBackgroundSkin(GameObject prefab)
     {
         backgroundSkinInfo.UpdateSkin(prefab);  
+    }
+
+    /// <summary>
+    /// The helpers stand in for the player's phone, so they take the colour of its skin.
+    /// </summary>
+    public void UpdatePhoneSkin(PhoneSkin skin)
+    {
+        foreach (var helper in CurrentStage.Helpers)
+        {
+            if (helper != null)
+                helper.StarterMaterial = GetPhoneMaterial(skin.phoneColor);
+        }
     }
 
     /// <summary>

@@ -12,6 +12,17 @@ public class VentilationFan : NoBatteryObject
     private ParticleSystem[] smokeParticles;
     private bool isEnd;
 
+    /// <summary>
+    /// A point where a node of the network is attached to the fan.
+    /// </summary>
+    [System.Serializable]
+    private class NodePoint
+    {
+        public GameObject ConnectNode;
+    }
+    [SerializeField]
+    private NodePoint[] NodePoints;
+
     public override void Init()
     {
         base.Init();

@@ -22,6 +22,11 @@ namespace SolroTix
 
 		public Color CurrentColor { get; private set; }
 
+		/// <summary>
+		/// True while the colour differs from the default one.
+		/// </summary>
+		public bool IsColorChanged { get; set; }
+
 		private void Awake()
 		{
 			// An unset property name falls back to the standard colour property.
@@ -61,6 +66,7 @@ namespace SolroTix
 		public virtual void SetColor(Color color)
 		{
 			this.CurrentColor = color;
+			this.IsColorChanged = color != this.defaultColor;
 			if (this.block != null)
 			{
 				this.block.SetColor(this.colorPropertyName, color);

@@ -53,6 +53,20 @@ namespace SolroTix
 			}
 		}
 
+		public enum State
+		{
+			Hidden,
+			Normal
+		}
+
+		/// <summary>
+		/// A hidden button takes no clicks; a normal one does.
+		/// </summary>
+		public void SetState(State state)
+		{
+			this.Interactable = state == State.Normal;
+		}
+
 		public void AddListener(UnityAction action)
 		{
 			this.Button.onClick.AddListener(action);

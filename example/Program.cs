@@ -1,0 +1,126 @@
+using System;
+using System.Globalization;
+using System.Linq;
+using StandIn;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+/// <summary>
+/// Plays Unity's part: builds the scene "Game", runs the frames and reads typed commands, one a line.
+/// </summary>
+public static class Program
+{
+    public static int Main()
+    {
+        Debug.Sink = (type, message) => Console.WriteLine(type == LogType.Log ? $"[log] {message}" : $"[{type.ToString().ToLowerInvariant()}] {message}");
+        Host.SceneBuilder = GameScene.Build;
+        Host.LoadScene("Game");
+        string line;
+        while ((line = Console.ReadLine()) != null)
+        {
+            line = line.Trim();
+            if (line.Length == 0)
+                continue;
+            Console.WriteLine("> " + line);
+            if (line == "quit")
+                break;
+            try
+            {
+                Run(line);
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine("error: " + e.Message);
+            }
+        }
+        Application.Quit();
+        return 0;
+    }
+
+    private static void Run(string line)
+    {
+        var parts = line.Split(' ', 2);
+        var arg = parts.Length > 1 ? parts[1].Trim() : "";
+        switch (parts[0])
+        {
+            case "wait":
+                Host.RunSeconds(float.Parse(arg, CultureInfo.InvariantCulture));
+                break;
+            case "tap":
+                Tap(Find(arg));
+                break;
+            case "drag":
+                var ends = arg.Split(' ');
+                Drag(Find(ends[0]), Find(ends[1]));
+                break;
+            case "show":
+                foreach (var root in arg.Length == 0 ? Host.Roots().Where(g => g.activeSelf) : new[] { Find(arg) })
+                    Show(root.transform, 0);
+                break;
+            case "prefs":
+                foreach (var pair in PlayerPrefs.All)
+                    Console.WriteLine($"{pair.Key} = {pair.Value.ToString(Newtonsoft.Json.Formatting.None)}");
+                break;
+            case "load":
+                UnityEngine.SceneManagement.SceneManager.LoadScene(arg);
+                Host.Step();
+                break;
+            default:
+                Console.WriteLine("commands: wait S, tap PATH, drag PATH TO, show [PATH], prefs, load SCENE, quit");
+                break;
+        }
+    }
+
+    private static GameObject Find(string path) => Host.FindPath(path) ?? throw new ArgumentException("no object at " + path);
+
+    private static Vector2 ScreenPoint(GameObject go) =>
+        go.transform is RectTransform ? (Vector2)go.transform.position : (Vector2)Camera.main.WorldToScreenPoint(go.transform.position);
+
+    private static void Tap(GameObject go)
+    {
+        var point = ScreenPoint(go);
+        Host.SetPointer(point, true);
+        if (go.transform is RectTransform)
+            Host.PressUI(go);
+        Host.Step();
+        Host.SetPointer(point, false);
+        if (go.transform is RectTransform)
+            Host.ReleaseUI(go);
+        Host.Step();
+    }
+
+    private static void Drag(GameObject from, GameObject to)
+    {
+        Vector2 start = ScreenPoint(from), end = ScreenPoint(to);
+        const int frames = 30;
+        Host.SetPointer(start, true);
+        Host.Step();
+        for (int i = 1; i <= frames; i++)
+        {
+            Host.SetPointer(Vector2.Lerp(start, end, i / (float)frames), true);
+            Host.Step();
+        }
+        Host.SetPointer(end, false);
+        Host.Step();
+    }
+
+    private static void Show(Transform t, int depth)
+    {
+        var go = t.gameObject;
+        var text = go.GetComponents<Component>().Select(TextOf).FirstOrDefault(s => s != null);
+        var line = new string(' ', depth * 2) + go.name;
+        if (text != null)
+            line += $" \"{text}\"";
+        if (go.GetComponent<Camera>() != null)
+            line += " at " + t.position;
+        Console.WriteLine(line);
+        foreach (Transform child in t)
+            if (child.gameObject.activeSelf)
+                Show(child, depth + 1);
+    }
+
+    private static string TextOf(Component c) =>
+        c is UnityEngine.UI.Text text ? text.text
+        : c.GetType().Namespace == "TMPro" ? c.GetType().GetProperty("text")?.GetValue(c) as string
+        : null;
+}

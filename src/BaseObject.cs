@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Base component that every BaseEffect object carries (BaseEffect requires it).
+/// </summary>
+public class BaseObject : MonoBehaviour
+{
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class IsRendered : MonoBehaviour
+{
+    /// <summary>
+    /// True while the object's position is in front of the main camera and on the screen.
+    /// </summary>
+    public bool IsRenderd
+    {
+        get
+        {
+            Vector3 pos = Camera.main.WorldToScreenPoint(transform.position);
+            return pos.z > 0 && pos.x >= 0 && pos.x <= Screen.width && pos.y >= 0 && pos.y <= Screen.height;
+        }
+    }
+}

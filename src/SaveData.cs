@@ -1,0 +1,21 @@
+/// <summary>
+/// The player's progress, kept by GameDataManager in PlayerPrefs as JSON.
+/// </summary>
+[System.Serializable]
+public class SaveData
+{
+    // Number of cleared levels; the level being played is StageLevel + 1.
+    public int StageLevel;
+
+    public int Coin;
+
+    public SkinInfo CurrentSkinInfo = new SkinInfo();
+
+    public int GetStageLevel()
+    {
+        return StageLevel;
+    }
+
+    // Item5 of the skin info is the id of the current phone skin.
+    public PhoneSkin CurrentSkin => GameDataManager.instance.skinDataSet.GetSkin(CurrentSkinInfo.Item5);
+}
