@@ -147,19 +147,19 @@ namespace UnityEngine
         }
         public Transform FindChild(string name) => Find(name);
 
-        internal T GetComponentInChildren<T>(bool includeInactive)
+        internal T ChildComponent<T>(bool includeInactive)
         {
             if (!includeInactive && !go.activeInHierarchy) return default;
             var c = go.GetComponent<T>();
             if (c != null) return c;
             foreach (var ch in children)
             {
-                var r = ch.GetComponentInChildren<T>(includeInactive);
+                var r = ch.ChildComponent<T>(includeInactive);
                 if (r != null) return r;
             }
             return default;
         }
-        internal T[] GetComponentsInChildren<T>(bool includeInactive)
+        internal T[] ChildComponents<T>(bool includeInactive)
         {
             var list = new List<T>();
             Collect(list, includeInactive);
@@ -171,7 +171,7 @@ namespace UnityEngine
             list.AddRange(go.GetComponents<T>());
             foreach (var ch in children) ch.Collect(list, includeInactive);
         }
-        internal T GetComponentInParent<T>(bool includeInactive)
+        internal T ParentComponent<T>(bool includeInactive)
         {
             for (var t = this; t != null; t = t.parentValue)
             {
@@ -181,7 +181,7 @@ namespace UnityEngine
             }
             return default;
         }
-        internal T[] GetComponentsInParent<T>(bool includeInactive)
+        internal T[] ParentComponents<T>(bool includeInactive)
         {
             var list = new List<T>();
             for (var t = this; t != null; t = t.parentValue)
