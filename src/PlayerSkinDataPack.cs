@@ -2,15 +2,12 @@ using SolroTix;
 using UnityEngine;
 
 /// <summary>
-/// Skin materials of the player's phone, one per PhoneColor.
+/// Skin materials of the player's phone, one per PhoneColor: the stage generator's phone materials.
 /// </summary>
 public class PlayerSkinDataPack : SingletonMonobehaviour<PlayerSkinDataPack>
 {
-    [SerializeField]
-    private Material[] materials;
-
     public Material GetMaterial_ペットショップコウケン(PhoneColor color)
     {
-        return materials[(int)color];
+        return FindObjectOfType<StageGenerator>().GetPhoneMaterial(color);
     }
 }
