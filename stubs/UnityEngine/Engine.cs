@@ -211,8 +211,6 @@ namespace StandIn
             return methods[(type, name)] = m;
         }
 
-        internal static bool HasMessage(object target, string name) => Find(target.GetType(), name) != null;
-
         /// <summary>Calls a message method by name, as Unity does, and starts it as a coroutine when it returns one.</summary>
         public static object Call(object target, string name, object arg)
         {
