@@ -8,7 +8,7 @@ using UnityEngine.UI;
 /// What the Unity scene "Game" and its assets hold: the objects, components and serialized values the
 /// game reads, built in code. Art is blank placeholders; the game's flow itself stays in src.
 /// </summary>
-public static class GameScene
+public static partial class GameScene
 {
     public const int PackCount = 10;
     private const float StageDistance = 30f;

@@ -44,9 +44,10 @@ namespace TalreLia
             if (instance == null)
             {
                 instance = LoadFromResources();
-                // Instance is cached before Initialize, so Instance calls made during Initialize
+                // Instance is cached before Init, so Instance calls made during Init
                 // get this object instead of loading again.
-                instance.Initialize();
+                instance.Init();
+                (instance as SettingsObject<T>).IsInitialized = true;
             }
 
             return instance;
