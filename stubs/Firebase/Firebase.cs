@@ -5,7 +5,7 @@ using System.Threading.Tasks;
 
 namespace Firebase
 {
-    public enum DependencyStatus { Available, UnavailableDisabled, UnavailableInvalid, UnavilableMissing, UnavailablePermission, UnavailableUpdating, UnavailableUpdaterequired, UnavailableOther }
+    public enum DependencyStatus { Available, UnavailableOther }
 
     public sealed class FirebaseApp
     {
@@ -19,13 +19,6 @@ namespace Firebase.Extensions
     public static class TaskExtension
     {
         public static Task ContinueWithOnMainThread<T>(this Task<T> task, Action<Task<T>> continuation)
-        {
-            try { task.Wait(); } catch (AggregateException) { }
-            continuation(task);
-            return Task.CompletedTask;
-        }
-
-        public static Task ContinueWithOnMainThread(this Task task, Action<Task> continuation)
         {
             try { task.Wait(); } catch (AggregateException) { }
             continuation(task);
