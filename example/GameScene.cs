@@ -78,6 +78,7 @@ public static partial class GameScene
         Host.SetField(generator, "backgroundSkinInfo", background.GetComponent<BackgroundReplicaSkin>());
 
         Host.MakeAsset(prefabs);
+        BuildStore();
 
         // The ball builds the stage in its Awake, so it comes last.
         var ball = Obj("Ball", null, typeof(MeshRenderer), typeof(StageFacade));

@@ -1,3 +1,5 @@
+using System;
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -13,6 +15,46 @@ namespace TalreLia.CrossPromotion
         private List<CrossPromotionAdSetting> availableCrossPromotionAdSettings = new List<CrossPromotionAdSetting>();
         private int currentCrossPromotionAdIndex = 0;
         private UnityEngine.Coroutine loadAdIdCoroutine;
+        [NonSerialized] private Dictionary<CrossPromotionAdSetting, bool> availabilities = new Dictionary<CrossPromotionAdSetting, bool>();
+
+        /// <summary>
+        /// Debug builds show an ad even when none is available.
+        /// </summary>
+        public static bool AllowDebug => Debug.isDebugBuild;
+
+        /// <summary>
+        /// True while some ad has not been found unavailable.
+        /// </summary>
+        public static bool ApparentlyAvailable => Instance.availableCrossPromotionAdSettings.Exists(s => GetAvailability(s) != false);
+
+        public static IEnumerator GetRandomSetting(Action<CrossPromotionAdSetting> onGet)
+        {
+            List<CrossPromotionAdSetting> settings = Instance.availableCrossPromotionAdSettings;
+            onGet(settings[UnityEngine.Random.Range(0, settings.Count)]);
+            yield break;
+        }
+
+        /// <summary>
+        /// Gives the next ad in turn, or null when none is available.
+        /// </summary>
+        public static IEnumerator GetAvailableSetting(Action<CrossPromotionAdSetting> onGet)
+        {
+            onGet(Instance.GetNextAvailableCrossPromotionAdSetting());
+            yield break;
+        }
+
+        public static void SetAvailability(CrossPromotionAdSetting setting, bool available)
+        {
+            Instance.availabilities[setting] = available;
+        }
+
+        /// <summary>
+        /// Null until the setting has been checked.
+        /// </summary>
+        public static bool? GetAvailability(CrossPromotionAdSetting setting)
+        {
+            return Instance.availabilities.TryGetValue(setting, out bool available) ? available : (bool?)null;
+        }
 
         public void Init()
         {
@@ -23,6 +65,7 @@ namespace TalreLia.CrossPromotion
 
         private void LoadData()
         {
+            availableCrossPromotionAdSettings = new List<CrossPromotionAdSetting>(presetCrossPromotionAdSettings.settings);
             LoadDeviceInformation();
         }
 
@@ -77,7 +120,16 @@ namespace TalreLia.CrossPromotion
             }
             while (IsInstalled(availableCrossPromotionAdSettings[settingIndex]) == true);
 
+            currentCrossPromotionAdIndex = settingIndex;
             return availableCrossPromotionAdSettings[settingIndex];
+        }
+
+        /// <summary>
+        /// Other apps can only be asked through the device; this app is known to be installed.
+        /// </summary>
+        private bool IsInstalled(CrossPromotionAdSetting setting)
+        {
+            return setting.AppIdentifier == Application.identifier;
         }
     }
 

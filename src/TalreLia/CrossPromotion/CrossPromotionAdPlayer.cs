@@ -3,9 +3,6 @@ using System.Collections;
 using UnityEngine;
 using UnityEngine.Networking;
 using UnityEngine.UI;
-using QUAVABEX.Core.Scene;
-using QUAVABEX.Core.Log;
-using QUAVABEX.Core.UnityStandard.Extensions;
 
 namespace TalreLia.CrossPromotion
 {
@@ -88,7 +85,7 @@ namespace TalreLia.CrossPromotion
                 {
                     adTitle.text = setting.displayName;
 
-                    uiVideoPlayer.Play(null, () =>
+                    uiVideoPlayer.Play(setting.VideoClip, () =>
                     {
                         // Availability is checked again once playback starts, so the ad hides if
                         // it became unavailable meanwhile.
@@ -138,7 +135,7 @@ namespace TalreLia.CrossPromotion
                         )
                     );
 
-                    uiVideoPlayer.Play(null, () =>
+                    uiVideoPlayer.Play(setting.VideoClip, () =>
                     {
                         // The play_success ping fires only after the video reports it started; a
                         // failed check hides the ad instead.
@@ -208,6 +205,14 @@ namespace TalreLia.CrossPromotion
             canvasGroup.alpha = 0;
             canvasGroup.interactable = false;
             canvasGroup.blocksRaycasts = false;
+        }
+
+        /// <summary>
+        /// Starts the routine only while the object is active, as a coroutine cannot run otherwise.
+        /// </summary>
+        private void SafeCoroutine(IEnumerator routine)
+        {
+            if (gameObject.activeInHierarchy) StartCoroutine(routine);
         }
 
         /// <summary>

@@ -32,6 +32,15 @@ namespace TalreLia.CrossPromotion
         [Header("Adjust用")] public string AdjustClickLink;
         public string AdjustImpressionLink;
 
+        public string displayName => AppTitleText;
+        public string adNetworkName => TrackingType.ToString();
+
+        /// <summary>
+        /// Adjust has one link; Tenjin has one per platform.
+        /// </summary>
+        public string impressionLink => TrackingType == TrackingTypeEnum.Adjust ? AdjustImpressionLink
+            : Application.platform == RuntimePlatform.IPhonePlayer ? IOSImpressionLink : AndroidImpressionLink;
+
         public enum TrackingTypeEnum
         {
             Tenjin,

@@ -3,7 +3,6 @@ using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Video;
-using QUAVABEX.Core.Scene;
 
 namespace TalreLia.CrossPromotion
 {
@@ -51,6 +50,16 @@ namespace TalreLia.CrossPromotion
             // Video stop
             videoPlayer.Stop();
             image.enabled = false;
+        }
+
+        /// <summary>
+        /// One video at a time: the previous playback stops first. Runs only while the object is
+        /// active.
+        /// </summary>
+        private void SafeCoroutine(IEnumerator routine)
+        {
+            if (currentCoroutine != null) StopCoroutine(currentCoroutine);
+            currentCoroutine = gameObject.activeInHierarchy ? StartCoroutine(routine) : null;
         }
 
         private IEnumerator PlayVideo(Action onPlayStart = null)

@@ -5,6 +5,7 @@ namespace TalreLia.Store.Purchase
 {
     public interface IPurchaseAdapter
     {
+        void Init();
         /// <summary>
         /// Every lookup uses the Unity IAP product id, not a store-specific id.
         /// </summary>

@@ -71,18 +71,20 @@ namespace TalreLia.Store.Purchase {
     // (1) Adds the button to `PurchaseManager`.
     // (2) Register products to `PurchaseManager`.
     void Start () {
-      PurchaseManager.instance.AddButton(this);
+      PurchaseManager.Instance.AddButton(this);
     }
 
     // (18) Delete product button.
     void OnDestroy () {
-      PurchaseManager.instance.RemoveButton(this);
+      PurchaseManager.Instance.RemoveButton(this);
     }
 
     // (3) Update the purchase status of the product to the button.
     // (16) Update the purchase status of product when button is activated. Default `onEnable`.
     public void UpdateButton () {
-      if (PurchaseManager.instance.IsValidProduct(PurchaseManager.instance.GetProductInstance(unityProductId)))
+      UpdateUI(PurchaseManager.Instance.GetProductInstance(unityProductId));
+
+      if (PurchaseManager.Instance.IsValidProduct(PurchaseManager.Instance.GetProductInstance(unityProductId)))
       {
         UpdateAvailable();
         EnableButton(true);
@@ -91,7 +93,7 @@ namespace TalreLia.Store.Purchase {
           SetState(ButtonState.Purchased);
           return;
         }
-        else if (PurchaseManager.instance.state != PurchaseManager.State.Stable) {
+        else if (PurchaseManager.Instance.state != PurchaseManager.State.Stable) {
           SetState(ButtonState.Error);
           return;
         }
@@ -114,21 +116,26 @@ namespace TalreLia.Store.Purchase {
 
     protected void SetState (ButtonState state) {
       this.state = state;
+      isAvailableByState = state == ButtonState.Unpurchased || state == ButtonState.Error;
       if (onChangeButtonState != null) onChangeButtonState.Invoke(state);
+    }
+
+    private bool IsProductPurchased (string unityProductId) {
+      return PurchaseManager.Instance.IsPurchased(unityProductId);
     }
 
     // (17) Determines whether the button should be exposed.
     // (19) Determines whether the button should be exposed by Restore.
     protected void UpdateAvailable () {
-      isAvailableByManager = PurchaseManager.instance.IsValidProduct(PurchaseManager.instance.GetProductInstance(unityProductId));
+      isAvailableByManager = PurchaseManager.Instance.IsValidProduct(PurchaseManager.Instance.GetProductInstance(unityProductId));
     }
 
     // (17) (19) Update product's UI.
     protected void UpdateUI (Product product) {
       if (product != null) {
-        if (titleLabel != null) titleLabel.text = product.metadata.localizedTitle;
-        if (descriptionLabel != null) descriptionLabel.text = product.metadata.localizedDescription;
-        if (priceLabel != null) priceLabel.text = product.metadata.localizedPriceString;
+        if (titleLabel != null) titleLabel.text = product.GetMetadata().localizedTitle;
+        if (descriptionLabel != null) descriptionLabel.text = product.GetMetadata().localizedDescription;
+        if (priceLabel != null) priceLabel.text = product.GetMetadata().localizedPriceString;
       }
     }
     // ================================================================
@@ -146,11 +153,11 @@ namespace TalreLia.Store.Purchase {
 
       // (9) Purchase the product.
       bool purchased = false;
-      PurchaseManager.instance.Purchase(unityProductId,
+      PurchaseManager.Instance.Purchase(unityProductId,
         // Called when the product is purchased.
         (Product p) => { 
           // (15) Register the product to PurchaseManager
-          PurchaseManager.instance.RegisterPurchasedProduct(p);
+          PurchaseManager.Instance.RegisterPurchasedProduct(p);
 
           // (16) Since it is an update of the button's state, it is updated through `UpdateButton()`.
           UpdateButton();

@@ -3,14 +3,18 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Purchasing;
-using UnityEngine.Purchasing.Security;
-using TalreLia.Core;
+using TalreLia.Store.Purchase.Adapters;
 
 namespace TalreLia.Store.Purchase {
   public class PurchaseManager : SettingsObject<PurchaseManager>, IInitializable, IPurchaseAdapter {
     [Serializable]
     private class PurchaseData {
       public List<string> PurchasedProducts = new List<string>();
+    }
+
+    public enum State {
+      Initializing,
+      Stable,
     }
 
     // Enumerations that are eventually combined into the error enumeration.
@@ -35,14 +39,28 @@ namespace TalreLia.Store.Purchase {
     private PurchaseData data;
     private const string PurchaseDataKey = "PurchaseDataKey";
 
+    public State state { get; private set; } = State.Initializing;
+    public string PackageId => Application.identifier;
+
 
     // ================================================================
     // * IInitializable's implementation.
     // (1) Prepare the product-related configuration..
     public void Init() {
       LoadData();
-      adapter = GetComponent<IPurchaseAdapter>();
+      adapter = new UnityIapPurchaseAdapter();
       adapter.Init();
+
+      // (2) The buttons become usable once the store knows its products.
+      adapter.LoadProductsInfo(
+        (products) => {
+          state = State.Stable;
+          isAvailableButton = true;
+          UpdateAllButtons();
+          EnableAllButtons();
+        },
+        (err) => DisableAllButtons()
+      );
     }
     // ================================================================
 
@@ -125,7 +143,7 @@ namespace TalreLia.Store.Purchase {
 
       adapter.Purchase(unityProductId,
         (p) => { // onSuccess
-          UpdateSubscriptionStatus(new string[] { p.metadata.localizedTitle });
+          UpdateSubscriptionStatus(new string[] { p.GetMetadata().localizedTitle });
           
           RegisterPurchasedProduct(p);
 
@@ -168,7 +186,8 @@ namespace TalreLia.Store.Purchase {
     // ================================================================
     // * Local Data Control
     public ProductCatalogItem GetProduct(string unityProductId) {
-      return null;
+      if (adapter == null) return null;
+      else return adapter.GetProduct(unityProductId);
     }
 
     public Product GetProductInstance(string unityProductId) {
@@ -219,7 +238,7 @@ namespace TalreLia.Store.Purchase {
 
     public bool IsValidProduct(Product product) {
       if (product == null) return false;
-      return product.hasReceipt ? new Promotion().IsProductValid(product) : true;
+      return product.HasReceipt() ? new Promotion().IsProductValid(product) : true;
     }
     // ================================================================
 
@@ -235,8 +254,12 @@ namespace TalreLia.Store.Purchase {
       PlayerPrefs.Save();
     }
 
+    public bool IsPurchased(string unityProductId) {
+      return data.PurchasedProducts.Contains(unityProductId);
+    }
+
     public void RegisterPurchasedProduct(Product product) {
-      string id = product.definition.id;
+      string id = product.UnityProductId;
 
       if (data.PurchasedProducts.Exists(x => x == id)) return;
 

@@ -31,6 +31,7 @@ namespace TalreLia.Store.Purchase {
     protected void Awake() {
       switch (actionOnNonSupported) {
         case ActionOnNonSupported.None:
+          isAvailableBySupported = PurchaseManager.IsPlatformToRestore();
           break;
           
         case ActionOnNonSupported.DisableButtonInteractive:
@@ -57,15 +58,15 @@ namespace TalreLia.Store.Purchase {
 
     
     protected void Start() {
-      PurchaseManager.instance.AddButton(this);
+      PurchaseManager.Instance.AddButton(this);
     }
 
     protected void OnDestroy() {
-      PurchaseManager.instance.RemoveButton(this);
+      PurchaseManager.Instance.RemoveButton(this);
     }
 
     protected void UpdateAvailable() {
-      isAvailableByManager = PurchaseManager.instance != null;
+      isAvailableByManager = PurchaseManager.Instance != null;
     }
 
 
@@ -96,7 +97,7 @@ namespace TalreLia.Store.Purchase {
     public void OnClickButton() {
       isAvailableByRestoring = true;
       EnableButton(false);
-      PurchaseManager.instance.RestorePurchases(
+      PurchaseManager.Instance.RestorePurchases(
         () => {
           isAvailableByRestoring = false;
           EnableButton(true);

@@ -16,31 +16,38 @@ namespace TalreLia.Store.Purchase
 
         public UnityIapProduct(UnityEngine.Purchasing.Product origin)
         {
+            UnityEngineProduct = origin;
+            StoreSpecificId = origin.definition.storeSpecificId;
         }
         
         public override UnityEngine.Purchasing.ProductDefinition GetDefinition()
         {
-            return null;
+            return UnityEngineProduct.definition;
         }
 
         public override UnityEngine.Purchasing.ProductMetadata GetMetadata()
         {
-            return null;
+            return UnityEngineProduct.metadata;
         }
 
         public override bool IsAvailableToPurchase()
         {
-            return default;
+            return UnityEngineProduct.availableToPurchase;
+        }
+
+        public override bool HasReceipt()
+        {
+            return UnityEngineProduct.hasReceipt;
         }
 
         public override string GetTransactionID()
         {
-            return null;
+            return UnityEngineProduct.transactionID;
         }
 
         public override string GetReceipt()
         {
-            return null;
+            return UnityEngineProduct.receipt;
         }
     }
 }

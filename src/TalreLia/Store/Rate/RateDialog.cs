@@ -76,6 +76,13 @@ namespace TalreLia.Store.Rate {
 
             this.background.onClick.AddListener(this.PostponeToRate);
 
+            foreach (RateStar star in this.stars) {
+                star.onPointerDown.AddListener((eventData, index) => this.OnPointerDownAtStar(index));
+                star.onPointerEnter.AddListener((eventData, index) => this.OnPointerEnterAtStar(index));
+                star.onPointerExit.AddListener((eventData, index) => this.OnPointerExitAtStar(index));
+                star.onPointerUp.AddListener((eventData, index) => this.OnPointerUpAtStar(index));
+            }
+
             // Starts with all stars off and no animation, so nothing tweens while the dialog is
             // hidden.
             this.SetRateScore(0, false);
@@ -83,6 +90,7 @@ namespace TalreLia.Store.Rate {
 
         public virtual void Show(string title) {
             this.isAvailable = true;
+            this.titleLabel.text = title;
             this.canvas.gameObject.SetActive(true);
             // Moving the canvas to last sibling draws it above other UI under the same parent.
             this.canvas.GetComponent<Transform>().SetAsLastSibling();
@@ -114,12 +122,13 @@ namespace TalreLia.Store.Rate {
             this.Hide();
         }
 
+        // A star's index is 0-4; its score is 1-5.
         public void OnPointerDownAtStar(int index) {
-            this.SetRateScore(index);
+            this.SetRateScore(index + 1);
         }
 
         public void OnPointerEnterAtStar(int index) {
-            this.SetRateScore(index);
+            this.SetRateScore(index + 1);
         }
 
         public void OnPointerExitAtStar(int index) {
@@ -131,7 +140,7 @@ namespace TalreLia.Store.Rate {
         /// </summary>
         public void OnPointerUpAtStar(int index) {
             this.isSelecting = true;
-            RateManager.Instance.Rate(index);
+            RateManager.Instance.Rate(index + 1);
             DOTween.Sequence()
                 .AppendInterval(this.waitTapDuration)
                 .OnComplete(() => {

@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using TalreLia.Store.Purchase;
 
 namespace TalreLia.Store.Rate {
     /// <summary>
@@ -66,9 +67,10 @@ namespace TalreLia.Store.Rate {
 
             switch (this.data.State) {
                 case RateState.Unrated: {
-                        // Equality, not at-least, so an unrated player sees the prompt only while
-                        // CountToShow is exactly 3. SetState is the only place here that changes
-                        // the count.
+                        // Each call counts one chance to show. Equality, not at-least, so an
+                        // unrated player sees the prompt only at the third chance.
+                        this.data.CountToShow += 1;
+                        this.SaveData();
                         if (this.data.CountToShow == 3) {
                             RateDialog rateDialog = this.GetDialog();
                             rateDialog.Show(this.titleLabelText);
@@ -154,6 +156,7 @@ namespace TalreLia.Store.Rate {
 
         // レビュー
         private void _RequestReview() {
+            if (!UnityEngine.iOS.Device.RequestStoreReview()) this.OpenReviewPage();
         }
 
         public bool IsValid() {

@@ -1,7 +1,6 @@
 using RPM;
 using System;
 using System.Linq;
-using TMPro;
 using UnityEngine;
 using UnityEngine.Serialization;
 using UnityEngine.UI;
@@ -29,10 +28,10 @@ namespace TalreLia.Store.Rate {
         [HideInInspector]
         public RateStarEvent onPointerUp;
         /// <summary>
-        /// Cached in Awake to hide Component.transform. TurnOn and TurnOff rely on Awake having run
-        /// first.
+        /// Hides Component.transform. Read on use, as the dialog turns the stars off before their own
+        /// Awake runs.
         /// </summary>
-        new private Transform transform;
+        new private Transform transform => base.transform;
 
         private bool isOn = false;
 
@@ -40,10 +39,6 @@ namespace TalreLia.Store.Rate {
             get {
                 return index;
             }
-        }
-
-        private void Awake() {
-            this.transform = base.transform;
         }
 
         /// <summary>
