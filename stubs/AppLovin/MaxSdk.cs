@@ -1,0 +1,85 @@
+// Stand-in for the AppLovin MAX Unity SDK: an ad asked for is loaded a second of frames later; shown,
+// it is printed and runs its displayed, reward (rewarded ads) and hidden callbacks. No network. Not AppLovin's code.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public static class MaxSdk
+{
+    /// <summary>Frames an ad takes to load.</summary>
+    public const int LoadFrames = 60;
+
+    private static readonly Dictionary<string, int> readyAtFrame = new Dictionary<string, int>();
+
+    public static bool IsInitialized { get; private set; }
+
+    /// <summary>Starts with no ad loaded.</summary>
+    public static void InitializeSdk()
+    {
+        IsInitialized = true;
+        readyAtFrame.Clear();
+        Console.WriteLine("[ads] MAX initialized");
+    }
+
+    public static void LoadInterstitial(string adUnitId) => Load(adUnitId);
+
+    public static void LoadRewardedAd(string adUnitId) => Load(adUnitId);
+
+    public static bool IsInterstitialReady(string adUnitId) => IsReady(adUnitId);
+
+    public static bool IsRewardedAdReady(string adUnitId) => IsReady(adUnitId);
+
+    public static void ShowInterstitial(string adUnitId)
+    {
+        if (!Show(adUnitId, "interstitial"))
+            return;
+        MaxSdkCallbacks.Interstitial.Hidden(adUnitId);
+    }
+
+    public static void ShowRewardedAd(string adUnitId)
+    {
+        if (!Show(adUnitId, "rewarded"))
+            return;
+        Console.WriteLine($"[ads] reward given by {adUnitId}");
+        MaxSdkCallbacks.Rewarded.ReceivedReward(adUnitId);
+        MaxSdkCallbacks.Rewarded.Hidden(adUnitId);
+    }
+
+    private static void Load(string adUnitId)
+    {
+        if (IsInitialized && !readyAtFrame.ContainsKey(adUnitId))
+            readyAtFrame[adUnitId] = Time.frameCount + LoadFrames;
+    }
+
+    private static bool IsReady(string adUnitId) => readyAtFrame.TryGetValue(adUnitId, out var frame) && Time.frameCount >= frame;
+
+    private static bool Show(string adUnitId, string kind)
+    {
+        if (!IsReady(adUnitId))
+            return false;
+        readyAtFrame.Remove(adUnitId);
+        Console.WriteLine($"[ads] {kind} ad shown: {adUnitId}");
+        return true;
+    }
+}
+
+public static class MaxSdkCallbacks
+{
+    public static class Interstitial
+    {
+        public static event Action<string> OnAdHiddenEvent;
+
+        internal static void Hidden(string adUnitId) => OnAdHiddenEvent?.Invoke(adUnitId);
+    }
+
+    public static class Rewarded
+    {
+        public static event Action<string> OnAdReceivedRewardEvent;
+
+        public static event Action<string> OnAdHiddenEvent;
+
+        internal static void ReceivedReward(string adUnitId) => OnAdReceivedRewardEvent?.Invoke(adUnitId);
+
+        internal static void Hidden(string adUnitId) => OnAdHiddenEvent?.Invoke(adUnitId);
+    }
+}
