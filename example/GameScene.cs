@@ -17,6 +17,7 @@ public static partial class GameScene
     {
         if (scene != "Game")
             throw new ArgumentException("unknown scene " + scene);
+        Analytics();
 
         var prefabs = Obj("Prefabs", null);
         prefabs.SetActive(false);

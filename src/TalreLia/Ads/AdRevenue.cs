@@ -2,25 +2,44 @@ using System;
 
 namespace TalreLia.Ads {
   /// <summary>
-  /// Values are set only by subclasses, since every setter is protected; AdFormat alone can be set
-  /// from outside, through SetAdFormat.
+  /// Values are set by the constructor or by subclasses, since every setter is protected; AdFormat
+  /// alone can be set from outside, through SetAdFormat.
   /// </summary>
   public class AdRevenue {
+    public AdRevenue(double revenue, string currencyCode, string adNetwork, AdType adType, string adUnitId, string adPlacementId, string revenuePrecision) {
+      Revenue = revenue;
+      CurrencyCode = currencyCode;
+      AdNetwork = adNetwork;
+      AdType = adType;
+      AdUnitId = adUnitId;
+      AdPlacementId = adPlacementId;
+      RevenuePrecision = revenuePrecision;
+    }
+
     public double Revenue { get; protected set; }
 
     public string CurrencyCode { get; protected set; }
 
     public string AdNetwork { get; protected set; }
 
+    /// <summary>
+    /// The known network that AdNetwork names (case aside), else Unknown.
+    /// </summary>
+    public AdRevenueNetworkId NetworkId => Enum.TryParse(AdNetwork, true, out AdRevenueNetworkId id) ? id : AdRevenueNetworkId.Unknown;
+
     public AdType AdType { get; protected set; }
 
     public string AdUnitId { get; protected set; }
+
+    public string AdUnitIdentifier => AdUnitId;
 
     public string AdPlacementId { get; protected set; }
 
     public string RevenuePrecision { get; protected set; }
     private string adForamt;
     public string AdFormat => adForamt;
+
+    public string AdFormatName => AdFormat;
 
     public void SetAdFormat(string value) {
       adForamt = value;

@@ -1,7 +1,8 @@
 using System;
 using System.Collections.Generic;
-using TalreLia.Ads;
+using System.Linq;
 using TalreLia.Attributes;
+using TalreLia.User;
 using UnityEngine;
 
 namespace TalreLia.Analytics
@@ -10,27 +11,29 @@ namespace TalreLia.Analytics
 	/// Milestone events are kept as id-to-token pairs so each milestone is reported to Adjust at
 	/// most once.
 	/// </summary>
-	public class AdjustEventManager : SettingsObject<AdjustEventManager>, IInitializable
+	public partial class AdjustEventManager : SettingsObject<AdjustEventManager>, IInitializable
 	{
 		[Serializable]
 		private class AdjustEventLogData
 		{
 			[SerializeField]
-			private List<string> SentEventIds;
+			private List<string> SentEventIds = new List<string>();
 
 			public bool IsSent(string id)
 			{
-				return false;
+				return SentEventIds.Contains(id);
 			}
 
 			public bool UpdateSentEvent(List<AdjustEvent> events)
 			{
-				return false;
+				var sentIds = events.Where(e => e.IsSent && !IsSent(e.Id)).Select(e => e.Id).ToList();
+				SentEventIds.AddRange(sentIds);
+				return sentIds.Count > 0;
 			}
 		}
 
 		[SerializeField]
-		private List<AdjustEvent> adjustEvents;
+		private List<AdjustEvent> adjustEvents = new List<AdjustEvent>();
 
 		/// <summary>
 		/// Threshold lists are filled by the static constructor, so they exist before any instance
@@ -62,64 +65,103 @@ namespace TalreLia.Analytics
 
 		public void Init()
 		{
+			LoadData();
+			CheckDailyActivationEvent();
 		}
 
 		private void OnResume(TimeSpan span)
 		{
+			CheckDailyActivationEvent();
 		}
 
 		private void OnQuit()
 		{
-		}
-
-		private void OnAdImpression(object sender, AdManager.AdImpressionEventArgs e)
-		{
+			SaveData();
 		}
 
 		private void CheckDailyActivationEvent()
 		{
+			SendEventsUpTo(PrefixOfDaliyActivationEvent, thresholdsForDaliyActivationEvent, UserDataManager.Instance.GetTotalLoginDays());
 		}
 
 		private void CheckInterstitialImpressionEvent(int interstitialImpressionCount)
 		{
+			SendEventsUpTo(PrefixOfInterstitialImpressionEvent, thresholdsForInterstitialImpressionEvent, interstitialImpressionCount);
 		}
 
 		public void CheckStageClearEvent(int clearedStageCount)
 		{
+			SendEventsUpTo(PrefixOfStageClearEvent, thresholdsForStageClearEvent, clearedStageCount);
+		}
+
+		/// <summary>
+		/// Every threshold the count has reached sends its event, each one once.
+		/// </summary>
+		private void SendEventsUpTo(string prefix, List<int> thresholds, int count)
+		{
+			foreach (var threshold in thresholds.Where(t => t <= count))
+			{
+				SendEventToAdjustWithId(CreateId(prefix, threshold));
+			}
 		}
 
 		private bool SendEventToAdjustWithId(string id)
 		{
-			return false;
+			var adjustEvent = adjustEvents.Find(e => e.Id == id);
+			if (adjustEvent == null || adjustEvent.IsSent)
+			{
+				return false;
+			}
+			SendEventToAdjust(adjustEvent);
+			return true;
 		}
 
 		private void SendEventToAdjust(AdjustEvent adjustEvent)
 		{
+			AdjustObject.Instance.SendEvent(adjustEvent.Token, null);
+			adjustEvent.IsSent = true;
+			if (data.UpdateSentEvent(adjustEvents))
+			{
+				SaveData();
+			}
 		}
 
 		private string CreateId(string prefix, int number)
 		{
-			return null;
+			return prefix + "_" + number;
+		}
+
+		private IEnumerable<string> GetDefaultIds()
+		{
+			return thresholdsForDaliyActivationEvent.Select(n => CreateId(PrefixOfDaliyActivationEvent, n))
+				.Concat(thresholdsForInterstitialImpressionEvent.Select(n => CreateId(PrefixOfInterstitialImpressionEvent, n)))
+				.Concat(thresholdsForStageClearEvent.Select(n => CreateId(PrefixOfStageClearEvent, n)));
 		}
 
 		public HashSet<string> GetIds()
 		{
-			return null;
+			return new HashSet<string>(adjustEvents.Select(e => e.Id));
 		}
 
 		public string GetToken(string id)
 		{
-			return null;
+			return adjustEvents.Find(e => e.Id == id)?.Token;
 		}
 
 		[ContextMenu("Set default Adjust events")]
 		public void SetDefaultAdjustEvents()
 		{
+			var ids = GetIds();
+			adjustEvents.AddRange(GetDefaultIds().Where(id => !ids.Contains(id)).Select(id => new AdjustEvent(id)));
 		}
 
 		[ContextMenu("Show Adjust Events on debug log")]
 		public void ShowAdjustEventsOnDebugLog()
 		{
+			foreach (var adjustEvent in adjustEvents)
+			{
+				Debug.Log(adjustEvent.Id + ": " + adjustEvent.Token + (adjustEvent.IsSent ? " (sent)" : ""));
+			}
 		}
 
 		/// <summary>
@@ -128,34 +170,66 @@ namespace TalreLia.Analytics
 		[ContextMenu("Validate Adjust Events")]
 		public bool ValidateAdjustEvents()
 		{
-			return false;
+			var ids = GetIds();
+			var errors = GetDefaultIds().Where(id => !ids.Contains(id)).Select(id => id + " is missing")
+				.Concat(adjustEvents.Where(e => string.IsNullOrEmpty(e.Token)).Select(e => e.Id + " has no token"))
+				.Concat(adjustEvents.GroupBy(e => e.Id).Where(g => g.Count() > 1).Select(g => g.Key + " is repeated"))
+				.ToList();
+			foreach (var error in errors)
+			{
+				Debug.LogWarning("Adjust event " + error);
+			}
+			return errors.Count == 0;
 		}
 
 		private void LoadData()
 		{
+			data = PlayerPrefs.HasKey(AdjustEventLogDataKey)
+				? JsonUtility.FromJson<AdjustEventLogData>(PlayerPrefs.GetString(AdjustEventLogDataKey))
+				: new AdjustEventLogData();
+			foreach (var adjustEvent in adjustEvents)
+			{
+				adjustEvent.IsSent = data.IsSent(adjustEvent.Id);
+			}
 		}
 
 		public void SaveData()
 		{
+			PlayerPrefs.SetString(AdjustEventLogDataKey, JsonUtility.ToJson(data));
+			PlayerPrefs.Save();
 		}
 
 		[ContextMenu("Reset data")]
 		public void ResetData()
 		{
+			PlayerPrefs.DeleteKey(AdjustEventLogDataKey);
+			LoadData();
 		}
 
 		static AdjustEventManager()
 		{
+			thresholdsForDaliyActivationEvent = new List<int> { 2, 3, 5, 7, 14, 30 };
+			thresholdsForInterstitialImpressionEvent = new List<int> { 5, 10, 20, 50, 100 };
+			thresholdsForStageClearEvent = new List<int> { 5, 10, 20, 50, 100 };
 		}
 
 		[Serializable]
 		private class AdjustEvent
 		{
+			public AdjustEvent()
+			{
+			}
+
+			public AdjustEvent(string id)
+			{
+				this.id = id;
+			}
+
 			public string Id
 			{
 				get
 				{
-					return null;
+					return id;
 				}
 			}
 
@@ -163,7 +237,7 @@ namespace TalreLia.Analytics
 			{
 				get
 				{
-					return null;
+					return token;
 				}
 			}
 
@@ -171,10 +245,11 @@ namespace TalreLia.Analytics
 			{
 				get
 				{
-					return false;
+					return isSent;
 				}
 				set
 				{
+					isSent = value;
 				}
 			}
 

@@ -1,6 +1,9 @@
+using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
 using TalreLia.Ads;
-using TalreLia.Store.Purchase;
+using TalreLia.Analytics.Adapters;
 using UnityEngine;
 
 namespace TalreLia.Analytics
@@ -8,7 +11,7 @@ namespace TalreLia.Analytics
     /// <summary>
     /// Used as an interface adapter for analytics systems.
     /// </summary>
-    public class AnalyticsManager : AnalyticsAdapter
+    public partial class AnalyticsManager : AnalyticsAdapter
     {
         static AnalyticsManager instance;
         public static AnalyticsManager Instance
@@ -24,6 +27,8 @@ namespace TalreLia.Analytics
                 return instance;
             }
         }
+
+        public static AnalyticsManager Default => Instance;
 
         public bool IsActivated { get; protected set; }
 
@@ -41,6 +46,7 @@ namespace TalreLia.Analytics
             actual.AddAdapter(LogAdapter.Instance);
             actual.AddAdapter(FacebookAdapter.Instance);
             actual.AddAdapter(FirebaseAdapter.Instance);
+            actual.AddAdapter(AdjustAnalyticsAdapter.CreateDefault());
 
             return actual;
         }
@@ -90,27 +96,45 @@ namespace TalreLia.Analytics
             return result;
         }
 
-        public void SendPurchaseEvent(Product product)
-        {
-            var parameters = new UserDataCustomParameters()
-                .Add("content_id", product.Key)
-                .Add("content_type", "product")
-                .Add("transaction_type", product.IsSubscription ? "subscription" : "purchase");
-
-            // Subscriptions carry an extra "initial" action; one-off purchases omit the parameter.
-            if (product.IsSubscription) parameters.Add("subscribe_action", "initial");
-
-            // Price and currency code are passed positionally after the key, so adapters must read
-            // them in this order.
-            SendEvent(new UserDataEventKey(UserDataEventIds.Purchase, parameters), product.Price, product.CurrencyCode);
-        }
-
         public void SendAdRevenueEvent(AdRevenue revenue)
         {
             var key = new AdRevenueEventKey(revenue);
 
-            // The ad format is sent as its integer value, not its name.
-            SendEvent(key, revenue.Revenue, revenue.CurrencyCode, (int)revenue.AdFormat);
+            // The ad type is sent as its integer value, not its name.
+            SendEvent(key, revenue.Revenue, revenue.CurrencyCode, (int)revenue.AdType);
+        }
+
+        /// <summary>
+        /// Sends an event given by its name and named string values; Empty parameters are left out.
+        /// </summary>
+        public bool LogEvent(string eventName, params EventParameter[] parameters)
+        {
+            var named = parameters.Where(p => p.Name != null).ToArray();
+            return SendEvent(new LoggedEventKey(eventName, named.Select(p => p.Name).ToArray()), named.Select(p => (object)p.Value).ToArray());
+        }
+
+        public bool LogLevelSuccess(string level, float score)
+        {
+            return LogEvent(DefaultEventKeys.EventName.EndStage,
+                new EventParameter(DefaultEventKeys.ParameterName.StageName, level),
+                new EventParameter("clear", "true"),
+                new EventParameter(DefaultEventKeys.ParameterName.Score, score.ToString(CultureInfo.InvariantCulture)));
+        }
+
+        class LoggedEventKey : IEventKey
+        {
+            public LoggedEventKey(string eventName, string[] parameterNames)
+            {
+                EventName = eventName;
+                ParameterNames = parameterNames;
+                ParameterTypes = parameterNames.Select(_ => typeof(string)).ToArray();
+            }
+
+            public string EventName { get; }
+            public int ParameterCount => ParameterTypes.Length;
+            public string[] ParameterNames { get; }
+            public Type[] ParameterTypes { get; }
+            public int MainParamIndex => -1;
         }
     }
 }

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using Facebook.Unity;
 using Firebase.Analytics;
 using TalreLia.Ads;
-using TalreLia.LTV;
-using TalreLia.Store.Purchase;
 using TalreLia.User;
 using UnityEngine;
 using Firebase;
@@ -17,7 +15,7 @@ namespace TalreLia.Analytics
     /// Used as a settings object for Analytics.
     /// </summary>
     /// <inheritdoc />
-    public class AnalyticsServices : SettingsObject<AnalyticsServices>, IInitializable
+    public partial class AnalyticsServices : SettingsObject<AnalyticsServices>, IInitializable
     {
         public const string DemoBundleId = "com.torravan.demo";
         private string userId;
@@ -50,8 +48,16 @@ namespace TalreLia.Analytics
 
         #region Initialization.
 
+        /// <summary>
+        /// Starts Adjust, Firebase and Facebook, then lets AnalyticsManager send.
+        /// </summary>
         public void Init()
         {
+            FirebaseAdapter.Instance.InitEvent += () => IsFirebaseAnalyticsInited = true;
+            InitAdjust(true);
+            InitFirebaseAnalytics(true);
+            InitFacebookAnalytics(true);
+            AnalyticsManager.Instance.Activate(true);
         }
 
         public bool IsInited => IsAdjustInited && IsFirebaseAnalyticsInited;
@@ -70,11 +76,6 @@ namespace TalreLia.Analytics
             }
         }
 
-        public void SendPurchaseEvent(Product product)
-        {
-            AnalyticsManager.Instance.SendPurchaseEvent(product);
-        }
-
         public void SendAdRevenueEvent(AdRevenue revenue)
         {
             AnalyticsManager.Instance.SendAdRevenueEvent(revenue);
@@ -83,7 +84,8 @@ namespace TalreLia.Analytics
 
         public bool UpdateConversionValue(ConversionValueType type, int value)
         {
-            return false;
+            AdjustService.UpdateConversionValue(value);
+            return AnalyticsManager.Instance.SendEvent(DefaultEventKeys.ConversionValueEventKey, value, type.ToString());
         }
 
         public AdjustObject AdjustService
@@ -95,7 +97,8 @@ namespace TalreLia.Analytics
 
         public void InitAdjust(bool active)
         {
-            AdjustService.InitAdjust(active);
+            AdjustService.Init(IsDemoBundleId() ? DemoAdjustAppToken : adjustAppToken);
+            AdjustService.SetEnabled(active);
             IsAdjustInited = true;
         }
 

@@ -60,7 +60,7 @@ namespace TalreLia.Analytics
             {
                 get
                 {
-                    return null;
+                    return "begin_tutorial";
                 }
             }
 
@@ -68,7 +68,7 @@ namespace TalreLia.Analytics
             {
                 get
                 {
-                    return null;
+                    return "complete_tutorial";
                 }
             }
 
@@ -76,7 +76,7 @@ namespace TalreLia.Analytics
             {
                 get
                 {
-                    return null;
+                    return "post_score";
                 }
             }
 
@@ -84,7 +84,7 @@ namespace TalreLia.Analytics
             {
                 get
                 {
-                    return null;
+                    return "unlock_achievement";
                 }
             }
         }

@@ -39,7 +39,7 @@ namespace TalreLia.Analytics
             {
                 get
                 {
-                    return null;
+                    return "success";
                 }
             }
 
@@ -47,7 +47,7 @@ namespace TalreLia.Analytics
             {
                 get
                 {
-                    return null;
+                    return "score";
                 }
             }
 
@@ -55,7 +55,7 @@ namespace TalreLia.Analytics
             {
                 get
                 {
-                    return null;
+                    return "achievement_id";
                 }
             }
 
@@ -63,7 +63,7 @@ namespace TalreLia.Analytics
             {
                 get
                 {
-                    return null;
+                    return "stage_name";
                 }
             }
 
@@ -71,7 +71,7 @@ namespace TalreLia.Analytics
             {
                 get
                 {
-                    return null;
+                    return "failure_count_before_clear";
                 }
             }
 
@@ -79,7 +79,7 @@ namespace TalreLia.Analytics
             {
                 get
                 {
-                    return null;
+                    return "quantity";
                 }
             }
 
@@ -87,7 +87,7 @@ namespace TalreLia.Analytics
             {
                 get
                 {
-                    return null;
+                    return "currency_code";
                 }
             }
         }

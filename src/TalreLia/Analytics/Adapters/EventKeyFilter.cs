@@ -1,15 +1,27 @@
 using System.Collections.Generic;
+using System.Linq;
 
 namespace TalreLia.Analytics.Adapters
 {
+    /*
+     * 様々な場所で定義される IEventKey から、コールバックが必要な物を間接的に判断するためのインターフェース
+     */
+    public interface EventKeyFilter
+    {
+        /// <summary>
+        /// Decides from the key instance alone, so keys defined anywhere can be matched.
+        /// </summary>
+        bool IsTargetEventKey(IEventKey eventKey);
+    }
+
     /// <summary>
     /// These helpers let filters be combined, so one adapter's rule can be built from the simple
     /// filters below.
     /// </summary>
     public static class EventKeyFilterExtensions
     {
-        public static EventKeyFilter And(this EventKeyFilter f1, EventKeyFilter f2) { return null; }
-        public static EventKeyFilter Not(this EventKeyFilter f) { return null; }
+        public static EventKeyFilter And(this EventKeyFilter f1, EventKeyFilter f2) { return new AndFilter().AddFilter(f1).AddFilter(f2); }
+        public static EventKeyFilter Not(this EventKeyFilter f) { return new NotFilter(f); }
     }
     
     /// <summary>
@@ -18,9 +30,11 @@ namespace TalreLia.Analytics.Adapters
     public class NotFilter : EventKeyFilter
     {
         private EventKeyFilter inner;
-        public EventKeyFilter Inner { get; }
+        public EventKeyFilter Inner => inner;
 
-        public bool IsTargetEventKey(IEventKey eventKey) { return false; }
+        public NotFilter(EventKeyFilter inner) { this.inner = inner; }
+
+        public bool IsTargetEventKey(IEventKey eventKey) { return !inner.IsTargetEventKey(eventKey); }
     }
 
     /// <summary>
@@ -29,33 +43,35 @@ namespace TalreLia.Analytics.Adapters
     /// </summary>
     public class AndFilter : EventKeyFilter
     {
-        private List<EventKeyFilter> filters;
+        private List<EventKeyFilter> filters = new List<EventKeyFilter>();
 
-        public AndFilter AddFilter(EventKeyFilter filter) { return null; }
+        public AndFilter AddFilter(EventKeyFilter filter) { filters.Add(filter); return this; }
 
-        public bool IsTargetEventKey(IEventKey eventKey) { return false; }
+        public bool IsTargetEventKey(IEventKey eventKey) { return filters.All(f => f.IsTargetEventKey(eventKey)); }
     }
 
     public class AllFilter : EventKeyFilter
     {
-        public bool IsTargetEventKey(IEventKey eventKey) { return false; }
+        public bool IsTargetEventKey(IEventKey eventKey) { return true; }
     }
 
     public class ZeroArgFilter : EventKeyFilter
     {
-        public bool IsTargetEventKey(IEventKey eventKey) { return false; }
+        public bool IsTargetEventKey(IEventKey eventKey) { return eventKey.ParameterCount == 0; }
     }
 
     public class OneArgFilter : EventKeyFilter
     {
-        public bool IsTargetEventKey(IEventKey eventKey) { return false; }
+        public bool IsTargetEventKey(IEventKey eventKey) { return eventKey.ParameterCount == 1; }
     }
 
     public class EventNameFilter : EventKeyFilter
     {
         private HashSet<string> eventNames;
 
-        public bool IsTargetEventKey(IEventKey eventKey) { return false; }
+        public EventNameFilter(IEnumerable<string> eventNames) { this.eventNames = new HashSet<string>(eventNames); }
+
+        public bool IsTargetEventKey(IEventKey eventKey) { return eventNames.Contains(eventKey.EventName); }
     }
     
     /// <summary>
@@ -65,6 +81,8 @@ namespace TalreLia.Analytics.Adapters
     public class EventKeyListFilter : EventKeyFilter {
         private HashSet<IEventKey> eventNames;
 
-        public bool IsTargetEventKey(IEventKey eventKey) { return false; }
+        public EventKeyListFilter(params IEventKey[] eventKeys) { eventNames = new HashSet<IEventKey>(eventKeys); }
+
+        public bool IsTargetEventKey(IEventKey eventKey) { return eventNames.Contains(eventKey); }
     }
 }

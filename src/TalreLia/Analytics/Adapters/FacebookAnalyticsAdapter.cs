@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using Facebook.Unity;
 
@@ -9,9 +10,31 @@ namespace TalreLia.Analytics.Adapters
         private static readonly Dictionary<string, string> ParameterNameMap;
         private static readonly HashSet<string> ParamToSum;
 
-        public static FacebookAnalyticsAdapter CreateDefault() { return null; }
+        /// <summary>
+        /// Facebook's own names for the events and parameters it knows; "_valueToSum" is summed.
+        /// </summary>
+        static FacebookAnalyticsAdapter()
+        {
+            EventNameMap = new Dictionary<string, string>
+            {
+                { DefaultEventKeys.EventName.CompleteTutorial, "fb_mobile_tutorial_completion" },
+                { DefaultEventKeys.EventName.UnlockAchievement, "fb_mobile_achievement_unlocked" },
+                { DefaultEventKeys.EventName.EndStage, "fb_mobile_level_achieved" },
+                { DefaultEventKeys.EventName.PaidAdRevenue, "AdImpression" },
+            };
+            ParameterNameMap = new Dictionary<string, string>
+            {
+                { DefaultEventKeys.ParameterName.Success, "fb_success" },
+                { DefaultEventKeys.ParameterName.StageName, "fb_level" },
+                { DefaultEventKeys.ParameterName.CurrencyCode, "fb_currency" },
+                { DefaultEventKeys.ParameterName.Value, "_valueToSum" },
+            };
+            ParamToSum = new HashSet<string> { "_valueToSum" };
+        }
 
-        private string MapName(Dictionary<string, string> map, string origin) { return null; }
+        public static FacebookAnalyticsAdapter CreateDefault() { return FacebookAdapter.Instance; }
+
+        private string MapName(Dictionary<string, string> map, string origin) { return map.TryGetValue(origin, out var name) ? name : origin; }
 
         /// <summary>
         /// parameters must have at least eventKey.ParameterCount entries, or the indexing below
@@ -36,9 +59,8 @@ namespace TalreLia.Analytics.Adapters
                 var toSumParamName = MapName(ParameterNameMap, parameterNames[eventKey.MainParamIndex]);
                 if (ParamToSum.Contains(toSumParamName))
                 {
-                    // This is an unboxing cast, so the main parameter must be boxed as a float. A
-                    // boxed int or double here throws InvalidCastException.
-                    var toSumValue = (float)parameters[eventKey.MainParamIndex];
+                    // Any number is converted, so an int or double revenue is summed as well.
+                    var toSumValue = Convert.ToSingle(parameters[eventKey.MainParamIndex]);
                     // Facebook aggregates the value to sum separately from the parameters, and the
                     // main value also stays in param.
                     FB.LogAppEvent(eventName, toSumValue, param);
