@@ -36,8 +36,8 @@ namespace com.adjust.sdk
 
     public class AdjustEvent
     {
-        internal readonly string eventToken;
-        internal readonly Dictionary<string, string> callbackParameters = new Dictionary<string, string>();
+        public readonly string eventToken;
+        public readonly Dictionary<string, string> callbackParameters = new Dictionary<string, string>();
 
         public AdjustEvent(string eventToken) => this.eventToken = eventToken;
 
