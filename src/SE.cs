@@ -1,0 +1,10 @@
+/// <summary>
+/// The gadgets' sound effects.
+/// </summary>
+public enum SE
+{
+    ConnectDevice,
+    LaserSlide,
+    LaserSlideloop,
+    ThunderDischargeGenerator
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Sound effects played through AudioManager's static calls.
+/// </summary>
+public enum SEENUM
+{
+    Opendoor,
+    StrongHit
+}
