@@ -1,7 +1,7 @@
 public static partial class GameScene
 {
     /// <summary>The ad and sound managers, started with the scene.</summary>
-    private static void Services()
+    private static void AdsAndSound()
     {
         Obj("AdManagers", null, typeof(GoldNinjaManager), typeof(MaxSDKManager));
         Obj("AudioManager", null, typeof(AudioManager));

@@ -53,7 +53,7 @@ public static partial class GameScene
         Host.SetField(managers.GetComponent<UIManager>(), "panels", panels);
         Host.SetField(managers.GetComponent<GamePlayManager>(), "cameraCompo", camera.GetComponent<CameraController>());
         managers.GetComponent<StageUIController>().collectCoinTxt = coinText;
-        Services();
+        AdsAndSound();
 
         var background = Obj("Background", null, typeof(BackgroundReplicaSkin));
 
