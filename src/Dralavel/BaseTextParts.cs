@@ -46,12 +46,12 @@ namespace Dralavel
                     startColor          = _startColor;
                     endColor            = idealColor;
 
-                    lerpColorCor.floatAct1 = () => startColor;
-                    lerpColorCor.floatAct2 = () => endColor;
+                    lerpColorCor.floatAct1(() => startColor);
+                    lerpColorCor.floatAct2(() => endColor);
 
                     lerpColorCorWithAnimCurve.animationCurve    = textColorCurve;
-                    lerpColorCorWithAnimCurve.floatAct1         = () => startColor;
-                    lerpColorCorWithAnimCurve.floatAct2         = () => endColor;
+                    lerpColorCorWithAnimCurve.floatAct1(() => startColor);
+                    lerpColorCorWithAnimCurve.floatAct2(() => endColor);
 
                     // Without a curve the fade is a plain lerp; with a curve the curve shapes the
                     // fade.

@@ -39,6 +39,10 @@ namespace Dralavel
 
         public void OnPointerClick(PointerEventData data)
         {
+            if (isOnlyOnce && isClicked)
+                return;
+            isClicked = true;
+
             // The registered action runs before OnClick and the animation, and nothing happens if
             // none is registered.
             onClickAction?.Invoke();
@@ -158,6 +162,8 @@ namespace Dralavel
         }
 
         bool isInited;
+
+        bool isClicked;
 
         public void ChangeSentence(string str)
         {

@@ -42,23 +42,25 @@ namespace Dralavel {
         }
 
         public override void Show() {
-            if (isShowing) {
+            if (!isShowing) {
                 Awake();
                 // Only alpha changes; the tint's RGB stays as it was.
                 var col = image.color;
                 col.a = 1.0f;
                 image.color = col;
                 isShowing = true;
+                isHiding = false;
             }
         }
 
         public override void Hide() {
-            if (isHiding) {
+            if (!isHiding) {
                 Awake();
                 var col = image.color;
                 col.a = 0.0f;
                 image.color = col;
-                isHiding = false;
+                isHiding = true;
+                isShowing = false;
             }
         }
 

@@ -14,14 +14,19 @@ namespace Dralavel
 
         protected override void Awake()
         {
+            base.Awake();
+            text = GetComponent<Text>();
+            InitColor = text.color;
         }
 
         protected override void OnActivate()
         {
+            Show();
         }
 
         public override void Show()
         {
+            text.enabled = true;
         }
 
         /// <summary>
@@ -30,39 +35,49 @@ namespace Dralavel
         /// </summary>
         public void Show(string text)
         {
+            UpdateText(text);
+            Show();
         }
 
         public override void Hide()
         {
+            text.enabled = false;
         }
 
         protected override void ChangeTextColor(AnimationCurve animationCurve, float currentRate)
         {
+            text.color = Color.Lerp(startColor, endColor, animationCurve.Evaluate(currentRate));
         }
 
         public override Coroutine ChangeTextColor(Color idealColor, float duration)
         {
-            return null;
+            return ChangeTextColor(text.color, idealColor, duration);
         }
 
         public override void ChangeTextColor(Color color)
         {
+            text.color = color;
         }
 
         public override void ResetText()
         {
+            text.text = string.Empty;
+            text.color = InitColor;
         }
 
         public override void UpdateText(string newText)
         {
+            text.text = newText;
         }
 
         public void UpdateFont(Font newFont)
         {
+            text.font = newFont;
         }
 
         public void UpdateTextSize(int newSize)
         {
+            text.fontSize = newSize;
         }
     }
 }

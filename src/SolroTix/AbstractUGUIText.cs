@@ -14,5 +14,34 @@ namespace SolroTix
 		public abstract TextAnchor Alignment { get; set; }
 
 		public abstract void SetFont(Font font);
+
+		public void SetText(string text)
+		{
+			this.Text = text;
+		}
+
+		/// <summary>
+		/// The part's own transform; icons drawn with the text sit under it.
+		/// </summary>
+		public Transform TopTransform => base.transform;
+
+		public Label text => new Label(this);
+
+		/// <summary>
+		/// The text and size of the part, for callers that reach them as text.text and text.fontSize.
+		/// </summary>
+		public class Label
+		{
+			private readonly AbstractUGUIText owner;
+
+			public Label(AbstractUGUIText owner)
+			{
+				this.owner = owner;
+			}
+
+			public string text { get => this.owner.Text; set => this.owner.Text = value; }
+
+			public int fontSize { get => this.owner.FontSize; set => this.owner.FontSize = value; }
+		}
 	}
 }

@@ -28,6 +28,16 @@ namespace SolroTix
 
 		protected virtual void Awake()
 		{
+			// A kept instance lives on through scene loads; the next scene's own copy goes.
+			if (this.dontDestroyOnLoad)
+			{
+				if (SingletonMonobehaviour<T>.Instance != this)
+				{
+					Destroy(base.gameObject);
+					return;
+				}
+				DontDestroyOnLoad(base.gameObject);
+			}
 		}
 
 		protected virtual void Start()

@@ -16,14 +16,19 @@ namespace SolroTix {
 
         private Camera mainCamera;
 
+        protected override void Awake() {
+            base.Awake();
+            instance = this;
+        }
+
         void Start() {
             // Cached once here, so the Transform overload must be called after Start.
             mainCamera = Camera.main;
         }
 
         public void ShowDragTutorial(Transform firstPos, Transform endPos) {
-            // StopTutorial resets this to 0.
-            handImage.ImageIndex = 1;
+            // StopTutorial sets the hand back to its default type.
+            handImage.SetType(HandImageType.Dragging);
             StartCoroutine(DragTutorialAnimation(firstPos, endPos));
         }
 
@@ -82,7 +87,7 @@ namespace SolroTix {
         }
 
         private IEnumerator DragTutorialAnimation(Vector3 firstPos, Vector3 endPos) {
-            handImage.ImageIndex = 1;
+            handImage.SetType(HandImageType.Dragging);
             yield return new WaitForSeconds(0.1f);
 
             yield return StartCoroutine(DragFinger(handImage.GetComponent<RectTransform>(), 1.0f, firstPos, firstPos));
@@ -139,7 +144,7 @@ namespace SolroTix {
             // Also stops any drag in progress. The hand stays where it was.
             StopAllCoroutines();
 
-            handImage.ImageIndex = 0;
+            handImage.SetType(HandImageType.Default);
         }
     }
 }

@@ -27,7 +27,7 @@ namespace SolroTix
 		/// </summary>
 		private Dictionary<UGUIParts, Color> defaultColorDictionary;
 
-		public UnityEvent OnClickEvent;
+		public UnityEvent OnClickEvent = new UnityEvent();
 
 		public Button Button
 		{
@@ -40,6 +40,17 @@ namespace SolroTix
 				return this.button;
 			}
 		}
+
+		public Button.ButtonClickedEvent onClick => this.Button.onClick;
+
+		public Image image => this.Button.image;
+
+		public bool interactable { get => this.Interactable; set => this.Interactable = value; }
+
+		/// <summary>
+		/// True once the button has been clicked since it was last enabled.
+		/// </summary>
+		public bool IsTapped { get; private set; }
 
 		public bool Interactable
 		{
@@ -74,6 +85,7 @@ namespace SolroTix
 
 		protected virtual void OnClick()
 		{
+			this.IsTapped = true;
 			// The event fires before the animation starts, whether or not animation is enabled.
 			this.OnClickEvent.Invoke();
 			if (this.useAnimation)
@@ -124,8 +136,14 @@ namespace SolroTix
 			}
 		}
 
+		private void OnEnable()
+		{
+			this.IsTapped = false;
+		}
+
 		protected virtual void Awake()
 		{
+			this.Button.onClick.AddListener(this.OnClick);
 			// Colours are captured only when a surface image is set, and only once.
 			if (this.surfaceImage != null && !this.isInited)
 			{

@@ -20,6 +20,18 @@ namespace SolroTix
 			}
 		}
 
+		public void Init(Sprite sprite)
+		{
+			this.Sprite = sprite;
+		}
+
+		public float FillAmount => this.Image.fillAmount;
+
+		public void SetFillAmount(float amount)
+		{
+			this.Image.fillAmount = amount;
+		}
+
 		public Sprite Sprite
 		{
 			get

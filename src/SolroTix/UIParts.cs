@@ -1,3 +1,4 @@
+using DG.Tweening;
 using UnityEngine;
 
 namespace SolroTix
@@ -39,6 +40,26 @@ namespace SolroTix
 				}
 				return this.defaultAlpha;
 			}
+		}
+
+		public Tweener DOFade(float endValue, float duration)
+		{
+			return DOTween.To(() => this.Alpha, alpha => this.Alpha = alpha, endValue, duration);
+		}
+
+		public void SetActiveIfNot(bool active)
+		{
+			if (base.gameObject.activeSelf != active)
+			{
+				base.gameObject.SetActive(active);
+			}
+		}
+
+		public void SetLocalPositionX(float x)
+		{
+			Vector3 localPosition = base.transform.localPosition;
+			localPosition.x = x;
+			base.transform.localPosition = localPosition;
 		}
 	}
 }

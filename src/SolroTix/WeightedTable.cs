@@ -4,6 +4,15 @@ namespace SolroTix
 {
 	public class WeightedTable<T>
 	{
+		/// <summary>
+		/// The weights start as the elements' priorities.
+		/// </summary>
+		public WeightedTable(WeightedTableElement<T>[] elements)
+		{
+			this.elements = elements;
+			this.priorityArray = System.Array.ConvertAll(elements, element => element.Priority);
+		}
+
 		public void SetPriorityArray(int[] priorityArray)
 		{
 			// Weight i belongs to element i, so the array must not be longer than elements.

@@ -8,5 +8,10 @@ namespace SolroTix
         public bool Ignore;
         public int Priority;
         public T Data;
+
+        public void SetPriority(int priority)
+        {
+            Priority = priority;
+        }
     }
 }

@@ -43,6 +43,15 @@ namespace TalreLia.UI
             _parent = transform.parent.GetComponent<RectTransform>();
         }
 
+        private void Update()
+        {
+            // The bar spans the ratio of the parent's width.
+            if (parent)
+            {
+                bar.sizeDelta = new Vector2(parent.rect.width * ratio, bar.sizeDelta.y);
+            }
+        }
+
         public float GetRatio()
         {
             return ratio;
@@ -52,6 +61,11 @@ namespace TalreLia.UI
         {
             // Uses the same 0..1 range as the inspector slider, so 1.3 becomes 1.
             this.ratio = Mathf.Clamp(ratio, 0.0f, 1.0f);
+        }
+
+        public void SetValue(float ratio)
+        {
+            SetRatio(ratio);
         }
 
         public void SetLabel(string text)

@@ -7,7 +7,9 @@ namespace TalreLia.UI
     [RequireComponent(typeof(RectTransform))]
     public class LongPressButton : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
     {
-        public UnityEvent onLongPress;
+        public UnityEvent onLongPress = new UnityEvent();
+
+        private const float LongPressTime = 0.5f;
 
         private bool isPressed;
         private float pressedTime;
@@ -18,6 +20,12 @@ namespace TalreLia.UI
             {
                 // Time.deltaTime is scaled time, so the count stops while Time.timeScale is 0.
                 pressedTime += Time.deltaTime;
+                // Fires once a press has been held for LongPressTime.
+                if (pressedTime >= LongPressTime)
+                {
+                    isPressed = false;
+                    onLongPress.Invoke();
+                }
             }
         }
 

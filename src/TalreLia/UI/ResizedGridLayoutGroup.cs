@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using TalreLia.Features;
 
 namespace TalreLia.UI
 {
@@ -51,6 +50,13 @@ namespace TalreLia.UI
             base.SetLayoutVertical();
         }
 
-        public void Resize() {}
+        /// <summary>
+        /// Shares the width among constraintCount columns; each cell keeps its aspect.
+        /// </summary>
+        public void Resize()
+        {
+            float width = (transform.rect.width - padding.horizontal - spacing.x * (constraintCount - 1)) / constraintCount;
+            cellSize = new Vector2(width, width * cellSize.y / cellSize.x);
+        }
     }
 }

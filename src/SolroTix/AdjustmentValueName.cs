@@ -1,0 +1,9 @@
+namespace SolroTix
+{
+    /// <summary>
+    /// Names of the adjustment values (IAdjustmentValue.Name); the game defines none.
+    /// </summary>
+    public enum AdjustmentValueName
+    {
+    }
+}
