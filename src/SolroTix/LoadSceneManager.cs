@@ -79,11 +79,12 @@ namespace SolroTix {
             // duration of 1 and a deltaTime of 0.3, the last lerp is at 0.9.
             panel.color = endColor;
 
+            // Cleared before the callback, so a fade that the callback starts keeps its handle.
+            fadeCoroutine = null;
+
             endCallback?.Invoke();
 
             panel.gameObject.SetActive(finishedPanelActive);
-
-            fadeCoroutine = null;
         }
 
         private void FadeIn(float duration, Color fadeColor, Action endCallback = default) {
