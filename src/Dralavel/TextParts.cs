@@ -14,9 +14,9 @@ namespace Dralavel
 
         protected override void Awake()
         {
-            base.Awake();
             text = GetComponent<Text>();
             InitColor = text.color;
+            base.Awake();
         }
 
         protected override void OnActivate()
