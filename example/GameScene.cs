@@ -17,6 +17,7 @@ public static partial class GameScene
     {
         if (scene != "Game")
             throw new ArgumentException("unknown scene " + scene);
+        Analytics();
 
         var prefabs = Obj("Prefabs", null);
         prefabs.SetActive(false);
@@ -53,6 +54,7 @@ public static partial class GameScene
         Host.SetField(managers.GetComponent<UIManager>(), "panels", panels);
         Host.SetField(managers.GetComponent<GamePlayManager>(), "cameraCompo", camera.GetComponent<CameraController>());
         managers.GetComponent<StageUIController>().collectCoinTxt = coinText;
+        AdsAndSound();
 
         var background = Obj("Background", null, typeof(BackgroundReplicaSkin));
 
