@@ -1,6 +1,7 @@
 using RPM;
 using System;
 using System.Linq;
+using TMPro;
 using UnityEngine;
 using UnityEngine.Serialization;
 using UnityEngine.UI;
