@@ -39,25 +39,32 @@ public static partial class GameScene
         Host.SetField(inGame, "skipButton", skipButton.GetComponent<StageSkipButton>());
         Host.SetField(inGame, "skinIcon", skinIcon.transform);
         inGame.currStageTxt = stageText;
-        inGame.tutorialHand = Hidden("TutorialHand", panel, typeof(RectTransform), typeof(Image));
+        inGame.tutorialHand = Hidden("TutorialHand", panel, typeof(RectTransform), typeof(Image), typeof(SolroTix.UGUIImage), typeof(HandImage));
+        Host.SetField(inGame.tutorialHand.GetComponent<HandImage>(), "sprites", Enum.GetNames(typeof(HandImageType)).Select(n => new Sprite { name = "Hand" + n }).ToArray());
         inGame.touchObject = Hidden("TouchObject", panel, typeof(RectTransform), typeof(Image));
         inGame.kidLionHead = Hidden("KidLionHead", panel, typeof(RectTransform), typeof(Image));
 
         var phoneMaterials = Materials<PhoneColor>("Phone");
         var skins = new[] { Skin(prefabs, 0, PhoneColor.Blue, phoneMaterials) };
 
-        var managers = Obj("Managers", null, typeof(GameDataManager), typeof(UIManager), typeof(GamePlayManager), typeof(StageUIController));
+        var managers = Obj("Managers", null, typeof(GameDataManager), typeof(UIManager), typeof(GamePlayManager), typeof(StageUIController), typeof(PlayerController), typeof(PlayerSkinDataPack));
         managers.GetComponent<GameDataManager>().skinDataSet = new GameDataManager.SkinDataSet { skins = skins };
         var panels = new UIManager.PanelList();
         Host.SetField(panels, "game", inGame);
         Host.SetField(managers.GetComponent<UIManager>(), "panels", panels);
         Host.SetField(managers.GetComponent<GamePlayManager>(), "cameraCompo", camera.GetComponent<CameraController>());
         managers.GetComponent<StageUIController>().collectCoinTxt = coinText;
+        Host.SetField(panels, "gameOver", GameOverPanel(canvas, managers.GetComponent<GamePlayManager>()));
+        skipButton.GetComponent<SolroTix.UGUIButton>().AddListener(managers.GetComponent<GamePlayManager>().SkipStage);
 
         var background = Obj("Background", null, typeof(BackgroundReplicaSkin));
 
+        // The generator moves the stage root one stageDistance back; it stands there already, its floors in front of the camera.
         var stage = Obj("Stage", null);
+        stage.transform.position = new Vector3(0f, 0f, -StageDistance);
         var floorParent = Obj("Floors", stage);
+        floorParent.transform.localPosition = new Vector3(0f, 0f, StageDistance + 8f);
+        StagePrefabs(prefabs, stage);
         var floors = Enumerable.Range(0, 3).Select(i =>
         {
             var floor = Obj("Floor" + i, floorParent, typeof(MeshRenderer));
@@ -66,6 +73,7 @@ public static partial class GameScene
             return floor.GetComponent<Renderer>();
         }).ToArray();
         floorParent.transform.GetChild(0).gameObject.AddComponent<Helper>();
+        Ground(stage);
 
         var generator = Obj("StageGenerator", stage, typeof(StageGenerator)).GetComponent<StageGenerator>();
         var pattern = Activator.CreateInstance(typeof(StageGenerator).GetNestedType("StagePattern", System.Reflection.BindingFlags.NonPublic), true);
@@ -98,6 +106,7 @@ public static partial class GameScene
         if (index >= 1 && index <= 4)
             data.Type[index] = (StageData.StageType)index;
         data.StageTableIndex = new[] { 1, 2, 3 };
+        StageContent(data, index);
 
         var pack = ScriptableObject.CreateInstance<StageDataPack>();
         pack.name = "Pack" + index;
@@ -115,11 +124,12 @@ public static partial class GameScene
         var models = new Transform[7];
         for (int slot = 0; slot < 7; slot++)
         {
-            var types = slot == 5 ? new[] { typeof(StageObject) }
+            var types = slot == 5 ? new[] { StageObjectType(pack, group) }
                 : (pack == 4 && slot == 6) || (pack == 6 && (slot == 4 || slot == 6)) ? new[] { typeof(MeshRenderer), typeof(Helper) }
                 : new[] { typeof(MeshRenderer) };
             var model = Obj($"Model{pack}-{group}-{slot}", floor.gameObject, types);
             model.transform.localPosition = new Vector3(group * 4f - 2f, 0.5f, slot);
+            Dress(model, pack, group, slot);
             model.SetActive(false);
             models[slot] = model.transform;
         }

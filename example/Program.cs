@@ -50,8 +50,12 @@ public static class Program
                 Tap(Find(arg));
                 break;
             case "drag":
-                var ends = arg.Split(' ');
-                Drag(Find(ends[0]), Find(ends[1]));
+                // Paths may hold spaces: the split is the first one where both halves name objects.
+                var split = Enumerable.Range(1, Math.Max(arg.Length - 1, 0)).FirstOrDefault(i => arg[i] == ' '
+                    && Host.FindPath(arg.Substring(0, i)) != null && Host.FindPath(arg.Substring(i + 1).Trim()) != null);
+                if (split == 0)
+                    throw new ArgumentException("no objects at " + arg);
+                Drag(Find(arg.Substring(0, split)), Find(arg.Substring(split + 1).Trim()));
                 break;
             case "show":
                 foreach (var root in arg.Length == 0 ? Host.Roots().Where(g => g.activeSelf) : new[] { Find(arg) })
@@ -111,7 +115,15 @@ public static class Program
         var line = new string(' ', depth * 2) + go.name;
         if (text != null)
             line += $" \"{text}\"";
-        if (go.GetComponent<Camera>() != null)
+        var plug = go.GetComponent<Plug>();
+        if (plug != null && plug.ConnectingSocket != null)
+            line += " in " + plug.ConnectingSocket.name;
+        if (go.GetComponent<NoBatteryObject>()?.IsPowerOn == true)
+            line += " powered";
+        var material = go.GetComponent<Renderer>()?.sharedMaterial;
+        if (material != null)
+            line += $" [{material.name}]";
+        if (go.GetComponent<Camera>() != null || plug != null || go.GetComponent<StageObject>() != null || go.GetComponent<HandImage>() != null)
             line += " at " + t.position;
         Console.WriteLine(line);
         foreach (Transform child in t)

@@ -1,7 +1,10 @@
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 /// <summary>
-/// Reaches the stage's mouse and the camera during play.
+/// Reaches the stage's mouse and the camera during play, and runs the stage: while the stage is
+/// played its checks are read every frame; a clear saves the next level and builds its stage, a
+/// failure ends as game over, retry builds the same level again and a skip moves on.
 /// </summary>
 public class GamePlayManager : SolroTix.SingletonMonobehaviour<GamePlayManager>
 {
@@ -13,6 +16,8 @@ public class GamePlayManager : SolroTix.SingletonMonobehaviour<GamePlayManager>
     // Each stage keeps its own mouse among its models; only the shown stage's one is active.
     public Mouse Mouse => FindObjectOfType<Mouse>();
 
+    public GameState State { get; private set; }
+
     public void ClearParticle()
     {
         foreach (var particle in FindObjectsOfType<ParticleSystem>())
@@ -20,5 +25,81 @@ public class GamePlayManager : SolroTix.SingletonMonobehaviour<GamePlayManager>
             particle.Stop();
             particle.Clear();
         }
+    }
+
+    /// <summary>
+    /// Called by StageFacade once the stage's objects have started.
+    /// </summary>
+    public void StartStage()
+    {
+        State = GameState.InGame;
+        StageManager.Current.StageCallType = StageManager.CallType.None;
+        // The stage's mouse goes for each plug put into a socket.
+        var mouse = Mouse;
+        if (mouse == null)
+            return;
+        foreach (var socket in FindObjectsOfType<PlugSocket>())
+            socket.OnPlugIn += mouse.OnPlugIn;
+        foreach (var plug in FindObjectsOfType<Plug>())
+            plug.OnFixCallback = p => p.IsFixed;
+    }
+
+    private void Update()
+    {
+        if (State != GameState.InGame)
+            return;
+        var stage = FindObjectOfType<StageFacade>().Generator.CurrentStage;
+        if (stage.IsGameOver())
+            GameOver();
+        else if (stage.IsClear())
+            StageClear();
+    }
+
+    public void StageClear()
+    {
+        EndStage(GameState.StageClear);
+        GameDataManager.instance.saveData.StageLevel++;
+        GameDataManager.instance.Save();
+        Invoke(nameof(LoadStage), 1f);
+    }
+
+    public void GameOver()
+    {
+        EndStage(GameState.GameOver);
+        UIManager.Instance.Panels.Game().Deactivate();
+        UIManager.Instance.Panels.GameOver().Activate();
+    }
+
+    /// <summary>
+    /// The game over panel's retry: the same level again.
+    /// </summary>
+    public void Retry()
+    {
+        LoadStage();
+    }
+
+    /// <summary>
+    /// The skip button's click: the next level, saved, without clearing this one.
+    /// </summary>
+    public void SkipStage()
+    {
+        if (State != GameState.InGame)
+            return;
+        EndStage(GameState.Ready);
+        GameDataManager.instance.saveData.StageLevel++;
+        GameDataManager.instance.Save();
+        LoadStage();
+    }
+
+    private void EndStage(GameState state)
+    {
+        State = state;
+        FindObjectOfType<StageFacade>().OnGameEnd();
+    }
+
+    // The scene is built again: StageFacade builds the stage of the saved level.
+    private void LoadStage()
+    {
+        SceneManager.LoadScene(SceneManager.GetActiveScene().name);
     }
 }

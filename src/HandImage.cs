@@ -22,13 +22,24 @@ public class HandImage : MonoBehaviour
 	/// <summary>uGUIのイメージ</summary>
 	public UGUIImage Image => this.image;
 
+	/// <summary>TutorialPanel's name for the hand type, by its number.</summary>
+	public int ImageIndex { set => SetType((HandImageType)value); }
+
 	#endregion Property
 
 	#region Function
 
+	private void Awake()
+	{
+		image = GetComponent<UGUIImage>();
+	}
+
 	/// <summary>ハンドタイプの変更</summary>
 	/// <param name="type">ハンドタイプ</param>
-	public void SetType(HandImageType type) { }
+	public void SetType(HandImageType type)
+	{
+		image.Sprite = sprites[(int)type];
+	}
 
 	#endregion Function
 }

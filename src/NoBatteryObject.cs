@@ -73,6 +73,7 @@ public class NoBatteryObject : MonoBehaviour
 
     public virtual void Init()
     {
+        InitRope();
     }
 
     public Material GetMaterial(PhoneColor color)

@@ -27,6 +27,26 @@ public class ObjectMoveController : StageObject
 
     private void Start()
     {
+        // Each child object goes back and forth as long as the stage lasts.
+        foreach (var obj in objects)
+        {
+            if (obj != null)
+                StartCoroutine(Repeat(obj.transform));
+        }
+    }
+
+    /// <summary>
+    /// The stage's start enables the controller, so its Start begins the moves.
+    /// </summary>
+    public override void OnStageStart()
+    {
+        enabled = true;
+    }
+
+    private IEnumerator Repeat(Transform trans)
+    {
+        while (true)
+            yield return Loop(trans);
     }
 
     private IEnumerator Move(Transform trans, Vector3 targetPosition)

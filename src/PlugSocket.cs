@@ -29,7 +29,7 @@ public class PlugSocket : MonoBehaviour
     public virtual void PlugIn(Plug plug)
     {
         //Idポートのプラグは初期接続
-        if (NetworkManager.Instance.Nodes[0].Idle == this)
+        if (NetworkManager.Instance?.Nodes.Count > 0 && NetworkManager.Instance.Nodes[0].Idle == this)
         {
             ConnectingPlug = plug;
             IsConnecting = true;
@@ -86,12 +86,13 @@ public class PlugSocket : MonoBehaviour
             if (plug.NoBatteryObject != null && plug.NoBatteryObject.IsBattery)
             {
                 plug.NoBatteryObject.IsPowerOn = true;
+                plug.NoBatteryObject.OnConnected();
                 OnPlugIn?.Invoke(plug);
                 IsConnecting = true;
                 NetworkManager.Instance?.CheckCompletion();
             }
 
-            else if (transform.parent.parent.GetComponent<AlarmBlock>() is AlarmBlock && plug is Plug)
+            else if (transform.parent?.parent?.GetComponent<AlarmBlock>() is AlarmBlock && plug is Plug)
             {
                 IsConnecting = true;
                 NetworkManager.Instance?.CheckCompletion();
@@ -120,6 +121,8 @@ public class PlugSocket : MonoBehaviour
             }
             else if (plug.NoBatteryObject is VentilationFan)
             {
+                plug.NoBatteryObject.IsPowerOn = true;
+                plug.NoBatteryObject.OnConnected();
                 OnPlugIn?.Invoke(plug);
 
                 IsConnecting = true;
@@ -130,6 +133,8 @@ public class PlugSocket : MonoBehaviour
             }
             else
             {
+                plug.NoBatteryObject.IsPowerOn = true;
+                plug.NoBatteryObject.OnConnected();
                 OnPlugIn?.Invoke(plug);
 
                 IsConnecting = true;
@@ -161,6 +166,13 @@ public class PlugSocket : MonoBehaviour
             }
 
             ConnectingPlug = null;
+
+            // The gadget on the plug's rope is off again.
+            if (plug.NoBatteryObject != null)
+            {
+                plug.NoBatteryObject.IsPowerOn = false;
+                plug.NoBatteryObject.OnDisconnected();
+            }
 
             plug.OnDisconnected?.Invoke();
 

@@ -257,6 +257,9 @@ public class StageData : ScriptableObject
             plug.inPlugPos = objectData[i].PlugPos;
             plug.inPlugRot = objectData[i].PlugRot;
             plug.ropeLength = objectData[i].RopeLength;
+            plug.CanViewFromMouse = objectData[i].CanViewFromMouse;
+            objects[i].SetPlug(plug);
+            objects[i].Init();
             PlugList.Add(plug);
         }
 
@@ -307,7 +310,8 @@ public class StageData : ScriptableObject
         }
 
         //その他のオブジェクト配置
-        if (OtherObjects != null)
+        OtherObjects = new StageObject[otherObjectData.Length];
+        coins = new List<StageObjectCoin>();
         {
             for (var i = 0; i < otherObjectData.Length; i++)
             {
@@ -318,6 +322,9 @@ public class StageData : ScriptableObject
                 // used above.
                 go.transform.localPosition = data.Pos;
                 go.transform.localRotation = Quaternion.Euler(data.Rot);
+                OtherObjects[i] = go.GetComponent<StageObject>();
+                if (OtherObjects[i] is StageObjectCoin coin)
+                    coins.Add(coin);
             }
         }
     }
@@ -344,19 +351,21 @@ public class StageData : ScriptableObject
     //クリアチェック
     public bool IsClear()
     {
-        // Only coin stages count as cleared here; every other stage returns false.
+        // A coin stage is cleared once its coins are picked up, any other stage once every gadget
+        // of it is powered.
         if (IsCoinStage)
         {
-            return true;
+            return coins.TrueForAll(coin => coin.IsGet);
         }
 
-        return false;
+        return objects.Length > 0 && Array.TrueForAll(objects, obj => obj.IsPowerOn);
     }
 
     //ゲームオーバーチェック
     public bool IsGameOver()
     {
-        return false;
+        // The stage's mouse tells StageManager when it has eaten the meat.
+        return StageManager.Current.StageCallType == StageManager.CallType.EatMeat;
     }
 
     //全てのプラグを非表示にするか

@@ -210,6 +210,7 @@ public class StageFacade : MonoBehaviour
         PhoneSkin skin = GameDataManager.instance.saveData.CurrentSkin;
         Generator.UpdateBackgroundSkin(skin.Background);
         Generator.UpdatePhoneSkin(skin);
+        GamePlayManager.Instance.StartStage();
     }
 
     public void OnGameEnd()

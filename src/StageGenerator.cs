@@ -91,7 +91,7 @@ public partial class StageGenerator : MonoBehaviour
         // StageFacade may call this before this object's Awake has chosen the packs.
         ApplyStagePattern();
         var stageLevel = GameDataManager.instance.saveData.StageLevel;
-        CurrentStage = GetStageData(GetDataIndex(stageLevel + 1));
+        CurrentStage = GetStageData(stageLevel + 1);
         if (StageTable == null || GetStageDataIndexByStageTable(stageLevel + 1, StageTable) == 0)
             StageTable = ((int)(Random.Range(1f, (float)packs.Length))).ToString();
 
@@ -106,18 +106,20 @@ public partial class StageGenerator : MonoBehaviour
                 foreach (var renderer in packs[CurrentStage.DataIndex].GetTable(item))
                     renderer.gameObject.SetActive(isActive);
             }
-        else if (!isAd)
+        else
         {
+            // The ad stage keeps the floors of its table hidden.
             currentFloors = packs[CurrentStage.DataIndex].GetTable(int.Parse(StageTable));
             foreach (var renderer in currentFloors)
-                renderer.gameObject.SetActive(true);
+                renderer.gameObject.SetActive(!isAd);
         }
 
         if (currentStageParent == null)
         {
             currentStageParent = new GameObject("StageParent").transform;
-            // Places the parent one stageDistance back for each cleared level.
-            currentStageParent.position = new Vector3(0f, 0f, (stageLevel) * -stageDistance);
+            // Places the parent on the stage root, which stands one stageDistance back once the
+            // camera has moved, so what is placed under it stays on the floors.
+            currentStageParent.position = new Vector3(0f, 0f, -stageDistance);
         }
         GenerateStage();
         UIManager.Instance.Panels.Game().currStageTxt.text = (stageLevel + 1).ToString();
@@ -146,6 +148,8 @@ public partial class StageGenerator : MonoBehaviour
 
     private void GenerateStage()
     {
+        // The stage data's own objects (gadgets, plugs, sockets) first: Init clears the parent.
+        CurrentStage.Init(currentStageParent);
         InitStage(CurrentStage, currentFloors, currentStageParent);
         return;
     }
@@ -246,7 +250,7 @@ public partial class StageGenerator : MonoBehaviour
 
     public StageData GetStageData(int stageIndex)
     {
-        var stageDataIndex = LevelToStageDataIndex(stageIndex);
+        var stageDataIndex = GetDataIndex(stageIndex);
         StageData data = packs[stageDataIndex].GetStageData(stageIndex, 0);
         if (data == null)
         {
@@ -268,8 +272,7 @@ public partial class StageGenerator : MonoBehaviour
     }
 
     /// <summary>
-    /// Returns -1 when the index text is absent, and otherwise its position in the dash-separated
-    /// list. The check matches substrings too, so "1" is found in "12" and then throws.
+    /// Returns -1 when the index is not in the dash-separated list, and otherwise its position.
     /// </summary>
     private int GetStageDataIndexByStageTable(int index, string table)
     {
@@ -283,7 +286,7 @@ public partial class StageGenerator : MonoBehaviour
                 return i;
             }
         }
-        throw new System.Exception("Error");
+        return -1;
     }
 
     public Material GetPhoneMaterial(PhoneColor color)

@@ -12,19 +12,15 @@ public class StageSkipButton : MonoBehaviour
 
 	private UGUIButton button;
 
-	private void Start()
-	{
-		// Init must run before this, since rect is only assigned there.
-		startPosition = rect.anchoredPosition;
-		base.gameObject.SetActive(value: false);
-	}
-
+	// Hidden here rather than in Start, which would hide the button again after a Show.
 	public void Init()
 	{
 		button = GetComponent<UGUIButton>();
 		rect = (RectTransform)base.transform;
 		defaultPosition = rect.anchoredPosition;
 		button.SetState(UGUIButton.State.Hidden);
+		startPosition = rect.anchoredPosition;
+		base.gameObject.SetActive(value: false);
 	}
 
 	public void Show()

@@ -16,9 +16,17 @@ public class UIManager : SolroTix.SingletonMonobehaviour<UIManager>
         [SerializeField]
         private InGamePanel game;
 
+        [SerializeField]
+        private GameStatePanel gameOver;
+
         public InGamePanel Game()
         {
             return game;
+        }
+
+        public GameStatePanel GameOver()
+        {
+            return gameOver;
         }
     }
 }

@@ -1,0 +1,153 @@
+using System;
+using System.Reflection;
+using SolroTix;
+using StandIn;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// What the stages hold beside their models: the stage data's gadgets with their plugs and sockets, a coin,
+/// the mouse with its meat, moving obstacles, the tutorial marks, and the game over panel with its retry.
+/// Places are world places in front of the camera (the floors start at z 3).
+/// </summary>
+public static partial class GameScene
+{
+    private static GameObject coinPrefab;
+    private static GameObject[] gadgetPrefabs, plugPrefabs, socketPrefabs;
+    private static Transform tutorialStart, tutorialEnd;
+
+    private static void StagePrefabs(GameObject prefabs, GameObject stage)
+    {
+        gadgetPrefabs = new[] { Gadget(prefabs, "GadgetA"), Gadget(prefabs, "GadgetB") };
+        plugPrefabs = new[] { Plug(prefabs, "PlugA"), Plug(prefabs, "PlugB") };
+        socketPrefabs = new[] { Obj("SocketA", prefabs, typeof(BoxCollider), typeof(PlugSocket)), Obj("SocketB", prefabs, typeof(BoxCollider), typeof(PlugSocket)) };
+        foreach (var socket in socketPrefabs)
+            socket.tag = "Socket";
+        coinPrefab = Obj("Coin", prefabs, typeof(SphereCollider), typeof(ParticleSystem), typeof(StageObjectCoin));
+        coinPrefab.GetComponent<Collider>().isTrigger = true;
+        Host.SetField(coinPrefab.GetComponent<StageObjectCoin>(), "model", Obj("Model", coinPrefab, typeof(MeshRenderer)));
+        tutorialStart = Obj("TutorialStart", stage).transform;
+        tutorialStart.position = new Vector3(1f, 0.25f, 9f);
+        tutorialEnd = Obj("TutorialEnd", stage).transform;
+        tutorialEnd.position = new Vector3(1f, 0.5f, 14f);
+    }
+
+    private static GameObject Gadget(GameObject prefabs, string name)
+    {
+        var gadget = Obj(name, prefabs, typeof(MeshRenderer), typeof(NoBatteryObject));
+        Host.SetField(gadget.GetComponent<NoBatteryObject>(), "skinMaterials", Materials<PhoneColor>("Gadget"));
+        Host.SetField(gadget.GetComponent<NoBatteryObject>(), "skinRenderers", new[] { gadget.GetComponent<Renderer>() });
+        return gadget;
+    }
+
+    /// <summary>A plug on a rope: its body carries coins off ("MarkTest"), its pin goes into a socket, its anchor is the tip.</summary>
+    private static GameObject Plug(GameObject prefabs, string name)
+    {
+        var plug = Obj(name, prefabs, typeof(MeshRenderer), typeof(BoxCollider), typeof(Rigidbody), typeof(RendererColorChanger), typeof(Plug), typeof(DragAndDrop));
+        plug.tag = "MarkTest";
+        plug.GetComponent<BoxCollider>().size = Vector3.one * 0.5f;
+        plug.GetComponent<Renderer>().sharedMaterial = new Material { name = "Plug" };
+        Host.SetField(plug.GetComponent<RendererColorChanger>(), "rends", new[] { plug.GetComponent<Renderer>() });
+        Host.SetField(plug.GetComponent<RendererColorChanger>(), "colorPropertyName", "");
+        var anchor = Obj("Anchor", plug);
+        anchor.transform.localPosition = new Vector3(0f, 0f, 0.5f);
+        var pin = Obj("Pin", plug, typeof(BoxCollider), typeof(Pin));
+        pin.tag = "Pin";
+        pin.transform.localPosition = new Vector3(0f, 0f, 0.35f);
+        pin.GetComponent<BoxCollider>().size = Vector3.one * 0.2f;
+        var rope = Obj("Rope", plug, typeof(MeshRenderer), typeof(RopeMinikit.Rope), typeof(MyRope));
+        Host.SetField(rope.GetComponent<MyRope>(), "rope", rope.GetComponent<RopeMinikit.Rope>());
+        var component = plug.GetComponent<Plug>();
+        Host.SetField(component, "colorChanger", plug.GetComponent<RendererColorChanger>());
+        component.Anchor = anchor.transform;
+        component.Colliders = new Collider[] { plug.GetComponent<Collider>(), pin.GetComponent<Collider>() };
+        component.Body = plug.GetComponent<Rigidbody>();
+        return plug;
+    }
+
+    /// <summary>Every stage has gadget A with its plug and socket; stages 1 and 3 have a second one, stage 1 a coin, stage 2 the tutorial.</summary>
+    private static void StageContent(StageData data, int index)
+    {
+        bool two = index == 1 || index == 3;
+        Host.SetField(data, "objectData", new[] { Gadget(0, 1f, index == 1), Gadget(1, -1f, false) }[..(two ? 2 : 1)]);
+        Host.SetField(data, "socketData", new[] { Socket(0, 1f), Socket(1, -1f) }[..(two ? 2 : 1)]);
+        Host.SetField(data, "hookUpObjectData", Array.Empty<object>());
+        Host.SetField(data, "plugData", Array.Empty<object>());
+        // Other objects stand in the stage root's space, one stageDistance back.
+        Host.SetField(data, "otherObjectData", index == 1 ? new[] { Data("OtherObjectData", ("Obj", coinPrefab.GetComponent<StageObject>()), ("Pos", new Vector3(1f, 0.25f, 11.5f + StageDistance))) } : Array.Empty<object>());
+        if (index == 2)
+        {
+            data.TutorialType = TutorialType.First;
+            data.TutorialObjects = new[] { tutorialStart };
+            data.TutorialEnd = tutorialEnd;
+        }
+    }
+
+    private static object Gadget(int i, float x, bool seenByMouse) => Data("ObjectData",
+        ("NoBatteryObject", gadgetPrefabs[i].GetComponent<NoBatteryObject>()), ("ObjectPos", new Vector3(x, 0.5f, 17f)),
+        ("Plug", plugPrefabs[i].GetComponent<Plug>()), ("PlugPos", new Vector3(x, 0.25f, 9f)), ("RopeLength", 8f), ("CanViewFromMouse", seenByMouse));
+
+    private static object Socket(int i, float x) => Data("SocketData", ("Socket", socketPrefabs[i]), ("Pos", new Vector3(x, 0.5f, 14f)));
+
+    private static object Data(string type, params (string name, object value)[] fields)
+    {
+        var data = Activator.CreateInstance(typeof(StageData).GetNestedType(type, BindingFlags.NonPublic), true);
+        foreach (var (name, value) in fields)
+            Host.SetField(data, name, value);
+        return data;
+    }
+
+    /// <summary>Stages 2 and 3 hold the mouse, stage 1 the moving obstacles, in the stage object's slot.</summary>
+    private static Type StageObjectType(int pack, int group) =>
+        group == 0 && (pack == 2 || pack == 3) ? typeof(Mouse) : group == 1 && pack == 1 ? typeof(ObjectMoveController) : typeof(StageObject);
+
+    private static void Dress(GameObject model, int pack, int group, int slot)
+    {
+        if (model.GetComponent<Mouse>() is Mouse mouse)
+        {
+            // Faces +x (its up), where the plugs' sockets are; runs into the meat of stage 3.
+            model.transform.localPosition = new Vector3(-2f, 0.5f, 4f);
+            model.transform.localRotation = Quaternion.Euler(0f, 0f, -90f);
+            model.AddComponent<BoxCollider>();
+            Host.SetField(mouse, "anim", model.AddComponent<Animator>());
+            Host.SetField(mouse, "moveSpeed", 2f);
+            Host.SetField(mouse, "fieldOfViewSprite", Obj("FieldOfView", model, typeof(SpriteRenderer)).GetComponent<SpriteRenderer>());
+            var bite = Obj("Bite", model, typeof(BaseEffect));
+            bite.SetActive(false);
+            Host.SetField(mouse, "biteEffect", bite.GetComponent<BaseEffect>());
+        }
+        else if (pack == 3 && group == 0 && slot == 3)
+        {
+            model.name = "Meat";
+            model.tag = "Meat";
+            model.transform.localPosition = new Vector3(0f, 0.5f, 4f);
+            model.AddComponent<BoxCollider>().size = new Vector3(1.2f, 1f, 1f);
+            model.AddComponent<Rigidbody>().useGravity = false;
+            model.AddComponent<Food>();
+        }
+        else if (model.GetComponent<ObjectMoveController>() is ObjectMoveController mover)
+        {
+            model.transform.localPosition = new Vector3(-4f, 0.5f, 12f);
+            Host.SetField(mover, "width", 3f);
+            for (int i = 0; i < 2; i++)
+                Obj("Obstacle" + i, model, typeof(MeshRenderer), typeof(StageObject)).transform.localPosition = new Vector3(0f, 0f, i * 2f);
+        }
+    }
+
+    /// <summary>The ground under the floors, so a dropped plug lands.</summary>
+    private static void Ground(GameObject stage)
+    {
+        var box = Obj("Ground", stage, typeof(BoxCollider)).GetComponent<BoxCollider>();
+        box.center = new Vector3(0f, -0.5f, StageDistance + 18f);
+        box.size = new Vector3(12f, 1f, 30f);
+    }
+
+    private static GameStatePanel GameOverPanel(GameObject canvas, GamePlayManager gamePlay)
+    {
+        var panel = Hidden("GameOverPanel", canvas, typeof(RectTransform), typeof(GameStatePanel));
+        Obj("GameOverText", panel, typeof(RectTransform), typeof(Text)).GetComponent<Text>().text = "GAME OVER";
+        var retry = Obj("RetryButton", panel, typeof(RectTransform), typeof(Image), typeof(Button));
+        retry.GetComponent<Button>().onClick.AddListener(gamePlay.Retry);
+        return panel.GetComponent<GameStatePanel>();
+    }
+}
