@@ -40,7 +40,6 @@ public static partial class GameScene
         Host.SetField(inGame, "skinIcon", skinIcon.transform);
         inGame.currStageTxt = stageText;
         inGame.tutorialHand = Hidden("TutorialHand", panel, typeof(RectTransform), typeof(Image), typeof(SolroTix.UGUIImage), typeof(HandImage));
-        Host.SetField(inGame.tutorialHand.GetComponent<HandImage>(), "sprites", Enum.GetNames(typeof(HandImageType)).Select(n => new Sprite { name = "Hand" + n }).ToArray());
         inGame.touchObject = Hidden("TouchObject", panel, typeof(RectTransform), typeof(Image));
         inGame.kidLionHead = Hidden("KidLionHead", panel, typeof(RectTransform), typeof(Image));
 
@@ -56,6 +55,7 @@ public static partial class GameScene
         managers.GetComponent<StageUIController>().collectCoinTxt = coinText;
         Host.SetField(panels, "gameOver", GameOverPanel(canvas, managers.GetComponent<GamePlayManager>()));
         skipButton.GetComponent<SolroTix.UGUIButton>().AddListener(managers.GetComponent<GamePlayManager>().SkipStage);
+        AdsAndSound();
 
         var background = Obj("Background", null, typeof(BackgroundReplicaSkin));
 

@@ -88,7 +88,7 @@ public class GamePlayManager : SolroTix.SingletonMonobehaviour<GamePlayManager>
         EndStage(GameState.Ready);
         GameDataManager.instance.saveData.StageLevel++;
         GameDataManager.instance.Save();
-        LoadStage();
+        Invoke(nameof(LoadStage), 1f);
     }
 
     private void EndStage(GameState state)
