@@ -125,6 +125,17 @@ public static partial class GameScene
             model.AddComponent<Rigidbody>().useGravity = false;
             model.AddComponent<Food>();
         }
+        else if (pack == 1 && group == 1 && slot == 1)
+        {
+            // Goes to its End mark and back again, eased.
+            model.AddComponent<StageObject>();
+            Obj("End", model).transform.localPosition = new Vector3(0f, 0f, 3f);
+            var movable = model.AddComponent<MovableObject>();
+            Host.SetField(movable, "isLoop", true);
+            Host.SetField(movable, "duration", 2f);
+            Host.SetField(movable, "ease", EaseType.InOutQuad);
+            Host.SetField(movable, "space", Space.World);
+        }
         else if (model.GetComponent<ObjectMoveController>() is ObjectMoveController mover)
         {
             model.transform.localPosition = new Vector3(-4f, 0.5f, 12f);
@@ -140,6 +151,23 @@ public static partial class GameScene
         var box = Obj("Ground", stage, typeof(BoxCollider)).GetComponent<BoxCollider>();
         box.center = new Vector3(0f, -0.5f, StageDistance + 18f);
         box.size = new Vector3(12f, 1f, 30f);
+    }
+
+    /// <summary>The clear point gauge and the saved coin total on the in-game panel; a clear gives 30 points.</summary>
+    private static void ClearPointGauge(GameObject panel, GamePlayManager gamePlay)
+    {
+        Obj("TotalCoinText", panel, typeof(RectTransform), typeof(CurrentCoinText));
+        var gauge = Obj("ClearPointGauge", panel, typeof(RectTransform), typeof(StageClearPointGauge));
+        var container = Obj("Container", gauge, typeof(RectTransform));
+        UGUIImage Image(string name) => Obj(name, container, typeof(RectTransform), typeof(UGUIImage)).GetComponent<UGUIImage>();
+        var component = gauge.GetComponent<StageClearPointGauge>();
+        Host.SetField(component, "gaugeImage", Image("Gauge"));
+        Host.SetField(component, "gaugeImageFull", Image("GaugeFull"));
+        Host.SetField(component, "tipImage", Image("Tip"));
+        Host.SetField(component, "text", Obj("Point", container, typeof(RectTransform), typeof(UGUITextUnity)).GetComponent<UGUITextUnity>());
+        Host.SetField(component, "particle", Obj("Particle", container, typeof(RectTransform), typeof(MomentParticle)).GetComponent<MomentParticle>());
+        Host.SetField(gamePlay, "gauge", component);
+        Host.SetField(gamePlay, "clearPoint", 30);
     }
 
     private static GameStatePanel GameOverPanel(GameObject canvas, GamePlayManager gamePlay)

@@ -44,7 +44,7 @@ public static partial class GameScene
         inGame.kidLionHead = Hidden("KidLionHead", panel, typeof(RectTransform), typeof(Image));
 
         var phoneMaterials = Materials<PhoneColor>("Phone");
-        var skins = new[] { Skin(prefabs, 0, PhoneColor.Blue, phoneMaterials) };
+        var skins = new[] { Skin(prefabs, 0, PhoneColor.Blue, phoneMaterials), Skin(prefabs, 1, PhoneColor.Pink, phoneMaterials) };
 
         var managers = Obj("Managers", null, typeof(GameDataManager), typeof(UIManager), typeof(GamePlayManager), typeof(StageUIController), typeof(PlayerController), typeof(PlayerSkinDataPack));
         managers.GetComponent<GameDataManager>().skinDataSet = new GameDataManager.SkinDataSet { skins = skins };
@@ -54,6 +54,7 @@ public static partial class GameScene
         Host.SetField(managers.GetComponent<GamePlayManager>(), "cameraCompo", camera.GetComponent<CameraController>());
         managers.GetComponent<StageUIController>().collectCoinTxt = coinText;
         Host.SetField(panels, "gameOver", GameOverPanel(canvas, managers.GetComponent<GamePlayManager>()));
+        ClearPointGauge(panel, managers.GetComponent<GamePlayManager>());
         skipButton.GetComponent<SolroTix.UGUIButton>().AddListener(managers.GetComponent<GamePlayManager>().SkipStage);
         AdsAndSound();
 

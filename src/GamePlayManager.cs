@@ -1,10 +1,11 @@
+using System.Collections;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
 /// <summary>
 /// Reaches the stage's mouse and the camera during play, and runs the stage: while the stage is
-/// played its checks are read every frame; a clear saves the next level and builds its stage, a
-/// failure ends as game over, retry builds the same level again and a skip moves on.
+/// played its checks are read every frame; a clear fills the gauge, saves the next level and builds
+/// its stage, a failure ends as game over, retry builds the same level again and a skip moves on.
 /// </summary>
 public class GamePlayManager : SolroTix.SingletonMonobehaviour<GamePlayManager>
 {
@@ -12,6 +13,13 @@ public class GamePlayManager : SolroTix.SingletonMonobehaviour<GamePlayManager>
     private CameraController cameraCompo;
 
     public CameraController CameraCompo => cameraCompo;
+
+    [SerializeField]
+    private StageClearPointGauge gauge;
+
+    // Points the gauge gains for a cleared stage.
+    [SerializeField]
+    private int clearPoint;
 
     // Each stage keeps its own mouse among its models; only the shown stage's one is active.
     public Mouse Mouse => FindObjectOfType<Mouse>();
@@ -58,9 +66,7 @@ public class GamePlayManager : SolroTix.SingletonMonobehaviour<GamePlayManager>
     public void StageClear()
     {
         EndStage(GameState.StageClear);
-        GameDataManager.instance.saveData.StageLevel++;
-        GameDataManager.instance.Save();
-        Invoke(nameof(LoadStage), 1f);
+        StartCoroutine(NextLevel(gauge.AddPoint(clearPoint)));
     }
 
     public void GameOver()
@@ -86,15 +92,22 @@ public class GamePlayManager : SolroTix.SingletonMonobehaviour<GamePlayManager>
         if (State != GameState.InGame)
             return;
         EndStage(GameState.Ready);
-        GameDataManager.instance.saveData.StageLevel++;
-        GameDataManager.instance.Save();
-        Invoke(nameof(LoadStage), 1f);
+        StartCoroutine(NextLevel(new WaitForSeconds(1f)));
     }
 
     private void EndStage(GameState state)
     {
         State = state;
         FindObjectOfType<StageFacade>().OnGameEnd();
+    }
+
+    // The next level is saved at once; its stage is built once the wait is over.
+    private IEnumerator NextLevel(object wait)
+    {
+        GameDataManager.instance.saveData.StageLevel++;
+        GameDataManager.instance.Save();
+        yield return wait;
+        LoadStage();
     }
 
     // The scene is built again: StageFacade builds the stage of the saved level.

@@ -8,8 +8,20 @@ using UnityEngine;
 
 public class MovableObject : MonoBehaviour
 {
+	/// <summary>
+	/// The object goes from where it stands to where its first child stands, in its space.
+	/// </summary>
 	private void Awake()
 	{
+		m_transform = transform;
+		Transform end = m_transform.GetChild(0);
+		startPosition = space == Space.Self ? m_transform.localPosition : m_transform.position;
+		endPosition = space == Space.Self ? m_transform.localPosition + m_transform.localRotation * Vector3.Scale(m_transform.localScale, end.localPosition) : end.position;
+	}
+
+	private void Start()
+	{
+		StartCoroutine(isLoop ? Loop() : Move());
 	}
 
 	/// <summary>
@@ -37,6 +49,11 @@ public class MovableObject : MonoBehaviour
 
 	private void OnTweenUpdate(float t)
 	{
+		Vector3 position = Vector3.LerpUnclamped(startPosition, endPosition, t);
+		if (space == Space.Self)
+			m_transform.localPosition = position;
+		else
+			m_transform.position = position;
 	}
 
 	[SerializeField]

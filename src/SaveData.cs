@@ -9,6 +9,9 @@ public class SaveData
 
     public int Coin;
 
+    // Points of the clear point gauge.
+    public int StageClearPoint;
+
     public SkinInfo CurrentSkinInfo = new SkinInfo();
 
     public int GetStageLevel()

@@ -31,7 +31,12 @@ public class StageClearPointGauge : MonoBehaviour
 
 	public const int max = 100;
 
-	public int CurrentPoint { get; private set; }
+	// Kept in the save, so the gauge shows its points again on the next stage.
+	public int CurrentPoint
+	{
+		get => GameDataManager.instance.saveData.StageClearPoint;
+		private set => GameDataManager.instance.saveData.StageClearPoint = value;
+	}
 
 	public bool IsAvailable { get; private set; }
 
@@ -70,20 +75,21 @@ public class StageClearPointGauge : MonoBehaviour
 	public Coroutine AddPoint(int value)
 	{
 		int currentPoint = CurrentPoint;
-		// Reaching 100 splits the gain into two animations. With 70 plus 50, it animates 70→100,
-		// fires the full event, resets to 0, then animates 0→20.
+		// Reaching 100 splits the gain into two animations. With 70 plus 50, it keeps 20, animates
+		// 70→100, fires the full event, then animates 0→20.
 		if (100 <= currentPoint + value)
 		{
 			int num = 100 - currentPoint;
 			int num2 = currentPoint + value - 100;
+			CurrentPoint = num2;
 			return StartCoroutine(AddPointAnimation(currentPoint, currentPoint + num).Continue(delegate
 			{
 				IsAvailable = true;
 				OnFullPoint();
-				CurrentPoint = 0;
 				return AddPointAnimation(0, num2);
 			}));
 		}
+		CurrentPoint = value + currentPoint;
 		return StartCoroutine(AddPointAnimation(currentPoint, value + currentPoint));
 	}
 
