@@ -115,7 +115,7 @@ namespace UnityEngine
         public void SetPropertyBlock(MaterialPropertyBlock properties, int materialIndex) => properties.CopyTo(block);
     }
     public class MeshRenderer : Renderer { }
-    public class SkinnedMeshRenderer : Renderer { public Mesh sharedMesh; }
+    public class SkinnedMeshRenderer : Renderer { public Mesh sharedMesh; public Transform[] bones; }
     public class SpriteRenderer : Renderer
     {
         public Sprite sprite;
