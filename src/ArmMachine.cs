@@ -11,11 +11,13 @@ public class ArmMachine : NoBatteryObject
 	{
 		this.maxDegree = this.degree;
 		this.minDegree = 1.5f;
+		this.degree = this.minDegree;
 		this.isHit = false;
 	}
 
 	public override void OnConnected()
 	{
+		base.OnConnected();
 		this.anim.SetBool("attack", true);
 		this.currentAnimRate = this.anim.speed;
 		// Plays the animation slower when degree is below max, e.g. degree 3.5 of max 7 gives half
@@ -25,14 +27,24 @@ public class ArmMachine : NoBatteryObject
 
 	public override void OnDisconnected()
 	{
+		base.OnDisconnected();
 		if (this.anim)
 		{
 			this.anim.SetBool("attack", false);
 		}
 	}
 
+	/// <summary>
+	/// The arms stretch along their x to the degree; a stretch's tween sets isAnimating again in each
+	/// of its updates, so it is clear once the tween is done.
+	/// </summary>
 	private void Update()
 	{
+		foreach (Transform arm in this.arms)
+		{
+			arm.localScale = new Vector3(this.degree, arm.localScale.y, arm.localScale.z);
+		}
+		this.isAnimating = false;
 	}
 
 	/// <summary>
@@ -61,9 +73,6 @@ public class ArmMachine : NoBatteryObject
 		{
 			yield return null;
 		}
-		// Cleared after the tween completes, which lets the next Player collision start a new
-		// stretch.
-		this.isHoldMouse = false;
 		if (callback != null)
 		{
 			callback();

@@ -20,6 +20,7 @@ public class AutomaticDoor : NoBatteryObject
 
 	public override void OnConnected()
 	{
+		base.OnConnected();
 		// The closing collider stays off while the doors slide and is turned back on only when the
 		// right door's tween completes.
 		this.closeCollision.enabled = false;
@@ -43,6 +44,7 @@ public class AutomaticDoor : NoBatteryObject
 
 	public override void OnDisconnected()
 	{
+		base.OnDisconnected();
 		float leftStartX = this.left.localPosition.x;
 		float rightStartX = this.right.localPosition.x;
 		AudioManager.PlaySE(SEENUM.Opendoor);

@@ -46,6 +46,15 @@ public class BaseEffect : MonoBehaviour
 		Play();
 	}
 
+	/// <summary>
+	/// Sets the effect up where it was placed and plays it.
+	/// </summary>
+	public void OnSetUp()
+	{
+		Init();
+		Play();
+	}
+
 	public void Stop()
 	{
 		

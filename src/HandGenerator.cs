@@ -119,19 +119,22 @@ public class HandGenerator : PlugSocket
         plug.transform.SetParent(transform);
         plug.transform.localPosition = new Vector3(0, 0.1f, 0);
         plug.transform.localRotation = Quaternion.Euler(0, 0, 0);
-        plug.socket = this;
+        plug.ConnectingSocket = this;
+        ConnectingPlug = plug;
+        IsConnecting = true;
         DOTween.Play(plug.transform);
         AudioManager.Instance.PlaySE(SE.ThunderDischargeGenerator);
         StartCoroutine(EnergyAnimation());
     }
 
     /// <summary>
-    /// Each stage waits 0.3 s, so the next particle sets off before the previous one-second tween
-    /// ends and the flow looks continuous. The gadget is only switched on at the end of its own
-    /// stage.
+    /// The energy sets off once the generator is charged. Each stage waits 0.3 s, so the next particle
+    /// sets off before the previous one-second tween ends and the flow looks continuous. The gadget is
+    /// only switched on at the end of its own stage.
     /// </summary>
     private IEnumerator EnergyAnimation()
     { 
+        yield return new WaitUntil(() => isCharged);
         PoolMonoBehaviour sp = pool.GetObject();
         sp.transform.position = transform.position;
         // The plug is looked up among the children, so this depends on PlugIn having parented it
@@ -147,12 +150,12 @@ public class HandGenerator : PlugSocket
 
         PoolMonoBehaviour sp2 = pool.GetObject();
         // The second particle travels from the rope's minus-charge end back to the generator; it
-        // reads Rope.minusChargeObject every frame, so the object must keep a first child for the
+        // reads rope.minusChargeObject every frame, so the object must keep a first child for the
         // whole tween.
-        sp2.transform.position = Rope.minusChargeObject.transform.GetChild(0).position;
+        sp2.transform.position = rope.minusChargeObject.transform.GetChild(0).position;
         DOTween.To((t) =>
         {
-            sp2.transform.position = Vector3.Lerp(Rope.minusChargeObject.transform.GetChild(0).position, transform.position, t);
+            sp2.transform.position = Vector3.Lerp(rope.minusChargeObject.transform.GetChild(0).position, transform.position, t);
 
         }, 0, 1, 1);
 
@@ -160,7 +163,7 @@ public class HandGenerator : PlugSocket
         GameObject sp2c = Instantiate(sparkParticle, transform.position, Quaternion.identity);
         
         //Laser
-        Laser laser = plug.connectObject.GetComponent<Laser>();
+        Laser laser = plug.NoBatteryObject.GetComponent<Laser>();
         // Laser, lamp and car are each checked separately, so a connect object carrying more than
         // one of them powers each in turn, 0.3 s apart.
         if(laser != null)
@@ -180,7 +183,7 @@ public class HandGenerator : PlugSocket
             Instantiate(sparkParticle, laser.transform.position, Quaternion.identity);
             laser.OnConnected();
         }
-        LightBulb lightBulb = plug.connectObject.GetComponent<LightBulb>();
+        LightBulb lightBulb = plug.NoBatteryObject.GetComponent<LightBulb>();
         if (lightBulb != null)
         {
             PoolMonoBehaviour sp3 = pool.GetObject();
@@ -199,7 +202,7 @@ public class HandGenerator : PlugSocket
 
         // Unlike the laser and the lamp, the car is searched for among the children of the connect
         // object.
-        MiniCar miniCar = plug.connectObject.GetComponentInChildren<MiniCar>();
+        MiniCar miniCar = plug.NoBatteryObject.GetComponentInChildren<MiniCar>();
         if (miniCar != null)
         {
             PoolMonoBehaviour sp3 = pool.GetObject();
@@ -215,5 +218,6 @@ public class HandGenerator : PlugSocket
             Instantiate(sparkParticle, miniCar.transform.position, Quaternion.identity);
             miniCar.OnConnected();
         }
+        plug.NoBatteryObject.IsPowerOn = true;
     }
 }

@@ -41,17 +41,18 @@ public class Laser : NoBatteryObject
     }
 
     /// <summary>
-    /// Re-enabling the object always switches the beam on again, whether or not power was supplied.
+    /// Re-enabling a laser that is on switches its beam on again.
     /// </summary>
     private void OnEnable()
     {
-        OnConnected();
+        if (IsConnecting) OnConnected();
     }
 
     public override void OnConnected()
     {
-        base.OnConnected();
+        // The animation starts before the state is set, so it sees whether the laser was on already.
         StartCoroutine(LightAnimation());
+        base.OnConnected();
     }
 
     public override void OnDisconnected()
@@ -60,6 +61,7 @@ public class Laser : NoBatteryObject
         line.gameObject.SetActive(false);
         if (Plug.controller) Plug.controller.OnDisconnected(this);
         Plug.gameObject.SetActive(true);
+        AudioManager.Instance.StopSE(SE.LaserSlideloop);
         AudioManager.Instance.PlaySE(SE.LaserSlide);
     }
 
@@ -72,8 +74,8 @@ public class Laser : NoBatteryObject
         line.gameObject.SetActive(true);
         AudioManager.Instance.PlaySE(SE.LaserSlideloop, true);
 
-        // When not connecting, the beam grows over 1.5 s: every tween update starts a new trace
-        // coroutine. When connecting, it is drawn in one pass.
+        // When it was off, the beam grows over 1.5 s: every tween update starts a new trace over
+        // that share of the beam. When it was on, it is drawn in one pass.
         if(IsConnecting == false)
         {
             DOTween.To((t) =>
@@ -103,7 +105,8 @@ public class Laser : NoBatteryObject
 
     /// <summary>
     /// Vertex 0 is the nozzle and each hit adds one vertex. A miss adds a final vertex 100 units
-    /// along the last direction.
+    /// along the last direction. Distance is the share of the beam drawn: ranges and that last
+    /// vertex are scaled by it.
     /// </summary>
     private IEnumerator DrawLight(float distance, bool isWaitFrame)
     {
@@ -115,7 +118,7 @@ public class Laser : NoBatteryObject
         count++;
         RaycastHit hit;
         // Beam range is 200 units per segment, and only layers in mask can stop or reflect it.
-        if (Physics.Raycast(nozzle.position, direction, out hit, 200, mask))
+        if (Physics.Raycast(nozzle.position, direction, out hit, 200 * distance, mask))
         {
             Vector3 startPosition = nozzle.position;
             Vector3 endPosition = hit.point;
@@ -153,13 +156,13 @@ public class Laser : NoBatteryObject
             //repeat - collider hit point -> direction
             while (true)
             {
-                // A frame passes before each bounce, so a chain of n reflections takes n frames to
-                // draw.
-                yield return null;
+                // With isWaitFrame a frame passes before each bounce, so a chain of n reflections
+                // takes n frames to draw.
+                if (isWaitFrame) yield return null;
 
                 direction = plus;
 
-                if(Physics.Raycast(endPosition, direction, out hit, 200, mask))
+                if(Physics.Raycast(endPosition, direction, out hit, 200 * distance, mask))
                 {
                     Debug.DrawRay(endPosition, direction, Color.red);
                     endPosition = hit.point;
@@ -188,11 +191,15 @@ public class Laser : NoBatteryObject
                 }
                 else
                 {
-                    endPosition = endPosition + direction * 100f;
+                    endPosition = endPosition + direction * 100f * distance;
                     line.SetPosition(count, endPosition);
                     break;
                 }
             }
+        }
+        else
+        {
+            line.SetPosition(count, nozzle.position + direction * 100f * distance);
         }
     }
 

@@ -47,12 +47,18 @@ public class MagnetBlock : StageObject
         }
     }
 
+    /// <summary>
+    /// The block is free while something the player drags stays on it, and locked otherwise.
+    /// </summary>
     private void LateUpdate()
     {
+        if (isStay != IsMovable)
+            SetMovable(isStay);
+        isStay = false;
     }
 
     /// <summary>
-    /// Sets isStay when touching any object with a DragAndDrop. Nothing shown ever resets it.
+    /// Sets isStay when touching any object with a DragAndDrop; LateUpdate clears it each frame.
     /// </summary>
     private void OnCollisionStay(Collision col)
     {

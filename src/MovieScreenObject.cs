@@ -16,10 +16,18 @@ public class MovieScreenObject : NoBatteryObject
 
     public override void Init()
     {
+        base.Init();
+        light.GetComponent<MeshRenderer>().enabled = false;
     }
 
+    /// <summary>
+    /// The screen eases to targetY along its local y.
+    /// </summary>
     private void Update()
     {
+        Vector3 position = screen.transform.localPosition;
+        position.y = Mathf.Lerp(position.y, targetY, 5f * Time.deltaTime);
+        screen.transform.localPosition = position;
     }
 
     public override void OnConnected()

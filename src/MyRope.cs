@@ -47,6 +47,11 @@ public class MyRope : MonoBehaviour
 
 	public Transform end;
 
+	/// <summary>
+	/// The rope's minus end, where the charge goes back; its first child is the point.
+	/// </summary>
+	public GameObject minusChargeObject;
+
 	[NonSerialized]
 	private bool isInitialized;
 }

@@ -121,4 +121,19 @@ public class NoBatteryObject : MonoBehaviour
     {
         IsConnecting = false;
     }
+
+    /// <summary>
+    /// Its plug is in a socket.
+    /// </summary>
+    public bool IsConnectedPlug()
+    {
+        return Plug != null && Plug.IsFixed;
+    }
+
+    /// <summary>
+    /// Nothing happens by default when something enters a gadget's trigger.
+    /// </summary>
+    protected void OnTriggerEnter(Collider col)
+    {
+    }
 }

@@ -6,4 +6,6 @@ using SolroTix;
 public class PlayerController : SingletonMonobehaviour<PlayerController>
 {
     public PhoneColor CurrentColor => GameDataManager.instance.saveData.CurrentSkinInfo.Item1;
+
+    public Life Life = new Life();
 }

@@ -67,6 +67,11 @@ public class Plug : MonoBehaviour
     public Action OnDisconnected;
     public Func<Plug, bool> OnFixCallback;
 
+    /// <summary>
+    /// What the plug is joined to in place of hanging loose, if anything.
+    /// </summary>
+    public PlugController controller;
+
     private IsRendered isRendererd;
 
     private GameObject pinObj;

@@ -15,6 +15,11 @@ public class PlugSocket : MonoBehaviour
 
     public Action<Plug> OnPlugIn;
 
+    /// <summary>
+    /// The light a lamp on this socket shines from.
+    /// </summary>
+    public GameObject socketLight;
+
     public List<Plug> OverlapPlugList = new List<Plug>();
 
     [SerializeField]

@@ -46,7 +46,14 @@ namespace DG.Tweening
         }
 
         // The scale jumps vibrato times towards random directions (strength at most), back to the start scale at the end.
-        public static Tweener DOShakeScale(this Transform target, float duration, float strength = 1, int vibrato = 10, float randomness = 90, bool fadeOut = true)
+        public static Tweener DOShakeScale(this Transform target, float duration, float strength = 1, int vibrato = 10, float randomness = 90, bool fadeOut = true) =>
+            Shake(target, () => target.localScale, v => target.localScale = v, duration, strength, vibrato, fadeOut);
+
+        // The local position alike.
+        public static Tweener DOShakePosition(this Transform target, float duration, float strength = 1, int vibrato = 10, float randomness = 90, bool snapping = false, bool fadeOut = true) =>
+            Shake(target, () => target.localPosition, v => target.localPosition = v, duration, strength, vibrato, fadeOut);
+
+        static Tweener Shake(Transform target, Func<Vector3> get, Action<Vector3> set, float duration, float strength, int vibrato, bool fadeOut)
         {
             var dirs = new Vector3[Math.Max(vibrato, 1)];
             for (int i = 0; i < dirs.Length; i++)
@@ -57,13 +64,13 @@ namespace DG.Tweening
                 duration = duration > 0 ? duration : 0,
                 target = target,
                 ease = Ease.Linear,
-                setup = rel => start = target.localScale,
+                setup = rel => start = get(),
                 apply = f =>
                 {
                     float k = f * dirs.Length;
                     int i = (int)k;
-                    target.localScale = f <= 0f || f >= 1f ? start
-                        : start + dirs[i] * (strength * MathF.Sin((k - i) * MathF.PI) * (fadeOut ? 1f - f : 1f));
+                    set(f <= 0f || f >= 1f ? start
+                        : start + dirs[i] * (strength * MathF.Sin((k - i) * MathF.PI) * (fadeOut ? 1f - f : 1f)));
                 }
             };
         }

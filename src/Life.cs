@@ -1,0 +1,15 @@
+/// <summary>
+/// The player's lives; losing the last one fails the stage.
+/// </summary>
+[System.Serializable]
+public class Life
+{
+    public int currentLife = 3;
+
+    public void Damage()
+    {
+        currentLife--;
+        if (currentLife == 0 && GamePlayManager.Instance.State == GameState.InGame)
+            GamePlayManager.Instance.GameOver();
+    }
+}

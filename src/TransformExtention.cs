@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public static class TransformExtention
+{
+    /// <summary>
+    /// Where the generator's energy sets off to the gadget it powers: the stage's hand generator.
+    /// </summary>
+    public static Transform GetLeftMugFortuneTransform()
+    {
+        return Object.FindObjectOfType<HandGenerator>().transform;
+    }
+}
