@@ -81,6 +81,7 @@ public static partial class GameScene
             data.TutorialObjects = new[] { tutorialStart };
             data.TutorialEnd = tutorialEnd;
         }
+        Gadgets1Content(data, index);
     }
 
     private static object Gadget(int i, float x, bool seenByMouse) => Data("ObjectData",

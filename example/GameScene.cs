@@ -67,6 +67,7 @@ public static partial class GameScene
         var floorParent = Obj("Floors", stage);
         floorParent.transform.localPosition = new Vector3(0f, 0f, StageDistance + 8f);
         StagePrefabs(prefabs, stage);
+        Gadgets1Prefabs(prefabs, stage);
         var floors = Enumerable.Range(0, 3).Select(i =>
         {
             var floor = Obj("Floor" + i, floorParent, typeof(MeshRenderer));

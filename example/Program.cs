@@ -123,6 +123,7 @@ public static class Program
         var material = go.GetComponent<Renderer>()?.sharedMaterial;
         if (material != null)
             line += $" [{material.name}]";
+        line += GameScene.Gadgets1State(go);
         if (go.GetComponent<Camera>() != null || plug != null || go.GetComponent<StageObject>() != null || go.GetComponent<HandImage>() != null)
             line += " at " + t.position;
         Console.WriteLine(line);

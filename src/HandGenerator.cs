@@ -128,6 +128,15 @@ public class HandGenerator : PlugSocket
     }
 
     /// <summary>
+    /// The plug goes back beside the generator, so it is no longer one of its parts.
+    /// </summary>
+    public override void UnPlug()
+    {
+        ConnectingPlug?.transform.SetParent(transform.parent);
+        base.UnPlug();
+    }
+
+    /// <summary>
     /// The energy sets off once the generator is charged. Each stage waits 0.3 s, so the next particle
     /// sets off before the previous one-second tween ends and the flow looks continuous. The gadget is
     /// only switched on at the end of its own stage.

@@ -8,6 +8,8 @@ public class Life
 
     public void Damage()
     {
+        if (currentLife <= 0)
+            return;
         currentLife--;
         if (currentLife == 0 && GamePlayManager.Instance.State == GameState.InGame)
             GamePlayManager.Instance.GameOver();

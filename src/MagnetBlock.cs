@@ -52,8 +52,7 @@ public class MagnetBlock : StageObject
     /// </summary>
     private void LateUpdate()
     {
-        if (isStay != IsMovable)
-            SetMovable(isStay);
+        SetMovable(isStay);
         isStay = false;
     }
 
