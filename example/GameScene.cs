@@ -83,6 +83,8 @@ public static partial class GameScene
         var ball = Obj("Ball", null, typeof(MeshRenderer), typeof(StageFacade));
         ball.GetComponent<Renderer>().sharedMaterial = new Material { name = "Ball" };
         Host.SetField(ball.GetComponent<StageFacade>(), "ballMats", Materials<StageData.StageType>("Ball"));
+
+        StartServices();
     }
 
     /// <summary>Pack of data index i: its stage data, the floor tables and one set of model groups for the first ten levels.</summary>

@@ -18,6 +18,13 @@ namespace Firebase.Extensions
 {
     public static class TaskExtension
     {
+        public static Task ContinueWithOnMainThread(this Task task, Action<Task> continuation)
+        {
+            try { task.Wait(); } catch (AggregateException) { }
+            continuation(task);
+            return Task.CompletedTask;
+        }
+
         public static Task ContinueWithOnMainThread<T>(this Task<T> task, Action<Task<T>> continuation)
         {
             try { task.Wait(); } catch (AggregateException) { }

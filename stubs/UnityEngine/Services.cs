@@ -105,7 +105,9 @@ namespace UnityEngine
             {
                 var c = base.CreateObjectContract(objectType);
                 if (!objectType.IsValueType && objectType.GetConstructor(Type.EmptyTypes) == null && !typeof(Object).IsAssignableFrom(objectType))
-                    c.DefaultCreator = () => Activator.CreateInstance(objectType, true);
+                    c.DefaultCreator = () => objectType.GetConstructor(BindingFlags.Instance | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+                        ? Activator.CreateInstance(objectType, true)
+                        : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(objectType);
                 return c;
             }
 
@@ -226,6 +228,7 @@ namespace UnityEngine
         public static int targetFrameRate = 60;
         public static SystemLanguage systemLanguage => SystemLanguage.English;
         public static NetworkReachability internetReachability => NetworkReachability.NotReachable;
+        public static NetworkReachability networkReachability => internetReachability;
         public static readonly List<string> OpenedUrls = new List<string>();
         public static void OpenURL(string url) { OpenedUrls.Add(url); Console.WriteLine($"[url] opened {url}"); }
         public static void Quit() { PlayerPrefs.Save(); }

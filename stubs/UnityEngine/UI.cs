@@ -39,6 +39,7 @@ namespace UnityEngine
         public static string deviceUniqueIdentifier => "standin-device";
         public static string deviceModel => "StandIn";
         public static string operatingSystem => Environment.OSVersion.ToString();
+        public static bool supportsVibration => false;
         public static int systemMemorySize => 4096;
     }
 }

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text;
 using UnityEngine;
 using TalreLia.RemoteConfig;
+using UTNotifications;
 using DateTime = System.DateTime;
 using TimeSpan = System.TimeSpan;
 
@@ -147,12 +148,12 @@ namespace TalreLia.Notification
                     ? n.Badge
                     : 1;
 
-                // Id is the offset plus 0 for delayed or 10 for timed, plus the whole hour of the
-                // schedule; a timed 09:30 gives 1000000019. Two notifications in the same type and
-                // hour share an id.
+                // Id is the offset plus 0 for delayed or 10 for timed, plus the whole hours of the
+                // delay or of the time; a timed 09:30 gives 1000000019. Two notifications in the
+                // same type and hour share an id.
                 var id = IdOffset
                          + (n.Type == ReengagementNotification.NotificationType.Delayed ? 0 : 10)
-                         + (int)n.Schedule.TimeOfDay.TotalHours;
+                         + n.IdHours;
 
                 // A positive repeat count passes TimeSpan.MaxValue as the repeat; otherwise the
                 // parsed interval is passed, which is zero when no repeat was given.
@@ -180,7 +181,7 @@ namespace TalreLia.Notification
                 // the scheduled notifications.
                 var id = IdOffset
                          + (n.Type == ReengagementNotification.NotificationType.Delayed ? 0 : 10)
-                         + (int)n.Schedule.TimeOfDay.TotalHours;
+                         + n.IdHours;
 
                 ShowLogFormat("Hide for {0}, id = {1}", n.Schedule, id);
                 HideNotification(id);
@@ -194,6 +195,19 @@ namespace TalreLia.Notification
                 CancelNotification(id);
             }
         }
+
+        private void SendNotification(int id, string title, string body, DateTime schedule, int badge, TimeSpan repeat)
+        {
+            Manager.Instance.ScheduleNotification(id, title, body, schedule, badge, repeat);
+        }
+
+        private void HideNotification(int id) => Manager.Instance.HideNotification(id);
+
+        private void CancelNotification(int id) => Manager.Instance.CancelNotification(id);
+
+        private void ClearAllNotifications() => Manager.Instance.CancelAllNotifications();
+
+        private void SetAppBadge(int badge) => Manager.Instance.SetBadge(badge);
 
         private void ShowLog(string message)
         {
@@ -291,6 +305,10 @@ namespace TalreLia.Notification
                 ? SystemTime.Now().Add(_delay)
                 : SystemTime.Now().Date.Add(_time);
             public TimeSpan RepeatInterval => _repeatInterval;
+            /// <summary>
+            /// Whole hours of the delay or of the time of day, the same on every run.
+            /// </summary>
+            public int IdHours => (int)(Type == NotificationType.Delayed ? _delay : _time).TotalHours;
             public int RepeatCount => _repeatCount;
             public NotificationType Type => _type;
             public bool IsValid => isValid;

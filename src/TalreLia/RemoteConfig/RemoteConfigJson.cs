@@ -8,5 +8,6 @@ namespace TalreLia.RemoteConfig
     {
         public string Json { get; internal set; }
         public string ConfigKey { get; internal set; }
+        internal string name => ConfigKey;
     }
 }

@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Threading.Tasks;
 using Firebase;
 using Firebase.Extensions;
+using Firebase.RemoteConfig;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.Serialization;
@@ -74,9 +76,21 @@ namespace TalreLia.RemoteConfig
         [NonSerialized]
         private FetchStateForABTest fetchStateForABTest;
 
+        /// <summary>
+        /// Configs set here stand in for a key that has no valid remote value.
+        /// </summary>
+        [NonSerialized]
+        private Dictionary<string, RemoteConfigJson> configs = new Dictionary<string, RemoteConfigJson>();
+
+        /// <summary>
+        /// True once fetched values have been activated in this run.
+        /// </summary>
+        public bool ConfigIsUpdatedAfterAppRuns { get; private set; }
+
         public void Init()
         {
             SetDefaults();
+            SendDefaults();
 
 #if UNITY_EDITOR
             SetForDebug();
@@ -102,6 +116,27 @@ namespace TalreLia.RemoteConfig
         {
             var activeScene = SceneManager.GetActiveScene();
             RegisterRemoteConfigValuesInScene(activeScene);
+            foreach (var binding in remoteConfigBindings.Values)
+                binding.RegisterSelfWith(defaults);
+            SendDefaults();
+            UpdateBindings();
+        }
+
+        private void UpdateBindings()
+        {
+            if (remoteConfigBindings == null)
+                return;
+            foreach (var binding in remoteConfigBindings.Values)
+                binding.UpdateValue();
+        }
+
+        /// <summary>
+        /// Values go to Firebase as its defaults; prefabs, assets and json stay here.
+        /// </summary>
+        private void SendDefaults()
+        {
+            FirebaseRemoteConfig.DefaultInstance.SetDefaultsAsync(
+                defaults.Where(pair => pair.Value is IConvertible).ToDictionary(pair => pair.Key, pair => pair.Value));
         }
 
         private void RegisterRemoteConfigValuesInScene(Scene scene)
@@ -291,10 +326,23 @@ namespace TalreLia.RemoteConfig
 
         private void Fetch(TimeSpan cacheExpiration, Action<Error> fetched, TimeSpan timeout)
         {
+            FirebaseRemoteConfig.DefaultInstance.FetchAsync(cacheExpiration).ContinueWithOnMainThread(task =>
+                fetched?.Invoke(task.IsCanceled ? Error.Canceled : task.IsFaulted ? Error.Faulted : Error.None));
         }
 
         public void ActivateFetched(Action<bool> activated = null)
         {
+            FirebaseRemoteConfig.DefaultInstance.ActivateAsync().ContinueWithOnMainThread(task =>
+            {
+                var updated = task.IsCompletedSuccessfully && task.Result;
+                if (updated)
+                {
+                    ConfigIsUpdatedAfterAppRuns = true;
+                    UpdateBindings();
+                }
+
+                activated?.Invoke(updated);
+            });
         }
 
         public void FetchAsyncAndActivateForABTest(bool forced = false)
@@ -317,6 +365,7 @@ namespace TalreLia.RemoteConfig
                             errorOnFetchedForABTest = Error.SensitiveRegion;
                         fetchStateForABTest = result ? FetchStateForABTest.Fetched : FetchStateForABTest.Error;
                         onFetchedForABTest?.Invoke(errorOnFetchedForABTest);
+                        EventManager.instance.GetEvent(EventConstant.ON_FETCHED_FOR_AB_TEST)?.Invoke();
                     });
                 }
             }
@@ -344,47 +393,86 @@ namespace TalreLia.RemoteConfig
 
         public bool GetBool(string key, bool defaultValue)
         {
-            return true;
+            return ContainsKey(key) ? GetValue(key).BooleanValue : defaultValue;
         }
 
         public int GetInt(string key, int defaultValue)
         {
-            return 0;
+            return ContainsKey(key) ? (int)GetValue(key).LongValue : defaultValue;
         }
 
         public long GetLong(string key, long defaultValue)
         {
-            return 0;
+            return ContainsKey(key) ? GetValue(key).LongValue : defaultValue;
         }
 
         public float GetFloat(string key, float defaultValue)
         {
-            return 0;
+            return ContainsKey(key) ? (float)GetValue(key).DoubleValue : defaultValue;
         }
 
         public double GetDouble(string key, double defaultValue)
         {
-            return 0;
+            return ContainsKey(key) ? GetValue(key).DoubleValue : defaultValue;
         }
 
         public string GetString(string key, string defaultValue)
         {
-            return null;
+            return ContainsKey(key) ? GetValue(key).StringValue : defaultValue;
         }
 
+        /// <summary>
+        /// The value of key names one of the prefabs or assets kept as defaults of type T.
+        /// </summary>
         public T GetResource<T>(string key, T defaultValue = null) where T : UnityEngine.Object
         {
-            return defaultValue;
+            return defaults.TryGetValue(typeof(T).FullName + "$" + GetString(key, null), out var value) && value is T resource
+                ? resource
+                : defaultValue;
         }
 
         public T GetJson<T>(string key, T defaultValue = null) where T : RemoteConfigJson
         {
-            return defaultValue;
+            return GetConfig<T>(key) ?? defaultValue;
+        }
+
+        /// <summary>
+        /// The json value of key read as T; a config set for key when the value is missing or no json.
+        /// </summary>
+        public T GetConfig<T>(string key) where T : RemoteConfigJson
+        {
+            var json = GetString(key, null);
+            try
+            {
+                var config = JsonUtility.FromJson<T>(json);
+                if (!string.IsNullOrEmpty(json) && config != null)
+                {
+                    config.Json = json;
+                    config.ConfigKey = key;
+                    return config;
+                }
+            }
+            catch (Exception)
+            {
+            }
+
+            return configs.TryGetValue(key, out var set) ? set as T : null;
+        }
+
+        public void SetConfig(string key, RemoteConfigJson config)
+        {
+            config.ConfigKey = key;
+            configs[key] = config;
         }
 
         public bool ContainsKey(string key)
         {
-            return true;
+            return FirebaseRemoteConfig.DefaultInstance.Keys.Contains(key);
+        }
+
+        private static ConfigValue GetValue(string key)
+        {
+            return FirebaseRemoteConfig.DefaultInstance.GetValue(key);
         }
     }
 }

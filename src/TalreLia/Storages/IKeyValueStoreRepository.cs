@@ -3,8 +3,8 @@ namespace TalreLia.Storages
     public interface IKeyValueStoreRepository
     {
         /// <summary>
-        /// Looks up a store by string key; unknown keys are handled by the implementation.
+        /// Opens the store named key with what it saved before; a new key gives an empty store.
         /// </summary>
-        KeyValueStore Get(string key);
+        KeyValueStore CreateNewInstance(string key);
     }
 }

@@ -2,6 +2,14 @@ using System;
 
 namespace TalreLia.Storages
 {
+    public interface OverwriteChecker<T>
+    {
+        /// <summary>
+        /// Argument order matters: stored value first, incoming value second; true means overwrite.
+        /// </summary>
+        bool NeedOverwrite(T onStorage, T passed);
+    }
+
     public class WithFuncOverwriteChcker<T> : OverwriteChecker<T>
     {
         /// <summary>
@@ -10,7 +18,7 @@ namespace TalreLia.Storages
         internal Func<T, T, bool> func;
         public bool NeedOverwrite(T onStorage, T passed)
         {
-            return default;
+            return func(onStorage, passed);
         }
     }
 

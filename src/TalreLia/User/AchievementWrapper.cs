@@ -47,6 +47,6 @@ namespace TalreLia.User
 			return false;
 		}
 
-		public Achievement NewAchievement;
+		public AchievementSystem.Achievement NewAchievement;
 	}
 }

@@ -44,7 +44,6 @@ namespace TalreLia.User
 		{
 			if (!this.logOmmitTypeForGet.Contains(itemType))
 			{
-				// The omit sets are never assigned here, so Contains throws until they are set.
 				for (int i = 0; i < count; i++)
 				{
 					LogManager.Instance.AddLogWithTag(LogManager.GetLogTag.StaminaRefill, null);
@@ -109,9 +108,9 @@ namespace TalreLia.User
 
 		private static InGameItemLogger instance;
 
-		private HashSet<string> logOmmitTypeForGet;
+		private HashSet<string> logOmmitTypeForGet = new HashSet<string>();
 
-		private HashSet<string> logOmmitTypeForConsume;
+		private HashSet<string> logOmmitTypeForConsume = new HashSet<string>();
 
 		private const string DefaultCoinType = "default";
 	}

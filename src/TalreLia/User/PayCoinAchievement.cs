@@ -34,7 +34,7 @@ namespace TalreLia.User
 					}
 					else
 					{
-						this._targetCoin = UserDataManager.Instance.GetVirtualCoin(false);
+						this._targetCoin = UserDataManager.Instance.GetVirtualCoin("default");
 					}
 				}
 				return this._targetCoin;

@@ -1,5 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using TalreLia.RemoteConfig;
+using TalreLia.Storages;
 using UnityEngine;
 
 namespace TalreLia.User
@@ -29,18 +33,44 @@ namespace TalreLia.User
         [NonSerialized] private UserData data;
         private const string UserDataKey = "UserData";
 
+        /// <summary>
+        /// Stores saved and cleared with the user data (see Bind).
+        /// </summary>
+        [NonSerialized] private List<KeyValueStore> boundStores = new List<KeyValueStore>();
+        [NonSerialized] private DateTime openDate;
+
+        public static UserDataManager Default => Instance;
+
         #region Properties
 
-        public ConversionValueType ConversionValueType => default;
+        public ConversionValueType ConversionValueType =>
+            (ConversionValueType)RemoteConfigManager.Instance.GetInt(ConversionValueTypeKey, (int)conversionValueType);
 
         #endregion
 
         private bool IsFirstLogin()
         {
-            return default;
+            return data.FirstLoginDate == default;
         }
 
-        public void Init() { }
+        public void Init()
+        {
+            LoadData();
+            openDate = SystemTime.Now();
+            if (string.IsNullOrEmpty(data.FirstInstallVersion))
+            {
+                data.FirstInstallVersion = Application.version;
+                SaveData();
+            }
+        }
+
+        /// <summary>
+        /// The store is saved with the user data and cleared with it.
+        /// </summary>
+        public void Bind(KeyValueStore store)
+        {
+            boundStores.Add(store);
+        }
 
         #region Acquire Data
 
@@ -49,74 +79,192 @@ namespace TalreLia.User
         /// wherever they are used.
         /// </summary>
         [Obsolete]
-        public List<string> ExtensionValueKeys => default;
+        public List<string> ExtensionValueKeys => data.Keys;
 
-        public int GetTotalGames() { return default; }
+        public int GetTotalGames() { return data.TotalGames; }
 
-        public int GetTotalClearedGames() { return default; }
+        public int GetTotalClearedGames() { return data.TotalClearedGames; }
 
-        public int GetCurrentGames() { return default; }
+        public int GetCurrentGames() { return currentGames; }
 
-        public int GetTotalLoginDays() { return default; }
+        public int GetTotalLoginDays() { return data.TotalLoginDays; }
 
-        public int GetContinuousLoginDays() { return default; }
+        public int GetContinuousLoginDays() { return data.ContinuousLoginDays; }
 
-        public TimeSpan GetTimeSpanFromInstall() => default;
+        public TimeSpan GetTimeSpanFromInstall() => SystemTime.Now() - data.FirstLoginDate;
 
-        public int IncrementTotalSessions() { return default; }
+        public TimeSpan GetTimeSpanFromOpen() => SystemTime.Now() - openDate;
 
-        public int GetBestScore() { return default; }
+        public int GetGamesFromLastInterstitial() => data.TotalGames - data.GamesAtLastInterstitial;
 
-        public int GetTotalScore() { return default; }
+        public TimeSpan GetTimeSpanFromLastInterstitial() => SystemTime.Now() - data.LastInterstitialDate;
 
-        public int GetTotalContinues() { return default; }
+        public TimeSpan GetTimeSpanFromLastReward() => SystemTime.Now() - data.LastRewardDate;
 
-        public int GetTotalValue(string key) { return default; }
+        public int IncrementTotalSessions()
+        {
+            ++data.TotalSessions;
+            SaveData();
+            return data.TotalSessions;
+        }
 
-        public int GetBestValue(string key) { return default; }
+        public int GetBestScore() { return data.BestScore; }
 
-        public VirtualCoin GetVirtualCoin(string key) => default;
+        public int GetTotalScore() { return data.TotalScore; }
 
-        public void EarnVirtualCoin(VirtualCoin coin, int value) { }
+        public int GetTotalContinues() { return data.TotalContinues; }
 
-        public bool SpendVirtualCoin(VirtualCoin coin, int value) => default;
+        public int GetTotalValue(string key) { return data.GetTotal(key); }
+
+        public int GetBestValue(string key) { return data.GetBest(key); }
+
+        public VirtualCoin GetVirtualCoin(string key)
+        {
+            var coin = data.VirtualCoins.Find(c => c.Key == key);
+            if (coin == null)
+            {
+                coin = new VirtualCoin(key);
+                data.VirtualCoins.Add(coin);
+            }
+
+            return coin;
+        }
+
+        public bool TryGetVirtualCoin(ConversionValueType type, out VirtualCoin coin)
+        {
+            coin = data.VirtualCoins.Find(c => c.Key == type.ToString());
+            return coin != null;
+        }
+
+        public void EarnVirtualCoin(VirtualCoin coin, int value)
+        {
+            coin.EarnVirtualCoin(value);
+            SaveData();
+        }
+
+        public bool SpendVirtualCoin(VirtualCoin coin, int value)
+        {
+            var spent = coin.SpendVirtualCoin(value);
+            SaveData();
+            return spent;
+        }
 
         [Obsolete]
-        public int[] BestExtensionValue => default;
+        public int[] BestExtensionValue => data.Values.Select(v => v.Best).ToArray();
 
         [Obsolete]
-        public int[] TotalExtensionValue => default;
+        public int[] TotalExtensionValue => data.Values.Select(v => v.Total).ToArray();
 
-        public Dictionary<string, ExtensionValue> AllExtensionValues => default;
+        public Dictionary<string, ExtensionValue> AllExtensionValues => data.KeyToValue;
 
         #endregion
 
+        /// <summary>
+        /// Counts a new calendar day as a login day, continuing the run of days when the last login
+        /// was yesterday; returns whether this is the first login of the day.
+        /// </summary>
         public bool Login()
         {
-            return default;
+            var now = SystemTime.Now();
+            if (IsFirstLogin())
+            {
+                data.FirstLoginDate = now;
+            }
+
+            var last = data.LastLoginDate.Date;
+            var isNewDay = last != now.Date;
+            if (isNewDay)
+            {
+                ++data.TotalLoginDays;
+                data.ContinuousLoginDays = last == now.Date.AddDays(-1) ? data.ContinuousLoginDays + 1 : 1;
+            }
+
+            data.LastLoginDate = now;
+            SaveData();
+            return isNewDay;
         }
 
         public int IncrementGamePlayCount(bool isSuccess, int delta = 1)
         {
-            return default;
+            data.TotalGames += delta;
+            if (isSuccess)
+            {
+                data.TotalClearedGames += delta;
+            }
+
+            currentGames += delta;
+            SaveData();
+            return data.TotalGames;
         }
 
-        public void IncrementContinueCount(int delta = 1) { }
+        public void IncrementContinueCount(int delta = 1)
+        {
+            data.TotalContinues += delta;
+            SaveData();
+        }
 
-        public int IncrementInterstitialCount() { return default; }
+        public int IncrementInterstitialCount()
+        {
+            ++data.TotalInterstitials;
+            data.GamesAtLastInterstitial = data.TotalGames;
+            data.LastInterstitialDate = SystemTime.Now();
+            SaveData();
+            return data.TotalInterstitials;
+        }
 
-        public int IncrementRewardCount() { return default; }
+        public int IncrementRewardCount()
+        {
+            ++data.TotalRewards;
+            data.LastRewardDate = SystemTime.Now();
+            SaveData();
+            return data.TotalRewards;
+        }
 
         [Obsolete]
         public bool RegisterScore(int score, int continueCount)
         {
-            return default;
+            var isBest = data.BestScore < score;
+            if (isBest)
+            {
+                data.BestScore = score;
+            }
+
+            data.TotalScore += score;
+            data.TotalContinues += continueCount;
+            SaveData();
+            return isBest;
         }
 
         [Obsolete]
         public bool RegisterParameter(string key, int param, BestIs bestIs = BestIs.Highest)
         {
-            return default;
+            var value = data.HasKey(key) ? data[key] : new ExtensionValue { Best = bestIs == BestIs.Highest ? int.MinValue : int.MaxValue };
+            var isBest = value.RegisterNewParam(param, bestIs);
+            AddValue(key, value);
+            return isBest;
+        }
+
+        /// <summary>
+        /// A stage's play as the stage scores report it: a play counted (cleared or not), and the
+        /// stage's value under its name: Total its plays, Best its best score.
+        /// </summary>
+        internal void AddFail(string stageName) => AddStagePlay(stageName, false, 0);
+
+        internal void AddSuccess(string stageName, long oldBest, long newBest) => AddStagePlay(stageName, true, newBest);
+
+        internal void AddSkip(string stageName) => AddStagePlay(stageName, false, 0);
+
+        private void AddStagePlay(string stageName, bool isSuccess, long best)
+        {
+            var value = data.HasKey(stageName) ? data[stageName] : new ExtensionValue();
+            ++value.Total;
+            if (isSuccess)
+            {
+                value.Best = (int)best;
+            }
+
+            data.AddValue(stageName, value);
+            IncrementGamePlayCount(isSuccess);
         }
 
         public void AddValue(string key, ExtensionValue value)
@@ -127,16 +275,29 @@ namespace TalreLia.User
             SaveData();
         }
 
-        private void LoadData() { }
+        private void LoadData()
+        {
+            var json = DataManager<SaveData>.Value.Get(UserDataKey, "");
+            data = string.IsNullOrEmpty(json) ? new UserData() : JsonUtility.FromJson<UserData>(json);
+        }
 
-        public void SaveData() { }
+        public void SaveData()
+        {
+            DataManager<SaveData>.Value.Set(UserDataKey, JsonUtility.ToJson(data));
+            boundStores.ForEach(store => store.Save());
+        }
 
         /// <summary>
         /// The ContextMenu attribute lets this run from the component's menu in the Unity editor,
         /// so the stored record can be cleared without going through gameplay code.
         /// </summary>
         [ContextMenu("ResetData")]
-        public void ResetData() { }
+        public void ResetData()
+        {
+            data = new UserData();
+            boundStores.ForEach(store => store.Clear());
+            SaveData();
+        }
 
 #region Nested
 
@@ -145,14 +306,26 @@ namespace TalreLia.User
         {
             public DateTime FirstLoginDate
             {
-                get => default;
-                set { }
+                get => ToDate(firstLongDateString);
+                set => firstLongDateString = ToText(value);
             }
 
             public DateTime LastLoginDate
             {
-                get => default;
-                set { }
+                get => ToDate(lastLongDateString);
+                set => lastLongDateString = ToText(value);
+            }
+
+            public DateTime LastInterstitialDate
+            {
+                get => ToDate(lastInterstitialDateString);
+                set => lastInterstitialDateString = ToText(value);
+            }
+
+            public DateTime LastRewardDate
+            {
+                get => ToDate(lastRewardDateString);
+                set => lastRewardDateString = ToText(value);
             }
 
             public int TotalGames;
@@ -170,11 +343,18 @@ namespace TalreLia.User
             [SerializeField] 
             private string lastLongDateString;
 
+            [SerializeField]
+            private string lastInterstitialDateString;
+
+            [SerializeField]
+            private string lastRewardDateString;
+
             public int BestScore;
             public int TotalScore;
             public int TotalContinues;
             public int TotalInterstitials;
             public int TotalRewards;
+            public int GamesAtLastInterstitial;
             public string FirstInstallVersion;
 
             /// <summary>
@@ -183,39 +363,64 @@ namespace TalreLia.User
             /// other.
             /// </summary>
             [SerializeField]
-            private List<string> ExtensionValueKeys;
+            private List<string> ExtensionValueKeys = new List<string>();
 
             [SerializeField]
-            private List<ExtensionValue> ExtensionValues;
+            private List<ExtensionValue> ExtensionValues = new List<ExtensionValue>();
 
-            public List<VirtualCoin> VirtualCoins;
+            public List<VirtualCoin> VirtualCoins = new List<VirtualCoin>();
             /// <summary>
             /// Unity's serializer does not store dictionaries, so this lookup is kept outside the
             /// saved state; the key and value lists beside it are what gets persisted.
             /// </summary>
             private Dictionary<string, ExtensionValue> keyToValue;
 
-            public Dictionary<string, ExtensionValue> KeyToValue => default;
-            public List<string> Keys => default;
-            public List<ExtensionValue> Values => default;
+            public Dictionary<string, ExtensionValue> KeyToValue =>
+                keyToValue ??= ExtensionValueKeys.Zip(ExtensionValues, (k, v) => (k, v)).ToDictionary(p => p.k, p => p.v);
+            public List<string> Keys => ExtensionValueKeys;
+            public List<ExtensionValue> Values => ExtensionValues;
 
-            public ExtensionValue this[string key] => default;
+            public ExtensionValue this[string key] => KeyToValue[key];
 
-            public void AddValue(string key, ExtensionValue value) { }
+            public void AddValue(string key, ExtensionValue value)
+            {
+                var index = ExtensionValueKeys.IndexOf(key);
+                if (index < 0)
+                {
+                    ExtensionValueKeys.Add(key);
+                    ExtensionValues.Add(value);
+                }
+                else
+                {
+                    ExtensionValues[index] = value;
+                }
+
+                KeyToValue[key] = value;
+            }
 
             public bool HasKey(string key)
             {
-                return default;
+                return KeyToValue.ContainsKey(key);
             }
 
             public int GetBest(string key, int defaultValue = 0)
             {
-                return default;
+                return HasKey(key) ? this[key].Best : defaultValue;
             }
 
             public int GetTotal(string key, int defaultValue = 0)
             {
-                return default;
+                return HasKey(key) ? this[key].Total : defaultValue;
+            }
+
+            private static DateTime ToDate(string text)
+            {
+                return string.IsNullOrEmpty(text) ? default : DateTime.ParseExact(text, DateTimeFormat, CultureInfo.InvariantCulture);
+            }
+
+            private static string ToText(DateTime date)
+            {
+                return date.ToString(DateTimeFormat, CultureInfo.InvariantCulture);
             }
         }
 
@@ -227,7 +432,14 @@ namespace TalreLia.User
 
             public bool RegisterNewParam(int value, BestIs bestIs)
             {
-                return default;
+                Total += value;
+                var isBest = bestIs == BestIs.Highest ? Best < value : value < Best;
+                if (isBest)
+                {
+                    Best = value;
+                }
+
+                return isBest;
             }
         }
 
@@ -237,23 +449,47 @@ namespace TalreLia.User
             [SerializeField] private string key;
             [SerializeField] private long accumulation;
             [SerializeField] private long current;
-            public string Key => default;
+            public string Key => key;
             /// <summary>
             /// The setters are internal, so code outside this assembly can read the balances but
             /// cannot assign them directly.
             /// </summary>
-            public long Accumulation { get => default; internal set { } }
-            public long Current { get => default; internal set { } }
+            public long Accumulation { get => accumulation; internal set => accumulation = value; }
+            public long Current { get => current; internal set => current = value; }
             /// <summary>
             /// Listeners subscribed here hold references to their targets until they unsubscribe.
             /// </summary>
             public event Action OnChanged;
 
-            internal void EarnVirtualCoin(int value) { }
+            public VirtualCoin(string key)
+            {
+                this.key = key;
+            }
+
+            public long GetCount() => current;
+
+            /// <summary>
+            /// Spends amount when the coin holds it, with the user data saved.
+            /// </summary>
+            public bool UseAmount(int amount) => Instance.SpendVirtualCoin(this, amount);
+
+            internal void EarnVirtualCoin(int value)
+            {
+                current += value;
+                accumulation += value;
+                OnChanged?.Invoke();
+            }
 
             internal bool SpendVirtualCoin(int value)
             {
-                return default;
+                if (current < value)
+                {
+                    return false;
+                }
+
+                current -= value;
+                OnChanged?.Invoke();
+                return true;
             }
         }
 
@@ -262,7 +498,7 @@ namespace TalreLia.User
 #region DebugManager
 
         [ContextMenu("DebugUserData")]
-        public void DebugUserData() { }
+        public void DebugUserData() { Debug.Log(JsonUtility.ToJson(data, true)); }
 
 #endregion
     }

@@ -14,7 +14,12 @@ namespace TalreLia.User
         None = -1,
         Sessions,
         AdImpressions,
-        Revenue
-        
+        Revenue,
+        SetUserLevel,
+        GetHeartCount,
+        ConsumeHeartCount,
+        GetVirtualCoinCount,
+        ConsumeVirtualCoinCount,
+        GetPlayerSkinId,
     }
 }

@@ -1,3 +1,5 @@
+using System;
+using TalreLia.Storages;
 using UnityEngine;
 
 namespace TalreLia.Vibration
@@ -23,6 +25,12 @@ namespace TalreLia.Vibration
         private const string VibrationKey = "Vibration";
 
         public bool Enable { get; private set; }
+
+        /// <summary>
+        /// The saved switch: the store "Vibration" in the folder "Settings".
+        /// </summary>
+        [NonSerialized]
+        private KeyValueStore data;
 
         [SerializeField]
         private bool enableDefault;
@@ -68,11 +76,17 @@ namespace TalreLia.Vibration
         public void SetEnable(bool enable)
         {
             Enable = enable;
+            TrySave(VibrationKey, enable);
         }
 
         public static bool IsSupported()
         {
-            return false;
+            return SystemInfo.supportsVibration;
+        }
+
+        private void TrySave(string key, object value)
+        {
+            data.Set(key, value).Save();
         }
 
         public void Init()
@@ -80,20 +94,21 @@ namespace TalreLia.Vibration
             // With &= this can only clear the flag, so it stays on only while IsSupported reports
             // false.
             isVibratingOnNonSupportedHapticFeedback &= !IsSupported();
+            data = KeyValueStoreRepositories.CreateJsonFileRepository("Settings").CreateNewInstance(VibrationKey);
 
             // Seeds true only when nothing is stored yet, so a saved choice, including off, is
             // never overwritten by the default.
-            if (enableDefault && !data.HasKey(VibrationKey))
+            if (enableDefault && !data.Has(VibrationKey))
             {
                 TrySave(VibrationKey, true);
             }
             // Loaded after the seeding above so that the first run reads the default.
-            SetEnable(data.Load<bool>(VibrationKey));
+            SetEnable(data.Get<bool>(VibrationKey));
 
             // Only VibrationKey is read, so this separate key is deleted whenever it is found.
-            if (data.HasKey("Plugins.Haptic.Enable"))
+            if (data.Has("Plugins.Haptic.Enable"))
             {
-                data.DeleteKey("Plugins.Haptic.Enable");
+                data.Delete("Plugins.Haptic.Enable");
             }
         }
 
@@ -105,7 +120,14 @@ namespace TalreLia.Vibration
                 return false;
             }
 
-            return false;
+            // Without haptic feedback the device vibrates plainly, when set to.
+            if (!IsSupported() && !isVibratingOnNonSupportedHapticFeedback)
+            {
+                return false;
+            }
+
+            Handheld.Vibrate();
+            return true;
         }
 
         private bool IsSetType(VibrationType type)

@@ -13,6 +13,7 @@ namespace TalreLia.User.AchievementSystem
         /// <summary>
         /// 고유한 이름
         /// </summary>
+        [field: SerializeField]
         public string Key { get; protected set; }
 
         /// <summary>
@@ -26,8 +27,8 @@ namespace TalreLia.User.AchievementSystem
         public bool IsAchieved => isAchieved;
         
         /// <summary>
-        /// Only this flag is serialized; key, group, description and condition are refilled by
-        /// SetConstData after each load.
+        /// Only this flag and the key are serialized; key, group, description and condition are
+        /// refilled by SetConstData after each load.
         /// </summary>
         [SerializeField]
         protected bool isAchieved;

@@ -21,13 +21,19 @@ namespace TalreLia.User.AchievementSystem
                 return result;
 
             var newInstance = new AchievementManager();
+            newInstance.store = repository.CreateNewInstance(key);
             Debug.Log($"Success make new achievement manager : {key}");
             managersDictionary.Add(key, newInstance);
             return newInstance;
         }
 
-        private KeyValueStore store;
-        protected List<Achievement> Achievements;
+        protected static readonly Dictionary<string, AchievementManager> managersDictionary = new Dictionary<string, AchievementManager>();
+        /// <summary>
+        /// One JSON file per manager key, in the folder "Achievement".
+        /// </summary>
+        protected static readonly IKeyValueStoreRepository repository = KeyValueStoreRepositories.CreateJsonFileRepository("Achievement");
+        protected KeyValueStore store;
+        protected List<Achievement> Achievements = new List<Achievement>();
         private const string defaultKvsKey = "__Default";
 
         /// <summary>
@@ -67,10 +73,11 @@ namespace TalreLia.User.AchievementSystem
         public void CheckAllAchievement()
         {
             // Listeners fire during this loop, so an OrderedAchievement later in the list can
-            // unlock and achieve in the same pass.
+            // unlock and achieve in the same pass; each one achieved is saved.
             foreach (var achievement in Achievements)
             { 
-                achievement.TryAchieving();
+                if (achievement.TryAchieving())
+                    SaveAchievement(achievement);
             }
         }
 
@@ -102,6 +109,7 @@ namespace TalreLia.User.AchievementSystem
         protected void SaveAchievement(Achievement achievement)
         {
             store.SetValue(achievement.GroupName, achievement.Key, achievement);
+            store.Save();
         }
 
         protected T GetAchievement<T>(string key, string groupName) where T : Achievement

@@ -1,5 +1,4 @@
 using System;
-using TalreLia.Core;
 using UnityEngine;
 
 namespace TalreLia.User.AchievementSystem
@@ -12,7 +11,7 @@ namespace TalreLia.User.AchievementSystem
     public class OrderedAchievement : Achievement
     {
         /// <summary>
-        /// Only the field is shown here; nothing shown sets it to true, so it starts unlocked.
+        /// Locked while the achievement it is registered after is not achieved.
         /// </summary>
         public bool IsLocked => isLocked;
         [SerializeField]
@@ -26,7 +25,10 @@ namespace TalreLia.User.AchievementSystem
             // An already achieved entry does not subscribe; Unlock runs only when the earlier one
             // fires OnAchieved.
             if (!IsAchieved)
+            {
+                isLocked = !last.IsAchieved;
                 last.OnAchieved += a => this.Unlock();
+            }
         }
 
         /// <inheritdoc/>

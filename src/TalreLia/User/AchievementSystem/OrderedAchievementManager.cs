@@ -16,6 +16,7 @@ namespace TalreLia.User.AchievementSystem
                 return result is OrderedAchievementManager managerResult ? managerResult : null;
 
             var newInstance = new OrderedAchievementManager();
+            newInstance.store = repository.CreateNewInstance(key);
             managersDictionary.Add(key, newInstance);
             return newInstance;
         }

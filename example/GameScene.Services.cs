@@ -1,0 +1,25 @@
+using System;
+using TalreLia.Notification;
+using TalreLia.RemoteConfig;
+using TalreLia.User;
+
+public static partial class GameScene
+{
+    /// <summary>
+    /// The app's start: the login is counted, remote config is fetched (offline its defaults stand)
+    /// and bound to the scene, the app's start is published and the re-engagement notifications are
+    /// scheduled.
+    /// </summary>
+    private static void StartServices()
+    {
+        var user = UserDataManager.Instance;
+        var isFirstLaunch = user.GetTotalLoginDays() == 0;
+        user.Login();
+        var remoteConfig = RemoteConfigManager.Instance;
+        remoteConfig.FetchAsyncAndActivateFetched();
+        remoteConfig.RegisterRemoteConfigValuesInCurrentScene();
+        Events.AppInited.Publish(isFirstLaunch);
+        Events.PostAppActivated.AfterAppPaused.Publish(TimeSpan.Zero);
+        ReengagementNotificationManager.Load();
+    }
+}
