@@ -11,10 +11,10 @@ namespace TalreLia.StageSystem
     public class StageScoreManager
     {
         /// <summary>
-        /// Only read here, never assigned, so this stays null unless something else sets it.
+        /// Made on first use: the normal mode, and the bonus stages' hard mode.
         /// </summary>
-        public static StageScoreManager Default => instance;
-        public static StageScoreManager BonusStage => bonusStageInstance;
+        public static StageScoreManager Default => instance ??= StageScoreManagers.CreateForEasyMode();
+        public static StageScoreManager BonusStage => bonusStageInstance ??= StageScoreManagers.CreateForHardMode();
         public string Name => name;
 
         public bool CoorperateWithUserDataManager { get; set; }
@@ -49,8 +49,9 @@ namespace TalreLia.StageSystem
 
         private static StageScoreManager bonusStageInstance;
 
-        private KeyValueStore metaDataStore;
-        private System.Collections.Generic.Dictionary<string, KeyValueStore> scoreStores;
+        private KeyValueStore metaDataStoreValue;
+        private KeyValueStore metaDataStore => metaDataStoreValue ??= kvsRepository.CreateNewInstance(MetaDataKey);
+        private System.Collections.Generic.Dictionary<string, KeyValueStore> scoreStores = new System.Collections.Generic.Dictionary<string, KeyValueStore>();
         internal System.Func<long, long, bool> isBetterScore;
         internal IKeyValueStoreRepository kvsRepository;
         internal string name;
@@ -58,6 +59,7 @@ namespace TalreLia.StageSystem
         private const string LastPlayStageIDKey = "LastPlayStageID";
         private const string LastClearStageIDKey = "LastClearStageID";
         private const string MaxClearStageIDKey = "MaxClearStageID";
+        private const string MetaDataKey = "Meta";
         private const string SkipStageEventName = "stage_skip";
 
         /// <summary>

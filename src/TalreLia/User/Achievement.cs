@@ -12,6 +12,12 @@ namespace TalreLia.User
         private AchievementType type;
         [SerializeField]
         private Calculator.CompareOperation compare;
+        [SerializeField]
+        private string projectKey;
+        [SerializeField]
+        private bool useProjectIDKey;
+        [SerializeField]
+        private int targetAchievementStage;
         private bool isUsedSpecialDescription;
 
         public enum AchievementType
@@ -31,11 +37,29 @@ namespace TalreLia.User
             // 拡張系
             BestExtensionParam = 101,
             TotalExtensionParam = 102,
+
+            // 日毎・連続系
+            ConsecutiveStaminaRecoveryCountAchievementType,
+            ConsecutiveRewardVideoWatchCountAchievementType,
+            PlayCountOfEachDayAchievementType,
+            AchievedPostCountOfTheDayAchievementType,
+            RewardVideoWatchCountOfTheDayAchievementType,
+            StaminaRecoveryCountOfTheDayAchievementType,
         }
 
         /// <summary>
-        /// Fills projectKey once if empty; key itself is only rebuilt when refresh is true,
-        /// otherwise the cached value is returned.
+        /// The full key, e.g. "BestScore/5".
+        /// </summary>
+        public string Key => GetKey();
+
+        /// <summary>
+        /// An empty key matches every achievement, any other its project key.
+        /// </summary>
+        public bool IsMatchedKey(string key) => string.IsNullOrEmpty(key) || key == projectKey;
+
+        /// <summary>
+        /// Fills projectKey once if empty; key itself is built on first use and rebuilt when
+        /// refresh is true, otherwise the cached value is returned.
         /// </summary>
         public override string GetKey(bool refresh = false)
         {
@@ -53,7 +77,7 @@ namespace TalreLia.User
                 }
             }
 
-            if (refresh)
+            if (refresh || key == null)
             {
                 // e.g. "Normal/BestScore/5" with a project key, or "BestScore/5" without.
                 key = useProjectIDKey ? this.projectKey + "/" + type.ToString() : type.ToString();
@@ -157,7 +181,7 @@ namespace TalreLia.User
                     break;
             }
 
-            return StringTable.Get(key);
+            return LocalizationManager.Instance.Get(key);
         }
 
         /// <summary>
@@ -220,14 +244,14 @@ namespace TalreLia.User
             {
                 case AchievementType.TotalGames:
                     // A target stage of -1 falls back to stage 0; only TotalGames is handled and
-                    // it reads totalScore, cast to int, which can overflow for large totals.
+                    // it reads the stage's play count.
                     if (targetAchievementStage == -1)
                     {
-                        result = (int)StageScoreManager.Default.GetScoreSet(0).totalScore;
+                        result = StageScoreManager.Default.GetScoreSet(0).playCount;
                     }
                     else
                     {
-                        result = (int)StageScoreManager.Default.GetScoreSet(targetAchievementStage).totalScore;
+                        result = StageScoreManager.Default.GetScoreSet(targetAchievementStage).playCount;
                     }
                     break;
                 default:
@@ -237,5 +261,11 @@ namespace TalreLia.User
 
             return result;
         }
+
+        private bool IsAchievedGames(int games) => Calculator.CompareCount(games, value, compare);
+
+        private bool IsAchievedDays(int days) => Calculator.CompareCount(days, value, compare);
+
+        private bool IsAchievedScore(int score) => Calculator.CompareCount(score, value, compare);
     }
 }

@@ -85,7 +85,7 @@ namespace TalreLia.User
 		/// <summary>
 		/// Creates the data holder on first use, so this may run before any save exists.
 		/// </summary>
-		private void UnlockAchievement(List<Achievement> completed)
+		private void UnlockAchievement(IEnumerable<AchievementBase> completed)
 		{
 			if (this.data == null)
 			{
@@ -95,24 +95,22 @@ namespace TalreLia.User
 			{
 				this.data.UnlockedAchievementKeys = new List<string>();
 			}
-			// Deferred query: it is re-evaluated on each use, so it must be enumerated before any
-			// key is added to the list.
-			IEnumerable<Achievement> enumerable = from a in completed
-			where !this.data.UnlockedAchievementKeys.Contains(a.Key)
-			select a;
-			// Keys are recorded only when someone listens; with no subscriber nothing is marked
-			// unlocked, yet data is still saved.
-			if (this.OnAchievementUnlocked != null && enumerable.Count<Achievement>() > 0)
+			// Taken as a list before any key is added, so the keys added do not change it.
+			List<AchievementBase> enumerable = (from a in completed
+			where !this.data.UnlockedAchievementKeys.Contains(a.GetKey(false))
+			select a).ToList();
+			if (this.OnAchievementUnlocked != null && enumerable.OfType<Achievement>().Count<Achievement>() > 0)
 			{
 				AchievementManager.AchievementEventHandler onAchievementUnlocked = this.OnAchievementUnlocked;
 				if (onAchievementUnlocked != null)
 				{
-					onAchievementUnlocked(enumerable.ToList<Achievement>());
+					onAchievementUnlocked(enumerable.OfType<Achievement>().ToList<Achievement>());
 				}
-				foreach (Achievement achievement in enumerable)
-				{
-					this.data.UnlockedAchievementKeys.Add(achievement.Key);
-				}
+			}
+			foreach (AchievementBase achievement in enumerable)
+			{
+				this.data.UnlockedAchievementKeys.Add(achievement.GetKey(false));
+				achievement.Unlock();
 			}
 			this.SaveData();
 		}
@@ -132,10 +130,11 @@ namespace TalreLia.User
 			}
 			else
 			{
-				// Spends the coin first; on success every achievement check runs again with the
-				// new state.
+				// Spends the coin first; on success the item is unlocked and every achievement
+				// check runs again with the new state.
 				if (item.TargetCoin.UseAmount(item.Value))
 				{
+					this.UnlockAchievement(new[] { item });
 					this.CheckLoginAchievements();
 					this.CheckGameAchievements();
 					result = true;
@@ -194,7 +193,9 @@ namespace TalreLia.User
 		private const string AchievementDataKey = "AchievementDataKey";
 
 		[SerializeField]
-		private List<AchievementBase> achievements;
+		private List<AchievementBase> achievements = new List<AchievementBase>();
+
+		public IEnumerable<AchievementBase> Achievements => this.achievements;
 
 		[NonSerialized]
 		private AchievementManager.AchievementData data;

@@ -91,6 +91,10 @@ namespace TalreLia.User
 
         public int GetContinuousLoginDays() { return data.ContinuousLoginDays; }
 
+        public int GetGamesOfTheDay() => data.GamesOfTheDay;
+
+        public int GetRewardsOfTheDay() => data.RewardsOfTheDay;
+
         public TimeSpan GetTimeSpanFromInstall() => SystemTime.Now() - data.FirstLoginDate;
 
         public TimeSpan GetTimeSpanFromOpen() => SystemTime.Now() - openDate;
@@ -177,6 +181,8 @@ namespace TalreLia.User
             {
                 ++data.TotalLoginDays;
                 data.ContinuousLoginDays = last == now.Date.AddDays(-1) ? data.ContinuousLoginDays + 1 : 1;
+                data.GamesOfTheDay = 0;
+                data.RewardsOfTheDay = 0;
             }
 
             data.LastLoginDate = now;
@@ -193,6 +199,7 @@ namespace TalreLia.User
             }
 
             currentGames += delta;
+            data.GamesOfTheDay += delta;
             SaveData();
             return data.TotalGames;
         }
@@ -215,6 +222,7 @@ namespace TalreLia.User
         public int IncrementRewardCount()
         {
             ++data.TotalRewards;
+            ++data.RewardsOfTheDay;
             data.LastRewardDate = SystemTime.Now();
             SaveData();
             return data.TotalRewards;
@@ -355,6 +363,8 @@ namespace TalreLia.User
             public int TotalInterstitials;
             public int TotalRewards;
             public int GamesAtLastInterstitial;
+            public int GamesOfTheDay;
+            public int RewardsOfTheDay;
             public string FirstInstallVersion;
 
             /// <summary>
