@@ -1,4 +1,5 @@
 using System.Collections;
+using TalreLia.StageSystem;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -26,6 +27,9 @@ public class GamePlayManager : SolroTix.SingletonMonobehaviour<GamePlayManager>
 
     public GameState State { get; private set; }
 
+    // The played stage's number, as shown: its scores and counts are kept under it.
+    private int StageId => GameDataManager.instance.saveData.StageLevel + 1;
+
     public void ClearParticle()
     {
         foreach (var particle in FindObjectsOfType<ParticleSystem>())
@@ -42,6 +46,7 @@ public class GamePlayManager : SolroTix.SingletonMonobehaviour<GamePlayManager>
     {
         State = GameState.InGame;
         StageManager.Current.StageCallType = StageManager.CallType.None;
+        StageScoreManager.Default.StartStage(StageId);
         // The stage's mouse goes for each plug put into a socket.
         var mouse = Mouse;
         if (mouse == null)
@@ -66,12 +71,14 @@ public class GamePlayManager : SolroTix.SingletonMonobehaviour<GamePlayManager>
     public void StageClear()
     {
         EndStage(GameState.StageClear);
+        StageScoreManager.Default.Success(StageId, clearPoint, 0);
         StartCoroutine(NextLevel(gauge.AddPoint(clearPoint)));
     }
 
     public void GameOver()
     {
         EndStage(GameState.GameOver);
+        StageScoreManager.Default.Fail(StageId);
         UIManager.Instance.Panels.Game().Deactivate();
         UIManager.Instance.Panels.GameOver().Activate();
     }
@@ -92,6 +99,7 @@ public class GamePlayManager : SolroTix.SingletonMonobehaviour<GamePlayManager>
         if (State != GameState.InGame)
             return;
         EndStage(GameState.Ready);
+        StageScoreManager.Default.SkipStage(StageId);
         StartCoroutine(NextLevel(new WaitForSeconds(1f)));
     }
 

@@ -253,26 +253,27 @@ public class FrameworkServicesTests : SceneTest, IDisposable
     }
 
     [Fact]
-    public void StageScoresCountPlaysClearsSkipsAndBestAndAreSaved()
+    public void TheStageFlowKeepsEachStagesScoresAndTheUsersCounts()
     {
-        Start(0.1f);
-        var scores = StageScoreManager.Default;
-        scores.StartStage(1);
-        scores.Fail(1);
-        scores.StartStage(1);
-        Assert.True(scores.Success(1, 50, 1));
-        scores.StartStage(1);
-        Assert.True(scores.Success(1, 40, 0));
-        scores.SkipStage(2);
+        Start(3f);
+        GamePlayManager.Instance.GameOver();
+        GamePlayManager.Instance.Retry();
+        Host.RunSeconds(3f);
+        GamePlayManager.Instance.StageClear();
+        Host.RunSeconds(6f);
+        GamePlayManager.Instance.SkipStage();
 
-        Assert.Equal("S1_Play", FirebaseAnalytics.LoggedEvents.Last(e => e.Name.EndsWith("_Play")).Name);
-        Assert.Equal((1, 1, 1), (scores.LastPlayStageID, scores.LastClearStageID, scores.MaxClearStageID));
-        Assert.Equal(4, UserDataManager.Instance.GetTotalGames());
-        Assert.Equal((50, 3), (UserDataManager.Instance.GetBestValue("S1"), UserDataManager.Instance.GetTotalValue("S1")));
+        Assert.Equal("S2_Skip", FirebaseAnalytics.LoggedEvents.Last().Name);
+        var scores = StageScoreManager.Default;
+        Assert.Equal((2, 1, 1), (scores.LastPlayStageID, scores.LastClearStageID, scores.MaxClearStageID));
+        var user = UserDataManager.Instance;
+        Assert.Equal((3, 1), (user.GetTotalGames(), user.GetTotalClearedGames()));
+        Assert.Equal((30, 2), (user.GetBestValue("S1"), user.GetTotalValue("S1")));
+        Assert.Contains("\"TotalGames\":3", PlayerPrefs.GetString("UserData"));
 
         typeof(StageScoreManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         var set = StageScoreManager.Default.GetScoreSet(1);
-        Assert.Equal((3, 2, 50L, 90L, 1), (set.playCount, set.clearCount, set.bestScore, set.totalScore, set.totalContinueCount));
+        Assert.Equal((2, 1, 30L, 30L), (set.playCount, set.clearCount, set.bestScore, set.totalScore));
         Assert.Equal(1, StageScoreManager.Default.GetScoreSet(2).playCount);
         Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "Normal", "1.json")));
     }
