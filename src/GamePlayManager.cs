@@ -66,6 +66,7 @@ public class GamePlayManager : SolroTix.SingletonMonobehaviour<GamePlayManager>
     public void StageClear()
     {
         EndStage(GameState.StageClear);
+        TalreLia.Analytics.AdjustEventManager.Instance.CheckStageClearEvent(GameDataManager.instance.saveData.StageLevel + 1);
         StartCoroutine(NextLevel(gauge.AddPoint(clearPoint)));
     }
 
@@ -81,6 +82,7 @@ public class GamePlayManager : SolroTix.SingletonMonobehaviour<GamePlayManager>
     /// </summary>
     public void Retry()
     {
+        MyAnalyticsManager.Instance.SendPlayAgainEvent();
         LoadStage();
     }
 
@@ -91,6 +93,7 @@ public class GamePlayManager : SolroTix.SingletonMonobehaviour<GamePlayManager>
     {
         if (State != GameState.InGame)
             return;
+        MyAnalyticsManager.Instance.SendSkipStageEvent();
         EndStage(GameState.Ready);
         StartCoroutine(NextLevel(new WaitForSeconds(1f)));
     }

@@ -17,6 +17,8 @@ public class GoldNinjaManager : SingletonMonobehaviour<GoldNinjaManager>
     protected override void Awake()
     {
         base.Awake();
+        if (Instance != this)
+            return;
         MaxSdk.InitializeSdk();
         AdManager = new MyAdManager(interstitialUnitId, rewardedUnitId);
     }
