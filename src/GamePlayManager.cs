@@ -71,6 +71,7 @@ public class GamePlayManager : SolroTix.SingletonMonobehaviour<GamePlayManager>
     public void StageClear()
     {
         EndStage(GameState.StageClear);
+        TalreLia.Analytics.AdjustEventManager.Instance.CheckStageClearEvent(GameDataManager.instance.saveData.StageLevel + 1);
         StageScoreManager.Default.Success(StageId, clearPoint, 0);
         StartCoroutine(NextLevel(gauge.AddPoint(clearPoint)));
     }
@@ -88,6 +89,7 @@ public class GamePlayManager : SolroTix.SingletonMonobehaviour<GamePlayManager>
     /// </summary>
     public void Retry()
     {
+        MyAnalyticsManager.Instance.SendPlayAgainEvent();
         LoadStage();
     }
 
@@ -98,6 +100,7 @@ public class GamePlayManager : SolroTix.SingletonMonobehaviour<GamePlayManager>
     {
         if (State != GameState.InGame)
             return;
+        MyAnalyticsManager.Instance.SendSkipStageEvent();
         EndStage(GameState.Ready);
         StageScoreManager.Default.SkipStage(StageId);
         StartCoroutine(NextLevel(new WaitForSeconds(1f)));
