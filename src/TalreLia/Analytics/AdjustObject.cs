@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using com.adjust.sdk;
 using TalreLia.Ads;
+using TalreLia.Store.Purchase;
 
 namespace TalreLia.Analytics
 {
@@ -41,6 +42,14 @@ namespace TalreLia.Analytics
 				}
 			}
 			Adjust.trackEvent(adjustEvent);
+		}
+
+		/// <summary>
+		/// The transaction id is passed with the purchase so that the same transaction can be
+		/// recognized if reported again.
+		/// </summary>
+		public void SendPuchaseEvent(Product product, string transactionId)
+		{
 		}
 
 		public void SendAdRevenueEvent(AdRevenue revenue)

@@ -26,6 +26,9 @@ namespace TalreLia.Analytics
             var named = new Dictionary<string, object>();
             for (var i = 0; i < eventKey.ParameterCount; i++)
                 named[eventKey.ParameterNames[i]] = parameters[i];
+            if (eventKey is UserDataEventKey userData)
+                foreach (var parameter in userData.CustomParameters.Values)
+                    named[parameter.Key] = parameter.Value;
             return named;
         }
     }

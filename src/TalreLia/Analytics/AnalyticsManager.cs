@@ -4,6 +4,7 @@ using System.Globalization;
 using System.Linq;
 using TalreLia.Ads;
 using TalreLia.Analytics.Adapters;
+using TalreLia.Store.Purchase;
 using UnityEngine;
 
 namespace TalreLia.Analytics
@@ -94,6 +95,21 @@ namespace TalreLia.Analytics
             }
 
             return result;
+        }
+
+        public void SendPurchaseEvent(Product product)
+        {
+            var parameters = new UserDataCustomParameters()
+                .Add("content_id", product.Key)
+                .Add("content_type", "product")
+                .Add("transaction_type", product.IsSubscription ? "subscription" : "purchase");
+
+            // Subscriptions carry an extra "initial" action; one-off purchases omit the parameter.
+            if (product.IsSubscription) parameters.Add("subscribe_action", "initial");
+
+            // Price and currency code are passed positionally after the key, so adapters must read
+            // them in this order.
+            SendEvent(new UserDataEventKey(UserDataEventIds.Purchase, parameters), product.Price, product.CurrencyCode);
         }
 
         public void SendAdRevenueEvent(AdRevenue revenue)

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Facebook.Unity;
 using Firebase.Analytics;
 using TalreLia.Ads;
+using TalreLia.Store.Purchase;
 using TalreLia.User;
 using UnityEngine;
 using Firebase;
@@ -74,6 +75,11 @@ namespace TalreLia.Analytics
                 SetUnityAnalyticsUserId(userId);
                 SetFirebaseAnalyticsUserId(userId);
             }
+        }
+
+        public void SendPurchaseEvent(Product product)
+        {
+            AnalyticsManager.Instance.SendPurchaseEvent(product);
         }
 
         public void SendAdRevenueEvent(AdRevenue revenue)

@@ -21,6 +21,14 @@ namespace TalreLia.Store.Purchase {
         /// </summary>
         public string StoreSpecificId { get; protected set; }
 
+        public string Key => UnityProductId;
+
+        public bool IsSubscription => Type == ProductType.Subscription;
+
+        public decimal Price => GetMetadata().localizedPrice;
+
+        public string CurrencyCode => GetMetadata().isoCurrencyCode;
+
         public abstract ProductDefinition GetDefinition();
 
         public abstract ProductMetadata GetMetadata();
