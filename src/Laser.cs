@@ -81,7 +81,7 @@ public class Laser : NoBatteryObject
             DOTween.To((t) =>
             {
                 StartCoroutine(DrawLight(t, false));
-            }, 0, 1, 1.5f);
+            }, 0, 1, 1.5f).SetLink(gameObject);
         }
         else
         {
