@@ -60,7 +60,7 @@ public class VentilationFan : NoBatteryObject
         DOTween.To((t) =>
         {
             transform.position = startPosition + new Vector3(0, t, 0);
-        }, 0, 3, 3).SetEase(Ease.InQuint)
+        }, 0, 3, 3).SetEase(Ease.InQuint).SetLink(gameObject)
             .OnComplete(() => propeller.gameObject.SetActive(false));
 
 
@@ -72,7 +72,7 @@ public class VentilationFan : NoBatteryObject
             {
                 node.ConnectNode?.transform.SetX(t);
 
-            }, 0, 3, 3).SetEase(Ease.InQuint)
+            }, 0, 3, 3).SetEase(Ease.InQuint).SetLink(gameObject)
                 .OnComplete(() =>
                 {
                     //最後のパーティクルが再生しきったらオブジェクトを消す
