@@ -56,8 +56,9 @@ public static partial class GameScene
         managers.GetComponent<StageUIController>().collectCoinTxt = coinText;
         Host.SetField(panels, "gameOver", GameOverPanel(canvas, managers.GetComponent<GamePlayManager>()));
         ClearPointGauge(panel, managers.GetComponent<GamePlayManager>());
-        skipButton.GetComponent<SolroTix.UGUIButton>().AddListener(managers.GetComponent<GamePlayManager>().SkipStage);
+        skipButton.GetComponent<SolroTix.UGUIButton>().AddListener(managers.GetComponent<GamePlayManager>().SkipStageAfterAd);
         AdsAndSound();
+        AdsAndConsent(skipButton);
 
         var background = Obj("Background", null, typeof(BackgroundReplicaSkin));
 

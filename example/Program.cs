@@ -14,6 +14,9 @@ public static class Program
     {
         Debug.Sink = (type, message) => Console.WriteLine(type == LogType.Log ? $"[log] {message}" : $"[{type.ToString().ToLowerInvariant()}] {message}");
         Host.SceneBuilder = GameScene.Build;
+        // The device's clock runs on with the frames played: the start's time plus the seconds played.
+        var started = DateTime.Now;
+        TalreLia.SystemTime.Now = () => started.AddSeconds(Time.realtimeSinceStartup);
         Host.LoadScene("Game");
         string line;
         while ((line = Console.ReadLine()) != null)

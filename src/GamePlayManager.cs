@@ -1,4 +1,5 @@
 using System.Collections;
+using TalreLia.Ads;
 using TalreLia.StageSystem;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -80,6 +81,7 @@ public class GamePlayManager : SolroTix.SingletonMonobehaviour<GamePlayManager>
     {
         EndStage(GameState.GameOver);
         StageScoreManager.Default.Fail(StageId);
+        AdManager.Instance.ShowInterstitialIfSatisfied();
         UIManager.Instance.Panels.Game().Deactivate();
         UIManager.Instance.Panels.GameOver().Activate();
     }
@@ -94,7 +96,16 @@ public class GamePlayManager : SolroTix.SingletonMonobehaviour<GamePlayManager>
     }
 
     /// <summary>
-    /// The skip button's click: the next level, saved, without clearing this one.
+    /// The skip button's click: a rewarded ad (an interstitial when only that one has loaded), and the
+    /// skip once it has given its reward.
+    /// </summary>
+    public void SkipStageAfterAd()
+    {
+        GoldNinjaManager.Instance.AdManager.ShowRewardedAdOrInterstitial(SkipStage, null, null);
+    }
+
+    /// <summary>
+    /// The next level, saved, without clearing this one.
     /// </summary>
     public void SkipStage()
     {
@@ -112,9 +123,11 @@ public class GamePlayManager : SolroTix.SingletonMonobehaviour<GamePlayManager>
         FindObjectOfType<StageFacade>().OnGameEnd();
     }
 
-    // The next level is saved at once; its stage is built once the wait is over.
+    // The next level is saved at once, after the interstitial when its rule holds; its stage is built
+    // once the wait is over.
     private IEnumerator NextLevel(object wait)
     {
+        AdManager.Instance.ShowInterstitialIfSatisfied();
         GameDataManager.instance.saveData.StageLevel++;
         GameDataManager.instance.Save();
         yield return wait;

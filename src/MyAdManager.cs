@@ -1,8 +1,10 @@
 using System;
+using TalreLia.User;
 
 /// <summary>
 /// The game's interstitial and rewarded ads over the ad network (AppLovin MAX). Each unit asks for
-/// its next ad as soon as the last one closes.
+/// its next ad as soon as the last one closes; a shown interstitial and a given reward are counted in
+/// the user's data.
 /// </summary>
 public class MyAdManager
 {
@@ -43,6 +45,10 @@ public class MyAdManager
                 MaxSdkCallbacks.Rewarded.OnAdHiddenEvent -= hidden;
                 MaxSdkCallbacks.Interstitial.OnAdHiddenEvent -= hidden;
                 Load();
+                if (rewarded && rewardGiven)
+                    UserDataManager.Instance.IncrementRewardCount();
+                else if (!rewarded)
+                    UserDataManager.Instance.IncrementInterstitialCount();
                 if (rewardGiven || !rewarded)
                     onReward?.Invoke();
                 onClosed?.Invoke();

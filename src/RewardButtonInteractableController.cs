@@ -25,6 +25,8 @@ public class RewardButtonInteractableController : MonoBehaviour
 		// Checks once per frame until either ad type has loaded.
 		while (!(adManager.InterstitialAd.isLoaded || adManager.RewardedAd.isLoaded))
 		{
+			// Kept off while waiting, also against the button's own show that turns it on.
+			rewardButton.interactable = false;
 			yield return null;
 		}
 		rewardButton.interactable = true;

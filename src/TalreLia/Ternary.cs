@@ -15,6 +15,12 @@ namespace TalreLia
         /// Represents a state before a value of type Ternary is defined.
         /// </summary>
         Undefined = 0,
+
+        /// <summary>
+        /// Undefined, under the names the consent checkers use.
+        /// </summary>
+        Unknown = Undefined,
+        NotSet = Undefined,
         
         /// <summary>
         /// Represents true.

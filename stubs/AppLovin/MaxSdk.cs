@@ -1,5 +1,7 @@
 // Stand-in for the AppLovin MAX Unity SDK: an ad asked for is loaded a second of frames later; shown,
-// it is printed and runs its displayed, reward (rewarded ads) and hidden callbacks. No network. Not AppLovin's code.
+// it is printed and runs its displayed, reward (rewarded ads) and hidden callbacks. Its start is reported at the end
+// of the frame, with the consent geography of the device's region; the consent flags it is told are kept and
+// printed. No network. Not AppLovin's code.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -13,12 +15,37 @@ public static class MaxSdk
 
     public static bool IsInitialized { get; private set; }
 
+    public enum ConsentFlowUserGeography { Unknown, Gdpr, Other }
+
+    public class SdkConfiguration
+    {
+        public ConsentFlowUserGeography ConsentFlowUserGeography { get; internal set; }
+    }
+
+    public static bool? HasUserConsent { get; private set; }
+
+    public static bool? IsAgeRestrictedUser { get; private set; }
+
     /// <summary>Starts with no ad loaded.</summary>
     public static void InitializeSdk()
     {
         IsInitialized = true;
         readyAtFrame.Clear();
         Console.WriteLine("[ads] MAX initialized");
+        var config = new SdkConfiguration { ConsentFlowUserGeography = StandIn.Device.IsInGdprRegion ? ConsentFlowUserGeography.Gdpr : ConsentFlowUserGeography.Other };
+        StandIn.Engine.RunWhen(() => true, () => MaxSdkCallbacks.Initialized(config));
+    }
+
+    public static void SetHasUserConsent(bool hasUserConsent)
+    {
+        HasUserConsent = hasUserConsent;
+        Console.WriteLine($"[ads] MAX user consent {hasUserConsent}");
+    }
+
+    public static void SetIsAgeRestrictedUser(bool isAgeRestrictedUser)
+    {
+        IsAgeRestrictedUser = isAgeRestrictedUser;
+        Console.WriteLine($"[ads] MAX age restricted {isAgeRestrictedUser}");
     }
 
     public static void LoadInterstitial(string adUnitId) => Load(adUnitId);
@@ -65,6 +92,10 @@ public static class MaxSdk
 
 public static class MaxSdkCallbacks
 {
+    public static event Action<MaxSdk.SdkConfiguration> OnSdkInitializedEvent;
+
+    internal static void Initialized(MaxSdk.SdkConfiguration config) => OnSdkInitializedEvent?.Invoke(config);
+
     public static class Interstitial
     {
         public static event Action<string> OnAdHiddenEvent;

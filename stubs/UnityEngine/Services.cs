@@ -233,7 +233,12 @@ namespace UnityEngine
         public static void OpenURL(string url) { OpenedUrls.Add(url); Console.WriteLine($"[url] opened {url}"); }
         public static void Quit() { PlayerPrefs.Save(); }
         public delegate void AdvertisingIdentifierCallback(string advertisingId, bool trackingEnabled, string errorMsg);
-        public static bool RequestAdvertisingIdentifierAsync(AdvertisingIdentifierCallback callback) => false;
+        /// <summary>The device's advertising id, with tracking allowed, at the end of the frame.</summary>
+        public static bool RequestAdvertisingIdentifierAsync(AdvertisingIdentifierCallback callback)
+        {
+            Engine.RunWhen(() => true, () => callback(Device.AdvertisingId, true, null));
+            return true;
+        }
     }
 
     public static class Screen

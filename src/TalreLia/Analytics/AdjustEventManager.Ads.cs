@@ -1,5 +1,5 @@
-// Waits out of the build for the ads' TalreLia.Ads.AdManager, whose impressions reach
-// CheckInterstitialImpressionEvent through it.
+// The ads' impressions, as TalreLia.Ads.AdManager reports them: each interstitial counts towards its
+// milestones.
 using TalreLia.Ads;
 
 namespace TalreLia.Analytics
@@ -8,6 +8,10 @@ namespace TalreLia.Analytics
 	{
 		private void OnAdImpression(object sender, AdManager.AdImpressionEventArgs e)
 		{
+			if (e.AdType == AdType.Interstitial)
+			{
+				CheckInterstitialImpressionEvent(e.Count);
+			}
 		}
 	}
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using TalreLia.Ads;
 using TalreLia.Attributes;
 using TalreLia.User;
 using UnityEngine;
@@ -67,6 +68,7 @@ namespace TalreLia.Analytics
 		{
 			LoadData();
 			CheckDailyActivationEvent();
+			AdManager.Instance.OnAdImpression += OnAdImpression;
 		}
 
 		private void OnResume(TimeSpan span)

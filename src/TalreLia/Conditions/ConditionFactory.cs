@@ -44,8 +44,8 @@ namespace TalreLia.Conditions
 		}
 
 		/// <summary>
-		/// The default operator is LessThanOrEqualTo; pass another operator to require a minimum
-		/// instead of a maximum.
+		/// The default operator is LessThanOrEqualTo, read as "count &lt;= current": it requires a
+		/// minimum; pass another operator to require a maximum instead.
 		/// </summary>
 		public static Condition PlayCountFromInstall(int count, Calculator.CompareOperation compare = Calculator.CompareOperation.LessThanOrEqualTo)
 		{

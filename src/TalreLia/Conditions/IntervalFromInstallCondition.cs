@@ -2,6 +2,10 @@ namespace TalreLia.Conditions
 {
 	public class IntervalFromInstallCondition : IntervalCondition
 	{
+		public IntervalFromInstallCondition(UnityTimeSpan span, Calculator.CompareOperation compare) : base(span, compare)
+		{
+		}
+
 		public override bool IsSatisfied()
 		{
 			// Compares the time elapsed since install with span.

@@ -2,6 +2,10 @@ namespace TalreLia.Conditions
 {
 	public class IntervalFromOpenCondition : IntervalCondition
 	{
+		public IntervalFromOpenCondition(UnityTimeSpan span, Calculator.CompareOperation compare) : base(span, compare)
+		{
+		}
+
 		public override bool IsSatisfied()
 		{
 			// Compares the time elapsed since the app was opened with span.

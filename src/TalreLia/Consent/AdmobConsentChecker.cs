@@ -78,16 +78,19 @@ namespace TalreLia.Consent
 
         public void SetConsentForAdmob()
         {
-            // Always sends consent as true; other networks are updated only after the plugin
-            // answers.
+            // Always sends consent as true; it is kept, and other networks are updated, only after
+            // the plugin answers.
             AdmobConsentObject.Instance.SetConsent((status) =>
             {
+                PluginPrefs.Save(KeyForConsent, (bool?)true);
                 SetConsentForOtherNetworks();
             }, true);
         }
 
         private void SetConsentForOtherNetworks()
         {
+            ApplovinConsentChecker.Instance.SetConsentedAll();
+            IronsourceConsentChecker.Instance.SetConsentedAll();
         }
 
         public override void Reset()

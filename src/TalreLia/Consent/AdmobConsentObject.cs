@@ -45,6 +45,9 @@ namespace TalreLia.Consent
             _CheckConsent(AdmobConsentChecker.AdmobPublisherIdentifier);
         }
 
+        private const string MethodValueSplitter = ":";
+        private const string ValueSeparater = ",";
+
         private const string CheckConsentMethod = "CheckConsent";
         private const string SetConsentMethod = "SetConsent";
         private const string GetConsentMethod = "GetConsent";

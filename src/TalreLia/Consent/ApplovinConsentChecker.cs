@@ -50,6 +50,7 @@ namespace TalreLia.Consent
                             // EU, UK
                             // Must show indicator
                             // Show indicator forever
+                            PluginPrefs.Save(KeyForSensitivity, (bool?)true);
                         }
                         break;
 
@@ -66,6 +67,7 @@ namespace TalreLia.Consent
                                 case Ternary.False:
                                     {
                                         MaxSdk.SetIsAgeRestrictedUser(false);
+                                        Keep(false, true);
                                         inited(Status.Insensitive);
                                     }
                                     break;
@@ -84,6 +86,7 @@ namespace TalreLia.Consent
                                         // Sensitive users get consent false yet are reported as
                                         // Consented.
                                         MaxSdk.SetHasUserConsent(false);
+                                        Keep(true, false);
                                         inited(Status.Consented);
                                     }
                                     break;
@@ -97,10 +100,20 @@ namespace TalreLia.Consent
             };
         }
 
+        /// <summary>
+        /// Keeps the sensitivity and the consent that Init has told the SDK.
+        /// </summary>
+        private void Keep(bool sensitivity, bool consent)
+        {
+            PluginPrefs.Save(KeyForSensitivity, (bool?)sensitivity);
+            PluginPrefs.Save(KeyForConsent, (bool?)consent);
+        }
+
         public override void SetConsentedAll()
         {
             MaxSdk.SetIsAgeRestrictedUser(false);
             MaxSdk.SetHasUserConsent(true);
+            PluginPrefs.Save(KeyForConsent, (bool?)true);
         }
 
         public override void Reset()

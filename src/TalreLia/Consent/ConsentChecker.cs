@@ -78,5 +78,24 @@ namespace TalreLia.Consent
             Debug.LogError("Not implemented.");
             return new Status();
         }
+
+        /// <summary>
+        /// The consent kept under key: Failed while none is kept.
+        /// </summary>
+        protected static Status EvaluateConsent(string key)
+        {
+            var consent = PluginPrefs.Load<bool?>(key);
+            if (consent == null)
+            {
+                return Status.Failed;
+            }
+
+            return consent.Value ? Status.Consented : Status.Denied;
+        }
+
+        protected static void DeleteConsent(string key)
+        {
+            PluginPrefs.Remove(key);
+        }
     }
 }

@@ -1,4 +1,3 @@
-using TalreLia.Advertisers;
 using System;
 
 namespace TalreLia.Consent
@@ -33,14 +32,23 @@ namespace TalreLia.Consent
         /// </summary>
         private const string KeyForConsent = "IronsourceConsent";
 
+        /// <summary>
+        /// Hands the kept consent to ironSource and reports it.
+        /// </summary>
         public override void Init(TimeSpan timeout, Action<Status> finished)
         {
-
+            var status = GetConsent();
+            if (status != Status.Failed)
+            {
+                IronSource.Agent.setConsent(status == Status.Consented);
+            }
+            finished(status);
         }
 
         public override void SetConsentedAll()
         {
-
+            PluginPrefs.Save(KeyForConsent, (bool?)true);
+            IronSource.Agent.setConsent(true);
         }
 
         public override void Reset()
