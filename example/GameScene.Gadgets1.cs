@@ -84,7 +84,7 @@ public static partial class GameScene
 
         // Stage 5: the magnet over an iron block, a block that locks, the coin magnet facing its coins.
         var magnet = Gadget("Magnet", typeof(Maget));
-        magnet.AddComponent<BoxCollider>().size = new Vector3(1f, 0.5f, 1f);
+        magnet.AddComponent<BoxCollider>().size = new Vector3(2f, 1.5f, 2f);
         Set<Maget>(magnet, ("particle", Child(magnet, "Particle", Vector3.zero, typeof(ParticleSystem)).GetComponent<ParticleSystem>()));
         Body("Iron", Vector3.one * 0.5f, true, typeof(Rigidbody), typeof(StageObject));
         Body("Block", Vector3.one, true, typeof(Rigidbody), typeof(MagnetBlock));

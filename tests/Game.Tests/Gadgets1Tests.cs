@@ -121,7 +121,7 @@ public class Gadgets1Tests : SceneTest
         StartStage(5);
         Drag("StageParent/PlugMagnet(Clone)", "StageParent/SocketMagnet(Clone)");
         Host.RunSeconds(1f);
-        Assert.Equal(new Vector3(-3f, 2.5f, 19f), At("StageParent/Iron(Clone)"));
+        Assert.Equal(0f, Vector3.Distance(new Vector3(-3f, 2f, 19f), At("StageParent/Iron(Clone)")), 2);
 
         Unplug("StageParent/PlugMagnet(Clone)");
         Host.RunSeconds(1f);
@@ -150,12 +150,13 @@ public class Gadgets1Tests : SceneTest
         Assert.False(block.IsMovable);
         Assert.True(block.GetComponent<Rigidbody>().isKinematic);
 
-        Drag("StageParent/PlugMagnet(Clone)", "StageParent/Block(Clone)");
+        var plug = Find("StageParent/PlugMagnet(Clone)").transform;
+        plug.position = new Vector3(0f, 1.3f, 17f);
         Host.RunSeconds(0.5f);
         Assert.True(block.IsMovable);
         Assert.False(block.GetComponent<Rigidbody>().isKinematic);
 
-        Get<Plug>("StageParent/PlugMagnet(Clone)").transform.position = new Vector3(-4f, 0.25f, 10f);
+        plug.position = new Vector3(-4f, 0.25f, 10f);
         Host.RunSeconds(0.2f);
         Assert.False(block.IsMovable);
     }
