@@ -87,6 +87,7 @@ public static partial class GameScene
         Host.SetField(generator, "stageDistance", StageDistance);
         Host.SetField(generator, "backgroundSkinInfo", background.GetComponent<BackgroundReplicaSkin>());
 
+        Skins(prefabs, canvas, managers, generator);
         Host.MakeAsset(prefabs);
         BuildStore();
 

@@ -57,6 +57,14 @@ public static class Program
                     throw new ArgumentException("no objects at " + arg);
                 Drag(Find(arg.Substring(0, split)), Find(arg.Substring(split + 1).Trim()));
                 break;
+            case "press":
+                Host.PressUI(Find(arg));
+                Host.Step();
+                break;
+            case "release":
+                Host.ReleaseUI(Find(arg));
+                Host.Step();
+                break;
             case "show":
                 foreach (var root in arg.Length == 0 ? Host.Roots().Where(g => g.activeSelf) : new[] { Find(arg) })
                     Show(root.transform, 0);
@@ -70,7 +78,7 @@ public static class Program
                 Host.Step();
                 break;
             default:
-                Console.WriteLine("commands: wait S, tap PATH, drag PATH TO, show [PATH], prefs, load SCENE, quit");
+                Console.WriteLine("commands: wait S, tap PATH, press PATH, release PATH, drag PATH TO, show [PATH], prefs, load SCENE, quit");
                 break;
         }
     }

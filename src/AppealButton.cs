@@ -17,12 +17,18 @@ public class AppealButton : ButtonParts
 
 	public void PlayAppeal()
 	{
-		
+		StopAppeal();
+		appealCor = StartCoroutine(Appeal());
 	}
 
 	public void StopAppeal()
 	{
-		
+		if (appealCor != null)
+		{
+			StopCoroutine(appealCor);
+			appealCor = null;
+		}
+		transform.localScale = Vector3.one;
 	}
 
 	/// <summary>
@@ -30,11 +36,17 @@ public class AppealButton : ButtonParts
 	/// </summary>
 	protected override void OnDeactivate()
 	{
-		
+		StopAppeal();
 	}
 
+	// Swells to the emphasis scale and back, with a shine, once a second.
 	private IEnumerator Appeal()
 	{
-		return null;
+		while (true)
+		{
+			kagayakiEffect?.ShowKagayaki();
+			yield return CorUtil.ChangeValue(rate => transform.localScale = Vector3.one * Mathf.Lerp(emphasisScale, 1f, Mathf.Abs(rate * 2f - 1f)), 0.4f, null);
+			yield return new WaitForSeconds(0.6f);
+		}
 	}
 }

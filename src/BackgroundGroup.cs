@@ -19,11 +19,23 @@ public class BackgroundGroup : ItemGroup
 	/// </summary>
 	public override void DecideItem()
 	{
-		
+		base.DecideItem();
+
+		stageGenerator.UpdateBackgroundSkin(data.skins[selectedIndex].skins[0]);
 	}
 
+	/// <summary>
+	/// A locked background shows the unlock buttons; an unlocked one dresses the viewer in its
+	/// material for the stage's floor colour.
+	/// </summary>
 	protected override void ShowSkinOnViewer(SkinInfo info)
 	{
-		
+		unlockButtons.SetActive(!info.Active);
+		if (!info.Active)
+		{
+			ResistUnlockEvents(info);
+			return;
+		}
+		backgroundViewerRenderer.sharedMaterial = info.skins[0].GetComponent<BackgroundReplicaSkin>().GetMat(stageGenerator.CurrentStage.FloorColor);
 	}
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using Dralavel;
 using UnityEngine;
 
@@ -15,18 +16,16 @@ public class BaseItemGroup : MonoBehaviour
 	/// <summary>
 	/// Icons belonging to this group, used by the tap callback and unlock flow.
 	/// </summary>
-	protected List<BaseItemIcon> iconList;
+	protected List<ItemIcon> iconList;
 
 	public virtual int MaxItemAmount()
 	{
-		int num = default(int);
-		return num;
+		return iconList.Count;
 	}
 
 	public virtual int UnlockedItemAmount()
 	{
-		int num = default(int);
-		return num;
+		return iconList.Count(icon => icon.Info.Active);
 	}
 
 	/// <summary>
@@ -39,17 +38,20 @@ public class BaseItemGroup : MonoBehaviour
 
 	public virtual void Activate()
 	{
-		
+		gameObject.SetActive(true);
 	}
 
 	public virtual void Deactivate()
 	{
-		
+		gameObject.SetActive(false);
 	}
 
-	protected virtual void OnTapItemCallback(BaseItemIcon target)
+	/// <summary>
+	/// A tapped item is previewed.
+	/// </summary>
+	protected virtual void OnTapItemCallback(ItemIcon target)
 	{
-		
+		ShowSkinOnViewer(target.Info);
 	}
 
 	public virtual void DecideItem()
@@ -65,7 +67,7 @@ public class BaseItemGroup : MonoBehaviour
 	/// <summary>
 	/// Coroutine; onSuccess receives the icon that was chosen to unlock.
 	/// </summary>
-	public virtual IEnumerator RandomUnlock(Action<BaseItemIcon> onSuccess)
+	public virtual IEnumerator RandomUnlock(Action<ItemIcon> onSuccess)
 	{
 		return null;
 	}

@@ -12,7 +12,9 @@ public class ChestSkinGetPanel : GameStatePanel
     /// </summary>
     public IEnumerator SuggestGetSkin()
     {
+        Activate();
         yield return ShowPhoneSkinWindow();
+        Deactivate();
     }
 
     private IEnumerator ShowPhoneSkinWindow()

@@ -101,12 +101,15 @@ public class GamePlayManager : SolroTix.SingletonMonobehaviour<GamePlayManager>
         FindObjectOfType<StageFacade>().OnGameEnd();
     }
 
-    // The next level is saved at once; its stage is built once the wait is over.
+    // The next level is saved at once; its stage is built once the wait is over, and after the
+    // chest's skin offer when the clear filled the gauge.
     private IEnumerator NextLevel(object wait)
     {
         GameDataManager.instance.saveData.StageLevel++;
         GameDataManager.instance.Save();
         yield return wait;
+        if (gauge.IsAvailable)
+            yield return UIManager.Instance.Panels.ChestSkinGet().SuggestGetSkin();
         LoadStage();
     }
 

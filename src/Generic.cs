@@ -45,6 +45,9 @@ public enum GameState
 	InGame = 1,
 	GameOver = 2,
     StageClear = 3,
+    // The item screen is open; READY is the state it hands back.
+    ITEM = 4,
+    READY = Ready,
 }
 
 public enum TutorialType

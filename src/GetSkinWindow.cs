@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using SolroTix;
 using DG.Tweening;
-using MissGame.Skin;
+using Dralavel;
 
 /// <summary>
 /// Offers floor and socket skins in exchange for watching a reward ad.
@@ -29,6 +29,9 @@ public class GetSkinWindow : MonoBehaviour
     /// starts.
     /// </summary>
     private Coroutine interactableControlCoroutine;
+
+    // The first locked floor (background) and socket (plug) skins, offered together.
+    private SkinInfo floorSkin, socketSkin;
     /// <summary>
     /// As written, this getter always returns false.
     /// </summary>
@@ -44,26 +47,52 @@ public class GetSkinWindow : MonoBehaviour
 
     private void Start()
     {
+        rewardButton.onClick.AddListener(() => GoldNinjaManager.Instance.AdManager.ShowRewardedAdOrInterstitial(() =>
+        {
+            GetFloorSkin();
+            GetSocketSkin();
+            suggestSkinGetMessage.SetActive(false);
+            skinUnlockMessage.SetActive(true);
+        }, null, null));
+        noThanksButton.onClick.AddListener(Close);
     }
 
     private void GetFloorSkin()
     {
+        floorSkin?.UnLock();
     }
 
     private void GetSocketSkin()
     {
+        socketSkin?.UnLock();
     }
 
     public void Show()
     {
+        floorSkin = SkinDataManager.Instance.GetLockedSkin(SkinGroup.Background);
+        socketSkin = SkinDataManager.Instance.GetLockedSkin(SkinGroup.Plug);
+        floorView.SetActive(floorSkin != null);
+        socketView.SetActive(socketSkin != null);
+        floorSkinImage.Init(floorSkin?.BaseSprite);
+        socketSkinImage.Init(socketSkin?.BaseSprite);
+        suggestSkinGetMessage.SetActive(true);
+        skinUnlockMessage.SetActive(false);
+        rewardButton.interactable = false;
+        PopupManager.Instance.AttachPopup(gameObject, Close);
+        gameObject.SetActive(true);
+        interactableControlCoroutine = StartCoroutine(ButtonActiveController());
     }
 
     IEnumerator ButtonActiveController()
     {
-        return null;
+        yield return new WaitForSecondsRealtime(0.6f);
+        rewardButton.interactable = true;
+        interactableControlCoroutine = null;
     }
 
     public void Close()
     {
+        PopupManager.Instance.DetachPopup();
+        gameObject.SetActive(false);
     }
 }

@@ -101,4 +101,12 @@ public class ItemViewer : GameStatePanel
     {
         Deactivate();
     }
+
+    void HideMark()
+    {
+        foreach (NotiifcationMark mark in marks)
+        {
+            mark.Hide();
+        }
+    }
 }

@@ -12,13 +12,18 @@ public class MultLanguageText : MonoBehaviour
 
     void Awake()
     {
+        text = GetComponent<Text>();
+        Refresh();
     }
 
+    // In the editor the debug language stands in for the system's.
     public void Refresh()
     {
+        SetText(LanguageTranslater.Translate(wordId, Application.isEditor ? debugLang : Application.systemLanguage));
     }
 
     void SetText(string message)
     {
+        text.text = message;
     }
 }

@@ -16,9 +16,14 @@ public class MultiLanguageImage : MonoBehaviour
 
     void Awake()
     {
+        Refresh();
     }
 
+    // Only the image of the game's language is shown.
     public void Refresh()
     {
+        var language = LocalisationManager.Instance.Language;
+        foreach (var element in elements)
+            element.Image.SetActive(element.Lang == language);
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using DG.Tweening;
+using Dralavel;
 using SolroTix;
 using UnityEngine;
 
@@ -30,6 +31,8 @@ public class PhoneSkinGetWindow : MonoBehaviour
 
 	private GameObject skinObj = null;
 
+	private SkinInfo skinInfo = null;
+
 	private Coroutine interactableControlCoroutine = null;
 
 	[HideInInspector]
@@ -54,15 +57,31 @@ public class PhoneSkinGetWindow : MonoBehaviour
 	private void GetSkin()
 	{
 		MyAdManager adManager = GoldNinjaManager.Instance.AdManager;
-		// Only the first callback changes the view, swapping the offer message for the unlock
-		// message. The second callback does nothing, so the offer stays on screen.
+		// Only the first callback unlocks the skin and changes the view, swapping the offer message
+		// for the unlock message. The second callback does nothing, so the offer stays on screen.
 		adManager.ShowRewardedAdOrInterstitial(delegate
 		{
+			skinInfo.UnLock();
 			suggestSkinGetMessage.SetActive(false);
 			skinUnlockMessage.SetActive(true);
 		}, delegate
 		{
 		}, null);
+	}
+
+	/// <summary>
+	/// Offers the phone skin of the id, its model in the view, until the window closes.
+	/// </summary>
+	public IEnumerator InitWindowAndWait(int skinId)
+	{
+		skinInfo = SkinDataManager.Instance.GetInfo(SkinGroup.Phone, skinId);
+		bool closed = false;
+		OnClose.AddListener(() => closed = true);
+		Show();
+		skinObj = UnityEngine.Object.Instantiate(skinInfo.phonePrefab, modelView.transform);
+		modelView.SetActive(true);
+		yield return new WaitUntil(() => closed);
+		OnClose.RemoveAllListeners();
 	}
 
 	public void Show()

@@ -27,6 +27,10 @@ public class PhoneSkinGroup : ItemGroup
     /// </summary>
     protected override void ShowSkinOnViewer(SkinInfo info)
     {
+        // The model shown before goes, so only the previewed skin stands in the viewer.
+        if (deviceObj != null)
+            deviceObj.SetActive(false);
+
         if (!info.Active)
         {
             // Unlock 표시

@@ -41,6 +41,10 @@ public class PlugGroup : ItemGroup
     /// </summary>
     protected override void ShowSkinOnViewer(SkinInfo info)
     {
+        // The pin shown before goes, so only the previewed skin's pin stands in the viewer.
+        if (pinObj != null)
+            pinObj.SetActive(false);
+
         if (!info.Active)
         {
             unlockButtons.SetActive(true);

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Dralavel;
 using SolroTix;
 using DG.Tweening;
 using System.Collections;
@@ -71,8 +72,8 @@ public class RuletRewardWindow : MonoBehaviour
         
         yield return ShowAnimation(needAd);
 
-        // Closing and getting both lead to the same grant below. The close button does not decline
-        // the reward.
+        // Closing and getting both lead to the grant below: the get button gives five times the
+        // coins. The close button does not decline the reward.
         yield return new WaitUntil(() => closeButton.IsTapped || getButton.IsSelected);
 
         GameObject effect_obj = Instantiate(Resources.Load<GameObject>("Prefabs/Effect/PartiReward"), Vector3.zero, Quaternion.identity);
@@ -90,8 +91,8 @@ public class RuletRewardWindow : MonoBehaviour
         if(info.Type == RuletElement.RewardType.Coin)
         {
             // A negative stored balance is treated as zero before the win is added. With -5 stored
-            // and 50 won, 50 is saved.
-            settings.SaveProperty(GameSettings.PropertyType.CoinAmount, Mathf.Max(0, settings.GetProperty(GameSettings.PropertyType.CoinAmount)) + info.Num);
+            // and 50 won, 50 is saved (250 through the get button).
+            settings.SaveProperty(GameSettings.PropertyType.CoinAmount, Mathf.Max(0, settings.GetProperty(GameSettings.PropertyType.CoinAmount)) + info.Num * (getButton.IsSelected ? 5 : 1));
         }
         else
         {
@@ -112,7 +113,7 @@ public class RuletRewardWindow : MonoBehaviour
         // The back light spins 360 degrees every 20 seconds and loops forever. Only DOKill in
         // Deactivate stops it.
         backLight.transform.DOLocalRotate(new Vector3(0, 0, 360), 20, RotateMode.FastBeyond360).SetLoops(-1);
-        yield return baseImage.RectTransform.DOScale(Vector3.one, 0.3f).WaitForComplete();
+        yield return baseImage.RectTransform.DOScale(Vector3.one, 0.3f).WaitForCompletion();
 
         backLight.SetActive(true);
         rewardImage.Init(skinInfo.BaseSprite);
@@ -159,7 +160,7 @@ public class RuletRewardWindow : MonoBehaviour
             yield return new WaitForSeconds(0.35f);
             baseImage.DOFade(0, 0.3f);
             backLight.transform.DOKill();
-            yield return baseImage.RectTransform.DOScale(Vector3.zero, 0.3f).WaitForComplete();
+            yield return baseImage.RectTransform.DOScale(Vector3.zero, 0.3f).WaitForCompletion();
 
             gameObject.SetActive(false);
         }

@@ -38,6 +38,23 @@ public class SalePanel : Panel
 
 	private MyUnityEvent closeEvent;
 
+	/// <summary>
+	/// Offers the first locked phone skin for the price; the popup layer runs the offer, since the
+	/// panel turns itself off and on.
+	/// </summary>
+	public void Offer(int salePrice)
+	{
+		skinInfo = Dralavel.SkinDataManager.Instance.GetLockedSkin(SkinGroup.Phone);
+		if (skinInfo == null)
+		{
+			return;
+		}
+		price = salePrice;
+		closeEvent = new MyUnityEvent();
+		coinNumText.SetText(price.ToString());
+		PopupManager.Instance.StartCoroutine(SuggestSale());
+	}
+
 	private void Start()
 	{
 		buyButton.onClick.AddListener(delegate

@@ -21,15 +21,13 @@ public class SkinTable : ScriptableObject
 	{
 		get
 		{
-			int num = default(int);
-			return num;
+			return skinList.Count;
 		}
 	}
 
 	public SkinInfo GetInfo(int id)
 	{
-		SkinInfo result = default(SkinInfo);
-		return result;
+		return skinList.Find(info => info.id == id);
 	}
 
 	/// <summary>
@@ -37,7 +35,9 @@ public class SkinTable : ScriptableObject
 	/// </summary>
 	public GameObject GetSkin(int id, int colorId = 0)
 	{
-		GameObject result = default(GameObject);
-		return result;
+		return GetInfo(id).skins[colorId];
 	}
+
+	// The item groups read the skins under this name.
+	public List<SkinInfo> skins => skinList;
 }

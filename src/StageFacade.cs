@@ -15,6 +15,12 @@ public class StageFacade : MonoBehaviour
     [SerializeField]
     private Material[] ballMats;
 
+    // What the item screen's plug group shows with a plug skin on this stage.
+    [SerializeField]
+    private StageInfo info = new StageInfo();
+
+    public static StageInfo stageInfo => FindObjectOfType<StageFacade>().info;
+
     public StageGenerator Generator
     {
         get;
@@ -208,8 +214,9 @@ public class StageFacade : MonoBehaviour
         }
 
         PhoneSkin skin = GameDataManager.instance.saveData.CurrentSkin;
-        Generator.UpdateBackgroundSkin(skin.Background);
+        Generator.UpdateBackgroundSkin(SkinManager.Background(skin.Background));
         Generator.UpdatePhoneSkin(skin);
+        SkinManager.ApplyPlugAndSocket(Dralavel.SkinDataManager.Instance.GetCurrentSkinInfo(SkinGroup.Plug).Id);
         GamePlayManager.Instance.StartStage();
     }
 

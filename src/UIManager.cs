@@ -19,6 +19,9 @@ public class UIManager : SolroTix.SingletonMonobehaviour<UIManager>
         [SerializeField]
         private GameStatePanel gameOver;
 
+        [SerializeField]
+        private ChestSkinGetPanel chestSkinGet;
+
         public InGamePanel Game()
         {
             return game;
@@ -27,6 +30,11 @@ public class UIManager : SolroTix.SingletonMonobehaviour<UIManager>
         public GameStatePanel GameOver()
         {
             return gameOver;
+        }
+
+        public ChestSkinGetPanel ChestSkinGet()
+        {
+            return chestSkinGet;
         }
     }
 }

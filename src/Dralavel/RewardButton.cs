@@ -22,6 +22,20 @@ namespace Dralavel
 		[SerializeField]
 		private RectTransform movieIcon;
 
+		// The get button of the roulette's window shows five times the coins, or the skin.
+		[SerializeField]
+		private GameObject coinX5Label;
+
+		[SerializeField]
+		private UnityEngine.UI.Image rewardIcon;
+
+		private bool needAd;
+
+		/// <summary>
+		/// Set once the button was clicked (after its ad, when it needs one).
+		/// </summary>
+		public bool IsSelected { get; private set; }
+
 		private Coroutine loadingCor;
 
 		/// <summary>
@@ -60,6 +74,51 @@ namespace Dralavel
 				StopCoroutine(loadingCor);
 				loadingCor = null;
 			}
+		}
+
+		public void SetRewardInfo(RuletButtonType type, Sprite sprite)
+		{
+			IsSelected = false;
+			coinX5Label.SetActive(type == RuletButtonType.CoinX5);
+			rewardIcon.gameObject.SetActive(type == RuletButtonType.Skin);
+			rewardIcon.sprite = sprite;
+		}
+
+		/// <summary>
+		/// The button rises and swells; one that needs an ad waits for the ad to load.
+		/// </summary>
+		public IEnumerator ShowAnimation(bool needAd)
+		{
+			this.needAd = needAd;
+			gameObject.SetActive(true);
+			Show();
+			if (needAd)
+			{
+				StartLoading();
+			}
+			else
+			{
+				loadingIndicatorIcon.gameObject.SetActive(false);
+				movieIcon.gameObject.SetActive(false);
+				Enable();
+			}
+			PlayAppeal();
+			yield return new WaitForSeconds(0.35f);
+		}
+
+		protected override void OnClick()
+		{
+			base.OnClick();
+			if (needAd)
+				GoldNinjaManager.Instance.AdManager.ShowRewardedAdOrInterstitial(() => IsSelected = true, null, null);
+			else
+				IsSelected = true;
+		}
+
+		public void Dismiss()
+		{
+			StopAppeal();
+			HideButton();
 		}
 
 		public void HideButton()

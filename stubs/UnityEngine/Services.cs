@@ -162,6 +162,7 @@ namespace UnityEngine
 
         public static string Folder => Path.Combine(AppContext.BaseDirectory, "Resources");
         public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
+        internal static void Register(string path, Object asset) => loaded[(path, asset.GetType())] = asset;
         public static Object Load(string path) => Load(path, typeof(Object));
         public static Object Load(string path, Type type)
         {
@@ -224,7 +225,9 @@ namespace UnityEngine
         public static string version => "1.0";
         public static string unityVersion => "stand-in";
         public static int targetFrameRate = 60;
-        public static SystemLanguage systemLanguage => SystemLanguage.English;
+        /// <summary>The device's language: the environment variable UNITY_SYSTEM_LANGUAGE (a SystemLanguage name), else English.</summary>
+        public static SystemLanguage systemLanguage =>
+            Enum.TryParse(Environment.GetEnvironmentVariable("UNITY_SYSTEM_LANGUAGE"), out SystemLanguage language) ? language : SystemLanguage.English;
         public static NetworkReachability internetReachability => NetworkReachability.NotReachable;
         public static readonly List<string> OpenedUrls = new List<string>();
         public static void OpenURL(string url) { OpenedUrls.Add(url); Console.WriteLine($"[url] opened {url}"); }

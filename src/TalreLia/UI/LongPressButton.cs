@@ -9,6 +9,11 @@ namespace TalreLia.UI
     {
         public UnityEvent onLongPress = new UnityEvent();
 
+        public void AddPressending(UnityAction action)
+        {
+            onLongPress.AddListener(action);
+        }
+
         private const float LongPressTime = 0.5f;
 
         private bool isPressed;

@@ -7,6 +7,8 @@ namespace TalreLia.User.UI
     public class SkinGroupItem : MonoBehaviour
     {
         public SkinGroup SkinGroup => group;
+        public SkinGroup Group => group;
+        public Button Button => button;
 
         [SerializeField]
         private Button button;
@@ -19,8 +21,9 @@ namespace TalreLia.User.UI
         public void SetSkinGroup(SkinGroup group)
         {
             this.group = group;
+            name = group.Name;
             // Label shows the group name with its skin count, for example "Hats(4)".
-            label.text = $"{group.groupName}({group.skins.Count})";
+            label.text = $"{group.Name}({group.Skins.Count})";
         }
 
         public void SetSelected(bool selected)
@@ -31,7 +34,7 @@ namespace TalreLia.User.UI
 
         public void OnClickButton()
         {
-            Panel.skinGroupListPanel.SelectSkinGroup(this);
+            SkinSelector.Instance.OnClickSkinGroup(group);
         }
     }
 }

@@ -1,7 +1,6 @@
 using System;
-using TalreLia.User.AchievementSystem;
 using TalreLia.User.UI;
-using TalreLia.Core;
+using TalreLia.UI;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -13,12 +12,23 @@ namespace TalreLia.User.UI
         private Button thumbnail;
         [SerializeField]
         private GameObject selectedMark, newMark;
+        // What a locked skin shows in place of its thumbnail.
+        [SerializeField]
+        private Sprite blurredThumbnail;
+        [SerializeField]
+        private LongPressButton longPressableButton;
+
+        public Button Button => thumbnail;
+        public Image Thumbnail => thumbnail.image;
+        public LongPressButton LongPressableButton => longPressableButton;
+        public Skin Skin => skin;
 
         [NonSerialized]
         private Skin skin;
         public void SetSkin(Skin skin)
         {
             this.skin = skin;
+            name = skin.Name;
             // Refresh needs a skin, so SetSkin must run before any Refresh call.
             Refresh();
         }
@@ -28,26 +38,33 @@ namespace TalreLia.User.UI
             // Locked skins show the shared blurred thumbnail and never the selected mark.
             if (skin.OnLocked)
             {
-                thumbnail.image.sprite = LobbyManager.Instance.Setting.blurredThumbnail;
+                thumbnail.image.sprite = blurredThumbnail;
                 selectedMark.SetActive(false);
             }
             else
             {
-                thumbnail.image.sprite = skin.SkinInformation.Thumbnail;
+                thumbnail.image.sprite = skin.Thumbnail;
                 // Reference comparison with the current skin decides the mark.
-                selectedMark.SetActive(this.skin == SkinDataManager.Instance.CurrentSkin);
+                selectedMark.SetActive(this.skin == AppCore.Instance.GetMatchSkin());
             }
+        }
+
+        // Called on each change of the skin data, so the marks follow the skin in use.
+        public void SetAvailable(bool available)
+        {
+            Refresh();
+            thumbnail.image.color = available ? SkinSelector.Instance.AvailableColor : SkinSelector.Instance.UnavailableColor;
         }
 
         public void OnClickButton()
         {
-            Panel.skinListPanel.SelectSkin(this);
+            SkinSelector.Instance.OnClickSkin(skin);
         }
 
         public void OnLongPressButton()
         {
             // Long press opens details even for a locked skin.
-            Panel.skinListPanel.ShowSkinInformation(this.skin);
+            SkinSelector.Instance.OnLongPressSkin(this.skin);
         }
     }
 }

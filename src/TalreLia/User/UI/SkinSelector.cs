@@ -182,7 +182,7 @@ namespace TalreLia.User.UI
                 // The lambda captures each loop's own group variable, so each button selects its
                 // own group.
                 skinGroupItem.Button.onClick.AddListener( () => OnClickSkinGroup( group ) );
-                skinGroupItem.SetGroup( group );
+                skinGroupItem.SetSkinGroup( group );
                 skinGroupItems.Add( skinGroupItem );
 
                 // Selecting during the loop only sees buttons created so far; later items are not

@@ -1,0 +1,7 @@
+/// <summary>
+/// Material ids that have a name.
+/// </summary>
+public enum MaterialName
+{
+    TAPER_HOLE = 10,
+}
