@@ -65,7 +65,7 @@ public class ChallengeMenuItem : MonoBehaviour {
       if(data.IsClear){
         completeImage.SetActive(true);
         buttonText.gameObject.SetActive(false);
-        buttonText2.text.text = LocalisationManager.Instance.GetString("no.retry");
+        buttonText2.text.text = TalreLia.User.LocalizationManager.Instance.Get("no.retry");
         buttonText2.gameObject.SetActive(true);
       }
       else{

@@ -1,7 +1,8 @@
+using TalreLia.User;
 using UnityEngine;
 
 /// <summary>
-/// Translates the game's fixed words; each word is the LocalisationManager key of its name.
+/// Translates the game's fixed words; each word is the LocalizationManager key of its name.
 /// </summary>
 public static class LanguageTranslater
 {
@@ -16,6 +17,6 @@ public static class LanguageTranslater
 
     public static string Translate(WordId wordId, SystemLanguage language)
     {
-        return LocalisationManager.Instance.GetString(wordId.ToString(), language);
+        return LocalizationManager.Instance.Get(wordId.ToString(), language);
     }
 }

@@ -22,7 +22,7 @@ public class MultiLanguageImage : MonoBehaviour
     // Only the image of the game's language is shown.
     public void Refresh()
     {
-        var language = LocalisationManager.Instance.Language;
+        var language = TalreLia.User.LocalizationManager.Instance.Language;
         foreach (var element in elements)
             element.Image.SetActive(element.Lang == language);
     }
