@@ -21,7 +21,7 @@ public static partial class GameScene
     private static void Skins(GameObject prefabs, GameObject canvas, GameObject managers, StageGenerator generator)
     {
         var data = managers.GetComponent<GameDataManager>().skinDataSet;
-        data.skins = data.skins.Append(Skin(prefabs, 2, PhoneColor.Yellow, Materials<PhoneColor>("Phone"))).ToArray();
+        data.skins = data.skins.Append(Skin(prefabs, 2, PhoneColor.Purple, Materials<PhoneColor>("Phone"))).ToArray();
         foreach (var skin in data.skins)
         {
             skin.gameObject.AddComponent<ItemManager>();
