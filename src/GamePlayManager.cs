@@ -124,13 +124,15 @@ public class GamePlayManager : SolroTix.SingletonMonobehaviour<GamePlayManager>
     }
 
     // The next level is saved at once, after the interstitial when its rule holds; its stage is built
-    // once the wait is over.
+    // once the wait is over, and after the chest's skin offer when the clear filled the gauge.
     private IEnumerator NextLevel(object wait)
     {
         AdManager.Instance.ShowInterstitialIfSatisfied();
         GameDataManager.instance.saveData.StageLevel++;
         GameDataManager.instance.Save();
         yield return wait;
+        if (gauge.IsAvailable)
+            yield return UIManager.Instance.Panels.ChestSkinGet().SuggestGetSkin();
         LoadStage();
     }
 
