@@ -112,7 +112,7 @@ public static partial class GameScene
             Host.SetField(mouse, "anim", model.AddComponent<Animator>());
             Host.SetField(mouse, "moveSpeed", 2f);
             Host.SetField(mouse, "fieldOfViewSprite", Obj("FieldOfView", model, typeof(SpriteRenderer)).GetComponent<SpriteRenderer>());
-            var bite = Obj("Bite", model, typeof(BaseEffect));
+            var bite = Obj("Bite", model, typeof(ParticleSystem), typeof(BaseEffect));
             bite.SetActive(false);
             Host.SetField(mouse, "biteEffect", bite.GetComponent<BaseEffect>());
         }

@@ -67,6 +67,7 @@ public static partial class GameScene
         var floorParent = Obj("Floors", stage);
         floorParent.transform.localPosition = new Vector3(0f, 0f, StageDistance + 8f);
         StagePrefabs(prefabs, stage);
+        Gadgets2Scene(prefabs, canvas);
         var floors = Enumerable.Range(0, 3).Select(i =>
         {
             var floor = Obj("Floor" + i, floorParent, typeof(MeshRenderer));
@@ -119,6 +120,7 @@ public static partial class GameScene
         if (index == 0)
             groups.Add(new StageDataPack.ModelGroup { Models = new[] { Door(floors[0].transform) } });
         pack.Models = new[] { new StageDataPack.ModelSet { Groups = groups.ToArray() } };
+        Gadgets2(pack, index);
         return pack;
     }
 

@@ -125,6 +125,7 @@ public static class Program
             line += $" [{material.name}]";
         if (go.GetComponent<Camera>() != null || plug != null || go.GetComponent<StageObject>() != null || go.GetComponent<HandImage>() != null)
             line += " at " + t.position;
+        line += GameScene.Describe(go);
         Console.WriteLine(line);
         foreach (Transform child in t)
             if (child.gameObject.activeSelf)

@@ -19,22 +19,34 @@ public class BaseEffect : MonoBehaviour
 
 	protected virtual void Awake()
 	{
-		
+		InitEffect();
 	}
 
+	/// <summary>
+	/// Finds the effect's particle system, on this object or under it.
+	/// </summary>
 	public void InitEffect()
 	{
-		
+		MyEffect = GetComponentInChildren<ParticleSystem>(true);
 	}
 
+	/// <summary>
+	/// Back to the start: stopped, cleared, no finish pending.
+	/// </summary>
 	public void Init()
 	{
-		
+		if (lateCor != null)
+		{
+			StopCoroutine(lateCor);
+			lateCor = null;
+		}
+		MyEffect.Stop();
+		MyEffect.Clear();
 	}
 
 	public void Play()
 	{
-		
+		MyEffect.Play();
 	}
 
 	/// <summary>
@@ -48,16 +60,17 @@ public class BaseEffect : MonoBehaviour
 
 	public void Stop()
 	{
-		
+		MyEffect.Stop();
 	}
 
 	public void Emit(int count = 1)
 	{
-		
+		MyEffect.Emit(count);
 	}
 
 	public virtual void PlayEffect()
 	{
+		Play();
 	}
 
 	/// <summary>
@@ -65,27 +78,40 @@ public class BaseEffect : MonoBehaviour
 	/// </summary>
 	public virtual void PlayEffect<T>(T param)
 	{
+		Play();
 	}
 
 	public virtual void PlayEffect(Vector3 pos, int count)
 	{
+		transform.position = pos;
+		Emit(count);
 	}
 
+	/// <summary>
+	/// Plays the effect; onFinish runs once its particles are gone.
+	/// </summary>
 	public void Play(Action onFinish)
 	{
-		
+		Play();
+		lateCor = StartCoroutine(LateAction(onFinish));
 	}
 
 	public void Play(Action onFinish, Vector3 pos)
 	{
+		transform.position = pos;
+		Play(onFinish);
 	}
 
 	private IEnumerator LateAction(Action act)
 	{
-		return null;
+		yield return new WaitWhile(() => MyEffect.IsAlive(true));
+		lateCor = null;
+		act?.Invoke();
 	}
 
 	public virtual void UpdateColor(Color newColor)
 	{
+		var main = MyEffect.main;
+		main.startColor = newColor;
 	}
 }

@@ -1,3 +1,4 @@
+using DG.Tweening;
 using UnityEngine;
 
 /// <summary>
@@ -25,17 +26,52 @@ public class Blender : NoBatteryObject
 
     private void OnEnable()
     {
+        anim.SetBool("isBlend", false);
     }
 
     public override void Init()
     {
+        base.Init();
+        currentAnimTime = 0f;
+        isBlended = false;
     }
 
+    /// <summary>
+    /// Powered, the blender runs: the weight turns, the particle and sound play, and after
+    /// maxAnimTime of running in all the content is blended and the blender stops.
+    /// </summary>
     public override void OnConnected()
     {
+        base.OnConnected();
+        if (isBlended)
+            return;
+        anim.SetBool("isBlend", true);
+        particle.Play();
+        sound = new SolroTix.SoundEffect(SE.Blender, true);
+        tweener = DOTween.To(() => currentAnimTime, t =>
+        {
+            currentAnimTime = t;
+            weight.localEulerAngles = new Vector3(0f, 720f * t / maxAnimTime, 0f);
+        }, maxAnimTime, maxAnimTime - currentAnimTime);
+        tweener.SetEase(Ease.Linear).OnComplete(() =>
+        {
+            isBlended = true;
+            Stop();
+        });
     }
 
     public override void OnDisconnected()
     {
+        base.OnDisconnected();
+        Stop();
+    }
+
+    private void Stop()
+    {
+        tweener?.Kill();
+        anim.SetBool("isBlend", false);
+        particle.Stop();
+        sound?.Stop();
+        sound = null;
     }
 }

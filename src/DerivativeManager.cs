@@ -20,4 +20,13 @@ public class DerivativeManager : SingletonMonobehaviour<DerivativeManager>
     }
 
     public PrefabManager prefabManager = new PrefabManager();
+
+    /// <summary>
+    /// Removes a plug's rope from the stage.
+    /// </summary>
+    public void Destroy_NoBattery_RopeObject(MyRope rope)
+    {
+        if (rope != null)
+            Destroy(rope.gameObject);
+    }
 }

@@ -11,7 +11,7 @@ public class Dryer : NoBatteryObject
     [SerializeField]
     private ParticleSystem explosionParticle;
     /// <summary>
-    /// Not serialized, so this socket reference is never set from the inspector.
+    /// Not serialized: the socket the dryer is plugged into while it runs.
     /// </summary>
     private PlugSocket socket;
     /// <summary>
@@ -21,13 +21,40 @@ public class Dryer : NoBatteryObject
 
     public override void Init()
     {
+        base.Init();
+        propeller.enabled = false;
+        isEnd = false;
     }
 
+    /// <summary>
+    /// Powered, the dryer spins and smokes; once it has ended it stays dead.
+    /// </summary>
     public override void OnConnected()
     {
+        base.OnConnected();
+        if (isEnd)
+            return;
+        socket = Plug.ConnectingSocket;
+        propeller.enabled = true;
+        foreach (var smoke in smokeParticles)
+            smoke.Play();
     }
 
+    /// <summary>
+    /// The first time its plug is pulled out of the socket the dryer sparks and blows up: its end
+    /// state.
+    /// </summary>
     public override void OnDisconnected()
     {
+        base.OnDisconnected();
+        if (isEnd)
+            return;
+        isEnd = true;
+        socket = null;
+        propeller.enabled = false;
+        foreach (var smoke in smokeParticles)
+            smoke.Stop();
+        thunderParticle.Play();
+        explosionParticle.Play();
     }
 }

@@ -26,18 +26,34 @@ public class DustCleaner : MonoBehaviour
 
     private void Awake()
     {
+        Body = GetComponent<Rigidbody>();
+        defaultScale = transform.localScale;
     }
 
+    /// <summary>
+    /// Sucks in the dust within rayRadius.
+    /// </summary>
     private void Update()
     {
+        foreach (var col in Physics.OverlapSphere(transform.position, rayRadius))
+        {
+            var dust = col.GetComponentInParent<Dust>();
+            if (dust != null)
+                dust.Sucked(this);
+        }
     }
 
+    /// <summary>
+    /// A piece of dust went in: the cleaner swells a little and settles back.
+    /// </summary>
     public void OnSucked()
     {
+        ChangeScale(defaultScale * 1.2f, defaultScale, 0.3f);
     }
 
     private void OnCollisionEnter(Collision col)
     {
+        OnCollided?.Invoke(col);
     }
 
     public Vector3 MyScale
@@ -46,19 +62,22 @@ public class DustCleaner : MonoBehaviour
         {
             // Subclasses may set MyScale because the setter is protected; other code can only read
             // it.
-            return default;
+            return transform.localScale;
         }
         protected set
         {
+            transform.localScale = value;
         }
     }
 
     private void ChangeScale(AnimationCurve animationCurve, float currentRate)
     {
+        MyScale = Vector3.LerpUnclamped(startScale, endScale, animationCurve.Evaluate(currentRate));
     }
 
     public void ChangeScale(Vector3 idealScale)
     {
+        ChangeScale(idealScale, 0f);
     }
 
     /// <summary>
@@ -66,10 +85,13 @@ public class DustCleaner : MonoBehaviour
     /// </summary>
     public void ChangeScale(Vector3 idealScale, float duration, [Optional] System.Action onFinish)
     {
+        ChangeScale(MyScale, idealScale, duration, onFinish);
     }
 
     public void ChangeScale(Vector3 startScale, Vector3 idealScale, float duration, [Optional] System.Action onFinish)
     {
+        this.startScale = startScale;
+        StartScaling(scaleCurve, idealScale, duration, onFinish);
     }
 
     /// <summary>
@@ -77,5 +99,20 @@ public class DustCleaner : MonoBehaviour
     /// </summary>
     public void ChangeScale(AnimationCurve animationCurve, Vector3 idealScale, float duration, [Optional] System.Action onFinish)
     {
+        startScale = MyScale;
+        StartScaling(animationCurve, idealScale, duration, onFinish);
+    }
+
+    // A new change replaces the running one.
+    private void StartScaling(AnimationCurve animationCurve, Vector3 idealScale, float duration, System.Action onFinish)
+    {
+        endScale = idealScale;
+        if (scaleCor != null)
+            StopCoroutine(scaleCor);
+        scaleCor = StartCoroutine(Dralavel.CorUtil.ChangeValue(rate => ChangeScale(animationCurve, rate), duration, () =>
+        {
+            scaleCor = null;
+            onFinish?.Invoke();
+        }));
     }
 }

@@ -19,4 +19,9 @@ public partial class ExtendedGenericTest : ScriptableObject
     /// </summary>
     [SerializeField]
     private ChildClass root;
+
+    [System.Serializable]
+    public class ChildClass : BaseClass<Vector2>
+    {
+    }
 }

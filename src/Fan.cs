@@ -11,8 +11,16 @@ public class Fan : NoBatteryObject
     private List<Rigidbody> papers;
     protected SolroTix.SoundEffect sound;
 
+    /// <summary>
+    /// Impulse the wind gives each paper when the fan starts.
+    /// </summary>
+    [SerializeField]
+    private float paperPower;
+
     public override void Init()
     {
+        base.Init();
+        propeller.enabled = false;
     }
 
     /// <summary>
@@ -20,13 +28,30 @@ public class Fan : NoBatteryObject
     /// </summary>
     private void OnDisable()
     {
+        sound?.Stop();
     }
 
     public override void OnConnected()
     {
+        base.OnConnected();
+        propeller.enabled = true;
+        sound = new SolroTix.SoundEffect(SE.Fan, true);
+        // The stage's papers, once its models stand.
+        if (papers == null)
+        {
+            papers = new List<Rigidbody>();
+            foreach (var paper in GameObject.FindGameObjectsWithTag(TagName.Paper))
+                papers.Add(paper.GetComponent<Rigidbody>());
+        }
+        foreach (var paper in papers)
+            paper.AddForce(transform.forward * paperPower, ForceMode.Impulse);
     }
 
     public override void OnDisconnected()
     {
+        base.OnDisconnected();
+        propeller.enabled = false;
+        sound?.Stop();
+        sound = null;
     }
 }

@@ -22,16 +22,37 @@ public class FanWithRaycast : Fan
 	/// </summary>
 	public override void OnConnected()
 	{
-		
+		base.OnConnected();
+		checkCor = StartCoroutine(Checking());
 	}
 
 	public override void OnDisconnected()
 	{
-		
+		base.OnDisconnected();
+		if (checkCor != null)
+		{
+			StopCoroutine(checkCor);
+			checkCor = null;
+		}
 	}
 
+	/// <summary>
+	/// Each physics step, every body the wind's sphere sweep reaches is pushed along the fan's
+	/// forward by windPower.
+	/// </summary>
 	private IEnumerator Checking()
 	{
-		return null;
+		while (true)
+		{
+			yield return new WaitForFixedUpdate();
+			foreach (var hit in Physics.SphereCastAll(transform.position, rayRadius, transform.forward, rayDistance))
+			{
+				var body = hit.rigidbody;
+				if (body != null && !body.isKinematic)
+				{
+					body.AddForce(transform.forward * windPower, ForceMode.Acceleration);
+				}
+			}
+		}
 	}
 }

@@ -22,7 +22,7 @@ public class HookUpObject : MonoBehaviour
     public Action OnDisconnected;
 
     /// <summary>
-    /// Nothing shown ever sets this, so it stays false.
+    /// Set while the path is connected.
     /// </summary>
     public bool IsConnectingPath { get; private set; }
 
@@ -40,11 +40,31 @@ public class HookUpObject : MonoBehaviour
         NoBatteryObject = obj;
     }
 
+    /// <summary>
+    /// The path through this object is connected: the gadget bound to it gets power.
+    /// </summary>
     public virtual void OnConnectPath()
     {
+        IsConnectingPath = true;
+        SetPower(true);
+        OnConnected?.Invoke();
     }
 
     public virtual void OnDisconnectPath()
     {
+        IsConnectingPath = false;
+        SetPower(false);
+        OnDisconnected?.Invoke();
+    }
+
+    private void SetPower(bool isOn)
+    {
+        if (NoBatteryObject == null)
+            return;
+        NoBatteryObject.IsPowerOn = isOn;
+        if (isOn)
+            NoBatteryObject.OnConnected();
+        else
+            NoBatteryObject.OnDisconnected();
     }
 }

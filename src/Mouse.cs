@@ -32,6 +32,9 @@ public class Mouse : StageObject
 
     protected virtual Transform mouseTransform { get { return transform; } }
 
+    // The rat model's animator, when the mouse has one.
+    private RatAnimator rat => GetComponentInChildren<RatAnimator>();
+
     /// <summary>
     /// Looks for a visible plug at the start of the stage. When none is found, onFound gets the
     /// mouse's own position and the mouse ends its move in place.
@@ -171,9 +174,10 @@ public class Mouse : StageObject
 
     private bool CanView(Vector3 targetPos)
     {
-        // The direction is normalized, so its magnitude is 1 or 0. The range test then only passes
-        // for hits closer than one unit.
-        var direction = (targetPos - mouseTransform.position).normalized;
+        // The range test compares the hit with the distance to the target, so the first thing hit
+        // before the target must be the plug.
+        var toTarget = targetPos - mouseTransform.position;
+        var direction = toTarget.normalized;
 
         var rayresult = Physics2D.BoxCast
         (
@@ -188,16 +192,15 @@ public class Mouse : StageObject
             // 直線距離
                 && direction.magnitude > 0
                 //範囲
-                && (rayresult.point - (Vector2)mouseTransform.position).sqrMagnitude < direction.sqrMagnitude
+                && (rayresult.point - (Vector2)mouseTransform.position).sqrMagnitude < toTarget.sqrMagnitude
                 && rayresult.collider.gameObject.CompareTag("Plug")
                 && Vector2.Angle(mouseTransform.up, direction) < 33
             );
     }
 
     /// <summary>
-    /// Moves along the mouse's up vector, not toward the target. The loop ends only when the
-    /// distance falls to 0.1 or less, so a target off that line is never reached. Only x is taken
-    /// from the target, and isOffset treats targetPos as relative to the current position.
+    /// Moves straight to the target at speed until it is within 0.1. Only x is taken from the
+    /// target, and isOffset treats targetPos as relative to the current position.
     /// </summary>
     protected IEnumerator MoveAtPosition(Vector3 targetPos, bool isOffset, float speed, [System.Runtime.InteropServices.Optional]System.Action callback)
     {
@@ -214,11 +217,7 @@ public class Mouse : StageObject
         state = speed > moveSpeed ? PlayerState.Run : PlayerState.Walk;
         while (dist > 0.1f)
         {
-            var dotSpeed = new Vector3(mouseTransform.up.x, mouseTransform.up.y, 0f) * speed * Time.deltaTime;
-
-            // When mouseTransform is this transform, the step is applied twice, so the mouse moves
-            // at twice the speed.
-            mouseTransform.position += dotSpeed;
+            var dotSpeed = Vector3.MoveTowards(mouseTransform.position, pos, speed * Time.deltaTime) - mouseTransform.position;
 
             this.transform.position += dotSpeed;
 
@@ -226,6 +225,7 @@ public class Mouse : StageObject
 
             if (anim != null)
                 anim.SetFloat("Speed", speed);
+            rat?.SetMoveSpeed(speed);
 
             yield return null;
         }
@@ -234,6 +234,7 @@ public class Mouse : StageObject
         {
             anim.SetFloat("Speed", 0f);
         }
+        rat?.SetMoveSpeed(0f);
         state = PlayerState.Walk;
 
         callback?.Invoke();
@@ -253,11 +254,14 @@ public class Mouse : StageObject
     }
 
     /// <summary>
-    /// End of the mouse's move: it bites when it went for a plug and has one in view.
+    /// End of the mouse's move: when it went for a plug and has one in view it bites it, and the
+    /// stage fails.
     /// </summary>
     private void OnMouaseGet(bool evalution, bool isFindPlug)
     {
         anim.SetBool("isEat", evalution && isFindPlug);
+        if (evalution && isFindPlug)
+            StageManager.Current.OnFailure();
     }
 
     private IEnumerator GameOverAnimation(Vector3 ropePos)

@@ -8,7 +8,8 @@ public enum MyAnimationCurveType
 {
 	None,
 	Linear,
-	EaseInOut
+	EaseInOut,
+	Notification
 }
 
 /// <summary>アニメーション曲線のマスター</summary>

@@ -36,6 +36,31 @@ public class MyRope : MonoBehaviour
 		return this.rope.GetCenterPos();
 	}
 
+	/// <summary>
+	/// The rope's end at the socket: the nearer of its two ends.
+	/// </summary>
+	public Transform GetAnchor(GameObject socket)
+	{
+		Vector3 pos = socket.transform.position;
+		return (this.first.position - pos).sqrMagnitude <= (this.end.position - pos).sqrMagnitude ? this.first : this.end;
+	}
+
+	/// <summary>
+	/// Lays the rope's path to the socket: its end there stands on the socket.
+	/// </summary>
+	public void ConnectPath(GameObject socket)
+	{
+		this.GetAnchor(socket).position = socket.transform.position;
+	}
+
+	/// <summary>
+	/// Pulls the rope's end at the socket back in to the rope.
+	/// </summary>
+	public void PullInRope(GameObject socket)
+	{
+		this.GetAnchor(socket).localPosition = Vector3.zero;
+	}
+
 	public float length = 1f;
 
 	[SerializeField]

@@ -14,18 +14,32 @@ public class NotificationAnimation : MonoBehaviour
 
     void Awake()
     {
+        scaleCurve = MyAnimationCurves.Instance.GetAnimationCurve(MyAnimationCurveType.Notification);
     }
 
     public void StartAnimation()
     {
+        StopAllCoroutines();
+        StartCoroutine(Animation());
     }
 
     private void OnEnable()
     {
+        if (playOnEnable)
+            StartAnimation();
     }
 
+    /// <summary>
+    /// Pops the scale along the curve, over the curve's length.
+    /// </summary>
     IEnumerator Animation()
     {
-        return null;
+        float end = scaleCurve.keys[scaleCurve.length - 1].time;
+        for (float time = 0f; time < end; time += Time.deltaTime)
+        {
+            transform.localScale = Vector3.one * scaleCurve.Evaluate(time);
+            yield return null;
+        }
+        transform.localScale = Vector3.one * scaleCurve.Evaluate(end);
     }
 }

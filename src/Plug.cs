@@ -43,6 +43,26 @@ public class Plug : MonoBehaviour
     public bool IsFirstPlag;
 
     /// <summary>
+    /// Taken into a socket out of sight (by the mouse).
+    /// </summary>
+    [HideInInspector]
+    public bool IsPlugIned;
+
+    /// <summary>
+    /// Charge that lights the plug; a charged extension fills it.
+    /// </summary>
+    [NonSerialized]
+    public float canIgnitionCount;
+
+    private bool isIgnition;
+
+    /// <summary>
+    /// A lit plug brings power into the socket it goes into: lit itself, or hung on the rope of a
+    /// lit plug (an extension's).
+    /// </summary>
+    public bool IsIgnition => isIgnition || transform.parent != null && transform.parent.GetComponentInParent<Plug>()?.IsIgnition == true;
+
+    /// <summary>
     /// Start pose and rope length from the stage data; setting them applies them.
     /// </summary>
     public Vector3 inPlugPos
@@ -105,6 +125,28 @@ public class Plug : MonoBehaviour
         transform.position += socket.transform.position - Anchor.position;
         Body.isKinematic = true;
         socket.PlugIn(this);
+    }
+
+    public void SetIgnitionState(bool isIgnition)
+    {
+        this.isIgnition = isIgnition;
+    }
+
+    /// <summary>
+    /// In its socket without power: held still, its gadget left off.
+    /// </summary>
+    public void ContactWithoutIgnition()
+    {
+        Body.isKinematic = true;
+        Body.velocity = Vector3.zero;
+    }
+
+    /// <summary>
+    /// Where the anchor stands from the plug.
+    /// </summary>
+    public Vector3 GetOffset()
+    {
+        return Anchor.position - transform.position;
     }
 
     public void SetPin(GameObject pin)

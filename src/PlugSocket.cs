@@ -10,6 +10,13 @@ public class PlugSocket : MonoBehaviour
     public bool IsConnecting { get; protected set; }
     public Plug ConnectingPlug { get; protected set; }
 
+    /// <summary>
+    /// Set once a plug has gone all the way in (the mouse's socket).
+    /// </summary>
+    public bool IsPlugIned { get; protected set; }
+
+    protected DerivativeManager derivativeManager => DerivativeManager.Instance;
+
     [HideInInspector]
     public Plug DefaultConnectPlug;
 
@@ -149,6 +156,15 @@ public class PlugSocket : MonoBehaviour
     }
 
 
+
+    /// <summary>
+    /// A plug is in without power: the socket counts as connected for the network.
+    /// </summary>
+    protected void AfterPlug()
+    {
+        IsConnecting = true;
+        NetworkManager.Instance?.CheckCompletion();
+    }
 
     public virtual void UnPlug()
     {

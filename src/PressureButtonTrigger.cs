@@ -19,12 +19,14 @@ public class PressureButtonTrigger : MonoBehaviour
 	/// </summary>
 	private void OnTriggerEnter(Collider coll)
 	{
-		
+		button.OnEnter(coll);
+		UpdateState(button.IsConnectingPath);
 	}
 
 	private void OnTriggerExit(Collider coll)
 	{
-		
+		button.OnExit(coll);
+		UpdateState(button.IsConnectingPath);
 	}
 
 	/// <summary>
@@ -32,5 +34,6 @@ public class PressureButtonTrigger : MonoBehaviour
 	/// </summary>
 	private void UpdateState(bool isPushed)
 	{
+		pressureRenderer.material.color = isPushed ? greenColor : redColor;
 	}
 }

@@ -2,7 +2,9 @@ using UnityEngine;
 
 public class RandomSizeAndColor : MonoBehaviour
 {
+    [SerializeField]
     private float maxSize;
+    [SerializeField]
     private float minSize;
 
     private void Awake()

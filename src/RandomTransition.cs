@@ -13,8 +13,26 @@ public class RandomTransition : StateMachineBehaviour
     Pair[] pairs={ };
     float total;
 
+    /// <summary>
+    /// On entering the state, one pair is picked by its weight (確率) and its index set on the
+    /// animator's "Random" parameter.
+    /// </summary>
     public override void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
+        hashRandom = Animator.StringToHash("Random");
+        total = 0f;
+        foreach (var pair in pairs)
+            total += pair.確率;
+        float value = Random.Range(0f, total);
+        foreach (var pair in pairs)
+        {
+            if (value < pair.確率)
+            {
+                animator.SetInteger(hashRandom, pair.index);
+                return;
+            }
+            value -= pair.確率;
+        }
     }
 
     [System.Serializable]

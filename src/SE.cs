@@ -6,5 +6,7 @@ public enum SE
     ConnectDevice,
     LaserSlide,
     LaserSlideloop,
-    ThunderDischargeGenerator
+    ThunderDischargeGenerator,
+    Fan,
+    Blender
 }

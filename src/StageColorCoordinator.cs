@@ -12,13 +12,25 @@ public class StageColorCoordinator : SolroTix.SingletonMonobehaviour<StageColorC
     //変更があった時
     private void OnValidate()
     {
+        Init();
     }
 
+    protected override void Start()
+    {
+        base.Start();
+        Init();
+    }
+
+    /// <summary>
+    /// Applies the chosen setting.
+    /// </summary>
     public void Init()
     {
+        ApplyEnviromentSetting(settings[index]);
     }
 
     public void ApplyEnviromentSetting(MyEnvironmentSetting setting)
     {
+        setting.Apply();
     }
 }

@@ -364,8 +364,9 @@ public class StageData : ScriptableObject
     //ゲームオーバーチェック
     public bool IsGameOver()
     {
-        // The stage's mouse tells StageManager when it has eaten the meat.
-        return StageManager.Current.StageCallType == StageManager.CallType.EatMeat;
+        // The stage's objects tell StageManager when the mouse has eaten the meat or they failed.
+        var call = StageManager.Current.StageCallType;
+        return call == StageManager.CallType.EatMeat || call == StageManager.CallType.Failure;
     }
 
     //全てのプラグを非表示にするか

@@ -1,5 +1,6 @@
 /// <summary>
-/// Keeps what last called on the stage: the mouse reaching its goal, or eating meat.
+/// Keeps what last called on the stage: the mouse reaching its goal, eating meat, or a failure that
+/// a stage object reports.
 /// </summary>
 public class StageManager
 {
@@ -7,7 +8,8 @@ public class StageManager
     {
         None,
         GetMouse,
-        EatMeat
+        EatMeat,
+        Failure
     }
 
     public static StageManager Current { get; } = new StageManager();
@@ -17,5 +19,10 @@ public class StageManager
     public void OnEatMeat()
     {
         StageCallType = CallType.EatMeat;
+    }
+
+    public void OnFailure()
+    {
+        StageCallType = CallType.Failure;
     }
 }

@@ -77,26 +77,27 @@ public class WalkMouse : Mouse {
 	}
 
 	/// <summary>
-	/// isMoving is set only after the 0.5s wait, so Update may start more coroutines during that
-	/// wait.
+	/// isMoving is set before the 0.5s wait, so Update starts no second trip meanwhile.
 	/// </summary>
 	private IEnumerator Move()
 	{
-		yield return new WaitForSeconds(0.5f);
-		
 		this.isMoving = true;
+		
+		yield return new WaitForSeconds(0.5f);
 		
 		if (this.isMoveFoward == true)
 		{
-            // The tween hands out a growing total offset, which is added to the position each
-            // step, so the real distance moved is more than 5 units.
-            var dotween = DOTween.To(()=>Vector3.zero, x => base.transform.position += x,
+            // The tween hands out a growing total offset; each step adds what it grew by, so the
+            // trip is 5 units.
+            var moved = Vector3.zero;
+            var dotween = DOTween.To(() => moved, x => { base.transform.position += x - moved; moved = x; },
                 new Vector3(0, 0, -5f), 1.5f);
             yield return UtilClass.hcObjectPool.GetYield(()=>!dotween.IsPlaying());
 		}
 		else
         {
-            var dotween = DOTween.To(() => Vector3.zero, x => base.transform.position += x,
+            var moved = Vector3.zero;
+            var dotween = DOTween.To(() => moved, x => { base.transform.position += x - moved; moved = x; },
                 new Vector3(0, 0, 5f), 1.5f);
             yield return UtilClass.hcObjectPool.GetYield(() => !dotween.IsPlaying());
             {

@@ -10,6 +10,7 @@ namespace UnityEngine
     {
         public static Shader Find(string name) => new Shader { name = name };
         public static int PropertyToID(string name) => name.GetHashCode();
+        public static void DisableKeyword(string keyword) { }
     }
 
     public class Texture : Object { public int width = 1, height = 1; }
@@ -222,7 +223,8 @@ namespace UnityEngine
     }
     public enum ParticleSystemStopBehavior { StopEmittingAndClear = 0, StopEmitting = 1 }
 
-    public class RuntimeAnimatorController : Object { }
+    /// <summary>An animator controller; stands for its default state: the behaviours on that state.</summary>
+    public class RuntimeAnimatorController : Object { public StateMachineBehaviour[] behaviours = new StateMachineBehaviour[0]; }
     public struct AnimatorStateInfo
     {
         internal string state;
@@ -246,6 +248,9 @@ namespace UnityEngine
         public void SetFloat(string n, float v) => parameters[n] = v;
         public float GetFloat(string n) => parameters.TryGetValue(n, out var v) ? (float)v : 0f;
         public void SetInteger(string n, int v) => parameters[n] = v;
+        private static readonly Dictionary<int, string> hashes = new Dictionary<int, string>();
+        public static int StringToHash(string name) { hashes[name.GetHashCode()] = name; return name.GetHashCode(); }
+        public void SetInteger(int id, int v) => SetInteger(hashes[id], v);
         public int GetInteger(string n) => parameters.TryGetValue(n, out var v) ? (int)v : 0;
         public void SetTrigger(string n) => parameters[n] = "trigger";
         public void ResetTrigger(string n) => parameters.Remove(n);
@@ -256,6 +261,13 @@ namespace UnityEngine
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) => new AnimatorStateInfo { state = state, normalizedTime = (Time.time - stateTime) * speed };
         public void Rebind() => parameters.Clear();
         public void Update(float dt) { }
+        // Enabled, the animator enters its default state: that state's behaviours hear of it.
+        internal override void OnEnabledChangedInternal(bool on)
+        {
+            if (on && runtimeAnimatorController != null)
+                foreach (var behaviour in runtimeAnimatorController.behaviours)
+                    behaviour.OnStateEnter(this, GetCurrentAnimatorStateInfo(0), 0);
+        }
     }
 
     public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
@@ -308,6 +320,12 @@ namespace UnityEngine
         public LightType type = LightType.Point;
         public Color color = Color.white;
         public float intensity = 1f, range = 10f, spotAngle = 30f;
+    }
+
+    public static class RenderSettings
+    {
+        public static Color ambientLight = Color.white, fogColor = Color.gray;
+        public static bool fog;
     }
 
     public class AudioClip : Object { public float length = 1f; }
