@@ -4,10 +4,11 @@ using StandIn;
 using UnityEngine;
 
 /// <summary>
-/// The second set of gadgets and what they act on. Stage 8 (data index 7): fan, wind fan, dryer and
-/// blender with papers and a box in the wind. Stage 9: cannon and its "Midium" target, the pressure
-/// plate, an extension cord. Stage 10: the mouse with its cheese and a plug it sees, the mouse's
-/// socket, a walking mouse that raises a wall, a follower. Scene-wide: the effects.
+/// The second set of gadgets and what they act on, on the stages of data index 7 to 9 (saved levels 6
+/// to 8). Stage 7: fan, wind fan, dryer and blender with papers and a box in the wind. Stage 8: cannon
+/// and its "Midium" target, the pressure plate, an extension cord. Stage 9: the mouse with its cheese
+/// and a plug it sees, the mouse's socket, a walking mouse that raises a wall, a follower. Scene-wide:
+/// the managers the gadgets reach and the effects.
 /// </summary>
 public static partial class GameScene
 {

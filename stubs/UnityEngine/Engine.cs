@@ -53,6 +53,8 @@ namespace StandIn
         internal static void Unregister(Transform t)
         {
             objects.Remove(t.gameObject);
+            // An asset is never woken.
+            pendingAwake.RemoveAll(c => c.gameObject == t.gameObject);
             foreach (var c in t.children) Unregister(c);
         }
         internal static IEnumerable<GameObject> AllObjects() => objects.Where(o => !o.destroyed).ToList();
