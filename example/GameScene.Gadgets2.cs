@@ -306,21 +306,19 @@ public static partial class GameScene
         return point.transform;
     }
 
-    /// <summary>What show adds for these parts: particles playing, animator parameters, a connected path,
-    /// a spinning propeller, the place of bullets and followers, scales, the stage's ambient light.</summary>
+    /// <summary>What show adds for these parts (beside Gadgets1State): a connected path, a spinning propeller,
+    /// animator numbers, the place of followers, scales, the stage's ambient light.</summary>
     public static string Describe(GameObject go)
     {
         var text = "";
-        if (go.GetComponent<ParticleSystem>()?.isPlaying == true)
-            text += " playing";
         if (go.GetComponent<HookUpObject>()?.IsConnectingPath == true)
             text += " connected";
         if (go.GetComponent<RotateTransform>()?.enabled == true)
             text += " spinning";
-        var animator = go.GetComponent<Animator>();
-        if (animator != null && animator.Parameters.Count > 0)
-            text += " {" + string.Join(", ", animator.Parameters.Select(p => $"{p.Key}={p.Value}")) + "}";
-        if (go.GetComponent<BaseBullet>() != null || go.GetComponent<SyncTransform>() != null)
+        var numbers = go.GetComponent<Animator>()?.Parameters.Where(p => !(p.Value is bool)).ToArray();
+        if (numbers?.Length > 0)
+            text += " {" + string.Join(", ", numbers.Select(p => $"{p.Key}={p.Value}")) + "}";
+        if (go.GetComponent<SyncTransform>() != null)
             text += " at " + go.transform.position;
         if (go.GetComponent<NotificationAnimation>() != null || go.GetComponent<Dust>() != null || go.GetComponent<RandomSizeAndColor>() != null)
             text += " scale " + go.transform.localScale;

@@ -67,6 +67,7 @@ public static partial class GameScene
         var floorParent = Obj("Floors", stage);
         floorParent.transform.localPosition = new Vector3(0f, 0f, StageDistance + 8f);
         StagePrefabs(prefabs, stage);
+        Gadgets1Prefabs(prefabs, stage);
         Gadgets2Scene(prefabs, canvas);
         var floors = Enumerable.Range(0, 3).Select(i =>
         {
