@@ -25,6 +25,7 @@ public static partial class GameScene
         var setting = ScriptableObject.CreateInstance<MyEnvironmentSetting>();
         Host.SetField(setting, "ambientLight", new Color(0.8f, 0.7f, 0.6f, 1f));
         Host.SetField(effects.GetComponent<StageColorCoordinator>(), "settings", new[] { setting });
+        Hidden("failure", Obj("EventManager", null), typeof(MeshRenderer));
         var badge = Hidden("Badge", canvas.transform.Find("InGamePanel/SkinIcon").gameObject, typeof(RectTransform), typeof(NotificationAnimation));
         Host.SetField(badge.GetComponent<NotificationAnimation>(), "playOnEnable", true);
         badge.SetActive(true);
@@ -46,9 +47,9 @@ public static partial class GameScene
         }
         else if (index == 8)
         {
-            gadgets = new[] { Cannon(), Entry(Gadget2<NoBatteryObject>("Lamp"), new Vector3(3f, 0.5f, 20f), Plug(prefabs2, "PlugLamp"), 3f) };
-            sockets = new[] { Socket2("SocketCannon", -3f) };
-            others = new[] { Other(Target(), 2f, 0.5f, 20f), Other(Plate(), 0f, 0.1f, 11f) };
+            gadgets = new[] { Cannon(), Entry(Gadget2<NoBatteryObject>("Lamp"), new Vector3(3f, 0.5f, 20f), Plug(prefabs2, "PlugLamp"), 3f), Vacuum() };
+            sockets = new[] { Socket2("SocketCannon", -3f), Socket2("SocketVacuum", -1f) };
+            others = new[] { Other(Target(), 2f, 0.5f, 20f), Other(Plate(), 0f, 0.1f, 11f), Other(Dust(), -1.5f, 0.6f, 24f), Other(Wall(), 1f, 0.5f, 24f) };
             Place(models[1].Models[5] = Extension(models[1].Models[5].parent), 3f, 0.5f, 13f);
         }
         else
@@ -181,6 +182,42 @@ public static partial class GameScene
         target.tag = "Midium";
         Host.SetField(target.GetComponent<CollisionMedium>(), "activeObject", Hidden("Hit", target, typeof(MeshRenderer)));
         return target;
+    }
+
+    /// <summary>A robot vacuum in its dock (a door it drives out of to the dock's mirrored x): its cleaner model, the
+    /// effect of its crash and the light handle that goes with it.</summary>
+    private static object Vacuum()
+    {
+        var vacuum = Gadget2<AutoCleaner>("Vacuum", typeof(AutomaticDoor), typeof(IsRendered));
+        Host.SetField(vacuum.GetComponent<AutomaticDoor>(), "left", Obj("Left", vacuum.gameObject).transform);
+        Host.SetField(vacuum.GetComponent<AutomaticDoor>(), "right", Obj("Right", vacuum.gameObject).transform);
+        var cleaner = Obj("Cleaner", vacuum.gameObject, typeof(MeshRenderer), typeof(BoxCollider), typeof(Rigidbody), typeof(DustCleaner));
+        cleaner.transform.localPosition = new Vector3(0f, 1.6f, 0f);
+        cleaner.GetComponent<Rigidbody>().useGravity = false;
+        Host.SetField(cleaner.GetComponent<DustCleaner>(), "rayRadius", 0.8f);
+        Host.SetField(cleaner.GetComponent<DustCleaner>(), "scaleCurve", AnimationCurve.Linear(0f, 0f, 1f, 1f));
+        Obj("LightHandle", vacuum.gameObject, typeof(MeshRenderer));
+        Host.SetField(vacuum, "cleanerModel", cleaner.GetComponent<DustCleaner>());
+        Host.SetField(vacuum, "speed", 2f);
+        Host.SetField(vacuum, "repulsionPower", 0.5f);
+        Host.SetField(vacuum, "rumbaEff", Particle("Crash", vacuum.gameObject));
+        return Entry(vacuum, new Vector3(-3f, 0.5f, 24f), Plug(prefabs2, "PlugVacuum"), -1f);
+    }
+
+    private static GameObject Dust()
+    {
+        var dust = Obj("Dust", prefabs2, typeof(MeshRenderer), typeof(SphereCollider), typeof(Dust));
+        dust.GetComponent<Collider>().isTrigger = true;
+        dust.transform.localScale = Vector3.one * 0.3f;
+        return dust;
+    }
+
+    private static GameObject Wall()
+    {
+        var wall = Obj("Wall", prefabs2, typeof(MeshRenderer), typeof(BoxCollider), typeof(StageObject));
+        wall.tag = TagName.Wall;
+        wall.transform.localScale = new Vector3(0.5f, 1f, 2f);
+        return wall;
     }
 
     /// <summary>A pressure plate: its trigger presses the button while a body lies on it, tinted red or green.</summary>

@@ -8,13 +8,14 @@ public class AutoCleaner : NoBatteryObject
 	{
 		get
 		{
-			return false;
+			return this.isRendererd.GetOneRenderer();
 		}
 	}
 
 	private void Awake()
 	{
 		this.isRendererd = base.GetComponent<IsRendered>();
+		this.cleanerModel.OnCollided += this.OnCleanerCollision;
 	}
 
 	private void Start()
@@ -33,6 +34,7 @@ public class AutoCleaner : NoBatteryObject
 
 	public override void OnConnected()
 	{
+		base.OnConnected();
 		this.isGameOver = false;
 		// isMoved makes only the first connection start the run, until Init or the delayed reset
 		// clears it.
@@ -67,17 +69,18 @@ public class AutoCleaner : NoBatteryObject
 
 	private void OnCleanerCollision(Collision col)
 	{
-		// isGameOver guards against repeated contacts; only the first one plays the effect and
-		// stops the music.
+		// isGameOver guards against repeated contacts; only the first one plays the effect, stops
+		// the music and fails the stage.
 		if (this.isGameOver)
 		{
 			return;
 		}
 		this.isGameOver = true;
+		StageManager.Current.OnFailure();
 		// Uses the first contact point; the cleaner is pushed back along the reversed normal,
 		// scaled by repulsionPower, at height 0.2.
 		Vector3 normal = col.GetContact(0).normal;
-		DOTween.Kill(this, false);
+		DOTween.Kill(base.transform, false);
 		this.rumbaEff.Play();
 		AudioManager.StopBGM();
 		TimeManager timeManager = GameObject.FindObjectOfType<TimeManager>();
@@ -128,4 +131,7 @@ public class AutoCleaner : NoBatteryObject
 	private bool isGameOver;
 
 	private bool notFailureStage;
+
+	// The stage's "failure" event object, shown while the cleaner runs.
+	private GameObject alarm;
 }

@@ -13,4 +13,12 @@ public class IsRendered : MonoBehaviour
             return pos.z > 0 && pos.x >= 0 && pos.x <= Screen.width && pos.y >= 0 && pos.y <= Screen.height;
         }
     }
+
+    /// <summary>
+    /// Seen: on the screen, with a renderer of its own or under it.
+    /// </summary>
+    public bool GetOneRenderer()
+    {
+        return IsRenderd && GetComponentInChildren<Renderer>() != null;
+    }
 }

@@ -98,6 +98,28 @@ public class GadgetsIITests : SceneTest
     }
 
     [Fact]
+    public void TheVacuumSucksInDustAndItsCrashRaisesTheAlarmAsAStageFailure()
+    {
+        StartAt(7);
+        var cleaner = Find("StageParent/Vacuum(Clone)/Cleaner");
+        Drag("StageParent/PlugVacuum(Clone)", "StageParent/SocketVacuum(Clone)");
+        Assert.True(Find("EventManager/failure").activeSelf);
+
+        Host.RunSeconds(0.7f);
+        Assert.Null(Find("StageParent/Dust(Clone)"));
+        Assert.True(cleaner.transform.localScale.x > 1f);
+
+        Host.RunSeconds(1.5f);
+        Assert.False(Find("EventManager/failure").activeSelf);
+        Assert.Equal(0f, Time.timeScale);
+        Assert.Equal(GameState.GameOver, GamePlayManager.Instance.State);
+
+        Host.LoadScene("Game");
+        Host.Step();
+        Assert.Equal(1f, Time.timeScale);
+    }
+
+    [Fact]
     public void APlugOnThePlatePressesItsButtonAndTakingItOffReleasesIt()
     {
         StartAt(7);
