@@ -3,7 +3,6 @@ using UnityEngine;
 /// <summary>
 /// A stage's lighting: the ambient light and the fog that Apply sets on the scene.
 /// </summary>
-[CreateAssetMenu(fileName = "EnvironmentSetting", menuName = "Master/EnvironmentSetting")]
 public class EnvironmentSetting : ScriptableObject
 {
     [SerializeField]
