@@ -87,6 +87,7 @@ public static partial class GameScene
         Host.SetField(generator, "stageDistance", StageDistance);
         Host.SetField(generator, "backgroundSkinInfo", background.GetComponent<BackgroundReplicaSkin>());
 
+        Challenges(prefabs, panel, pattern);
         Host.MakeAsset(prefabs);
         BuildStore();
 

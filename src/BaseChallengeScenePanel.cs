@@ -14,8 +14,15 @@ public class BaseChallengeScenePanel : Panel
     {
         // Keep this call so Panel's own Awake setup still runs.
         base.Awake();
+        okButton.AddListener(OnOk);
+        // A panel with one button has no No.
+        if (noButton != null)
+            noButton.AddListener(OnNo);
     }
 
+    /// <summary>
+    /// Subclasses override these handlers; the base versions do nothing.
+    /// </summary>
     protected virtual void OnOk()
     {
 

@@ -33,6 +33,13 @@ public class BonusTimeManager : SingletonMonobehaviour<BonusTimeManager>
 
     #region public methods
 
+    protected override void Start()
+    {
+        base.Start();
+        Init();
+        StartCoroutine(CheckStart());
+    }
+
     public void Init()
     {
         timerText.SetText("時間制限の解除");
@@ -101,6 +108,7 @@ public class BonusTimeManager : SingletonMonobehaviour<BonusTimeManager>
             if (!IsPose)
             {
                 timer += Time.deltaTime;
+                timerText.SetText("ボーナスタイムラスト\nの時間 " + Mathf.CeilToInt(Mathf.Max(BonusTime - timer, 0f)));
 
                 // For example, with BonusTime 30 the bonus ends on the first frame after 30
                 // seconds of unpaused play.

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using SolroTix;
 
 public class ChallengeManager : SingletonMonobehaviour<ChallengeManager> {
@@ -28,17 +29,27 @@ public class ChallengeManager : SingletonMonobehaviour<ChallengeManager> {
   [System.NonSerialized]
   public bool ShouldShowRewardVideo;
 
+  protected override void Awake(){
+    base.Awake();
+    foreach(var data in this.ChallengeDataList){
+      data.Init();
+    }
+  }
+
   public StageData GetCurrentStageData { get {
     return this.CurrentData.StageDataList[this.CurrentStageIndex];
   } }
 
   public void Init(ChallengeData data){
+    this.CurrentData = data;
     foreach(var target in InstanceFinder<DestructibleBase>.Instances){
       target.SetActive(true);
     }
-    StageManager.Instance.Init();
-    ItemManager.Instance.Init();
+    StageManager.Current.Init();
+    //ISSUE9 ItemManager.Instance.Init();
     RandomItemSetter.Instance.Init();
+    // The stage flow builds the challenge's current stage with the scene.
+    SceneManager.LoadScene(SceneManager.GetActiveScene().name);
   }
 
   public void StartChallengeMode(){
@@ -46,7 +57,7 @@ public class ChallengeManager : SingletonMonobehaviour<ChallengeManager> {
     this.startPanel.DeActivate();
     this.CurrentStageIndex = 0;
     this.IsChallengeMode = true;
-    SceneChanger.Instance.StartTransition(null);
+    SceneChanger.Instance.StartTransition(()=>this.Init(this.CurrentData));
     ChallengeTimer.Instance.OnStart();
     MaxSDKManager.Instance.ShowAd(()=>{
 
@@ -54,6 +65,7 @@ public class ChallengeManager : SingletonMonobehaviour<ChallengeManager> {
     });
     GPGSManager.Instance.Unlock(GPGSIDS.achievement_challenge);
     FBManager.Instance.TryStart();
+    MyAnalyticsManager.Instance.SendOnStartChallengeEvent(this.CurrentChallengeID);
   }
 
   public void FailedChallengeMode(){
@@ -61,9 +73,11 @@ public class ChallengeManager : SingletonMonobehaviour<ChallengeManager> {
     Debug.Log("challenge : Failed");
     #endif
     ChallengeTimer.Instance.OnClear();
+    GamePlayManager.Instance.EndStage(GameState.GameOver);
     foreach(var target in InstanceFinder<DestructibleBase>.Instances){
       target.UnAllEffect();
     }
+    MyAnalyticsManager.Instance.SendOnFailedChallengeEvent(this.CurrentChallengeID);
     this.failedPanel.Activate();
   }
 
@@ -74,38 +88,40 @@ public class ChallengeManager : SingletonMonobehaviour<ChallengeManager> {
     ChallengeTimer.Instance.OnClear();
     this.ShouldShowRewardVideo = true;
     if(CurrentData.Type is ChallengeData.ChallengeType.Megamix){
-      CurrentData.IsClear = true;
       FBManager.Instance.Clear(this.CurrentChallengeID, CurrentData.Type);
     }
     else{
-      CurrentData.IsClear = true;
-      FBManager.Instance.Clear(this.CurrentData.StageDataList[this.CurrentStageIndex].Mode, CurrentData.Type);
+      FBManager.Instance.Clear(this.CurrentData.StageDataList[this.CurrentStageIndex].StageID, CurrentData.Type);
     }
     int nextIndex = this.CurrentStageIndex + 1;
     if(CurrentData.StageDataList.Length <= nextIndex){
       if(CurrentData.Type is ChallengeData.ChallengeType.Megamix){
-        var currentData = this.GetCurrentUnlockChallenge();
+        var currentData = Array.Find(this.ChallengeDataList, data => data.ID == this.CurrentData.ID + 1);
         if(currentData != null){
           currentData.IsUnlocked = true;
         }
       }
       this.CurrentData.RefleshTime(ChallengeTimer.Instance.GetElapsedTime());
-      MaxSDKManager.Instance.ShowAd(()=>{
+      // The time is kept, the reward paid and the panel shown whether the ad is watched or not.
+      Action complete = ()=>{
         this.CurrentData.UpdateData(ChallengeTimer.Instance.GetElapsedTime());
         if(HighScoreStarManager.Instance.Data == null){
           HighScoreStarManager.Instance.Data = new List<SaveData.HighScoreStarData>();
         }
-        HighScoreStarManager.Instance.Data.Add(new SaveData.HighScoreStarData());
+        HighScoreStarManager.Instance.Data.Add(new SaveData.HighScoreStarData { ID = this.CurrentData.ID, Time = ChallengeTimer.Instance.GetElapsedTime() });
+        CoinManager.Instance.AddCoin(this.CurrentData.RewardCoinNum);
+        MyAnalyticsManager.Instance.SendOnClearChallengeEvent(this.CurrentChallengeID);
         this.completedPanel.Activate();
-      }, ()=>{
+      };
+      MaxSDKManager.Instance.ShowAd(complete, ()=>{
         MaxSDKManager.Instance.ShowInterstitial();
+        complete();
       });
       return;
     }
     else{
       this.ShouldShowRewardVideo = false;
     }
-    this.IsChallengeMode = false;
 
     SceneChanger.Instance.StartTransition(()=>{
       this.CurrentStageIndex = nextIndex;
@@ -125,8 +141,8 @@ public class ChallengeManager : SingletonMonobehaviour<ChallengeManager> {
       else if(data.IsClear){
         continue;
       }
-      if(currentUnlockDataIndex < data.Index){
-        currentUnlockDataIndex = data.Index;
+      if(currentUnlockDataIndex < data.ID){
+        currentUnlockDataIndex = data.ID;
         currentData = data;
       }
     }

@@ -26,6 +26,11 @@ public class ChallengeMenu : Panel {
 
   public override void Activate(){
     base.Activate();
+    // The rows show the challenges' state as it is now: times, locks and clears change after a run.
+    for (int i = 0; i < this.items.Length; i++)
+    {
+      this.items[i].Init(ChallengeManager.Instance.ChallengeDataList[i], i);
+    }
     // Scrolls back to the top of the list each time the menu opens.
     this.scroll.normalizedPosition = new Vector2(0, 1);
   }

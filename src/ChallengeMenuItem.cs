@@ -23,6 +23,7 @@ public class ChallengeMenuItem : MonoBehaviour {
   [SerializeField]
   private GameObject interstitialAd;
   private ChallengeData data;
+  private int index;
 
   private void Awake(){
     this.button.AddListener(()=>{
@@ -33,6 +34,7 @@ public class ChallengeMenuItem : MonoBehaviour {
       // The reward video is offered unless a timer exists and is paused.
       ChallengeManager.Instance.ShouldShowRewardVideo = (ChallengeTimer.GetInstance() == null) || !ChallengeTimer.Instance.IsPose;
       ChallengeManager.Instance.CurrentData = this.data;
+      ChallengeManager.Instance.CurrentChallengeID = this.index;
       UIManager.Instance.GetPanel<ChallengeMenu>().DeActivate();
       UIManager.Instance.GetPanel<SuggestStartChallengePanel>().Activate();
       // Choosing a challenge only opens the start panel; the mode starts from its OK handler.
@@ -41,15 +43,16 @@ public class ChallengeMenuItem : MonoBehaviour {
   }
 
   /// <summary>
-  /// The index argument is not stored or used here.
+  /// The index is the data's place in ChallengeManager.ChallengeDataList.
   /// </summary>
   public void Init(ChallengeData data, int index){
     title.text.text = data.Title;
     // Floors to whole milliseconds before formatting, so 12.3459 shows as 12.345 instead of
     // rounding up to 12.346.
-    clearTime.text.text = (Mathf.Floor(data.ClearTimer * 1000)/1000).ToString("f3");
+    clearTime.text.text = (Mathf.Floor(data.ClearTime.Value * 1000)/1000).ToString("f3");
     this.data = data;
-    thumbnail.image.sprite = data.Image;
+    this.index = index;
+    thumbnail.Image.sprite = data.Thumbnail;
     this.Refresh();
   }
 
@@ -65,12 +68,12 @@ public class ChallengeMenuItem : MonoBehaviour {
       if(data.IsClear){
         completeImage.SetActive(true);
         buttonText.gameObject.SetActive(false);
-        buttonText2.text.text = LocalisationManager.Instance.GetString("no.retry");
+        //ISSUE9 buttonText2.text.text = LocalisationManager.Instance.GetString("no.retry");
         buttonText2.gameObject.SetActive(true);
       }
       else{
         // Both branches hide the ad badges and differ only in button font size, 36 against 46.
-        if(data.ShouldShowRewardVideo){
+        if(ChallengeManager.Instance.ShouldShowRewardVideo){
           rewardAdMessage.SetActive(false);
           interstitialAd.SetActive(false);
           buttonText.text.fontSize = 36;

@@ -27,6 +27,7 @@ public class ChallengeTimer : SingletonMonobehaviour<ChallengeTimer> {
     Debug.Log("TimerStart");
     #endif
     this.levelText.SetActive(false);
+    InGameUIManager.Instance.ChallengeTimerText.DOFade(1, 0.15f);
     this.StartCoroutine(this.StartCountDown());
   }
 
@@ -71,12 +72,12 @@ public class ChallengeTimer : SingletonMonobehaviour<ChallengeTimer> {
    this.levelText.SetActive(true);
    this.timerUI.SetActive(true);
    this.countDownUI.SetActive(false);
+   this.timer = ChallengeManager.Instance.CurrentData.TargetClearTime;
+   this.elapsedTime = 0;
    this.StartCoroutine(this.UpdateTimer());
  }
 
   private IEnumerator UpdateTimer(){
-    this.timer = ChallengeManager.Instance.CurrentData.ClearTimer;
-    this.elapsedTime = 0;
     while(true){
       while(this.IsPose){
         yield return null;
@@ -87,7 +88,7 @@ public class ChallengeTimer : SingletonMonobehaviour<ChallengeTimer> {
       float time = Math.Max(this.timer - elapsedTime, 0.00f);
       float second = Mathf.Floor(time);
       float miriSecond = Mathf.FloorToInt((time - second) * 100);
-      timerText.text.text = ((second is 0) ? "0:" : ((second < 10) ? "0:0" + second : "0:" + second )) + "." + miriSecond;
+      timerText.text.text = ((second is 0) ? "0:00" : ((second < 10) ? "0:0" + second : "0:" + second )) + "." + miriSecond.ToString("00");
       if(time <= 0.00f)
       {
         this.OnEndTimer();
@@ -97,8 +98,21 @@ public class ChallengeTimer : SingletonMonobehaviour<ChallengeTimer> {
     }
   }
 
+  /// <summary>
+  /// The timer that ran out runs on with the time added.
+  /// </summary>
   public void AddExtraTime(float time){
     this.timer += time;
+    InGameUIManager.Instance.ChallengeTimerText.DOFade(1, 0.15f);
+    this.StartCoroutine(this.UpdateTimer());
+  }
+
+  public float GetElapsedTime(){
+    return this.elapsedTime;
+  }
+
+  public static ChallengeTimer GetInstance(){
+    return Instance;
   }
 
   public void Pose(){

@@ -8,6 +8,7 @@ public class CompletedChallengePanel : BaseChallengeScenePanel {
   private AbstractUGUIText rewardValue;
 
   public override void Activate(){
+    this.rewardValue.text.text = ChallengeManager.Instance.CurrentData.RewardCoinNum.ToString();
     base.Activate();
   }
 

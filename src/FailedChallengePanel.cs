@@ -11,24 +11,23 @@ public class FailedChallengePanel : BaseChallengeScenePanel {
   private float extraTime;
 
   public override void Activate(){
-    // Any nonzero retry count, including a negative one, resets the shown bonus to +0.00.
-    if(DataManager.Instance.Data.ChallengeMegamixRetryChallengeCount != 0){
-      this.addTime.text.text = "+0.00";
-    }
+    // OK adds 15 seconds once the challenge has been retried, and no time before.
+    this.addTime.text.text = GameDataManager.instance.saveData.ChallengeMegamixRetryChallengeCount > 0 ? "+15.00" : "+0.00";
     base.Activate();
   }
 
   #region Event Listener
 
   protected override void OnOk(){
-    // With retries left, a watched ad adds 100 stars and 15 seconds and sets the count to 1, so it
+    // Once retried, a watched ad adds 100 stars and 15 seconds and sets the count to 1, so it
     // never drops to zero on this path.
-    if(DataManager.Instance.Data.ChallengeMegamixRetryChallengeCount > 0){
+    if(GameDataManager.instance.saveData.ChallengeMegamixRetryChallengeCount > 0){
       MaxSDKManager.Instance.ShowAd(()=>{
-        DataManager.Instance.Data.StarCount += 100;
-        // Adds time without restarting the countdown.
+        GameDataManager.instance.saveData.StarCount += 100;
+        // Adds time without a new countdown: the timer runs on.
         ChallengeTimer.Instance.AddExtraTime(15.0f);
-        DataManager.Instance.Data.ChallengeMegamixRetryChallengeCount = 1;
+        GameDataManager.instance.saveData.ChallengeMegamixRetryChallengeCount = 1;
+        GameDataManager.instance.Save();
         GPGSManager.Instance.Unlock(GPGSIDS.achievement_rescue);
         ChallengeManager.Instance.Init(ChallengeManager.Instance.CurrentData);
         UIManager.Instance.GetPanel<SuggestStartChallengePanel>().DeActivate();
@@ -38,7 +37,10 @@ public class FailedChallengePanel : BaseChallengeScenePanel {
     }
     else
     {
-      // Without retries the stage objects are reset and the run starts again from stage 0.
+      // Without retries the stage objects are reset and the run starts again from stage 0; the
+      // retry is counted.
+      GameDataManager.instance.saveData.ChallengeMegamixRetryChallengeCount++;
+      GameDataManager.instance.Save();
       ChallengeManager.Instance.Init(ChallengeManager.Instance.CurrentData);
       AudioManager.Instance.Play("voice", 12);
       this.DeActivate();
@@ -49,6 +51,8 @@ public class FailedChallengePanel : BaseChallengeScenePanel {
   protected override void OnNo(){
     // CurrentChallengeID must be a valid index into ChallengeDataList.
     ChallengeManager.Instance.ChallengeDataList[ChallengeManager.Instance.CurrentChallengeID].IsCanceled = true;
+    ChallengeManager.Instance.IsChallengeMode = false;
+    this.DeActivate();
     UIManager.Instance.GetPanel<SuggestStartChallengePanel>().Activate();
   }
   #endregion Event Listener

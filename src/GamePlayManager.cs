@@ -47,6 +47,10 @@ public class GamePlayManager : SolroTix.SingletonMonobehaviour<GamePlayManager>
         State = GameState.InGame;
         StageManager.Current.StageCallType = StageManager.CallType.None;
         StageScoreManager.Default.StartStage(StageId);
+        // A bonus stage starts the bonus time when it is allowed.
+        var bonusTime = BonusTimeManager.Instance;
+        if (FindObjectOfType<StageFacade>().Generator.CurrentStage.IsBonusStage && !bonusTime.IsBonusTime && bonusTime.CanStart())
+            bonusTime.StartBonusTime();
         // The stage's mouse goes for each plug put into a socket.
         var mouse = Mouse;
         if (mouse == null)
@@ -71,6 +75,12 @@ public class GamePlayManager : SolroTix.SingletonMonobehaviour<GamePlayManager>
     public void StageClear()
     {
         EndStage(GameState.StageClear);
+        // A challenge's stage leads on in the challenge, not to the next saved level.
+        if (ChallengeManager.Instance.IsChallengeMode)
+        {
+            ChallengeManager.Instance.CompleteChallengeMode();
+            return;
+        }
         TalreLia.Analytics.AdjustEventManager.Instance.CheckStageClearEvent(GameDataManager.instance.saveData.StageLevel + 1);
         StageScoreManager.Default.Success(StageId, clearPoint, 0);
         StartCoroutine(NextLevel(gauge.AddPoint(clearPoint)));
@@ -106,7 +116,7 @@ public class GamePlayManager : SolroTix.SingletonMonobehaviour<GamePlayManager>
         StartCoroutine(NextLevel(new WaitForSeconds(1f)));
     }
 
-    private void EndStage(GameState state)
+    public void EndStage(GameState state)
     {
         State = state;
         FindObjectOfType<StageFacade>().OnGameEnd();

@@ -14,6 +14,23 @@ public class SaveData
 
     public SkinInfo CurrentSkinInfo = new SkinInfo();
 
+    // Times a challenge was retried from its first stage; once retried, a failed run may continue.
+    public int ChallengeMegamixRetryChallengeCount;
+
+    public int StarCount;
+
+    public System.Collections.Generic.List<HighScoreStarData> HighScoreStarDatas;
+
+    /// <summary>
+    /// A cleared challenge and its time, kept by HighScoreStarManager.
+    /// </summary>
+    [System.Serializable]
+    public class HighScoreStarData
+    {
+        public int ID;
+        public float Time;
+    }
+
     public int GetStageLevel()
     {
         return StageLevel;

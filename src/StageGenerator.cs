@@ -91,7 +91,8 @@ public partial class StageGenerator : MonoBehaviour
         // StageFacade may call this before this object's Awake has chosen the packs.
         ApplyStagePattern();
         var stageLevel = GameDataManager.instance.saveData.StageLevel;
-        CurrentStage = GetStageData(stageLevel + 1);
+        // In challenge mode the challenge's current stage is built.
+        CurrentStage = ChallengeManager.Instance.IsChallengeMode ? ChallengeManager.Instance.GetCurrentStageData : GetStageData(stageLevel + 1);
         if (StageTable == null || GetStageDataIndexByStageTable(stageLevel + 1, StageTable) == 0)
             StageTable = ((int)(Random.Range(1f, (float)packs.Length))).ToString();
 

@@ -14,6 +14,14 @@ public class StageManager
 
     public CallType StageCallType { get; set; }
 
+    /// <summary>
+    /// Forgets the last call, as when a stage starts over.
+    /// </summary>
+    public void Init()
+    {
+        StageCallType = CallType.None;
+    }
+
     public void OnEatMeat()
     {
         StageCallType = CallType.EatMeat;

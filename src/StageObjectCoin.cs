@@ -20,8 +20,8 @@ public class StageObjectCoin : StageObject
     }
 
     /// <summary>
-    /// IsGet makes a second trigger or collision add no extra coin. Each pickup adds one to the
-    /// on-screen count and to the saved coins, then saves.
+    /// IsGet makes a second trigger or collision add no extra coin. Each pickup adds the coin rate
+    /// (one, three in bonus time) to the on-screen count and to the saved coins, then saves.
     /// </summary>
     public void GetCoin()
     {
@@ -32,9 +32,8 @@ public class StageObjectCoin : StageObject
         GetComponent<ParticleSystem>().Play();
         // Throws if the coin text is not an integer.
         int c1 = int.Parse(StageUIController.Instance.collectCoinTxt.text);
-        ++c1;
+        c1 += CoinManager.Instance.IncreaseRate;
         StageUIController.Instance.collectCoinTxt.text = c1.ToString();
-        GameDataManager.instance.SetCoin(GameDataManager.instance.GetCoin() + 1);
-        GameDataManager.instance.Save();
+        CoinManager.Instance.AddCoin(CoinManager.Instance.IncreaseRate);
     }
 }

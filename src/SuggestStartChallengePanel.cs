@@ -13,6 +13,11 @@ public class SuggestStartChallengePanel : BaseChallengeScenePanel {
   private GameObject interstitialAd;
 
   public override void Activate(){
+    var data = ChallengeManager.Instance.CurrentData;
+    this.rewardValue.text.text = data.RewardCoinNum.ToString();
+    this.targetTime.text.text = data.TargetClearTime.ToString("f2");
+    this.rewardAdMessage.SetActive(ChallengeManager.Instance.ShouldShowRewardVideo);
+    this.interstitialAd.SetActive(!ChallengeManager.Instance.ShouldShowRewardVideo);
     base.Activate();
   }
 

@@ -10,6 +10,14 @@ public class UIManager : SolroTix.SingletonMonobehaviour<UIManager>
 
     public PanelList Panels => panels;
 
+    /// <summary>
+    /// The panel of the type, shown or hidden.
+    /// </summary>
+    public T GetPanel<T>() where T : SolroTix.Panel
+    {
+        return FindObjectOfType<T>(true);
+    }
+
     [System.Serializable]
     public class PanelList
     {

@@ -1,0 +1,127 @@
+using System.Linq;
+using SolroTix;
+using StandIn;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Challenge mode and bonus time: a canvas kept over the stages (the challenge menu, its panels, the timer and
+/// countdown, the bonus timer, the curtain of the stage changes), three challenges of two stages each, the
+/// in-game button that opens the menu, and stage 4 (data pack 4) as a bonus stage with a coin.
+/// </summary>
+public static partial class GameScene
+{
+    private static void Challenges(GameObject prefabs, GameObject inGamePanel, object pattern)
+    {
+        var root = Obj("ChallengeCanvas", null, typeof(RectTransform), typeof(Canvas), typeof(ChallengeManager), typeof(ChallengeTimer),
+            typeof(BonusTimeManager), typeof(CoinManager), typeof(InGameUIManager), typeof(SceneChanger), typeof(GoogleAnalyticsManager));
+        var manager = root.GetComponent<ChallengeManager>();
+        Host.SetField(manager, "dontDestroyOnLoad", true);
+        manager.ChallengeDataList = new[] { Challenge(0, 0, 0, 1), Challenge(1, 50, 5, 6), Challenge(2, 100, 7, 8) };
+
+        var menu = Hidden("ChallengeMenu", root, typeof(RectTransform), typeof(ScrollRect), typeof(ChallengeMenu));
+        Host.SetField(menu.GetComponent<ChallengeMenu>(), "original", ChallengeMenuItem(prefabs));
+        Host.SetField(menu.GetComponent<ChallengeMenu>(), "contentParent", Obj("Content", menu, typeof(RectTransform)).transform);
+        Host.SetField(menu.GetComponent<ChallengeMenu>(), "scroll", menu.GetComponent<ScrollRect>());
+        var start = ChallengePanel<SuggestStartChallengePanel>(root, true, "rewardValue", "targetTime");
+        Host.SetField(start, "rewardAdMessage", ChallengeImage("RewardAd", start.gameObject));
+        Host.SetField(start, "interstitialAd", ChallengeImage("InterstitialAd", start.gameObject));
+        Host.SetField(manager, "menu", menu.GetComponent<ChallengeMenu>());
+        Host.SetField(manager, "startPanel", start);
+        Host.SetField(manager, "failedPanel", ChallengePanel<FailedChallengePanel>(root, true, "addTime"));
+        Host.SetField(manager, "completedPanel", ChallengePanel<CompletedChallengePanel>(root, false, "rewardValue"));
+
+        var timer = root.GetComponent<ChallengeTimer>();
+        var timerUI = Hidden("TimerUI", root, typeof(RectTransform));
+        Host.SetField(timer, "timerUI", timerUI);
+        Host.SetField(timer, "timerText", ChallengeLabel("TimerText", timerUI));
+        root.GetComponent<InGameUIManager>().ChallengeTimerText = timerUI.GetComponentInChildren<Text>(true);
+        var countDownUI = Hidden("CountDownUI", root, typeof(RectTransform));
+        Host.SetField(timer, "countDownUI", countDownUI);
+        Host.SetField(timer, "countDownText", ChallengeLabel("CountDownText", countDownUI));
+        Host.SetField(timer, "levelText", Hidden("LevelText", root, typeof(RectTransform)));
+
+        var bonus = root.GetComponent<BonusTimeManager>();
+        bonus.BonusTime = 20f;
+        bonus.IntervalTime = 120f;
+        var bonusUI = Hidden("BonusTimerUI", root, typeof(RectTransform));
+        Host.SetField(bonus, "timerUI", bonusUI);
+        Host.SetField(bonus, "timerText", ChallengeLabel("BonusTimerText", bonusUI));
+        Host.SetField(root.GetComponent<SceneChanger>(), "curtain", Hidden("Curtain", root, typeof(RectTransform), typeof(Image)).GetComponent<Image>());
+
+        // The rows are named after their challenges, so a typed path can reach each.
+        Obj("ChallengeButton", inGamePanel, typeof(RectTransform), typeof(Image), typeof(Button)).GetComponent<Button>().onClick.AddListener(() =>
+        {
+            UIManager.Instance.GetPanel<ChallengeMenu>().Activate();
+            var content = UIManager.Instance.GetPanel<ChallengeMenu>().transform.Find("Content");
+            for (int i = 0; i < content.childCount; i++)
+                content.GetChild(i).name = "Challenge" + (i + 1);
+        });
+
+        var bonusStage = ((StageDataPack[])pattern.GetType().GetField("Packs").GetValue(pattern))[4].Stages[0];
+        bonusStage.IsBonusStage = true;
+        Host.SetField(bonusStage, "otherObjectData", new[] { Data("OtherObjectData", ("Obj", coinPrefab.GetComponent<StageObject>()), ("Pos", new Vector3(1f, 0.25f, 11.5f + StageDistance))) });
+    }
+
+    /// <summary>A Megamix challenge of two stages built from the data packs' stage content, 30 s a stage.</summary>
+    private static ChallengeData Challenge(int id, int unlockLevel, params int[] dataIndexes)
+    {
+        var challenge = ScriptableObject.CreateInstance<ChallengeData>();
+        challenge.ID = id;
+        challenge.Title = "Challenge " + (id + 1);
+        challenge.Type = ChallengeData.ChallengeType.Megamix;
+        challenge.UnlockLevel = unlockLevel;
+        challenge.RewardCoinNum = 50 * (id + 1);
+        challenge.TargetClearTime = 30f;
+        challenge.StageDataList = dataIndexes.Select(index =>
+        {
+            var data = ScriptableObject.CreateInstance<StageData>();
+            data.name = $"Challenge{id + 1}Stage{index}";
+            data.DataIndex = index;
+            data.StageID = "C" + index;
+            data.Type = Enumerable.Repeat(StageData.StageType.Normal, 7).ToArray();
+            data.Type[5] = StageData.StageType.Bonus;
+            StageContent(data, index);
+            return data;
+        }).ToArray();
+        return challenge;
+    }
+
+    private static ChallengeMenuItem ChallengeMenuItem(GameObject prefabs)
+    {
+        var row = Obj("ChallengeMenuItem", prefabs, typeof(RectTransform), typeof(ChallengeMenuItem));
+        var button = Obj("Button", row, typeof(RectTransform), typeof(Image), typeof(Button), typeof(UGUIButton));
+        var item = row.GetComponent<ChallengeMenuItem>();
+        Host.SetField(item, "title", ChallengeLabel("Title", row));
+        Host.SetField(item, "clearTime", ChallengeLabel("ClearTime", row));
+        Host.SetField(item, "thumbnail", Obj("Thumbnail", row, typeof(RectTransform), typeof(Image), typeof(UGUIImage)).GetComponent<UGUIImage>());
+        Host.SetField(item, "lockImage", ChallengeImage("Lock", row));
+        Host.SetField(item, "completeImage", ChallengeImage("Complete", row));
+        Host.SetField(item, "button", button.GetComponent<UGUIButton>());
+        Host.SetField(item, "buttonText", ChallengeLabel("ButtonText", button, "PLAY"));
+        Host.SetField(item, "buttonText2", ChallengeLabel("ButtonText2", button));
+        Host.SetField(item, "rewardAdMessage", Hidden("RewardAd", button, typeof(RectTransform), typeof(Image)));
+        Host.SetField(item, "interstitialAd", Hidden("InterstitialAd", button, typeof(RectTransform), typeof(Image)));
+        return item;
+    }
+
+    /// <summary>A hidden panel with its OK button (and No), and a text for each named field.</summary>
+    private static T ChallengePanel<T>(GameObject root, bool hasNo, params string[] texts) where T : BaseChallengeScenePanel
+    {
+        var panel = Hidden(typeof(T).Name, root, typeof(RectTransform), typeof(T)).GetComponent<T>();
+        foreach (var text in texts)
+            Host.SetField(panel, text, ChallengeLabel(char.ToUpper(text[0]) + text.Substring(1), panel.gameObject));
+        foreach (var name in hasNo ? new[] { "okButton", "noButton" } : new[] { "okButton" })
+            Host.SetField(panel, name, Obj(char.ToUpper(name[0]) + name.Substring(1), panel.gameObject, typeof(RectTransform), typeof(Image), typeof(Button), typeof(UGUIButton)).GetComponent<UGUIButton>());
+        return panel;
+    }
+
+    private static UGUITextUnity ChallengeLabel(string name, GameObject parent, string text = "")
+    {
+        var label = Obj(name, parent, typeof(RectTransform), typeof(Text), typeof(UGUITextUnity));
+        label.GetComponent<Text>().text = text;
+        return label.GetComponent<UGUITextUnity>();
+    }
+
+    private static GameObject ChallengeImage(string name, GameObject parent) => Obj(name, parent, typeof(RectTransform), typeof(Image));
+}
