@@ -128,8 +128,9 @@ public class ChallengeTests : SceneTest
     [Fact]
     public void TimeUpOffersRetryFirstThenContinueWithFifteenSecondsOrGivingUp()
     {
-        StartFirstChallenge(2f);
-        Host.RunSeconds(2f);
+        StartFirstChallenge(1.55f);
+        Assert.Matches(@"^0:01\.0\d$", Text(Canvas + "TimerUI/TimerText"));
+        Host.RunSeconds(1.5f);
         Assert.True(Shown(Canvas + "FailedChallengePanel"));
         Assert.Equal("0:00.00", Text(Canvas + "TimerUI/TimerText"));
         Assert.Equal("+0.00", Text(Canvas + "FailedChallengePanel/AddTime"));
