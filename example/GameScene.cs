@@ -56,8 +56,9 @@ public static partial class GameScene
         managers.GetComponent<StageUIController>().collectCoinTxt = coinText;
         Host.SetField(panels, "gameOver", GameOverPanel(canvas, managers.GetComponent<GamePlayManager>()));
         ClearPointGauge(panel, managers.GetComponent<GamePlayManager>());
-        skipButton.GetComponent<SolroTix.UGUIButton>().AddListener(managers.GetComponent<GamePlayManager>().SkipStage);
+        skipButton.GetComponent<SolroTix.UGUIButton>().AddListener(managers.GetComponent<GamePlayManager>().SkipStageAfterAd);
         AdsAndSound();
+        AdsAndConsent(skipButton);
 
         var background = Obj("Background", null, typeof(BackgroundReplicaSkin));
 
@@ -87,6 +88,7 @@ public static partial class GameScene
         Host.SetField(generator, "stageDistance", StageDistance);
         Host.SetField(generator, "backgroundSkinInfo", background.GetComponent<BackgroundReplicaSkin>());
 
+        Skins(prefabs, canvas, managers, generator);
         Challenges(prefabs, panel, pattern);
         Host.MakeAsset(prefabs);
         BuildStore();

@@ -14,6 +14,9 @@ public static class Program
     {
         Debug.Sink = (type, message) => Console.WriteLine(type == LogType.Log ? $"[log] {message}" : $"[{type.ToString().ToLowerInvariant()}] {message}");
         Host.SceneBuilder = GameScene.Build;
+        // The device's clock runs on with the frames played: the start's time plus the seconds played.
+        var started = DateTime.Now;
+        TalreLia.SystemTime.Now = () => started.AddSeconds(Time.realtimeSinceStartup);
         Host.LoadScene("Game");
         string line;
         while ((line = Console.ReadLine()) != null)
@@ -57,6 +60,14 @@ public static class Program
                     throw new ArgumentException("no objects at " + arg);
                 Drag(Find(arg.Substring(0, split)), Find(arg.Substring(split + 1).Trim()));
                 break;
+            case "press":
+                Host.PressUI(Find(arg));
+                Host.Step();
+                break;
+            case "release":
+                Host.ReleaseUI(Find(arg));
+                Host.Step();
+                break;
             case "show":
                 foreach (var root in arg.Length == 0 ? Host.Roots().Where(g => g.activeSelf) : new[] { Find(arg) })
                     Show(root.transform, 0);
@@ -70,7 +81,7 @@ public static class Program
                 Host.Step();
                 break;
             default:
-                Console.WriteLine("commands: wait S, tap PATH, drag PATH TO, show [PATH], prefs, load SCENE, quit");
+                Console.WriteLine("commands: wait S, tap PATH, press PATH, release PATH, drag PATH TO, show [PATH], prefs, load SCENE, quit");
                 break;
         }
     }

@@ -46,7 +46,7 @@ public class ChallengeManager : SingletonMonobehaviour<ChallengeManager> {
       target.SetActive(true);
     }
     StageManager.Current.Init();
-    //ISSUE9 ItemManager.Instance.Init();
+    ItemManager.Instance.Init();
     RandomItemSetter.Instance.Init();
     // The stage flow builds the challenge's current stage with the scene.
     SceneManager.LoadScene(SceneManager.GetActiveScene().name);

@@ -27,6 +27,9 @@ public class UIManager : SolroTix.SingletonMonobehaviour<UIManager>
         [SerializeField]
         private GameStatePanel gameOver;
 
+        [SerializeField]
+        private ChestSkinGetPanel chestSkinGet;
+
         public InGamePanel Game()
         {
             return game;
@@ -35,6 +38,11 @@ public class UIManager : SolroTix.SingletonMonobehaviour<UIManager>
         public GameStatePanel GameOver()
         {
             return gameOver;
+        }
+
+        public ChestSkinGetPanel ChestSkinGet()
+        {
+            return chestSkinGet;
         }
     }
 }
