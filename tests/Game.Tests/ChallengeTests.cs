@@ -74,9 +74,9 @@ public class ChallengeTests : SceneTest
         Tap(Canvas + "ChallengeMenu/Content/Challenge1/Button");
         Tap(Canvas + "SuggestStartChallengePanel/OkButton");
         Assert.Equal("3", Text(Canvas + "CountDownUI/CountDownText"));
-        Host.RunSeconds(1f);
+        Host.RunSeconds(1.5f);
         Assert.Equal("2", Text(Canvas + "CountDownUI/CountDownText"));
-        Host.RunSeconds(3f);
+        Host.RunSeconds(2.5f);
 
         Assert.False(Shown(Canvas + "ChallengeMenu") || Shown(Canvas + "CountDownUI"));
         Assert.Matches(@"^0:2\d\.\d\d$", Text(Canvas + "TimerUI/TimerText"));
