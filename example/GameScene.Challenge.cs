@@ -7,7 +7,7 @@ using UnityEngine.UI;
 /// <summary>
 /// Challenge mode and bonus time: a canvas kept over the stages (the challenge menu, its panels, the timer and
 /// countdown, the bonus timer, the curtain of the stage changes), three challenges of two stages each, the
-/// in-game button that opens the menu, and stage 4 (data pack 4) as a bonus stage with a coin.
+/// in-game button that opens the menu, and stage 2 as a bonus stage with a coin on plug A's way.
 /// </summary>
 public static partial class GameScene
 {
@@ -17,7 +17,7 @@ public static partial class GameScene
             typeof(BonusTimeManager), typeof(CoinManager), typeof(InGameUIManager), typeof(SceneChanger), typeof(GoogleAnalyticsManager));
         var manager = root.GetComponent<ChallengeManager>();
         Host.SetField(manager, "dontDestroyOnLoad", true);
-        manager.ChallengeDataList = new[] { Challenge(0, 0, 0, 1), Challenge(1, 50, 5, 6), Challenge(2, 100, 7, 8) };
+        manager.ChallengeDataList = new[] { Challenge(0, 0, 1, 5), Challenge(1, 50, 7, 8), Challenge(2, 100, 9, 1) };
 
         var menu = Hidden("ChallengeMenu", root, typeof(RectTransform), typeof(ScrollRect), typeof(ChallengeMenu));
         Host.SetField(menu.GetComponent<ChallengeMenu>(), "original", ChallengeMenuItem(prefabs));
@@ -58,13 +58,13 @@ public static partial class GameScene
                 content.GetChild(i).name = "Challenge" + (i + 1);
         });
 
-        var bonusStage = ((StageDataPack[])pattern.GetType().GetField("Packs").GetValue(pattern))[4].Stages[0];
+        var bonusStage = ((StageDataPack[])pattern.GetType().GetField("Packs").GetValue(pattern))[2].Stages[0];
         bonusStage.IsBonusStage = true;
         Host.SetField(bonusStage, "otherObjectData", new[] { Data("OtherObjectData", ("Obj", coinPrefab.GetComponent<StageObject>()), ("Pos", new Vector3(1f, 0.25f, 11.5f + StageDistance))) });
     }
 
-    /// <summary>A Megamix challenge of two stages built from the data packs' stage content, 30 s a stage.</summary>
-    private static ChallengeData Challenge(int id, int unlockLevel, params int[] dataIndexes)
+    /// <summary>A Megamix challenge of two stages on the floors of two data packs, 30 s a stage: gadget A, then gadgets A and B.</summary>
+    private static ChallengeData Challenge(int id, int unlockLevel, int first, int second)
     {
         var challenge = ScriptableObject.CreateInstance<ChallengeData>();
         challenge.ID = id;
@@ -73,15 +73,18 @@ public static partial class GameScene
         challenge.UnlockLevel = unlockLevel;
         challenge.RewardCoinNum = 50 * (id + 1);
         challenge.TargetClearTime = 30f;
-        challenge.StageDataList = dataIndexes.Select(index =>
+        challenge.StageDataList = new[] { (first, 1), (second, 2) }.Select(stage =>
         {
             var data = ScriptableObject.CreateInstance<StageData>();
-            data.name = $"Challenge{id + 1}Stage{index}";
-            data.DataIndex = index;
-            data.StageID = "C" + index;
-            data.Type = Enumerable.Repeat(StageData.StageType.Normal, 7).ToArray();
-            data.Type[5] = StageData.StageType.Bonus;
-            StageContent(data, index);
+            data.name = $"Challenge{id + 1}Stage{stage.Item2}";
+            data.DataIndex = stage.Item1;
+            data.StageID = $"C{id + 1}-{stage.Item2}";
+            // All Normal: of the packs' models only the floor's shows.
+            data.Type = new StageData.StageType[7];
+            Host.SetField(data, "objectData", new[] { Gadget(0, 1f, false), Gadget(1, -1f, false) }[..stage.Item2]);
+            Host.SetField(data, "socketData", new[] { Socket(0, 1f), Socket(1, -1f) }[..stage.Item2]);
+            foreach (var empty in new[] { "hookUpObjectData", "plugData", "otherObjectData" })
+                Host.SetField(data, empty, System.Array.Empty<object>());
             return data;
         }).ToArray();
         return challenge;

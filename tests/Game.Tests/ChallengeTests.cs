@@ -161,7 +161,7 @@ public class ChallengeTests : SceneTest
     [Fact]
     public void ABonusStageTriplesTheCoinRateForItsTimeWithItsEvents()
     {
-        PlayerPrefs.SetString("SaveData", "{\"StageLevel\":3}");
+        PlayerPrefs.SetString("SaveData", "{\"StageLevel\":1}");
         Start(3f);
         var bonus = BonusTimeManager.Instance;
         Assert.True(bonus.IsBonusTime && Shown(Canvas + "BonusTimerUI"));
