@@ -91,6 +91,7 @@ public static partial class GameScene
         Host.SetField(generator, "backgroundSkinInfo", background.GetComponent<BackgroundReplicaSkin>());
 
         Skins(prefabs, canvas, managers, generator);
+        Challenges(prefabs, panel, pattern);
         Host.MakeAsset(prefabs);
         BuildStore();
 

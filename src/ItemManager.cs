@@ -31,7 +31,8 @@ public class ItemManager : MonoBehaviour
 
     private Quaternion startRotation;
 
-    public static ItemManager Instance => FindObjectOfType<ItemManager>();
+    // Any holder of the scene, shown or hidden: the scene keeps its item holders hidden until used.
+    public static ItemManager Instance => FindObjectOfType<ItemManager>(true);
 
     public ConfigType ConfigEnumType => configEnumType;
 
