@@ -28,7 +28,7 @@ public class HandImage : MonoBehaviour
 
 	/// <summary>ハンドタイプの変更</summary>
 	/// <param name="type">ハンドタイプ</param>
-	public void SetType(HandImageType type) { }
+	public void SetType(HandImageType type) { GetComponent<Image>().sprite = this.sprites[(int)type]; }
 
 	#endregion Function
 }

@@ -305,6 +305,8 @@ public class UIPartsTests : SceneTest
         var root = Part("Tutorial", null, typeof(TutorialPanel));
         var hand = Part("Hand", root, typeof(HandImage));
         Host.SetField(root.GetComponent<TutorialPanel>(), "handImage", hand.GetComponent<HandImage>());
+        var sprites = new[] { new Sprite(), new Sprite() };
+        Host.SetField(hand.GetComponent<HandImage>(), "sprites", sprites);
         root.SetActive(true);
         var rect = (RectTransform)hand.transform;
         Vector3 from = new Vector3(100f, 200f), to = new Vector3(300f, 200f);
@@ -312,6 +314,7 @@ public class UIPartsTests : SceneTest
         TutorialPanel.Instance.ShowDragTutorial(from, to);
         Host.RunSeconds(1.5f);
         Assert.Equal((Vector2)from, rect.anchoredPosition);
+        Assert.Same(sprites[(int)HandImageType.Dragging], hand.GetComponent<Image>().sprite);
         Host.RunSeconds(1.1f);
         Assert.InRange(rect.anchoredPosition.x, 150f, 250f);
         Host.RunSeconds(0.6f);

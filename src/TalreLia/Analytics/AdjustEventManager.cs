@@ -12,7 +12,7 @@ namespace TalreLia.Analytics
 	/// Milestone events are kept as id-to-token pairs so each milestone is reported to Adjust at
 	/// most once.
 	/// </summary>
-	public partial class AdjustEventManager : SettingsObject<AdjustEventManager>, IInitializable
+	public class AdjustEventManager : SettingsObject<AdjustEventManager>, IInitializable
 	{
 		[Serializable]
 		private class AdjustEventLogData
@@ -79,6 +79,14 @@ namespace TalreLia.Analytics
 		private void OnQuit()
 		{
 			SaveData();
+		}
+
+		private void OnAdImpression(object sender, AdManager.AdImpressionEventArgs e)
+		{
+			if (e.AdType == AdType.Interstitial)
+			{
+				CheckInterstitialImpressionEvent(e.Count);
+			}
 		}
 
 		private void CheckDailyActivationEvent()
