@@ -8,7 +8,7 @@ namespace TalreLia.Analytics
 	/// <summary>
 	/// One shared instance wraps the Adjust SDK for the whole game.
 	/// </summary>
-	public partial class AdjustObject : SingletonMonoBehaviour<AdjustObject>
+	public class AdjustObject : SingletonMonoBehaviour<AdjustObject>
 	{
 		protected override void AwakeValidly()
 		{

@@ -12,7 +12,7 @@ namespace TalreLia.Analytics
     /// <summary>
     /// Used as an interface adapter for analytics systems.
     /// </summary>
-    public partial class AnalyticsManager : AnalyticsAdapter
+    public class AnalyticsManager : AnalyticsAdapter
     {
         static AnalyticsManager instance;
         public static AnalyticsManager Instance

@@ -16,7 +16,7 @@ namespace TalreLia.Analytics
     /// Used as a settings object for Analytics.
     /// </summary>
     /// <inheritdoc />
-    public partial class AnalyticsServices : SettingsObject<AnalyticsServices>, IInitializable
+    public class AnalyticsServices : SettingsObject<AnalyticsServices>, IInitializable
     {
         public const string DemoBundleId = "com.torravan.demo";
         private string userId;
