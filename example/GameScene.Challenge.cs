@@ -17,7 +17,7 @@ public static partial class GameScene
             typeof(BonusTimeManager), typeof(CoinManager), typeof(InGameUIManager), typeof(SceneChanger), typeof(GoogleAnalyticsManager));
         var manager = root.GetComponent<ChallengeManager>();
         Host.SetField(manager, "dontDestroyOnLoad", true);
-        manager.ChallengeDataList = new[] { Challenge(0, 0, 1, 5), Challenge(1, 50, 7, 8), Challenge(2, 100, 9, 1) };
+        manager.ChallengeDataList = new[] { Challenge(0, 0, 1, 5), Challenge(1, 50, 7, 8), Challenge(2, 100, 7, 1) };
 
         var menu = Hidden("ChallengeMenu", root, typeof(RectTransform), typeof(ScrollRect), typeof(ChallengeMenu));
         Host.SetField(menu.GetComponent<ChallengeMenu>(), "original", ChallengeMenuItem(prefabs));
