@@ -70,7 +70,7 @@ public static partial class GameScene
         var beam = Child(laser, "Beam", Vector3.zero, typeof(LineRenderer), typeof(Rigidbody), typeof(CustomLine));
         beam.GetComponent<Rigidbody>().isKinematic = true;
         Set<Laser>(laser, ("line", beam.GetComponent<CustomLine>()), ("nozzle", Child(laser, "Nozzle", new Vector3(0f, 0f, 0.6f)).transform),
-            ("mask", (LayerMask)Physics.DefaultRaycastLayers), ("glowEffect", Hidden("Glow", laser, typeof(BaseEffect)).GetComponent<BaseEffect>()));
+            ("mask", (LayerMask)Physics.DefaultRaycastLayers), ("glowEffect", Hidden("Glow", laser, typeof(ParticleSystem), typeof(BaseEffect)).GetComponent<BaseEffect>()));
         Set<Destroyer>(Body("Destroyer", Vector3.one, false, typeof(StageObject), typeof(Destroyer)), ("effect", Obj("Flash", prefabs, typeof(ParticleSystem))));
         Body("Mirror", new Vector3(0.1f, 1f, 2f), false, typeof(StageObject));
         Body("Player", Vector3.one, false, typeof(StageObject), typeof(PlayerController));
