@@ -357,6 +357,8 @@ public static partial class GameScene
             text += " {" + string.Join(", ", numbers.Select(p => $"{p.Key}={p.Value}")) + "}";
         if (go.GetComponent<SyncTransform>() != null)
             text += " at " + go.transform.position;
+        if (go.transform.parent?.GetComponent<KagayakiEffect>() != null)
+            text += " at " + ((RectTransform)go.transform).anchoredPosition;
         if (go.GetComponent<NotificationAnimation>() != null || go.GetComponent<Dust>() != null || go.GetComponent<RandomSizeAndColor>() != null)
             text += " scale " + go.transform.localScale;
         if (go.GetComponent<StageColorCoordinator>() != null)

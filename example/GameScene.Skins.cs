@@ -204,6 +204,9 @@ public static partial class GameScene
         get.transform.Find("X5").GetComponent<Text>().text = "×5";
         Host.SetField(get, "rewardIcon", UI("Icon", get.gameObject, typeof(Image)).GetComponent<Image>());
         Host.SetField(get, "emphasisScale", 1.1f);
+        var shine = UI("Shine", get.gameObject, typeof(KagayakiEffect));
+        Host.SetField(shine.GetComponent<KagayakiEffect>(), "kagayakiRectTrans", UI("Light", shine).transform);
+        Host.SetField(get, "kagayakiEffect", shine.GetComponent<KagayakiEffect>());
         Host.SetField(window, "getButton", get);
         var coinNum = UI("CoinNum", window.gameObject, typeof(Text), typeof(UGUITextUnity));
         Image("Back", coinNum);
