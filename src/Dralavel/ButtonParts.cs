@@ -27,6 +27,9 @@ namespace Dralavel
 
         protected override void Awake()
         {
+            // Show and Hide may wake the part before the engine does; the position is kept from the first.
+            if (isInited)
+                return;
             base.Awake();
 
             canvas = GetComponent<CanvasGroup>();

@@ -51,6 +51,15 @@ public class UIPartsTests : SceneTest
     }
 
     [Fact]
+    public void ItemViewerButtonsShownAsTheScreenWakesSettleInPlace()
+    {
+        Start(3f);
+        Tap(Find("Canvas/InGamePanel/SkinIcon"));
+        Host.RunSeconds(1f);
+        Assert.Equal(Vector2.zero, ((RectTransform)Find("ItemViewer/DecideButton").transform).anchoredPosition);
+    }
+
+    [Fact]
     public void ButtonColourTintsItsPartsFromTheirOwnColoursAndFades()
     {
         var root = Part("Button", null, typeof(Image), typeof(UGUIButton));
