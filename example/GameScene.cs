@@ -17,7 +17,6 @@ public static partial class GameScene
     {
         if (scene != "Game")
             throw new ArgumentException("unknown scene " + scene);
-        Analytics();
 
         var prefabs = Obj("Prefabs", null);
         prefabs.SetActive(false);
@@ -101,6 +100,7 @@ public static partial class GameScene
         Host.SetField(ball.GetComponent<StageFacade>(), "ballMats", Materials<StageData.StageType>("Ball"));
 
         StartServices();
+        Analytics();
     }
 
     /// <summary>Pack of data index i: its stage data, the floor tables and one set of model groups for the first ten levels.</summary>
