@@ -115,7 +115,7 @@ public class GamePlayManager : SolroTix.SingletonMonobehaviour<GamePlayManager>
     }
 
     /// <summary>
-    /// The next level, saved, without clearing this one.
+    /// The next level, saved, without clearing this one; in a challenge, its next stage.
     /// </summary>
     public void SkipStage()
     {
@@ -123,6 +123,12 @@ public class GamePlayManager : SolroTix.SingletonMonobehaviour<GamePlayManager>
             return;
         MyAnalyticsManager.Instance.SendSkipStageEvent();
         EndStage(GameState.Ready);
+        // A challenge's stage is skipped within the challenge, as its clear leads on.
+        if (ChallengeManager.Instance.IsChallengeMode)
+        {
+            ChallengeManager.Instance.CompleteChallengeMode();
+            return;
+        }
         StageScoreManager.Default.SkipStage(StageId);
         StartCoroutine(NextLevel(new WaitForSeconds(1f)));
     }
