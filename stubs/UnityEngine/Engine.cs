@@ -429,6 +429,7 @@ namespace StandIn
             foreach (var go in objects.Where(o => o.transform.parent == null).ToList()) DestroyNow(go);
             objects.Clear(); pendingAwake.Clear(); awoken.Clear(); pendingStart.Clear(); started.Clear(); destroyQueue.Clear();
             pendingScene = null;
+            fixedAccumulator = 0f;
             waiting.Clear();
             TweenRunner.Reset();
             PhysicsWorld.Reset();

@@ -57,17 +57,6 @@ public class AdsTests : SceneTest, IDisposable
         Renew<AdjustEventManager>();
     }
 
-    private static void Renew<T>() where T : ScriptableObject, IInitializable =>
-        typeof(SettingsObject<T>).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-
-    private static void Tap(GameObject target)
-    {
-        Host.PressUI(target);
-        Host.Step();
-        Host.ReleaseUI(target);
-        Host.Step();
-    }
-
     private static string UserData => PlayerPrefs.GetString("UserData");
 
     private static int ImpressionsInFirebase => FirebaseAnalytics.LoggedEvents.Count(e => e.Name == FirebaseAnalytics.EventAdImpression);

@@ -17,14 +17,6 @@ public class ChallengeTests : SceneTest
 
     private static bool Shown(string path) => Find(path).activeInHierarchy;
 
-    private static void Tap(string path)
-    {
-        Host.PressUI(Find(path));
-        Host.Step();
-        Host.ReleaseUI(Find(path));
-        Host.Step();
-    }
-
     private static void PlugIn(string letter) =>
         Find($"StageParent/Plug{letter}(Clone)").GetComponent<Plug>().PlugIn(Find($"StageParent/Socket{letter}(Clone)").GetComponent<PlugSocket>());
 

@@ -55,9 +55,6 @@ public class FrameworkServicesTests : SceneTest, IDisposable
         typeof(StageScoreManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
     }
 
-    private static void Renew<T>() where T : ScriptableObject, IInitializable =>
-        typeof(SettingsObject<T>).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-
     private static T Asset<T>(params (string field, object value)[] fields) where T : ScriptableObject
     {
         var asset = ScriptableObject.CreateInstance<T>();

@@ -6,33 +6,11 @@ using Xunit;
 /// <summary>The gadgets of the example's stages 4 (laser, lamp, car on hand generators), 5 (magnets) and 6 (door, arm, fan, projector).</summary>
 public class Gadgets1Tests : SceneTest
 {
-    private static void StartStage(int level)
-    {
-        PlayerPrefs.SetString("SaveData", "{\"StageLevel\":" + (level - 1) + "}");
-        Start(3f);
-    }
-
-    private static Vector2 ScreenPoint(GameObject go) => Camera.main.WorldToScreenPoint(go.transform.position);
-
-    private static void Drag(string from, Vector2 to)
-    {
-        Vector2 start = ScreenPoint(Find(from));
-        for (int i = 0; i <= 30; i++)
-        {
-            Host.SetPointer(Vector2.Lerp(start, to, i / 30f), true);
-            Host.Step();
-        }
-        Host.SetPointer(to, false);
-        Host.Step();
-    }
-
-    private static void Drag(string from, string to) => Drag(from, ScreenPoint(Find(to)));
-
     private static void Unplug(string plug) => Drag(plug, new Vector2(Screen.width / 2f, 300f));
 
     private static void PowerByGenerator(string gadget)
     {
-        Drag($"StageParent/{gadget}Generator(Clone)/Crank/Handle", $"StageParent/{gadget}Generator(Clone)");
+        Drag($"StageParent/{gadget}Generator(Clone)/Crank/Handle", $"StageParent/{gadget}Generator(Clone)", 30);
         Drag($"StageParent/Plug{gadget}(Clone)", $"StageParent/{gadget}Generator(Clone)");
     }
 
@@ -43,7 +21,7 @@ public class Gadgets1Tests : SceneTest
     [Fact]
     public void TheLaserDestroysTheDestroyerThenReflectsOffTheMirrorIntoThePlayer()
     {
-        StartStage(4);
+        StartAt(3);
         PowerByGenerator("Laser");
         Host.RunSeconds(2f);
 
@@ -65,13 +43,13 @@ public class Gadgets1Tests : SceneTest
     [Fact]
     public void TheGeneratorPowersItsGadgetWithASparkOnlyOnceItsHandleCharged()
     {
-        StartStage(4);
+        StartAt(3);
         var generator = Get<HandGenerator>("StageParent/CarGenerator(Clone)");
         Drag("StageParent/PlugCar(Clone)", "StageParent/CarGenerator(Clone)");
         Host.RunSeconds(2f);
         Assert.False(Get<MiniCar>("StageParent/Car(Clone)").IsConnecting);
 
-        Drag("StageParent/CarGenerator(Clone)/Crank/Handle", "StageParent/CarGenerator(Clone)");
+        Drag("StageParent/CarGenerator(Clone)/Crank/Handle", "StageParent/CarGenerator(Clone)", 30);
         Assert.True(generator.isCharged);
         Host.RunSeconds(1f);
 
@@ -82,7 +60,7 @@ public class Gadgets1Tests : SceneTest
     [Fact]
     public void TheLampLightsTheDarkStageUntilUnplugged()
     {
-        StartStage(4);
+        StartAt(3);
         PowerByGenerator("Lamp");
         Host.RunSeconds(1f);
         Assert.True(Find("StageParent/Lamp(Clone)/Light").activeSelf && Find("StageParent/Lamp(Clone)/SocketLight").activeSelf);
@@ -96,7 +74,7 @@ public class Gadgets1Tests : SceneTest
     [Fact]
     public void TheMiniCarDrivesToItsEndTurnsAndComesBackUntilUnplugged()
     {
-        StartStage(4);
+        StartAt(3);
         PowerByGenerator("Car");
         var car = Find("StageParent/Car(Clone)").transform;
         float Reach(float seconds, System.Func<float, float, float> pick)
@@ -118,7 +96,7 @@ public class Gadgets1Tests : SceneTest
     [Fact]
     public void TheMagnetPullsTheBodyUnderItStraightUpAndDropsItWhenUnplugged()
     {
-        StartStage(5);
+        StartAt(4);
         Drag("StageParent/PlugMagnet(Clone)", "StageParent/SocketMagnet(Clone)");
         Host.RunSeconds(1f);
         Assert.Equal(0f, Vector3.Distance(new Vector3(-3f, 2f, 19f), At("StageParent/Iron(Clone)")), 2);
@@ -131,7 +109,7 @@ public class Gadgets1Tests : SceneTest
     [Fact]
     public void TheCoinMagnetPullsTheCoinsItFacesAndHoldsThem()
     {
-        StartStage(5);
+        StartAt(4);
         Drag("StageParent/PlugCoinMagnet(Clone)", "StageParent/SocketCoinMagnet(Clone)");
         Host.RunSeconds(1f);
 
@@ -145,7 +123,7 @@ public class Gadgets1Tests : SceneTest
     [Fact]
     public void AMagnetBlockIsFreeOnlyWhileADraggedThingStaysOnIt()
     {
-        StartStage(5);
+        StartAt(4);
         var block = Get<MagnetBlock>("StageParent/Block(Clone)");
         Assert.False(block.IsMovable);
         Assert.True(block.GetComponent<Rigidbody>().isKinematic);
@@ -164,7 +142,7 @@ public class Gadgets1Tests : SceneTest
     [Fact]
     public void TheDoorWingsSwapPlacesWhenPoweredAndGoBackWhenUnplugged()
     {
-        StartStage(6);
+        StartAt(5);
         var door = Get<AutomaticDoor>("StageParent/Door(Clone)");
         Drag("StageParent/PlugDoor(Clone)", "StageParent/SocketDoor(Clone)");
         Assert.False(Get<Collider>("StageParent/Door(Clone)/CloseCollision").enabled);
@@ -183,7 +161,7 @@ public class Gadgets1Tests : SceneTest
     [Fact]
     public void ThePoweredArmGrabsThePlayerStretchesAndRetractsWhenSomethingElseHitsIt()
     {
-        StartStage(6);
+        StartAt(5);
         Drag("StageParent/PlugArm(Clone)", "StageParent/SocketArm(Clone)");
         Assert.True(Get<Animator>("StageParent/Arm(Clone)").GetBool("attack"));
         Assert.NotEqual(0f, Get<Animator>("StageParent/Arm(Clone)").speed);
@@ -199,7 +177,7 @@ public class Gadgets1Tests : SceneTest
     [Fact]
     public void TheFanSmokesAndItsFirstUnplugSendsThePropellerOffAndTheFanAway()
     {
-        StartStage(6);
+        StartAt(5);
         Drag("StageParent/PlugFan(Clone)", "StageParent/SocketFan(Clone)");
         Assert.True(Get<ParticleSystem>("StageParent/Fan(Clone)/Smoke").isPlaying);
 
@@ -214,7 +192,7 @@ public class Gadgets1Tests : SceneTest
     [Fact]
     public void TheProjectorScreenComesDownWithItsLightAndGoesBackUp()
     {
-        StartStage(6);
+        StartAt(5);
         var light = Get<MeshRenderer>("StageParent/Screen(Clone)/Light");
         Assert.False(light.enabled);
         Drag("StageParent/PlugScreen(Clone)", "StageParent/SocketScreen(Clone)");

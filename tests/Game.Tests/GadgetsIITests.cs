@@ -4,27 +4,6 @@ using Xunit;
 
 public class GadgetsIITests : SceneTest
 {
-    // Saved level 6 builds stage 7 (fans, dryer, blender), 7 stage 8 (cannon, plate, extension), 8 stage 9 (mice).
-    private static void StartAt(int level, float seconds = 3f)
-    {
-        PlayerPrefs.SetString("SaveData", "{\"StageLevel\":" + level + "}");
-        Start(seconds);
-    }
-
-    private static void Drag(string from, string to)
-    {
-        Vector2 start = Camera.main.WorldToScreenPoint(Find(from).transform.position), end = Camera.main.WorldToScreenPoint(Find(to).transform.position);
-        Host.SetPointer(start, true);
-        Host.Step();
-        for (int i = 1; i <= 20; i++)
-        {
-            Host.SetPointer(Vector2.Lerp(start, end, i / 20f), true);
-            Host.Step();
-        }
-        Host.SetPointer(end, false);
-        Host.Step();
-    }
-
     private static Vector3 Position(string path) => Find(path).transform.position;
 
     private static T Get<T>(string path) where T : Component => Find(path).GetComponent<T>();

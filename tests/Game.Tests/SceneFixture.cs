@@ -24,5 +24,49 @@ public abstract class SceneTest : IDisposable
 
     protected static GameObject Find(string path) => Host.FindPath(path);
 
+    protected static T Get<T>(string path) => Find(path).GetComponent<T>();
+
+    /// <summary>The scene started on a saved level.</summary>
+    protected static void StartAt(int level, float seconds = 3f)
+    {
+        PlayerPrefs.SetString("SaveData", "{\"StageLevel\":" + level + "}");
+        Start(seconds);
+    }
+
+    protected static SaveData Saved => JsonUtility.FromJson<SaveData>(PlayerPrefs.GetString("SaveData"));
+
+    protected static Vector2 ScreenPoint(string path) => Camera.main.WorldToScreenPoint(Find(path).transform.position);
+
+    /// <summary>The pointer pressed on one object, moved over some frames to a screen point and released.</summary>
+    protected static void Drag(string from, Vector2 to, int frames = 20)
+    {
+        Vector2 start = ScreenPoint(from);
+        Host.SetPointer(start, true);
+        Host.Step();
+        for (int i = 1; i <= frames; i++)
+        {
+            Host.SetPointer(Vector2.Lerp(start, to, i / (float)frames), true);
+            Host.Step();
+        }
+        Host.SetPointer(to, false);
+        Host.Step();
+    }
+
+    protected static void Drag(string from, string to, int frames = 20) => Drag(from, ScreenPoint(to), frames);
+
+    protected static void Tap(string path) => Tap(Find(path));
+
+    protected static void Tap(GameObject target)
+    {
+        Host.PressUI(target);
+        Host.Step();
+        Host.ReleaseUI(target);
+        Host.Step();
+    }
+
+    /// <summary>A settings asset loaded again at its next use.</summary>
+    protected static void Renew<T>() where T : ScriptableObject, TalreLia.IInitializable =>
+        typeof(TalreLia.SettingsObject<T>).GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+
     public void Dispose() => Engine.Reset();
 }

@@ -9,14 +9,6 @@ using Xunit;
 
 public class SkinTests : SceneTest
 {
-    private static void Tap(string path)
-    {
-        Host.PressUI(Find(path));
-        Host.Step();
-        Host.ReleaseUI(Find(path));
-        Host.Step();
-    }
-
     private static SaveData Saved => JsonUtility.FromJson<SaveData>(PlayerPrefs.GetString("SaveData"));
 
     private static bool Unlocked(SkinGroup group, int id) => SkinDataManager.Instance.IsUnlocked(group, id);

@@ -15,33 +15,6 @@ public class StagePlayTests : SceneTest
 
     private static SaveData Saved => JsonUtility.FromJson<SaveData>(PlayerPrefs.GetString("SaveData"));
 
-    private static Vector2 ScreenPoint(string path) => Camera.main.WorldToScreenPoint(Find(path).transform.position);
-
-    /// <summary>The pointer pressed on one object, moved over some frames to another's screen point and released.</summary>
-    private static void Drag(string from, Vector2 to)
-    {
-        Vector2 start = ScreenPoint(from);
-        Host.SetPointer(start, true);
-        Host.Step();
-        for (int i = 1; i <= 20; i++)
-        {
-            Host.SetPointer(Vector2.Lerp(start, to, i / 20f), true);
-            Host.Step();
-        }
-        Host.SetPointer(to, false);
-        Host.Step();
-    }
-
-    private static void Drag(string from, string to) => Drag(from, ScreenPoint(to));
-
-    private static void Tap(string path)
-    {
-        Host.PressUI(Find(path));
-        Host.Step();
-        Host.ReleaseUI(Find(path));
-        Host.Step();
-    }
-
     private static Plug PlugA => Find("StageParent/PlugA(Clone)").GetComponent<Plug>();
 
     private static string StageText => Find("Canvas/InGamePanel/StageText").GetComponent<Text>().text;

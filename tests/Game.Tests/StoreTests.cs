@@ -38,15 +38,6 @@ public class StoreTests : SceneTest
         Start(0.1f);
     }
 
-    private static void Tap(string path)
-    {
-        var go = Find(path);
-        Host.PressUI(go);
-        Host.Step();
-        Host.ReleaseUI(go);
-        Host.Step();
-    }
-
     private static string Text(string path) => Find(path).GetComponent<Text>().text;
 
     [Fact]

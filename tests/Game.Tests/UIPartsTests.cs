@@ -23,14 +23,6 @@ public class UIPartsTests : SceneTest
         return go;
     }
 
-    private static void Tap(GameObject go)
-    {
-        Host.PressUI(go);
-        Host.Step();
-        Host.ReleaseUI(go);
-        Host.Step();
-    }
-
     [Fact]
     public void SkipButtonTapReachesItsListenersOnlyWhileShown()
     {
