@@ -41,15 +41,5 @@ namespace TalreLia
         {
             return new TimeSpan(span.hours, span.minutes, 0) + TimeSpan.FromSeconds(span.seconds);
         }
-
-        public static bool operator <(UnityTimeSpan span, TimeSpan other)
-        {
-            return (TimeSpan)span < other;
-        }
-
-        public static bool operator >(UnityTimeSpan span, TimeSpan other)
-        {
-            return (TimeSpan)span > other;
-        }
     }
 }

@@ -75,8 +75,8 @@ namespace TalreLia.Analytics
         public string Key => EventName;
         public string Parameter => ParameterNames[0];
         /// <summary>
-        /// ParameterCount is computed from ParameterTypes on every read, so it throws while
-        /// ParameterTypes is still null. ParameterNames is expected to have the same length.
+        /// ParameterCount is computed from ParameterTypes, one per type argument.
+        /// ParameterNames is expected to have the same length.
         /// </summary>
         public int ParameterCount => this.ParameterTypes.Length;
         public string[] ParameterNames { get; private set; }

@@ -48,11 +48,6 @@ namespace TalreLia.User
         }
 
         /// <summary>
-        /// The full key, e.g. "BestScore/5".
-        /// </summary>
-        public string Key => GetKey();
-
-        /// <summary>
         /// An empty key matches every achievement, any other its project key.
         /// </summary>
         public bool IsMatchedKey(string key) => string.IsNullOrEmpty(key) || key == projectKey;
@@ -156,7 +151,7 @@ namespace TalreLia.User
                 return description;
             }
 
-            // Every branch leaves key null, so StringTable.Get always receives null here.
+            // Every branch leaves key null, so LocalizationManager.Get always receives null here.
             string key = null;
 
             switch (Type)
