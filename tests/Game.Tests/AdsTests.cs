@@ -16,7 +16,7 @@ using Xunit;
 using static TalreLia.Calculator.CompareOperation;
 
 /// <summary>The ads' settings, the user's data and Adjust's milestones start afresh for each test, on a clock the test moves.</summary>
-public class AdsTests : SceneTest, IDisposable
+public class AdsTests : SceneTest
 {
     private readonly CultureInfo culture = CultureInfo.CurrentCulture;
 
@@ -28,9 +28,8 @@ public class AdsTests : SceneTest, IDisposable
         SystemTime.Now = () => now;
     }
 
-    public new void Dispose()
+    public override void Dispose()
     {
-        SystemTime.Now = () => DateTime.Now;
         InRegionOf(culture);
         RenewAll();
         base.Dispose();
@@ -41,13 +40,6 @@ public class AdsTests : SceneTest, IDisposable
     {
         CultureInfo.CurrentCulture = culture;
         CultureInfo.CurrentCulture.ClearCachedData();
-    }
-
-    /// <summary>The app started again on the same device: the saved prefs stay, the scene is built anew.</summary>
-    private static void Restart()
-    {
-        Engine.Reset();
-        Start(1f);
     }
 
     private static void RenewAll()
@@ -238,6 +230,8 @@ public class AdsTests : SceneTest, IDisposable
             ConditionFactory.IntervalFromInstall(100), ConditionFactory.IntervalFromOpen(100),
             ConditionFactory.IntervalFromLastInterstitialAd(100), ConditionFactory.IntervalFromLastRewardAdSuccess(100),
         };
+        // No ad yet: any time has passed since the last one.
+        Assert.Equal(new[] { false, false, true, true }, conditions.Select(c => c.IsSatisfied()));
         user.IncrementInterstitialCount();
         user.IncrementRewardCount();
 

@@ -16,8 +16,7 @@ public class AnalyticsTests : SceneTest
     [Fact]
     public void GameEventsReachFirebaseFacebookAndAdjust()
     {
-        PlayerPrefs.SetString("SaveData", "{\"StageLevel\":4}");
-        Start(0.1f);
+        StartAt(4, 0.1f);
         var analytics = MyAnalyticsManager.Instance;
 
         analytics.SendSkipStageEvent();

@@ -9,13 +9,7 @@ public class ChallengeTests : SceneTest
 {
     private const string Canvas = "ChallengeCanvas/";
 
-    private static SaveData Saved => JsonUtility.FromJson<SaveData>(PlayerPrefs.GetString("SaveData"));
-
     private static ChallengeManager Manager => ChallengeManager.Instance;
-
-    private static string Text(string path) => Find(path).GetComponent<Text>().text;
-
-    private static bool Shown(string path) => Find(path).activeInHierarchy;
 
     private static void PlugIn(string letter) =>
         Find($"StageParent/Plug{letter}(Clone)").GetComponent<Plug>().PlugIn(Find($"StageParent/Socket{letter}(Clone)").GetComponent<PlugSocket>());
@@ -36,8 +30,7 @@ public class ChallengeTests : SceneTest
     {
         PlayerPrefs.SetInt("Challenge0IsCompleted", 1);
         PlayerPrefs.SetFloat("Challenge0ClearTime", 12.3459f);
-        PlayerPrefs.SetString("SaveData", "{\"StageLevel\":50}");
-        Start(3f);
+        StartAt(50);
 
         Tap("Canvas/InGamePanel/ChallengeButton");
 
@@ -153,8 +146,7 @@ public class ChallengeTests : SceneTest
     [Fact]
     public void ABonusStageTriplesTheCoinRateForItsTimeWithItsEvents()
     {
-        PlayerPrefs.SetString("SaveData", "{\"StageLevel\":1}");
-        Start(3f);
+        StartAt(1);
         var bonus = BonusTimeManager.Instance;
         Assert.True(bonus.IsBonusTime && Shown(Canvas + "BonusTimerUI"));
         Assert.Contains(FirebaseAnalytics.LoggedEvents, e => e.Name == "start_triple_time");
@@ -162,7 +154,7 @@ public class ChallengeTests : SceneTest
         PlugIn("A");
         Find("StageParent/Coin(Clone)").GetComponent<StageObjectCoin>().GetCoin();
         Assert.Equal(3, Saved.Coin);
-        Assert.EndsWith("20", Find(Canvas + "BonusTimerUI/BonusTimerText").GetComponent<Text>().text);
+        Assert.EndsWith("20", Text(Canvas + "BonusTimerUI/BonusTimerText"));
 
         Host.RunSeconds(20f);
         Assert.False(bonus.IsBonusTime || Shown(Canvas + "BonusTimerUI"));

@@ -21,7 +21,7 @@ using UserAchievement = TalreLia.User.Achievement;
 using UserAchievementManager = TalreLia.User.AchievementManager;
 
 /// <summary>The services' singletons start afresh for each test and are left afresh for the next.</summary>
-public class FrameworkServicesTests : SceneTest, IDisposable
+public class FrameworkServicesTests : SceneTest
 {
     public class Tuned : MonoBehaviour
     {
@@ -39,9 +39,8 @@ public class FrameworkServicesTests : SceneTest, IDisposable
 
     public FrameworkServicesTests() => RenewAll();
 
-    public new void Dispose()
+    public override void Dispose()
     {
-        SystemTime.Now = () => DateTime.Now;
         RenewAll();
         base.Dispose();
     }
@@ -221,32 +220,6 @@ public class FrameworkServicesTests : SceneTest, IDisposable
         user.Login();
         Assert.Equal((3, 1), (user.GetTotalLoginDays(), user.GetContinuousLoginDays()));
         Assert.Equal(TimeSpan.FromHours(71), user.GetTimeSpanFromInstall());
-    }
-
-    [Fact]
-    public void CalculatorComparesTheTargetWithCountsAndTimesSinceTheLastAds()
-    {
-        var user = UserDataManager.Instance;
-        At(new DateTime(2024, 1, 1, 9, 0, 0));
-        user.Login();
-        user.IncrementGamePlayCount(false);
-        user.IncrementGamePlayCount(false);
-        Assert.True(Calculator.CompareCount(Calculator.PlayCountFromInstall(), 2, Calculator.CompareOperation.LessThanOrEqualTo));
-        Assert.False(Calculator.CompareCount(Calculator.PlayCountFromInstall(), 3, Calculator.CompareOperation.LessThanOrEqualTo));
-        Assert.True(Calculator.CompareCount(1, 3, Calculator.CompareOperation.GreaterThan));
-        Assert.True(Calculator.CompareCount(3, 3, Calculator.CompareOperation.EqualTo));
-
-        user.IncrementInterstitialCount();
-        user.IncrementGamePlayCount(true);
-        At(new DateTime(2024, 1, 1, 9, 0, 30));
-        Assert.Equal(1, Calculator.PlayCountFromLastInterstitialAd());
-        Assert.False(Calculator.CompareFromLastInterstitialAd(UnityTimeSpan.FromSeconds(60), Calculator.CompareOperation.LessThanOrEqualTo));
-        Assert.True(Calculator.CompareFromLastInterstitialAd(UnityTimeSpan.FromSeconds(30), Calculator.CompareOperation.LessThanOrEqualTo));
-        // No rewarded ad yet: any time has passed since.
-        Assert.True(Calculator.CompareFromLastRewardAd(new UnityTimeSpan(1000, 0, 0), Calculator.CompareOperation.LessThanOrEqualTo));
-        user.IncrementRewardCount();
-        Assert.False(Calculator.CompareFromLastRewardAd(UnityTimeSpan.FromSeconds(10), Calculator.CompareOperation.LessThanOrEqualTo));
-        Assert.True(Calculator.CompareElapsedFromInstall(UnityTimeSpan.FromSeconds(30), Calculator.CompareOperation.EqualTo));
     }
 
     [Fact]

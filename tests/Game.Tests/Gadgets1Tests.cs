@@ -14,10 +14,6 @@ public class Gadgets1Tests : SceneTest
         Drag($"StageParent/Plug{gadget}(Clone)", $"StageParent/{gadget}Generator(Clone)");
     }
 
-    private static T Get<T>(string path) => Find(path).GetComponent<T>();
-
-    private static Vector3 At(string path) => Find(path).transform.position;
-
     [Fact]
     public void TheLaserDestroysTheDestroyerThenReflectsOffTheMirrorIntoThePlayer()
     {
@@ -90,7 +86,7 @@ public class Gadgets1Tests : SceneTest
 
         Unplug("StageParent/CarGenerator(Clone)/PlugCar(Clone)");
         Host.RunSeconds(5f);
-        Assert.Equal(0.5f, At("StageParent/Car(Clone)").x, 2);
+        Assert.Equal(0.5f, Position("StageParent/Car(Clone)").x, 2);
     }
 
     [Fact]
@@ -99,11 +95,11 @@ public class Gadgets1Tests : SceneTest
         StartAt(4);
         Drag("StageParent/PlugMagnet(Clone)", "StageParent/SocketMagnet(Clone)");
         Host.RunSeconds(1f);
-        Assert.Equal(0f, Vector3.Distance(new Vector3(-3f, 2f, 19f), At("StageParent/Iron(Clone)")), 2);
+        Assert.Equal(0f, Vector3.Distance(new Vector3(-3f, 2f, 19f), Position("StageParent/Iron(Clone)")), 2);
 
         Unplug("StageParent/PlugMagnet(Clone)");
         Host.RunSeconds(1f);
-        Assert.Equal(0.25f, At("StageParent/Iron(Clone)").y, 2);
+        Assert.Equal(0.25f, Position("StageParent/Iron(Clone)").y, 2);
     }
 
     [Fact]
@@ -167,7 +163,7 @@ public class Gadgets1Tests : SceneTest
         Assert.NotEqual(0f, Get<Animator>("StageParent/Arm(Clone)").speed);
         Host.RunSeconds(5.5f);
         Assert.Equal(7f, Find("StageParent/Arm(Clone)/Arm").transform.localScale.x, 2);
-        Assert.Equal(5f, At("StageParent/Walker(Clone)").x, 0);
+        Assert.Equal(5f, Position("StageParent/Walker(Clone)").x, 0);
 
         Host.RunSeconds(2.5f);
         Assert.Equal("Player", Find("StageParent/Crate(Clone)").tag);
@@ -183,7 +179,7 @@ public class Gadgets1Tests : SceneTest
 
         Unplug("StageParent/PlugFan(Clone)");
         Host.RunSeconds(2.9f);
-        Assert.InRange(At("StageParent/Fan(Clone)/Propeller").y, 2f, 4f);
+        Assert.InRange(Position("StageParent/Fan(Clone)/Propeller").y, 2f, 4f);
         Host.RunSeconds(0.5f);
         Assert.False(Find("StageParent/Fan(Clone)").activeSelf);
         Assert.Equal(1, PlayerPrefs.GetInt("OnOrOffCount_VentilationTimeUp"));
@@ -198,12 +194,12 @@ public class Gadgets1Tests : SceneTest
         Drag("StageParent/PlugScreen(Clone)", "StageParent/SocketScreen(Clone)");
         Host.RunSeconds(2f);
         Assert.True(light.enabled);
-        Assert.Equal(7f - 6.09f, At("StageParent/Screen(Clone)/Screen").y, 1);
+        Assert.Equal(7f - 6.09f, Position("StageParent/Screen(Clone)/Screen").y, 1);
 
         Unplug("StageParent/PlugScreen(Clone)");
         Host.RunSeconds(2f);
         Assert.False(light.enabled);
-        Assert.Equal(7f, At("StageParent/Screen(Clone)/Screen").y, 1);
+        Assert.Equal(7f, Position("StageParent/Screen(Clone)/Screen").y, 1);
     }
 
     [Fact]

@@ -4,10 +4,6 @@ using Xunit;
 
 public class GadgetsIITests : SceneTest
 {
-    private static Vector3 Position(string path) => Find(path).transform.position;
-
-    private static T Get<T>(string path) where T : Component => Find(path).GetComponent<T>();
-
     [Fact]
     public void FansSpinAndPushTheirBodiesTheBlenderBlendsAndTheDryerBlowsUpWhenPulled()
     {

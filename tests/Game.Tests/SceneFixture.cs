@@ -26,12 +26,27 @@ public abstract class SceneTest : IDisposable
 
     protected static T Get<T>(string path) => Find(path).GetComponent<T>();
 
+    protected static bool Shown(string path) => Find(path).activeInHierarchy;
+
+    protected static string Text(string path) => Get<UnityEngine.UI.Text>(path).text;
+
+    protected static Vector3 Position(string path) => Find(path).transform.position;
+
     /// <summary>The scene started on a saved level.</summary>
     protected static void StartAt(int level, float seconds = 3f)
     {
-        PlayerPrefs.SetString("SaveData", "{\"StageLevel\":" + level + "}");
+        Save("{\"StageLevel\":" + level + "}");
         Start(seconds);
     }
+
+    /// <summary>The app started again on the same device: the saved prefs stay, the scene is built anew.</summary>
+    protected static void Restart(float seconds = 1f)
+    {
+        Engine.Reset();
+        Start(seconds);
+    }
+
+    protected static void Save(string json) => PlayerPrefs.SetString("SaveData", json);
 
     protected static SaveData Saved => JsonUtility.FromJson<SaveData>(PlayerPrefs.GetString("SaveData"));
 
@@ -68,5 +83,9 @@ public abstract class SceneTest : IDisposable
     protected static void Renew<T>() where T : ScriptableObject, TalreLia.IInitializable =>
         typeof(TalreLia.SettingsObject<T>).GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
 
-    public void Dispose() => Engine.Reset();
+    public virtual void Dispose()
+    {
+        TalreLia.SystemTime.Now = () => DateTime.Now;
+        Engine.Reset();
+    }
 }

@@ -4,16 +4,11 @@ using Dralavel;
 using Firebase.Analytics;
 using StandIn;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 public class SkinTests : SceneTest
 {
-    private static SaveData Saved => JsonUtility.FromJson<SaveData>(PlayerPrefs.GetString("SaveData"));
-
     private static bool Unlocked(SkinGroup group, int id) => SkinDataManager.Instance.IsUnlocked(group, id);
-
-    private static bool Shown(string path) => Find(path) != null && Find(path).activeInHierarchy;
 
     [Fact]
     public void TheItemScreenPreviewsATappedSkinAndDecidingAppliesAndSavesIt()
@@ -44,7 +39,7 @@ public class SkinTests : SceneTest
     [Fact]
     public void ALockedSkinIsNeitherDecidedNorBoughtWithoutPayment()
     {
-        PlayerPrefs.SetString("SaveData", "{\"Coin\":19}");
+        Save("{\"Coin\":19}");
         Start(3f);
         Tap("Canvas/InGamePanel/SkinIcon");
         Tap("ItemViewer/PlugTab");
@@ -63,7 +58,7 @@ public class SkinTests : SceneTest
     [Fact]
     public void ASkinIsUnlockedByCoinsOrAnAdAndStaysUnlockedAfterARestart()
     {
-        PlayerPrefs.SetString("SaveData", "{\"Coin\":50}");
+        Save("{\"Coin\":50}");
         Start(3f);
         Tap("Canvas/InGamePanel/SkinIcon");
         Tap("ItemViewer/Phone/Items/Item2");
@@ -76,8 +71,7 @@ public class SkinTests : SceneTest
         Assert.False(Find("ItemViewer/Phone/Unlock").activeSelf);
 
         PlayerPrefs.Save();
-        Engine.Reset();
-        Start(1f);
+        Restart();
         Assert.True(Unlocked(SkinGroup.Phone, 1) && Unlocked(SkinGroup.Phone, 2));
         Assert.False(Unlocked(SkinGroup.Plug, 1));
         Tap("Canvas/InGamePanel/SkinIcon");
@@ -127,11 +121,11 @@ public class SkinTests : SceneTest
     [Fact]
     public void TheSaleBuysTheSkinWithEnoughCoinsAndRefusesWithout()
     {
-        PlayerPrefs.SetString("SaveData", "{\"Coin\":20}");
+        Save("{\"Coin\":20}");
         Start(3f);
         Tap("Canvas/InGamePanel/SaleButton");
         Host.RunSeconds(1f);
-        Assert.Equal("30", Find("PopupCanvas/SalePanel/CoinNum").GetComponent<Text>().text);
+        Assert.Equal("30", Text("PopupCanvas/SalePanel/CoinNum"));
         Tap("PopupCanvas/SalePanel/BuyButton");
         Assert.Equal(20, GameDataManager.instance.GetCoin());
         Assert.False(Unlocked(SkinGroup.Phone, 1));
@@ -151,7 +145,7 @@ public class SkinTests : SceneTest
     [Fact]
     public void AFullGaugeOffersTheChestSkinWhichTheAdUnlocksBeforeTheNextStage()
     {
-        PlayerPrefs.SetString("SaveData", "{\"StageClearPoint\":80}");
+        Save("{\"StageClearPoint\":80}");
         Start(3f);
         GamePlayManager.Instance.StageClear();
         Host.RunSeconds(3f);
@@ -161,7 +155,7 @@ public class SkinTests : SceneTest
 
         Tap("PopupCanvas/ChestSkinGetPanel/PhoneSkinGetWindow/GotSkinButton");
         Host.RunSeconds(1f);
-        Assert.Equal("2", Find("Canvas/InGamePanel/StageText").GetComponent<Text>().text);
+        Assert.Equal("2", Text("Canvas/InGamePanel/StageText"));
         Assert.False(Find("PopupCanvas/ChestSkinGetPanel").activeSelf);
     }
 
@@ -184,7 +178,7 @@ public class SkinTests : SceneTest
     {
         Start(3f);
         Tap("Canvas/InGamePanel/SkinSelectorButton");
-        Assert.Equal("Phone(3)", Find("SkinSelector(Clone)/Groups/Phone/Label").GetComponent<Text>().text);
+        Assert.Equal("Phone(3)", Text("SkinSelector(Clone)/Groups/Phone/Label"));
         Assert.True(Shown("SkinSelector(Clone)/Skins/PhoneSkin0/SelectedMark"));
 
         Tap("SkinSelector(Clone)/Skins/PhoneSkin1");
@@ -195,7 +189,7 @@ public class SkinTests : SceneTest
         Host.PressUI(Find("SkinSelector(Clone)/Skins/PhoneSkin2"));
         Host.RunSeconds(0.6f);
         Assert.True(Shown("SkinSelector(Clone)/Dialog"));
-        Assert.Equal("PhoneSkin2", Find("SkinSelector(Clone)/Dialog/Label").GetComponent<Text>().text);
+        Assert.Equal("PhoneSkin2", Text("SkinSelector(Clone)/Dialog/Label"));
 
         Tap("SkinSelector(Clone)/Groups/Plug");
         Assert.Equal(new[] { "PlugSkin0", "PlugSkin1" }, Find("SkinSelector(Clone)/Skins").transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.name));
@@ -209,7 +203,7 @@ public class SkinTests : SceneTest
             Environment.SetEnvironmentVariable("UNITY_SYSTEM_LANGUAGE", "Japanese");
             Start(1f);
             Tap("Canvas/InGamePanel/SkinIcon");
-            Assert.Equal("決定", Find("ItemViewer/DecideButton/Label").GetComponent<Text>().text);
+            Assert.Equal("決定", Text("ItemViewer/DecideButton/Label"));
             Assert.True(Shown("ItemViewer/Title/TitleJapanese"));
             Assert.False(Shown("ItemViewer/Title/TitleEnglish"));
             Assert.Equal("リトライ", TalreLia.User.LocalizationManager.Instance.Get("no.retry"));

@@ -1,23 +1,14 @@
-using System.Reflection;
 using StandIn;
 using UnityEngine;
-using UnityEngine.UI;
 using WelnoLio.RopeGenerator;
 using WelnoLio.RopeGenerator.MeshGenerator;
 using Xunit;
 
 public class StagePlayTests : SceneTest
 {
-    private static void Save(string json)
-    {
-        PlayerPrefs.SetString("SaveData", json);
-    }
+    private static Plug PlugA => Get<Plug>("StageParent/PlugA(Clone)");
 
-    private static SaveData Saved => JsonUtility.FromJson<SaveData>(PlayerPrefs.GetString("SaveData"));
-
-    private static Plug PlugA => Find("StageParent/PlugA(Clone)").GetComponent<Plug>();
-
-    private static string StageText => Find("Canvas/InGamePanel/StageText").GetComponent<Text>().text;
+    private static string StageText => Text("Canvas/InGamePanel/StageText");
 
     [Fact]
     public void DraggingAPlugOntoASocketPowersItsGadget()
@@ -65,7 +56,7 @@ public class StagePlayTests : SceneTest
 
         Host.RunSeconds(5f);
         Assert.Equal("2", StageText);
-        Assert.Equal("30", Find("Canvas/InGamePanel/ClearPointGauge/Container/Point").GetComponent<Text>().text);
+        Assert.Equal("30", Text("Canvas/InGamePanel/ClearPointGauge/Container/Point"));
         Assert.True(PlugA.IsRendererd);
         Assert.True(Find("StageParent/SocketA(Clone)").transform.position.z > Camera.main.transform.position.z);
     }
@@ -73,8 +64,7 @@ public class StagePlayTests : SceneTest
     [Fact]
     public void TheMouseEatingItsMeatEndsTheStageAndRetryBuildsItAgain()
     {
-        Save("{\"StageLevel\":2}");
-        Start(3f);
+        StartAt(2);
 
         Drag("StageParent/PlugA(Clone)", "StageParent/SocketA(Clone)");
         Host.RunSeconds(0.2f);
@@ -113,15 +103,14 @@ public class StagePlayTests : SceneTest
 
         Assert.True(Find("StageParent/Coin(Clone)").GetComponent<StageObjectCoin>().IsGet);
         Assert.Equal(5, Saved.Coin);
-        Assert.Equal("1", Find("Canvas/InGamePanel/CoinText").GetComponent<Text>().text);
-        Assert.Equal("5", Find("Canvas/InGamePanel/TotalCoinText").GetComponent<Text>().text);
+        Assert.Equal("1", Text("Canvas/InGamePanel/CoinText"));
+        Assert.Equal("5", Text("Canvas/InGamePanel/TotalCoinText"));
     }
 
     [Fact]
     public void TheTutorialHandMovesUntilThePlayerPlugsInThenHides()
     {
-        Save("{\"StageLevel\":1}");
-        Start(3f);
+        StartAt(1);
         var hand = Find("Canvas/InGamePanel/TutorialHand");
         var before = hand.transform.position;
         Host.RunSeconds(0.5f);
@@ -212,15 +201,6 @@ public class StagePlayTests : SceneTest
         Host.RunSeconds(1.5f);
         Assert.Equal(1, full);
         Assert.True(gauge.IsAvailable);
-    }
-
-    [Fact]
-    public void ALevelOnlyPartOfAStageTableEntryIsNotInIt()
-    {
-        Start(0f);
-        var lookup = typeof(StageGenerator).GetMethod("GetStageDataIndexByStageTable", BindingFlags.NonPublic | BindingFlags.Instance);
-
-        Assert.Equal(-1, lookup.Invoke(Object.FindObjectOfType<StageGenerator>(), new object[] { 2, "1-12" }));
     }
 
     private class TubeMesh : IRopeMeshGenerator

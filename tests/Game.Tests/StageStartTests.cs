@@ -42,5 +42,6 @@ public class StageStartTests : SceneTest
 
         Assert.Equal(2, lookup.Invoke(generator, new object[] { 7, "3-5-7" }));
         Assert.Equal(-1, lookup.Invoke(generator, new object[] { 4, "3-5-7" }));
+        Assert.Equal(-1, lookup.Invoke(generator, new object[] { 2, "1-12" }));
     }
 }

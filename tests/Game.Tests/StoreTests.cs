@@ -2,7 +2,6 @@ using System.Collections;
 using System.Linq;
 using System.Reflection;
 using StandIn;
-using TalreLia;
 using TalreLia.CrossPromotion;
 using TalreLia.Store.Purchase;
 using TalreLia.Store.Purchase.Adapters;
@@ -19,13 +18,14 @@ public class StoreTests : SceneTest
 {
     private const BindingFlags Hidden = BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance;
 
-    public StoreTests() => Restart();
+    public StoreTests() => RenewStore();
 
     /// <summary>A new run of the app: the settings assets and the store connection load again.</summary>
-    private static void Restart()
+    private static void RenewStore()
     {
-        foreach (var type in new[] { typeof(PurchaseManager), typeof(RateManager), typeof(CrossPromotionAdManager) })
-            typeof(SettingsObject<>).MakeGenericType(type).GetField("instance", Hidden).SetValue(null, null);
+        Renew<PurchaseManager>();
+        Renew<RateManager>();
+        Renew<CrossPromotionAdManager>();
         foreach (var name in new[] { "storeController", "storeExtensionProvider" })
             typeof(UnityIapPurchaseAdapter).GetField(name, Hidden).SetValue(null, null);
         ((IDictionary)typeof(Resources).GetField("loaded", Hidden).GetValue(null)).Clear();
@@ -34,11 +34,9 @@ public class StoreTests : SceneTest
     private static void RestartAndStart()
     {
         Engine.Reset();
-        Restart();
+        RenewStore();
         Start(0.1f);
     }
-
-    private static string Text(string path) => Find(path).GetComponent<Text>().text;
 
     [Fact]
     public void PurchaseIsDeclinedByTheStoreAndNothingIsBoughtOrRestored()
