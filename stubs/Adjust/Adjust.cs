@@ -1,5 +1,5 @@
 // Stand-in for the parts of the Adjust SDK for Unity (com.adjust.sdk) that the game does not ship: starts at
-// once with an organic attribution and keeps the events and ad revenue it is told, printing one line for each.
+// once with an organic attribution and keeps the events it is told; it prints them, the ad revenue and conversion value too.
 // No network. Not Adjust's code.
 using System;
 using System.Collections.Generic;
@@ -63,8 +63,6 @@ namespace com.adjust.sdk
         public static AdjustConfig Config { get; private set; }
         public static bool Enabled { get; private set; } = true;
         public static List<AdjustEvent> TrackedEvents { get; } = new List<AdjustEvent>();
-        public static List<AdjustAdRevenue> TrackedAdRevenues { get; } = new List<AdjustAdRevenue>();
-        public static int ConversionValue { get; private set; }
 
         public static void start(AdjustConfig config)
         {
@@ -91,15 +89,10 @@ namespace com.adjust.sdk
         {
             if (Config == null || !Enabled)
                 return;
-            TrackedAdRevenues.Add(adRevenue);
             Console.WriteLine($"[adjust] ad revenue {adRevenue.revenue} {adRevenue.currency} from {adRevenue.adRevenueNetwork} ({adRevenue.source}) unit {adRevenue.adRevenueUnit}");
         }
 
-        public static void updateConversionValue(int conversionValue)
-        {
-            ConversionValue = conversionValue;
-            Console.WriteLine($"[adjust] conversion value {conversionValue}");
-        }
+        public static void updateConversionValue(int conversionValue) => Console.WriteLine($"[adjust] conversion value {conversionValue}");
     }
 
     /// <summary>The SDK's JSON helper: objects become Dictionary&lt;string, object&gt;, arrays List&lt;object&gt;.</summary>

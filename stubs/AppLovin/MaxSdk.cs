@@ -1,7 +1,7 @@
 // Stand-in for the AppLovin MAX Unity SDK: an ad asked for is loaded a second of frames later; shown,
-// it is printed and runs its displayed, reward (rewarded ads) and hidden callbacks. Its start is reported at the end
-// of the frame, with the consent geography of the device's region; the consent flags it is told are kept and
-// printed. No network. Not AppLovin's code.
+// it is printed and runs its reward (rewarded ads) and hidden callbacks. Its start is reported at the end
+// of the frame, with the consent geography of the device's region; the consent flags it is told are printed (the
+// age flag kept). No network. Not AppLovin's code.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -22,8 +22,6 @@ public static class MaxSdk
         public ConsentFlowUserGeography ConsentFlowUserGeography { get; internal set; }
     }
 
-    public static bool? HasUserConsent { get; private set; }
-
     public static bool? IsAgeRestrictedUser { get; private set; }
 
     /// <summary>Starts with no ad loaded.</summary>
@@ -36,11 +34,7 @@ public static class MaxSdk
         StandIn.Engine.RunWhen(() => true, () => MaxSdkCallbacks.Initialized(config));
     }
 
-    public static void SetHasUserConsent(bool hasUserConsent)
-    {
-        HasUserConsent = hasUserConsent;
-        Console.WriteLine($"[ads] MAX user consent {hasUserConsent}");
-    }
+    public static void SetHasUserConsent(bool hasUserConsent) => Console.WriteLine($"[ads] MAX user consent {hasUserConsent}");
 
     public static void SetIsAgeRestrictedUser(bool isAgeRestrictedUser)
     {

@@ -1,5 +1,5 @@
-// Stand-in for the Firebase Unity SDK's Analytics (Firebase.Analytics): keeps the events, user id and user
-// properties it is told, printing one line for each. No network. Not Firebase's code.
+// Stand-in for the Firebase Unity SDK's Analytics (Firebase.Analytics): keeps the events it is told and prints
+// them, the user id and user properties too. No network. Not Firebase's code.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -31,8 +31,6 @@ namespace Firebase.Analytics
 
         /// <summary>The events logged while collection was on, oldest first.</summary>
         public static List<(string Name, Parameter[] Parameters)> LoggedEvents { get; } = new List<(string, Parameter[])>();
-        public static Dictionary<string, string> UserProperties { get; } = new Dictionary<string, string>();
-        public static string UserId { get; private set; }
         public static bool CollectionEnabled { get; private set; } = true;
 
         public static void SetAnalyticsCollectionEnabled(bool enabled)
@@ -49,16 +47,8 @@ namespace Firebase.Analytics
             Console.WriteLine($"[firebase] event {name} {string.Join(", ", parameters.Select(p => p.ToString()))}".TrimEnd());
         }
 
-        public static void SetUserId(string userId)
-        {
-            UserId = userId;
-            Console.WriteLine($"[firebase] user id {userId}");
-        }
+        public static void SetUserId(string userId) => Console.WriteLine($"[firebase] user id {userId}");
 
-        public static void SetUserProperty(string name, string property)
-        {
-            UserProperties[name] = property;
-            Console.WriteLine($"[firebase] user property {name}={property}");
-        }
+        public static void SetUserProperty(string name, string property) => Console.WriteLine($"[firebase] user property {name}={property}");
     }
 }

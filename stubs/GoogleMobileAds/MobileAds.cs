@@ -69,8 +69,6 @@ namespace GoogleMobileAds.Api
             StandIn.Engine.RunWhen(() => Time.frameCount >= due, () => adLoadCallback(ad, null));
         }
 
-        public bool CanShowAd() => !shown;
-
         protected void Show(string kind, Action whileOpen)
         {
             if (shown)
