@@ -25,11 +25,7 @@ namespace Firebase.Extensions
             return Task.CompletedTask;
         }
 
-        public static Task ContinueWithOnMainThread<T>(this Task<T> task, Action<Task<T>> continuation)
-        {
-            try { task.Wait(); } catch (AggregateException) { }
-            continuation(task);
-            return Task.CompletedTask;
-        }
+        public static Task ContinueWithOnMainThread<T>(this Task<T> task, Action<Task<T>> continuation) =>
+            ((Task)task).ContinueWithOnMainThread(_ => continuation(task));
     }
 }
