@@ -50,7 +50,7 @@ public static partial class GameScene
         Host.SetField(root.GetComponent<SceneChanger>(), "curtain", Hidden("Curtain", root, typeof(RectTransform), typeof(Image)).GetComponent<Image>());
 
         // The rows are named after their challenges, so a typed path can reach each.
-        Obj("ChallengeButton", inGamePanel, typeof(RectTransform), typeof(Image), typeof(Button)).GetComponent<Button>().onClick.AddListener(() =>
+        Btn("ChallengeButton", inGamePanel, () =>
         {
             UIManager.Instance.GetPanel<ChallengeMenu>().Activate();
             var content = UIManager.Instance.GetPanel<ChallengeMenu>().transform.Find("Content");
@@ -60,7 +60,7 @@ public static partial class GameScene
 
         var bonusStage = ((StageDataPack[])pattern.GetType().GetField("Packs").GetValue(pattern))[2].Stages[0];
         bonusStage.IsBonusStage = true;
-        Host.SetField(bonusStage, "otherObjectData", new[] { Data("OtherObjectData", ("Obj", coinPrefab.GetComponent<StageObject>()), ("Pos", new Vector3(1f, 0.25f, 11.5f + StageDistance))) });
+        Host.SetField(bonusStage, "otherObjectData", new[] { Other(coinPrefab, 1f, 0.25f, 11.5f) });
     }
 
     /// <summary>A Megamix challenge of two stages on the floors of two data packs, 30 s a stage: gadget A, then gadgets A and B.</summary>

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using StandIn;
 using UnityEngine;
 
@@ -31,12 +30,7 @@ public static partial class GameScene
                 Host.SetField(c, name, value);
             return c;
         }
-        GameObject Gadget(string name, params Type[] types)
-        {
-            var go = P(name, new[] { typeof(MeshRenderer) }.Concat(types).ToArray());
-            Set<NoBatteryObject>(go, ("skinMaterials", Materials<PhoneColor>("Gadget")), ("skinRenderers", new[] { go.GetComponent<Renderer>() }));
-            return go;
-        }
+        GameObject Gadget(string name, params Type[] types) => gadgets1[name] = GameScene.Gadget(prefabs, name, types);
         GameObject Body(string name, Vector3 size, bool gravity, params Type[] types)
         {
             var go = P(name, new[] { typeof(MeshRenderer), typeof(BoxCollider) }.Concat(types).ToArray());
@@ -48,7 +42,7 @@ public static partial class GameScene
         foreach (var name in new[] { "Laser", "Lamp", "Car", "Magnet", "CoinMagnet", "Door", "Arm", "Fan", "Screen" })
             gadgets1["Plug" + name] = Plug(prefabs, "Plug" + name);
         foreach (var name in new[] { "Magnet", "CoinMagnet", "Door", "Arm", "Fan", "Screen" })
-            P("Socket" + name, typeof(BoxCollider), typeof(PlugSocket)).tag = "Socket";
+            gadgets1["Socket" + name] = SocketPrefab(prefabs, "Socket" + name);
 
         // Stage 4: the generators, and what the laser, the lamp and the car act on.
         var spark = Obj("Spark", prefabs, typeof(ParticleSystem));
@@ -63,7 +57,7 @@ public static partial class GameScene
             var handle = Child(Child(generator, "Crank", new Vector3(0f, 0.5f, 0.6f)), "Handle", Vector3.zero, typeof(BoxCollider));
             handle.GetComponent<BoxCollider>().size = Vector3.one * 0.4f;
             Set<HandGenerator>(generator, ("handle", handle.transform), ("sparkParticle", spark), ("rope", cable), ("speed", 0.5f),
-                ("chargeParticle", Child(generator, "Charge", Vector3.zero, typeof(ParticleSystem)).GetComponent<ParticleSystem>()),
+                ("chargeParticle", Particle("Charge", generator)),
                 ("pool", Set<ObjectPool>(Child(generator, "Pool", Vector3.zero, typeof(ObjectPool)), ("original", energy.GetComponent<SolroTix.PoolMonoBehaviour>()))));
         }
         var laser = Gadget("Laser", typeof(Laser));
@@ -85,14 +79,14 @@ public static partial class GameScene
         // Stage 5: the magnet over an iron block, a block that locks, the coin magnet facing its coins.
         var magnet = Gadget("Magnet", typeof(Maget));
         magnet.AddComponent<BoxCollider>().size = new Vector3(2f, 1.5f, 2f);
-        Set<Maget>(magnet, ("particle", Child(magnet, "Particle", Vector3.zero, typeof(ParticleSystem)).GetComponent<ParticleSystem>()));
+        Set<Maget>(magnet, ("particle", Particle("Particle", magnet)));
         Body("Iron", Vector3.one * 0.5f, true, typeof(Rigidbody), typeof(StageObject));
         Body("Block", Vector3.one, true, typeof(Rigidbody), typeof(MagnetBlock));
         var coinMagnet = Gadget("CoinMagnet", typeof(MagnetCoinGetter));
         var trigger = coinMagnet.AddComponent<BoxCollider>();
         trigger.size = Vector3.one * 1.5f;
         trigger.isTrigger = true;
-        Set<MagnetCoinGetter>(coinMagnet, ("particle", Child(coinMagnet, "Particle", Vector3.zero, typeof(ParticleSystem)).GetComponent<ParticleSystem>()));
+        Set<MagnetCoinGetter>(coinMagnet, ("particle", Particle("Particle", coinMagnet)));
         var coin = P("MagnetCoin", typeof(MeshRenderer), typeof(SphereCollider), typeof(Rigidbody), typeof(StageObject));
         coin.GetComponent<Collider>().isTrigger = true;
         coin.GetComponent<Rigidbody>().useGravity = false;
@@ -115,10 +109,9 @@ public static partial class GameScene
         crate.GetComponent<Rigidbody>().velocity = Vector3.back;
         Set<TagChanger>(crate, ("changedTag", "Player"));
         var fan = Gadget("Fan", typeof(VentilationFan));
-        var node = Activator.CreateInstance(typeof(VentilationFan).GetNestedType("NodePoint", BindingFlags.NonPublic));
-        Host.SetField(node, "ConnectNode", Child(fan, "Node", new Vector3(-0.5f, 0f, 0f), typeof(MeshRenderer)));
+        var node = Data<VentilationFan>("NodePoint", ("ConnectNode", Child(fan, "Node", new Vector3(-0.5f, 0f, 0f), typeof(MeshRenderer))));
         Set<VentilationFan>(fan, ("propeller", Set<RotateTransform>(Child(fan, "Propeller", Vector3.forward * 0.3f, typeof(MeshRenderer), typeof(RotateTransform)), ("angle", Vector3.forward), ("speed", 360f))),
-            ("smokeParticles", new[] { Child(fan, "Smoke", Vector3.zero, typeof(ParticleSystem)).GetComponent<ParticleSystem>() }), ("NodePoints", new[] { node }));
+            ("smokeParticles", new[] { Particle("Smoke", fan) }), ("NodePoints", new[] { node }));
         var screen = Gadget("Screen", typeof(MovieScreenObject));
         Set<MovieScreenObject>(screen, ("screen", Child(screen, "Screen", Vector3.zero, typeof(MeshRenderer))), ("light", Child(screen, "Light", new Vector3(0f, 0f, -3f), typeof(MeshRenderer))));
     }
@@ -136,8 +129,7 @@ public static partial class GameScene
         if (gadgets == null)
             return;
         float X(int i) => (i - (gadgets.Length - 1) / 2f) * 3f;
-        Host.SetField(data, "objectData", gadgets.Select((g, i) => Data("ObjectData", ("NoBatteryObject", gadgets1[g.gadget].GetComponent<NoBatteryObject>()), ("ObjectPos", g.at),
-            ("ObjectRot", g.rot), ("Plug", gadgets1["Plug" + g.gadget].GetComponent<Plug>()), ("PlugPos", new Vector3(X(i), 0.25f, 9f)), ("RopeLength", 8f))).ToArray());
+        Host.SetField(data, "objectData", gadgets.Select((g, i) => Entry(gadgets1[g.gadget].GetComponent<NoBatteryObject>(), g.at, gadgets1["Plug" + g.gadget], X(i), rot: g.rot)).ToArray());
         Host.SetField(data, "socketData", gadgets.Select((g, i) => Data("SocketData", ("Socket", gadgets1[g.socket]), ("Pos", new Vector3(X(i), 0.25f, 13f)))).ToArray());
         var others = index switch
         {

@@ -68,28 +68,11 @@ public static partial class GameScene
     }
 
     // A gadget prefab of type T: its body, its skins.
-    private static T Gadget2<T>(string name, params Type[] parts) where T : NoBatteryObject
-    {
-        var gadget = Obj(name, prefabs2, new[] { typeof(MeshRenderer), typeof(T) }.Concat(parts).ToArray()).GetComponent<T>();
-        Host.SetField(gadget, "skinMaterials", Materials<PhoneColor>("Gadget"));
-        Host.SetField(gadget, "skinRenderers", new[] { gadget.GetComponent<Renderer>() });
-        return gadget;
-    }
+    private static T Gadget2<T>(string name, params Type[] parts) where T : NoBatteryObject =>
+        Gadget(prefabs2, name, parts.Prepend(typeof(T)).ToArray()).GetComponent<T>();
 
-    // The stage data entry of a gadget, its plug lying at plugX (z 9 unless given) and its socket at the same x.
-    private static object Entry(NoBatteryObject gadget, Vector3 pos, GameObject plug, float plugX, float plugZ = 9f) => Data("ObjectData",
-        ("NoBatteryObject", gadget), ("ObjectPos", pos), ("Plug", plug.GetComponent<Plug>()),
-        ("PlugPos", new Vector3(plugX, 0.25f, plugZ)), ("RopeLength", 8f), ("CanViewFromMouse", false));
-
-    private static object Socket2(string name, float x)
-    {
-        var socket = Obj(name, prefabs2, typeof(BoxCollider), typeof(PlugSocket));
-        socket.tag = "Socket";
-        return Data("SocketData", ("Socket", socket), ("Pos", new Vector3(x, 0.5f, 14f)));
-    }
-
-    private static object Other(GameObject obj, float x, float y, float z) =>
-        Data("OtherObjectData", ("Obj", obj.GetComponent<StageObject>()), ("Pos", new Vector3(x, y, z + StageDistance)));
+    // A socket at x, beside its gadget's plug.
+    private static object Socket2(string name, float x) => Data("SocketData", ("Socket", SocketPrefab(prefabs2, name)), ("Pos", new Vector3(x, 0.5f, 14f)));
 
     private static void Place(Transform t, float x, float y, float z) => t.position = new Vector3(x, y, z);
 
@@ -170,9 +153,7 @@ public static partial class GameScene
         Host.SetField(cannon, "visualTransform", barrel.transform);
         Host.SetField(cannon, "power", 8f);
         Host.SetField(cannon, "cannonAnimator", cannon.GetComponent<Animator>());
-        var entry = Entry(cannon, new Vector3(-3f, 0.5f, 20f), Plug(prefabs2, "PlugCannon"), -3f);
-        Host.SetField(entry, "ObjectRot", new Vector3(0f, 90f, 0f));
-        return entry;
+        return Entry(cannon, new Vector3(-3f, 0.5f, 20f), Plug(prefabs2, "PlugCannon"), -3f, rot: new Vector3(0f, 90f, 0f));
     }
 
     /// <summary>The cannon's "Midium" target: a hit shows its Hit mark.</summary>
@@ -320,13 +301,7 @@ public static partial class GameScene
         walker.SetActive(false);
     }
 
-    private static object Pair(int index, float weight)
-    {
-        var pair = Activator.CreateInstance(typeof(RandomTransition).GetNestedType("Pair", System.Reflection.BindingFlags.NonPublic));
-        Host.SetField(pair, "index", index);
-        Host.SetField(pair, "確率", weight);
-        return pair;
-    }
+    private static object Pair(int index, float weight) => Data<RandomTransition>("Pair", ("index", index), ("確率", weight));
 
     private static void MouseParts(GameObject mouse)
     {

@@ -269,12 +269,4 @@ public static partial class GameScene
 
     private static T Parts<T>(string name, GameObject parent) where T : ButtonParts =>
         UI(name, parent, typeof(Image), typeof(CanvasGroup), typeof(T)).GetComponent<T>();
-
-    private static object Data<T>(string type, params (string name, object value)[] fields)
-    {
-        var data = Activator.CreateInstance(typeof(T).GetNestedType(type, System.Reflection.BindingFlags.NonPublic), true);
-        foreach (var (name, value) in fields)
-            Host.SetField(data, name, value);
-        return data;
-    }
 }

@@ -1,5 +1,5 @@
 using System;
-using System.Reflection;
+using System.Linq;
 using SolroTix;
 using StandIn;
 using UnityEngine;
@@ -18,11 +18,9 @@ public static partial class GameScene
 
     private static void StagePrefabs(GameObject prefabs, GameObject stage)
     {
-        gadgetPrefabs = new[] { Gadget(prefabs, "GadgetA"), Gadget(prefabs, "GadgetB") };
+        gadgetPrefabs = new[] { Gadget(prefabs, "GadgetA", typeof(NoBatteryObject)), Gadget(prefabs, "GadgetB", typeof(NoBatteryObject)) };
         plugPrefabs = new[] { Plug(prefabs, "PlugA"), Plug(prefabs, "PlugB") };
-        socketPrefabs = new[] { Obj("SocketA", prefabs, typeof(BoxCollider), typeof(PlugSocket)), Obj("SocketB", prefabs, typeof(BoxCollider), typeof(PlugSocket)) };
-        foreach (var socket in socketPrefabs)
-            socket.tag = "Socket";
+        socketPrefabs = new[] { SocketPrefab(prefabs, "SocketA"), SocketPrefab(prefabs, "SocketB") };
         coinPrefab = Obj("Coin", prefabs, typeof(SphereCollider), typeof(ParticleSystem), typeof(StageObjectCoin));
         coinPrefab.GetComponent<Collider>().isTrigger = true;
         Host.SetField(coinPrefab.GetComponent<StageObjectCoin>(), "model", Obj("Model", coinPrefab, typeof(MeshRenderer)));
@@ -32,12 +30,20 @@ public static partial class GameScene
         tutorialEnd.position = new Vector3(1f, 0.5f, 14f);
     }
 
-    private static GameObject Gadget(GameObject prefabs, string name)
+    /// <summary>A gadget prefab: its body with the components given (a NoBatteryObject among them) and its skins.</summary>
+    private static GameObject Gadget(GameObject prefabs, string name, params Type[] types)
     {
-        var gadget = Obj(name, prefabs, typeof(MeshRenderer), typeof(NoBatteryObject));
+        var gadget = Obj(name, prefabs, types.Prepend(typeof(MeshRenderer)).ToArray());
         Host.SetField(gadget.GetComponent<NoBatteryObject>(), "skinMaterials", Materials<PhoneColor>("Gadget"));
         Host.SetField(gadget.GetComponent<NoBatteryObject>(), "skinRenderers", new[] { gadget.GetComponent<Renderer>() });
         return gadget;
+    }
+
+    private static GameObject SocketPrefab(GameObject prefabs, string name)
+    {
+        var socket = Obj(name, prefabs, typeof(BoxCollider), typeof(PlugSocket));
+        socket.tag = "Socket";
+        return socket;
     }
 
     /// <summary>A plug on a rope: its body carries coins off ("MarkTest"), its pin goes into a socket, its anchor is the tip.</summary>
@@ -73,8 +79,7 @@ public static partial class GameScene
         Host.SetField(data, "socketData", new[] { Socket(0, 1f), Socket(1, -1f) }[..(two ? 2 : 1)]);
         Host.SetField(data, "hookUpObjectData", Array.Empty<object>());
         Host.SetField(data, "plugData", Array.Empty<object>());
-        // Other objects stand in the stage root's space, one stageDistance back.
-        Host.SetField(data, "otherObjectData", index == 1 ? new[] { Data("OtherObjectData", ("Obj", coinPrefab.GetComponent<StageObject>()), ("Pos", new Vector3(1f, 0.25f, 11.5f + StageDistance))) } : Array.Empty<object>());
+        Host.SetField(data, "otherObjectData", index == 1 ? new[] { Other(coinPrefab, 1f, 0.25f, 11.5f) } : Array.Empty<object>());
         if (index == 2)
         {
             data.TutorialType = TutorialType.First;
@@ -84,15 +89,26 @@ public static partial class GameScene
         Gadgets1Content(data, index);
     }
 
-    private static object Gadget(int i, float x, bool seenByMouse) => Data("ObjectData",
-        ("NoBatteryObject", gadgetPrefabs[i].GetComponent<NoBatteryObject>()), ("ObjectPos", new Vector3(x, 0.5f, 17f)),
-        ("Plug", plugPrefabs[i].GetComponent<Plug>()), ("PlugPos", new Vector3(x, 0.25f, 9f)), ("RopeLength", 8f), ("CanViewFromMouse", seenByMouse));
+    private static object Gadget(int i, float x, bool seenByMouse) =>
+        Entry(gadgetPrefabs[i].GetComponent<NoBatteryObject>(), new Vector3(x, 0.5f, 17f), plugPrefabs[i], x, seenByMouse: seenByMouse);
+
+    // The stage data entry of a gadget, its plug lying at plugX (z 9 unless given).
+    private static object Entry(NoBatteryObject gadget, Vector3 pos, GameObject plug, float plugX, float plugZ = 9f, Vector3 rot = default, bool seenByMouse = false) =>
+        Data("ObjectData", ("NoBatteryObject", gadget), ("ObjectPos", pos), ("ObjectRot", rot), ("Plug", plug.GetComponent<Plug>()),
+            ("PlugPos", new Vector3(plugX, 0.25f, plugZ)), ("RopeLength", 8f), ("CanViewFromMouse", seenByMouse));
 
     private static object Socket(int i, float x) => Data("SocketData", ("Socket", socketPrefabs[i]), ("Pos", new Vector3(x, 0.5f, 14f)));
 
-    private static object Data(string type, params (string name, object value)[] fields)
+    // Other objects stand in the stage root's space, one stageDistance back.
+    private static object Other(GameObject obj, float x, float y, float z) =>
+        Data("OtherObjectData", ("Obj", obj.GetComponent<StageObject>()), ("Pos", new Vector3(x, y, z + StageDistance)));
+
+    private static object Data(string type, params (string name, object value)[] fields) => Data<StageData>(type, fields);
+
+    /// <summary>A new object of T's private nested type, its fields set.</summary>
+    private static object Data<T>(string type, params (string name, object value)[] fields)
     {
-        var data = Activator.CreateInstance(typeof(StageData).GetNestedType(type, BindingFlags.NonPublic), true);
+        var data = Activator.CreateInstance(typeof(T).GetNestedType(type, System.Reflection.BindingFlags.NonPublic), true);
         foreach (var (name, value) in fields)
             Host.SetField(data, name, value);
         return data;
@@ -110,12 +126,9 @@ public static partial class GameScene
             model.transform.localPosition = new Vector3(-2f, 0.5f, 4f);
             model.transform.localRotation = Quaternion.Euler(0f, 0f, -90f);
             model.AddComponent<BoxCollider>();
-            Host.SetField(mouse, "anim", model.AddComponent<Animator>());
+            model.AddComponent<Animator>();
             Host.SetField(mouse, "moveSpeed", 2f);
-            Host.SetField(mouse, "fieldOfViewSprite", Obj("FieldOfView", model, typeof(SpriteRenderer)).GetComponent<SpriteRenderer>());
-            var bite = Obj("Bite", model, typeof(ParticleSystem), typeof(BaseEffect));
-            bite.SetActive(false);
-            Host.SetField(mouse, "biteEffect", bite.GetComponent<BaseEffect>());
+            MouseParts(model);
         }
         else if (pack == 3 && group == 0 && slot == 3)
         {
@@ -175,8 +188,7 @@ public static partial class GameScene
     {
         var panel = Hidden("GameOverPanel", canvas, typeof(RectTransform), typeof(GameStatePanel));
         Obj("GameOverText", panel, typeof(RectTransform), typeof(Text)).GetComponent<Text>().text = "GAME OVER";
-        var retry = Obj("RetryButton", panel, typeof(RectTransform), typeof(Image), typeof(Button));
-        retry.GetComponent<Button>().onClick.AddListener(gamePlay.Retry);
+        Btn("RetryButton", panel, gamePlay.Retry);
         return panel.GetComponent<GameStatePanel>();
     }
 }
