@@ -114,8 +114,7 @@ public static partial class GameScene
         var panel = Hidden(typeof(T).Name, root, typeof(RectTransform), typeof(T)).GetComponent<T>();
         foreach (var text in texts)
             Host.SetField(panel, text, ChallengeLabel(char.ToUpper(text[0]) + text.Substring(1), panel.gameObject));
-        foreach (var name in hasNo ? new[] { "okButton", "noButton" } : new[] { "okButton" })
-            Host.SetField(panel, name, Obj(char.ToUpper(name[0]) + name.Substring(1), panel.gameObject, typeof(RectTransform), typeof(Image), typeof(Button), typeof(UGUIButton)).GetComponent<UGUIButton>());
+        UguiButtons(panel, hasNo ? new[] { "OkButton", "NoButton" } : new[] { "OkButton" });
         return panel;
     }
 

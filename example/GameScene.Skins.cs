@@ -21,7 +21,6 @@ public static partial class GameScene
     private static void Skins(GameObject prefabs, GameObject canvas, GameObject managers, StageGenerator generator)
     {
         var data = managers.GetComponent<GameDataManager>().skinDataSet;
-        data.skins = data.skins.Append(Skin(prefabs, 2, PhoneColor.Purple, Materials<PhoneColor>("Phone"))).ToArray();
         foreach (var skin in data.skins)
         {
             skin.gameObject.AddComponent<ItemManager>();
@@ -162,8 +161,7 @@ public static partial class GameScene
     private static T SkinWindow<T>(GameObject parent, params string[] buttons) where T : Component
     {
         var window = Hidden(typeof(T).Name, parent, typeof(RectTransform), typeof(T)).GetComponent<T>();
-        foreach (var button in buttons)
-            Host.SetField(window, char.ToLowerInvariant(button[0]) + button.Substring(1), UI(button, window.gameObject, typeof(Image), typeof(Button), typeof(UGUIButton)).GetComponent<UGUIButton>());
+        UguiButtons(window, buttons);
         var suggest = UI("SuggestMessage", window.gameObject, typeof(Text), typeof(MultLanguageText));
         Host.SetField(suggest.GetComponent<MultLanguageText>(), "wordId", LanguageTranslater.WordId.GetSkin);
         Host.SetField(window, "suggestSkinGetMessage", suggest);
@@ -193,10 +191,8 @@ public static partial class GameScene
 
         var window = Hidden("RewardWindow", rulet, typeof(RectTransform), typeof(RuletRewardWindow)).GetComponent<RuletRewardWindow>();
         UGUIImage Image(string name, GameObject parent) => UI(name, parent, typeof(Image), typeof(UGUIImage)).GetComponent<UGUIImage>();
-        UGUIButton Button(string name) => UI(name, window.gameObject, typeof(Image), typeof(Button), typeof(UGUIButton)).GetComponent<UGUIButton>();
         Host.SetField(window, "baseImage", Image("Base", window.gameObject));
-        Host.SetField(window, "closeButton", Button("CloseButton"));
-        Host.SetField(window, "noThanksButton", Button("NoThanksButton"));
+        UguiButtons(window, "CloseButton", "NoThanksButton");
         var get = Parts<RewardButton>("GetButton", window.gameObject);
         Host.SetField(get, "loadingIndicatorIcon", UI("Loading", get.gameObject).transform);
         Host.SetField(get, "movieIcon", UI("Movie", get.gameObject).transform);
@@ -266,6 +262,13 @@ public static partial class GameScene
 
     private static void Btn(string name, GameObject parent, UnityAction onClick) =>
         UI(name, parent, typeof(Image), typeof(Button)).GetComponent<Button>().onClick.AddListener(onClick);
+
+    /// <summary>A UGUIButton for each name, in the owner's field of that name (its first letter small).</summary>
+    private static void UguiButtons(Component owner, params string[] names)
+    {
+        foreach (var name in names)
+            Host.SetField(owner, char.ToLowerInvariant(name[0]) + name.Substring(1), UI(name, owner.gameObject, typeof(Image), typeof(Button), typeof(UGUIButton)).GetComponent<UGUIButton>());
+    }
 
     private static T Parts<T>(string name, GameObject parent) where T : ButtonParts =>
         UI(name, parent, typeof(Image), typeof(CanvasGroup), typeof(T)).GetComponent<T>();

@@ -44,7 +44,7 @@ public static partial class GameScene
         inGame.kidLionHead = Hidden("KidLionHead", panel, typeof(RectTransform), typeof(Image));
 
         var phoneMaterials = Materials<PhoneColor>("Phone");
-        var skins = new[] { Skin(prefabs, 0, PhoneColor.Blue, phoneMaterials), Skin(prefabs, 1, PhoneColor.Pink, phoneMaterials) };
+        var skins = new[] { Skin(prefabs, 0, PhoneColor.Blue, phoneMaterials), Skin(prefabs, 1, PhoneColor.Pink, phoneMaterials), Skin(prefabs, 2, PhoneColor.Purple, phoneMaterials) };
 
         var managers = Obj("Managers", null, typeof(GameDataManager), typeof(UIManager), typeof(GamePlayManager), typeof(StageUIController), typeof(PlayerController), typeof(PlayerSkinDataPack));
         managers.GetComponent<GameDataManager>().skinDataSet = new GameDataManager.SkinDataSet { skins = skins };
