@@ -46,25 +46,16 @@ public class HookUpObject : MonoBehaviour
     public virtual void OnConnectPath()
     {
         IsConnectingPath = true;
-        SetPower(true);
+        if (NoBatteryObject != null)
+            NoBatteryObject.SetPower(true);
         OnConnected?.Invoke();
     }
 
     public virtual void OnDisconnectPath()
     {
         IsConnectingPath = false;
-        SetPower(false);
+        if (NoBatteryObject != null)
+            NoBatteryObject.SetPower(false);
         OnDisconnected?.Invoke();
-    }
-
-    private void SetPower(bool isOn)
-    {
-        if (NoBatteryObject == null)
-            return;
-        NoBatteryObject.IsPowerOn = isOn;
-        if (isOn)
-            NoBatteryObject.OnConnected();
-        else
-            NoBatteryObject.OnDisconnected();
     }
 }

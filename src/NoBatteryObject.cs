@@ -123,6 +123,18 @@ public class NoBatteryObject : MonoBehaviour
     }
 
     /// <summary>
+    /// Power given or taken by what it is joined to (a socket, a hook-up path): it turns on or off.
+    /// </summary>
+    public void SetPower(bool isOn)
+    {
+        IsPowerOn = isOn;
+        if (isOn)
+            OnConnected();
+        else
+            OnDisconnected();
+    }
+
+    /// <summary>
     /// Its plug is in a socket.
     /// </summary>
     public bool IsConnectedPlug()

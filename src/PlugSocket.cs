@@ -97,8 +97,7 @@ public class PlugSocket : MonoBehaviour
             // order and only the first match runs.
             if (plug.NoBatteryObject != null && plug.NoBatteryObject.IsBattery)
             {
-                plug.NoBatteryObject.IsPowerOn = true;
-                plug.NoBatteryObject.OnConnected();
+                plug.NoBatteryObject.SetPower(true);
                 OnPlugIn?.Invoke(plug);
                 IsConnecting = true;
                 NetworkManager.Instance?.CheckCompletion();
@@ -133,8 +132,7 @@ public class PlugSocket : MonoBehaviour
             }
             else if (plug.NoBatteryObject is VentilationFan)
             {
-                plug.NoBatteryObject.IsPowerOn = true;
-                plug.NoBatteryObject.OnConnected();
+                plug.NoBatteryObject.SetPower(true);
                 OnPlugIn?.Invoke(plug);
 
                 IsConnecting = true;
@@ -145,8 +143,7 @@ public class PlugSocket : MonoBehaviour
             }
             else
             {
-                plug.NoBatteryObject.IsPowerOn = true;
-                plug.NoBatteryObject.OnConnected();
+                plug.NoBatteryObject.SetPower(true);
                 OnPlugIn?.Invoke(plug);
 
                 IsConnecting = true;
@@ -190,10 +187,7 @@ public class PlugSocket : MonoBehaviour
 
             // The gadget on the plug's rope is off again.
             if (plug.NoBatteryObject != null)
-            {
-                plug.NoBatteryObject.IsPowerOn = false;
-                plug.NoBatteryObject.OnDisconnected();
-            }
+                plug.NoBatteryObject.SetPower(false);
 
             plug.OnDisconnected?.Invoke();
 
