@@ -46,7 +46,7 @@ public class GamePlayManager : SolroTix.SingletonMonobehaviour<GamePlayManager>
     public void StartStage()
     {
         State = GameState.InGame;
-        StageManager.Current.StageCallType = StageManager.CallType.None;
+        StageManager.Current.Init();
         StageScoreManager.Default.StartStage(StageId);
         // A bonus stage starts the bonus time when it is allowed.
         var bonusTime = BonusTimeManager.Instance;
@@ -82,7 +82,7 @@ public class GamePlayManager : SolroTix.SingletonMonobehaviour<GamePlayManager>
             ChallengeManager.Instance.CompleteChallengeMode();
             return;
         }
-        TalreLia.Analytics.AdjustEventManager.Instance.CheckStageClearEvent(GameDataManager.instance.saveData.StageLevel + 1);
+        TalreLia.Analytics.AdjustEventManager.Instance.CheckStageClearEvent(StageId);
         StageScoreManager.Default.Success(StageId, clearPoint, 0);
         StartCoroutine(NextLevel(gauge.AddPoint(clearPoint)));
     }
