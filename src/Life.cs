@@ -11,7 +11,7 @@ public class Life
         if (currentLife <= 0)
             return;
         currentLife--;
-        if (currentLife == 0 && GamePlayManager.Instance.State == GameState.InGame)
-            GamePlayManager.Instance.GameOver();
+        if (currentLife == 0)
+            StageManager.Current.OnFailure();
     }
 }
