@@ -99,7 +99,18 @@ public class ItemGroup : BaseItemGroup
 
     protected void SetLayerRecursively(GameObject self, int layer)
     {
-        foreach (var child in self.GetComponentsInChildren<Transform>(true))
-            child.gameObject.layer = layer;
+        self.layer = layer;
+
+        // Each child's layer is set before recursing, and the recursive call sets it again; the
+        // result is the same.
+        if (true == self.transform.HasChildren())
+        {
+            foreach (Transform childTransform in self.transform)
+            {
+                childTransform.gameObject.layer = layer;
+
+                SetLayerRecursively(childTransform.gameObject, layer);
+            }
+        }
     }
 }

@@ -169,21 +169,4 @@ public class PlugGroup : ItemGroup
             }
         }
     }
-
-    void SetLayerRecursively(GameObject self, int layer)
-    {
-        self.layer = layer;
-
-        // Each child's layer is set before recursing, and the recursive call sets it again; the
-        // result is the same.
-        if (true == self.transform.HasChildren())
-        {
-            foreach (Transform childTransform in self.transform)
-            {
-                childTransform.gameObject.layer = layer;
-
-                SetLayerRecursively(childTransform.gameObject, layer);
-            }
-        }
-    }
 }
