@@ -93,11 +93,13 @@ public class PlugSocket : MonoBehaviour
             plug.ConnectingSocket = this;
             ConnectingPlug = plug;
 
-            // Only a battery plug turns its object on here; the later branches are checked in
-            // order and only the first match runs.
+            // The branches are checked in order and only the first match runs. Each turns the
+            // plug's object on but the alarm's two; the lamp holder's does once the network is
+            // complete.
             if (plug.NoBatteryObject != null && plug.NoBatteryObject.IsBattery)
             {
-                plug.NoBatteryObject.SetPower(true);
+                plug.NoBatteryObject.IsPowerOn = true;
+                plug.NoBatteryObject.OnConnected();
                 OnPlugIn?.Invoke(plug);
                 IsConnecting = true;
                 NetworkManager.Instance?.CheckCompletion();
