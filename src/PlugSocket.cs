@@ -93,8 +93,9 @@ public class PlugSocket : MonoBehaviour
             plug.ConnectingSocket = this;
             ConnectingPlug = plug;
 
-            // Only a battery plug turns its object on here; the later branches are checked in
-            // order and only the first match runs.
+            // The branches are checked in order and only the first match runs. Each turns the
+            // plug's object on but the alarm's two; the lamp holder's does once the network is
+            // complete.
             if (plug.NoBatteryObject != null && plug.NoBatteryObject.IsBattery)
             {
                 plug.NoBatteryObject.IsPowerOn = true;
@@ -133,8 +134,7 @@ public class PlugSocket : MonoBehaviour
             }
             else if (plug.NoBatteryObject is VentilationFan)
             {
-                plug.NoBatteryObject.IsPowerOn = true;
-                plug.NoBatteryObject.OnConnected();
+                plug.NoBatteryObject.SetPower(true);
                 OnPlugIn?.Invoke(plug);
 
                 IsConnecting = true;
@@ -145,8 +145,7 @@ public class PlugSocket : MonoBehaviour
             }
             else
             {
-                plug.NoBatteryObject.IsPowerOn = true;
-                plug.NoBatteryObject.OnConnected();
+                plug.NoBatteryObject.SetPower(true);
                 OnPlugIn?.Invoke(plug);
 
                 IsConnecting = true;
@@ -190,10 +189,7 @@ public class PlugSocket : MonoBehaviour
 
             // The gadget on the plug's rope is off again.
             if (plug.NoBatteryObject != null)
-            {
-                plug.NoBatteryObject.IsPowerOn = false;
-                plug.NoBatteryObject.OnDisconnected();
-            }
+                plug.NoBatteryObject.SetPower(false);
 
             plug.OnDisconnected?.Invoke();
 
