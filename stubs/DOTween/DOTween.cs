@@ -457,7 +457,13 @@ namespace StandIn
                     if (t.waited < t.delay - Tween.Eps) continue;
                     dt = Math.Max(t.waited - t.delay, 0f);
                 }
-                t.Goto(t.pos + dt, true);
+                // As DOTween's safe mode: an error in a tween's callback is logged and kills that tween.
+                try { t.Goto(t.pos + dt, true); }
+                catch (Exception e)
+                {
+                    Debug.LogWarning($"DOTWEEN: an error inside a tween callback was taken care of ({e.Message}), the tween was killed");
+                    t.DoKill();
+                }
                 if (t.complete) t.DoKill();
             }
             list.RemoveAll(t => !t.active || t.parent != null);
