@@ -47,7 +47,7 @@ public class DarkLight : MonoBehaviour
 
     public void LightOff()
     {
-        socketLight.SetActive(false);
+        socketLight?.SetActive(false);
         lightImage.SetActive(false);
         darkImage.SetActive(true);
     }

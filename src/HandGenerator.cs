@@ -38,6 +38,8 @@ public class HandGenerator : PlugSocket
 
     private Camera mainCamera;
 
+    private Coroutine energyAnimation;
+
     void Start()
     {
         mainCamera = Camera.main;
@@ -124,14 +126,16 @@ public class HandGenerator : PlugSocket
         IsConnecting = true;
         DOTween.Play(plug.transform);
         AudioManager.Instance.PlaySE(SE.ThunderDischargeGenerator);
-        StartCoroutine(EnergyAnimation());
+        energyAnimation = StartCoroutine(EnergyAnimation());
     }
 
     /// <summary>
-    /// The plug goes back beside the generator, so it is no longer one of its parts.
+    /// The plug goes back beside the generator, so it is no longer one of its parts, and the energy
+    /// its plug-in set off goes no further.
     /// </summary>
     public override void UnPlug()
     {
+        StopCoroutine(energyAnimation);
         ConnectingPlug?.transform.SetParent(transform.parent);
         base.UnPlug();
     }

@@ -68,6 +68,19 @@ public class Gadgets1Tests : SceneTest
     }
 
     [Fact]
+    public void APlugPulledBeforeTheEnergyArrivesLeavesItsNeverLitLampOffAndComesAway()
+    {
+        StartAt(3);
+        PowerByGenerator("Lamp");
+        Unplug("StageParent/LampGenerator(Clone)/PlugLamp(Clone)");
+        Host.RunSeconds(2f);
+
+        Assert.False(Get<LightBulb>("StageParent/Lamp(Clone)").IsPowerOn);
+        Assert.True(Find("StageParent/Lamp(Clone)/Dark").activeSelf);
+        Assert.True(Vector3.Distance(Position("StageParent/PlugLamp(Clone)"), Position("StageParent/LampGenerator(Clone)")) > 1f);
+    }
+
+    [Fact]
     public void TheMiniCarDrivesToItsEndTurnsAndComesBackUntilUnplugged()
     {
         StartAt(3);
