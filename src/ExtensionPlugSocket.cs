@@ -60,6 +60,8 @@ public class ExtensionPlugSocket : PlugSocket
     public override void UnPlug()
     {
         
+        // The plug comes off the rope's end and goes back beside the socket, so it is free again.
+        ConnectingPlug?.transform.SetParent(transform.parent);
         base.UnPlug();
 
         // The base unplug runs first, then the rope is pulled back in for this socket.

@@ -130,7 +130,7 @@ public class GadgetsIITests : SceneTest
     }
 
     [Fact]
-    public void APlugInTheChargedExtensionPowersItsGadgetThroughTheRope()
+    public void APlugInTheChargedExtensionPowersItsGadgetThroughTheRopeUntilTakenOut()
     {
         StartAt(7);
         Drag("StageParent/PlugLamp(Clone)", "StageParent/Extension");
@@ -139,6 +139,12 @@ public class GadgetsIITests : SceneTest
         var plug = Find("StageParent/Extension/ExtensionPlug/Rope/End/PlugLamp(Clone)").GetComponent<Plug>();
         Assert.True(plug.IsIgnition);
         Assert.True(Get<NoBatteryObject>("StageParent/Lamp(Clone)").IsPowerOn);
+
+        Drag("StageParent/Extension/ExtensionPlug/Rope/End/PlugLamp(Clone)", new Vector2(Screen.width / 2f, 300f));
+        Host.RunSeconds(0.2f);
+        Assert.Null(plug.ConnectingSocket);
+        Assert.False(plug.IsIgnition);
+        Assert.False(Get<NoBatteryObject>("StageParent/Lamp(Clone)").IsPowerOn);
     }
 
     [Fact]
