@@ -20,6 +20,7 @@ public static partial class GameScene
     {
         prefabs2 = prefabs;
         var effects = Obj("StageManagers", null, typeof(DerivativeManager), typeof(TimeManager), typeof(ReplicaSpeedController), typeof(DarkLight), typeof(CameraShake), typeof(MyEffector), typeof(StageColorCoordinator));
+        Host.SetField(effects.GetComponent<DerivativeManager>().prefabManager, "noBatteryPlug", Plug(prefabs, "NoBatteryPlug"));
         Host.SetField(effects.GetComponent<MyEffector>(), "DarkLight", effects.GetComponent<DarkLight>());
         Host.SetField(effects.GetComponent<MyEffector>(), "CameraShake", effects.GetComponent<CameraShake>());
         var setting = ScriptableObject.CreateInstance<MyEnvironmentSetting>();
@@ -49,7 +50,11 @@ public static partial class GameScene
         {
             gadgets = new[] { Cannon(), Entry(Gadget2<NoBatteryObject>("Lamp"), new Vector3(3f, 0.5f, 20f), Plug(prefabs2, "PlugLamp"), 3f), Vacuum() };
             sockets = new[] { Socket2("SocketCannon", -3f), Socket2("SocketVacuum", -1f) };
-            others = new[] { Other(Target(), 2f, 0.5f, 20f), Other(Plate(), 0f, 0.1f, 11f), Other(Dust(), -1.5f, 0.6f, 24f), Other(Wall(), 1f, 0.5f, 24f) };
+            var plate = Plate();
+            others = new[] { Other(Target(), 2f, 0.5f, 20f), Other(plate, 0f, 0.1f, 11f), Other(Dust(), -1.5f, 0.6f, 24f), Other(Wall(), 1f, 0.5f, 24f) };
+            // The plate's bulb: its plug lies at the plate's far edge, the button powers it.
+            Host.SetField(data, "hookUpObjectData", new[] { Data("HookUpObjectData", ("NoBatteryObject", Gadget2<NoBatteryObject>("Bulb")), ("ObjectPos", new Vector3(0f, 0.5f, 17f)),
+                ("HookUpObject", plate.GetComponent<PressureButton>()), ("PlugPos", new Vector3(0f, 0.25f, 12.5f)), ("RopeLength", 5f)) });
             Place(models[1].Models[5] = Extension(models[1].Models[5].parent), 3f, 0.5f, 13f);
         }
         else

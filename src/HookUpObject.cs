@@ -27,12 +27,13 @@ public class HookUpObject : MonoBehaviour
     public bool IsConnectingPath { get; private set; }
 
     /// <summary>
-    /// Binds the plug and this hook-up object to the gadget.
+    /// Binds the plug and this hook-up object to the gadget. The hook-up object stays shown: the
+    /// stage's copy of it (a plate to press) is made from it and keeps the gadget.
     /// </summary>
     public void Init(Plug plug, NoBatteryObject obj)
     {
         obj.SetPlug(plug);
-        obj.SetHookUpObject(this);
+        SetObject(obj);
     }
 
     public void SetObject(NoBatteryObject obj)

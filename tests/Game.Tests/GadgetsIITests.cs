@@ -95,10 +95,11 @@ public class GadgetsIITests : SceneTest
     }
 
     [Fact]
-    public void APlugOnThePlatePressesItsButtonAndTakingItOffReleasesIt()
+    public void APlugOnThePlatePowersItsHookedUpGadgetAndTakingItOffTurnsItOff()
     {
         StartAt(7);
         var plate = Get<PressureButton>("StageParent/Plate(Clone)");
+        var bulb = Get<NoBatteryObject>("StageParent/Bulb(Clone)");
         int connected = 0, disconnected = 0;
         plate.OnConnected += () => connected++;
         plate.OnDisconnected += () => disconnected++;
@@ -106,11 +107,13 @@ public class GadgetsIITests : SceneTest
         Drag("StageParent/PlugLamp(Clone)", "StageParent/Plate(Clone)");
         Host.RunSeconds(0.3f);
         Assert.True(plate.IsConnectingPath);
+        Assert.True(bulb.IsPowerOn);
         Assert.Equal(Color.green, Get<Renderer>("StageParent/Plate(Clone)").material.color);
 
         Drag("StageParent/PlugLamp(Clone)", "StageParent/Target(Clone)");
         Host.RunSeconds(0.3f);
         Assert.False(plate.IsConnectingPath);
+        Assert.False(bulb.IsPowerOn);
         Assert.Equal(Color.red, Get<Renderer>("StageParent/Plate(Clone)").material.color);
         Assert.Equal((1, 1), (connected, disconnected));
     }
