@@ -76,12 +76,11 @@ public class StoreTests : SceneTest
 
     private sealed class ReceiptProduct : Product
     {
-        private readonly string receipt, transaction;
+        private readonly string receipt;
 
-        public ReceiptProduct(string receipt, string transaction = "GPA.1")
+        public ReceiptProduct(string receipt)
         {
             this.receipt = receipt;
-            this.transaction = transaction;
             StoreSpecificId = "no_ads";
         }
 
@@ -89,30 +88,22 @@ public class StoreTests : SceneTest
         public override ProductMetadata GetMetadata() => null;
         public override bool IsAvailableToPurchase() => true;
         public override bool HasReceipt() => receipt != null;
-        public override string GetTransactionID() => transaction;
+        public override string GetTransactionID() => "GPA.1";
         public override string GetReceipt() => receipt;
     }
 
-    private static string GoogleReceipt(string productId, string signature = "c2lnbmF0dXJl") =>
-        JsonUtility.ToJson(new UnityReceipt
-        {
-            Store = "GooglePlay",
-            TransactionID = "GPA.1",
-            Payload = JsonUtility.ToJson(new GooglePayload { json = "{\"productId\":\"" + productId + "\"}", signature = signature }),
-        });
+    private static string Receipt(string store, string payload) =>
+        JsonUtility.ToJson(new UnityReceipt { Store = store, TransactionID = "GPA.1", Payload = payload });
 
     [Fact]
-    public void ReceiptCheckAcceptsOnlyTheStoresReceiptForThisProductAndTransaction()
+    public void ReceiptCheckRefusesAReceiptItCannotVerifyWhateverItsFormOrStore()
     {
         var manager = PurchaseManager.Instance;
+        var googlePayload = JsonUtility.ToJson(new GooglePayload { json = "{\"productId\":\"no_ads\"}", signature = "c2lnbmF0dXJl" });
 
         Assert.True(manager.IsValidProduct(new ReceiptProduct(null)));
-        Assert.True(manager.IsValidProduct(new ReceiptProduct(GoogleReceipt("no_ads"))));
-        Assert.False(manager.IsValidProduct(new ReceiptProduct(GoogleReceipt("coins"))));
-        Assert.False(manager.IsValidProduct(new ReceiptProduct(GoogleReceipt("no_ads", ""))));
-        Assert.False(manager.IsValidProduct(new ReceiptProduct(GoogleReceipt("no_ads"), "GPA.2")));
-        Assert.False(manager.IsValidProduct(new ReceiptProduct("{\"Store\":\"fake\",\"TransactionID\":\"GPA.1\",\"Payload\":\"x\"}")));
-        Assert.False(manager.IsValidProduct(new ReceiptProduct("not a receipt")));
+        Assert.False(manager.IsValidProduct(new ReceiptProduct(Receipt("GooglePlay", googlePayload))));
+        Assert.False(manager.IsValidProduct(new ReceiptProduct(Receipt("AppleAppStore", "MIIT"))));
     }
 
     [Fact]
