@@ -61,6 +61,9 @@ public class RuletRewardWindow : MonoBehaviour
 
         getButton.SetRewardInfo(info.Type == RuletElement.RewardType.Coin?RuletButtonType.CoinX5:RuletButtonType.Skin, skinInfo.BaseSprite);
 
+        // A coin result shows its count, which a skin result hides.
+        coinNumText.gameObject.SetActive(info.Type == RuletElement.RewardType.Coin);
+
         gameObject.SetActive(true);
 
         // Hides every child of the coin count by zeroing its alpha. Deactivate fades them back to

@@ -106,6 +106,12 @@ public class SkinTests : SceneTest
         Host.RunSeconds(2f);
         Assert.Equal((1, 70), (Saved.CurrentSkinInfo.Item5, Saved.Coin));
         Assert.Equal(1, SkinDataManager.Instance.GetCurrentSkinInfo(SkinGroup.Phone).Id);
+
+        // A coin result after a skin result shows its count again.
+        UnityEngine.Random.InitState(1);
+        Tap("PopupCanvas/Rulet/SpinButton");
+        Host.RunSeconds(3f);
+        Assert.True(Shown("PopupCanvas/Rulet/RewardWindow/CoinNum"));
     }
 
     [Fact]
