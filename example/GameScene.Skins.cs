@@ -56,6 +56,8 @@ public static partial class GameScene
         Host.SetField(managers.GetComponent<UIManager>().Panels, "chestSkinGet", chest.GetComponent<ChestSkinGetPanel>());
 
         var sale = SkinWindow<SalePanel>(popups, "BuyButton", "GotSkinButton", "NoThanksButton");
+        // As in the prefab, the buy button stands in the offer message, so a purchase that hides the offer hides it too.
+        sale.transform.Find("BuyButton").SetParent(sale.transform.Find("SuggestMessage"));
         Host.SetField(sale, "coinNumText", UI("CoinNum", sale.gameObject, typeof(Text), typeof(UGUITextUnity)).GetComponent<UGUITextUnity>());
         Host.SetField(sale, "holePoint", UI("HolePoint", sale.gameObject).transform);
         var freeSkin = SkinWindow<GetSkinWindow>(popups, "RewardButton", "NoThanksButton");

@@ -132,15 +132,17 @@ public class SkinTests : SceneTest
         Tap("Canvas/InGamePanel/SaleButton");
         Host.RunSeconds(1f);
         Assert.Equal("30", Text("PopupCanvas/SalePanel/CoinNum"));
-        Tap("PopupCanvas/SalePanel/BuyButton");
+        Tap("PopupCanvas/SalePanel/SuggestMessage/BuyButton");
         Assert.Equal(20, GameDataManager.instance.GetCoin());
         Assert.False(Unlocked(SkinGroup.Phone, 1));
 
         GameDataManager.instance.SetCoin(50);
-        Tap("PopupCanvas/SalePanel/BuyButton");
+        Tap("PopupCanvas/SalePanel/SuggestMessage/BuyButton");
         Assert.Equal(20, Saved.Coin);
         Assert.True(Unlocked(SkinGroup.Phone, 1));
         Assert.True(Shown("PopupCanvas/SalePanel/UnlockMessage"));
+        // The buy button goes with the offer, so the owned skin is not charged again.
+        Assert.False(Shown("PopupCanvas/SalePanel/SuggestMessage/BuyButton"));
 
         Tap("PopupCanvas/SalePanel/GotSkinButton");
         Host.RunSeconds(1f);
