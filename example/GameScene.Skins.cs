@@ -40,9 +40,6 @@ public static partial class GameScene
 
         var skinManagers = Obj("SkinManagers", null, typeof(SkinDataManager), typeof(DataFetcher));
         Host.SetField(skinManagers.GetComponent<SkinDataManager>(), "skinTableList", tables.ToList());
-        // The viewer's models of the plug skins: each one's pin, and the stage's hole (0) with its light (20).
-        Host.SetField(skinManagers.GetComponent<DataFetcher>(), "materials", new[] { (1, 1, "Pin0"), (2, 1, "Pin1"), (0, 0, "Hole"), (20, 0, "Light") }
-            .Select(m => new TypeInfo { id = m.Item1, State = m.Item2, ItemHolder = Hidden(m.Item3, skinManagers, typeof(MeshRenderer), typeof(ItemManager)).GetComponent<ItemManager>() }).ToList());
 
         var popups = UI("PopupCanvas", null, typeof(Canvas), typeof(PopupManager));
         var backdrop = Hidden("Backdrop", popups, typeof(RectTransform), typeof(Image), typeof(Button));
@@ -50,6 +47,9 @@ public static partial class GameScene
 
         var panel = canvas.transform.Find("InGamePanel").gameObject;
         var viewer = ItemViewer(prefabs, canvas, tables, generator);
+        // The viewer's models of the plug skins, in its plug view: each one's pin, and the stage's hole (0) with its light (20).
+        Host.SetField(skinManagers.GetComponent<DataFetcher>(), "materials", new[] { (1, 1, "Pin0"), (2, 1, "Pin1"), (0, 0, "Hole"), (20, 0, "Light") }
+            .Select(m => new TypeInfo { id = m.Item1, State = m.Item2, ItemHolder = Hidden(m.Item3, viewer.transform.Find("PlugView").gameObject, typeof(MeshRenderer), typeof(ItemManager)).GetComponent<ItemManager>() }).ToList());
         panel.transform.Find("SkinIcon").gameObject.AddComponent<Button>().onClick.AddListener(viewer.Activate);
         var chest = Hidden("ChestSkinGetPanel", popups, typeof(RectTransform), typeof(ChestSkinGetPanel));
         Host.SetField(chest.GetComponent<ChestSkinGetPanel>(), "phoneSkinGetWindow", SkinWindow<PhoneSkinGetWindow>(chest, "RewardButton", "GotSkinButton", "NoThanksButton"));
@@ -138,6 +138,9 @@ public static partial class GameScene
             Host.SetField(group, "unlockPrice", 20);
             Host.SetField(group, "cashProductId", "skin_unlock");
         }
+        // The views that hold the previewed models (the phone; the plug's pin, hole and light), so they are hidden with the screen.
+        Host.SetField(groups[0], "deviceView", Obj("DeviceView", root));
+        Obj("PlugView", root);
         Host.SetField(groups[2], "backgroundViewerRenderer", viewerBackground);
         Host.SetField(groups[2], "stageGenerator", generator);
         var decide = Parts<ButtonParts>("DecideButton", root);

@@ -54,6 +54,9 @@ public class PhoneSkinGroup : ItemGroup
             }
             else
             {
+                // The model stands in the viewer's device view, so it is hidden with the viewer.
+                _holder.transform.SetParent(deviceView.transform);
+
                 _holder.ObjectInit();
 
                 // Layer 11 is applied to the whole model hierarchy so every child mesh is treated

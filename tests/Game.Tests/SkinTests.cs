@@ -21,10 +21,10 @@ public class SkinTests : SceneTest
         Assert.True(Shown("ItemViewer/Phone/Items/Item2/Lock"));
 
         Tap("ItemViewer/Phone/Items/Item1");
-        var model = Find("PhoneSkin1(Clone)");
+        var model = Find("ItemViewer/DeviceView/PhoneSkin1(Clone)");
         Assert.True(model.activeSelf);
         Assert.Equal((new Vector3(0f, 0f, -30f), 11), (model.transform.position, model.layer));
-        Assert.False(Find("PhoneSkin0(Clone)").activeSelf);
+        Assert.False(Find("ItemViewer/DeviceView/PhoneSkin0(Clone)").activeSelf);
 
         Tap("ItemViewer/DecideButton");
         Assert.Equal((1, PhoneColor.Pink), (Saved.CurrentSkinInfo.Item5, Saved.CurrentSkinInfo.Item1));
@@ -34,6 +34,7 @@ public class SkinTests : SceneTest
         Tap("ItemViewer/ExitButton");
         Assert.Equal(GameState.READY, Store.CurrentState);
         Assert.False(Find("ItemViewer").activeSelf);
+        Assert.False(model.activeInHierarchy || Shown("ItemViewer/PlugView/Hole"));
     }
 
     [Fact]
@@ -67,7 +68,7 @@ public class SkinTests : SceneTest
         Tap("ItemViewer/Phone/Items/Item1");
         Tap("ItemViewer/Phone/Unlock/AdButton");
         Host.Step();
-        Assert.True(Find("PhoneSkin1(Clone)").activeSelf);
+        Assert.True(Find("ItemViewer/DeviceView/PhoneSkin1(Clone)").activeSelf);
         Assert.False(Find("ItemViewer/Phone/Unlock").activeSelf);
 
         PlayerPrefs.Save();
