@@ -63,8 +63,9 @@ public static partial class GameScene
         var freeSkin = SkinWindow<GetSkinWindow>(popups, "RewardButton", "NoThanksButton");
         foreach (var view in new[] { "Floor", "Socket" })
         {
-            Host.SetField(freeSkin, view.ToLowerInvariant() + "View", UI(view + "View", freeSkin.gameObject));
-            Host.SetField(freeSkin, view.ToLowerInvariant() + "SkinImage", UI(view + "Skin", freeSkin.gameObject, typeof(Image), typeof(UGUIImage)).GetComponent<UGUIImage>());
+            var viewObj = UI(view + "View", freeSkin.gameObject);
+            Host.SetField(freeSkin, view.ToLowerInvariant() + "View", viewObj);
+            Host.SetField(freeSkin, view.ToLowerInvariant() + "SkinImage", UI(view + "Skin", viewObj, typeof(Image), typeof(UGUIImage)).GetComponent<UGUIImage>());
         }
         var rulet = Rulet(prefabs, popups);
 
@@ -248,6 +249,8 @@ public static partial class GameScene
         Host.SetField(dialog.GetComponent<SkinSelectorDialog>(), "label", UI("Label", dialog, typeof(Text)).GetComponent<Text>());
         Host.SetField(dialog.GetComponent<SkinSelectorDialog>(), "gauge", Gauge(dialog));
         Host.SetField(selector, "dialog", dialog.GetComponent<SkinSelectorDialog>());
+        // Its return button, wired in the inspector, so each copy's button calls its own selector.
+        Host.AddPersistentListener(UI("ReturnButton", root, typeof(Image), typeof(Button)).GetComponent<Button>().onClick, selector.OnClickReturnButton);
 
         var groupItem = UI("SkinGroupItem", prefabs, typeof(Image), typeof(Button), typeof(SkinGroupItem));
         Host.SetField(groupItem.GetComponent<SkinGroupItem>(), "button", groupItem.GetComponent<Button>());

@@ -66,11 +66,25 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         [NonSerialized] private List<UnityAction> listeners = new List<UnityAction>();
+        // The inspector's listeners (StandIn.Host.AddPersistentListener): an object's method, kept with the event, so
+        // a clone's event calls the clone's object.
+        [SerializeField] internal List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
         private List<UnityAction> L => listeners ??= new List<UnityAction>();
         public void AddListener(UnityAction call) => L.Add(call);
         public void RemoveListener(UnityAction call) => L.Remove(call);
         public void RemoveAllListeners() => L.Clear();
-        public void Invoke() { foreach (var l in L.ToArray()) l(); }
+        public void Invoke()
+        {
+            foreach (var c in m_PersistentCalls.ToArray()) c.target.GetType().GetMethod(c.methodName, Type.EmptyTypes).Invoke(c.target, null);
+            foreach (var l in L.ToArray()) l();
+        }
+    }
+
+    [Serializable]
+    internal class PersistentCall
+    {
+        public Object target;
+        public string methodName;
     }
 
     [Serializable]

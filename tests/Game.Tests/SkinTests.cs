@@ -202,6 +202,9 @@ public class SkinTests : SceneTest
 
         Tap("SkinSelector(Clone)/Groups/Plug");
         Assert.Equal(new[] { "PlugSkin0", "PlugSkin1" }, Find("SkinSelector(Clone)/Skins").transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.name));
+
+        Tap("SkinSelector(Clone)/ReturnButton");
+        Assert.False(Shown("SkinSelector(Clone)"));
     }
 
     [Fact]

@@ -8,7 +8,7 @@ namespace TalreLia.User.UI
 {
     /// <summary>
     /// Screen singleton that lists skin groups and their skins. Show builds the item lists and
-    /// registers AppCore listeners; Hide clears them and destroys the items.
+    /// registers AppCore listeners; Hide clears them, destroys the items and closes the screen.
     /// </summary>
     public class SkinSelector : SingletonMonoBehaviour<SkinSelector>
     {
@@ -153,6 +153,8 @@ namespace TalreLia.User.UI
             skinGroups = null;
             currentSkinGroup = null;
             DestroyItems();
+            // The screen closes; SkinManager.ShowSelector opens it again.
+            gameObject.SetActive( false );
         }
 
         public void Init()
