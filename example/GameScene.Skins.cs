@@ -40,9 +40,6 @@ public static partial class GameScene
 
         var skinManagers = Obj("SkinManagers", null, typeof(SkinDataManager), typeof(DataFetcher));
         Host.SetField(skinManagers.GetComponent<SkinDataManager>(), "skinTableList", tables.ToList());
-        // The viewer's models of the plug skins: each one's pin, and the stage's hole (0) with its light (20).
-        Host.SetField(skinManagers.GetComponent<DataFetcher>(), "materials", new[] { (1, 1, "Pin0"), (2, 1, "Pin1"), (0, 0, "Hole"), (20, 0, "Light") }
-            .Select(m => new TypeInfo { id = m.Item1, State = m.Item2, ItemHolder = Hidden(m.Item3, skinManagers, typeof(MeshRenderer), typeof(ItemManager)).GetComponent<ItemManager>() }).ToList());
 
         var popups = UI("PopupCanvas", null, typeof(Canvas), typeof(PopupManager));
         var backdrop = Hidden("Backdrop", popups, typeof(RectTransform), typeof(Image), typeof(Button));
@@ -50,19 +47,25 @@ public static partial class GameScene
 
         var panel = canvas.transform.Find("InGamePanel").gameObject;
         var viewer = ItemViewer(prefabs, canvas, tables, generator);
+        // The viewer's models of the plug skins, in its plug view: each one's pin, and the stage's hole (0) with its light (20).
+        Host.SetField(skinManagers.GetComponent<DataFetcher>(), "materials", new[] { (1, 1, "Pin0"), (2, 1, "Pin1"), (0, 0, "Hole"), (20, 0, "Light") }
+            .Select(m => new TypeInfo { id = m.Item1, State = m.Item2, ItemHolder = Hidden(m.Item3, viewer.transform.Find("PlugView").gameObject, typeof(MeshRenderer), typeof(ItemManager)).GetComponent<ItemManager>() }).ToList());
         panel.transform.Find("SkinIcon").gameObject.AddComponent<Button>().onClick.AddListener(viewer.Activate);
         var chest = Hidden("ChestSkinGetPanel", popups, typeof(RectTransform), typeof(ChestSkinGetPanel));
         Host.SetField(chest.GetComponent<ChestSkinGetPanel>(), "phoneSkinGetWindow", SkinWindow<PhoneSkinGetWindow>(chest, "RewardButton", "GotSkinButton", "NoThanksButton"));
         Host.SetField(managers.GetComponent<UIManager>().Panels, "chestSkinGet", chest.GetComponent<ChestSkinGetPanel>());
 
         var sale = SkinWindow<SalePanel>(popups, "BuyButton", "GotSkinButton", "NoThanksButton");
+        // As in the prefab, the buy button stands in the offer message, so a purchase that hides the offer hides it too.
+        sale.transform.Find("BuyButton").SetParent(sale.transform.Find("SuggestMessage"));
         Host.SetField(sale, "coinNumText", UI("CoinNum", sale.gameObject, typeof(Text), typeof(UGUITextUnity)).GetComponent<UGUITextUnity>());
         Host.SetField(sale, "holePoint", UI("HolePoint", sale.gameObject).transform);
         var freeSkin = SkinWindow<GetSkinWindow>(popups, "RewardButton", "NoThanksButton");
         foreach (var view in new[] { "Floor", "Socket" })
         {
-            Host.SetField(freeSkin, view.ToLowerInvariant() + "View", UI(view + "View", freeSkin.gameObject));
-            Host.SetField(freeSkin, view.ToLowerInvariant() + "SkinImage", UI(view + "Skin", freeSkin.gameObject, typeof(Image), typeof(UGUIImage)).GetComponent<UGUIImage>());
+            var viewObj = UI(view + "View", freeSkin.gameObject);
+            Host.SetField(freeSkin, view.ToLowerInvariant() + "View", viewObj);
+            Host.SetField(freeSkin, view.ToLowerInvariant() + "SkinImage", UI(view + "Skin", viewObj, typeof(Image), typeof(UGUIImage)).GetComponent<UGUIImage>());
         }
         var rulet = Rulet(prefabs, popups);
 
@@ -136,6 +139,9 @@ public static partial class GameScene
             Host.SetField(group, "unlockPrice", 20);
             Host.SetField(group, "cashProductId", "skin_unlock");
         }
+        // The views that hold the previewed models (the phone; the plug's pin, hole and light), so they are hidden with the screen.
+        Host.SetField(groups[0], "deviceView", Obj("DeviceView", root));
+        Obj("PlugView", root);
         Host.SetField(groups[2], "backgroundViewerRenderer", viewerBackground);
         Host.SetField(groups[2], "stageGenerator", generator);
         var decide = Parts<ButtonParts>("DecideButton", root);
@@ -243,6 +249,8 @@ public static partial class GameScene
         Host.SetField(dialog.GetComponent<SkinSelectorDialog>(), "label", UI("Label", dialog, typeof(Text)).GetComponent<Text>());
         Host.SetField(dialog.GetComponent<SkinSelectorDialog>(), "gauge", Gauge(dialog));
         Host.SetField(selector, "dialog", dialog.GetComponent<SkinSelectorDialog>());
+        // Its return button, wired in the inspector, so each copy's button calls its own selector.
+        Host.AddPersistentListener(UI("ReturnButton", root, typeof(Image), typeof(Button)).GetComponent<Button>().onClick, selector.OnClickReturnButton);
 
         var groupItem = UI("SkinGroupItem", prefabs, typeof(Image), typeof(Button), typeof(SkinGroupItem));
         Host.SetField(groupItem.GetComponent<SkinGroupItem>(), "button", groupItem.GetComponent<Button>());

@@ -21,10 +21,10 @@ public class SkinTests : SceneTest
         Assert.True(Shown("ItemViewer/Phone/Items/Item2/Lock"));
 
         Tap("ItemViewer/Phone/Items/Item1");
-        var model = Find("PhoneSkin1(Clone)");
+        var model = Find("ItemViewer/DeviceView/PhoneSkin1(Clone)");
         Assert.True(model.activeSelf);
         Assert.Equal((new Vector3(0f, 0f, -30f), 11), (model.transform.position, model.layer));
-        Assert.False(Find("PhoneSkin0(Clone)").activeSelf);
+        Assert.False(Find("ItemViewer/DeviceView/PhoneSkin0(Clone)").activeSelf);
 
         Tap("ItemViewer/DecideButton");
         Assert.Equal((1, PhoneColor.Pink), (Saved.CurrentSkinInfo.Item5, Saved.CurrentSkinInfo.Item1));
@@ -34,6 +34,7 @@ public class SkinTests : SceneTest
         Tap("ItemViewer/ExitButton");
         Assert.Equal(GameState.READY, Store.CurrentState);
         Assert.False(Find("ItemViewer").activeSelf);
+        Assert.False(model.activeInHierarchy || Shown("ItemViewer/PlugView/Hole"));
     }
 
     [Fact]
@@ -67,7 +68,7 @@ public class SkinTests : SceneTest
         Tap("ItemViewer/Phone/Items/Item1");
         Tap("ItemViewer/Phone/Unlock/AdButton");
         Host.Step();
-        Assert.True(Find("PhoneSkin1(Clone)").activeSelf);
+        Assert.True(Find("ItemViewer/DeviceView/PhoneSkin1(Clone)").activeSelf);
         Assert.False(Find("ItemViewer/Phone/Unlock").activeSelf);
 
         PlayerPrefs.Save();
@@ -106,6 +107,12 @@ public class SkinTests : SceneTest
         Host.RunSeconds(2f);
         Assert.Equal((1, 70), (Saved.CurrentSkinInfo.Item5, Saved.Coin));
         Assert.Equal(1, SkinDataManager.Instance.GetCurrentSkinInfo(SkinGroup.Phone).Id);
+
+        // A coin result after a skin result shows its count again.
+        UnityEngine.Random.InitState(1);
+        Tap("PopupCanvas/Rulet/SpinButton");
+        Host.RunSeconds(3f);
+        Assert.True(Shown("PopupCanvas/Rulet/RewardWindow/CoinNum"));
     }
 
     [Fact]
@@ -126,15 +133,17 @@ public class SkinTests : SceneTest
         Tap("Canvas/InGamePanel/SaleButton");
         Host.RunSeconds(1f);
         Assert.Equal("30", Text("PopupCanvas/SalePanel/CoinNum"));
-        Tap("PopupCanvas/SalePanel/BuyButton");
+        Tap("PopupCanvas/SalePanel/SuggestMessage/BuyButton");
         Assert.Equal(20, GameDataManager.instance.GetCoin());
         Assert.False(Unlocked(SkinGroup.Phone, 1));
 
         GameDataManager.instance.SetCoin(50);
-        Tap("PopupCanvas/SalePanel/BuyButton");
+        Tap("PopupCanvas/SalePanel/SuggestMessage/BuyButton");
         Assert.Equal(20, Saved.Coin);
         Assert.True(Unlocked(SkinGroup.Phone, 1));
         Assert.True(Shown("PopupCanvas/SalePanel/UnlockMessage"));
+        // The buy button goes with the offer, so the owned skin is not charged again.
+        Assert.False(Shown("PopupCanvas/SalePanel/SuggestMessage/BuyButton"));
 
         Tap("PopupCanvas/SalePanel/GotSkinButton");
         Host.RunSeconds(1f);
@@ -193,6 +202,9 @@ public class SkinTests : SceneTest
 
         Tap("SkinSelector(Clone)/Groups/Plug");
         Assert.Equal(new[] { "PlugSkin0", "PlugSkin1" }, Find("SkinSelector(Clone)/Skins").transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.name));
+
+        Tap("SkinSelector(Clone)/ReturnButton");
+        Assert.False(Shown("SkinSelector(Clone)"));
     }
 
     [Fact]
