@@ -1,4 +1,3 @@
-using System;
 using GoogleMobileAds.Api;
 using UnityEngine;
 
@@ -19,24 +18,7 @@ namespace TalreLia.Ads {
     }
 
     public override void LoadInterstitial() {
-      InterstitialAd.Load(InterstitialId, new AdRequest(), (ad, error) => {
-        if (error != null) {
-          EmitInterstitialFailedEvent(InterstitialId, error.GetMessage());
-          return;
-        }
-        interstitialAd = ad;
-        Listen(ad, AdType.Interstitial, InterstitialId, shown => {
-          IsInterstitialShown = shown;
-          if (shown) {
-            EmitInterstitialShownEvent(InterstitialId);
-          } else {
-            EmitInterstitialHiddenEvent(InterstitialId);
-            LoadInterstitial();
-          }
-        }, EmitInterstitialRevenuePaid);
-        isInterstitialLoaded = true;
-        EmitInterstitialLoadedEvent(InterstitialId);
-      });
+      InterstitialAd.Load(InterstitialId, new AdRequest(), (ad, error) => OnLoaded(interstitialAd = ad, error, AdType.Interstitial));
     }
 
     public override void ShowInterstitial() {
@@ -49,24 +31,7 @@ namespace TalreLia.Ads {
     }
 
     public override void LoadRewardedAd() {
-      RewardedAd.Load(RewardedVideoId, new AdRequest(), (ad, error) => {
-        if (error != null) {
-          EmitRewardedAdFailedEvent(RewardedVideoId, error.GetMessage());
-          return;
-        }
-        rewardedAd = ad;
-        Listen(ad, AdType.Rewarded, RewardedVideoId, shown => {
-          IsRewardedAdShown = shown;
-          if (shown) {
-            EmitRewardedAdShownEvent(RewardedVideoId);
-          } else {
-            EmitRewardedAdHiddenEvent(RewardedVideoId);
-            LoadRewardedAd();
-          }
-        }, EmitRewardedAdRevenuePaid);
-        isRewardedAdLoaded = true;
-        EmitRewardedAdLoadedEvent(RewardedVideoId);
-      });
+      RewardedAd.Load(RewardedVideoId, new AdRequest(), (ad, error) => OnLoaded(rewardedAd = ad, error, AdType.Rewarded));
     }
 
     public override void ShowRewardedAd() {
@@ -79,16 +44,33 @@ namespace TalreLia.Ads {
     }
 
     /// <summary>
-    /// Hands an ad's opening and closing on, and what it pays as revenue in the ad's currency.
+    /// Takes a loaded ad of either kind (or its error) to the kind's events: its opening, its closing, which asks for
+    /// the next ad, and what it pays as revenue in the ad's currency.
     /// </summary>
-    private static void Listen(FullScreenAd ad, AdType type, string unitId, Action<bool> onShown, Action<string, AdRevenue> onPaid) {
-      ad.OnAdFullScreenContentOpened += () => onShown(true);
-      ad.OnAdFullScreenContentClosed += () => onShown(false);
+    private void OnLoaded(FullScreenAd ad, LoadAdError error, AdType type) {
+      var interstitial = type == AdType.Interstitial;
+      var unitId = interstitial ? InterstitialId : RewardedVideoId;
+      if (error != null) {
+        if (interstitial) EmitInterstitialFailedEvent(unitId, error.GetMessage());
+        else EmitRewardedAdFailedEvent(unitId, error.GetMessage());
+        return;
+      }
+      ad.OnAdFullScreenContentOpened += () => {
+        if (interstitial) { IsInterstitialShown = true; EmitInterstitialShownEvent(unitId); }
+        else { IsRewardedAdShown = true; EmitRewardedAdShownEvent(unitId); }
+      };
+      ad.OnAdFullScreenContentClosed += () => {
+        if (interstitial) { IsInterstitialShown = false; EmitInterstitialHiddenEvent(unitId); LoadInterstitial(); }
+        else { IsRewardedAdShown = false; EmitRewardedAdHiddenEvent(unitId); LoadRewardedAd(); }
+      };
       ad.OnAdPaid += value => {
         var revenue = new AdRevenue(value.Value / 1e6, value.CurrencyCode, NetworkName, type, unitId, null, value.Precision.ToString());
         revenue.SetAdFormat(type.ToString());
-        onPaid(unitId, revenue);
+        if (interstitial) EmitInterstitialRevenuePaid(unitId, revenue);
+        else EmitRewardedAdRevenuePaid(unitId, revenue);
       };
+      if (interstitial) { isInterstitialLoaded = true; EmitInterstitialLoadedEvent(unitId); }
+      else { isRewardedAdLoaded = true; EmitRewardedAdLoadedEvent(unitId); }
     }
     
     /// <summary>
