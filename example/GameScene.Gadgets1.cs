@@ -142,8 +142,9 @@ public static partial class GameScene
             ("Pos", o.Item2 + Vector3.forward * StageDistance), ("Rot", o.Item3))).ToArray());
     }
 
-    /// <summary>What show prints of gadget parts beside the rest: lives, charge, beams, played particles, animator flags, hidden renderers, places.</summary>
-    internal static string Gadgets1State(GameObject go)
+    /// <summary>What show prints of an object beside its text, plug, power and material: lives, charge, beams, played
+    /// particles, animator values, hidden renderers, places, a connected path, a spinning propeller, scales, ambient light.</summary>
+    internal static string Describe(GameObject go)
     {
         var state = "";
         if (go.GetComponent<PlayerController>() is PlayerController player)
@@ -166,6 +167,22 @@ public static partial class GameScene
             state += " off";
         if (go.GetComponent<Plug>() == null && go.GetComponent<StageObject>() == null && go.GetComponentInParent<NoBatteryObject>() != null)
             state += " at " + go.transform.position + (go.transform.localScale != Vector3.one ? " scale " + go.transform.localScale : "");
+        if (go.GetComponent<Camera>() != null || go.GetComponent<Plug>() != null || go.GetComponent<StageObject>() != null || go.GetComponent<HandImage>() != null
+            || go.GetComponent<SyncTransform>() != null)
+            state += " at " + go.transform.position;
+        if (go.GetComponent<HookUpObject>()?.IsConnectingPath == true)
+            state += " connected";
+        if (go.GetComponent<RotateTransform>()?.enabled == true)
+            state += " spinning";
+        var numbers = go.GetComponent<Animator>()?.Parameters.Where(p => !(p.Value is bool)).ToArray();
+        if (numbers?.Length > 0)
+            state += " {" + string.Join(", ", numbers.Select(p => $"{p.Key}={p.Value}")) + "}";
+        if (go.transform.parent?.GetComponent<KagayakiEffect>() != null)
+            state += " at " + ((RectTransform)go.transform).anchoredPosition;
+        if (go.GetComponent<NotificationAnimation>() != null || go.GetComponent<Dust>() != null || go.GetComponent<RandomSizeAndColor>() != null)
+            state += " scale " + go.transform.localScale;
+        if (go.GetComponent<StageColorCoordinator>() != null)
+            state += " ambient " + RenderSettings.ambientLight;
         return state;
     }
 }

@@ -317,27 +317,4 @@ public static partial class GameScene
         point.GetComponent<BoxCollider>().size = new Vector3(1f, 0.1f, 1f);
         return point.transform;
     }
-
-    /// <summary>What show adds for these parts (beside Gadgets1State): a connected path, a spinning propeller,
-    /// animator numbers, the place of followers, scales, the stage's ambient light.</summary>
-    public static string Describe(GameObject go)
-    {
-        var text = "";
-        if (go.GetComponent<HookUpObject>()?.IsConnectingPath == true)
-            text += " connected";
-        if (go.GetComponent<RotateTransform>()?.enabled == true)
-            text += " spinning";
-        var numbers = go.GetComponent<Animator>()?.Parameters.Where(p => !(p.Value is bool)).ToArray();
-        if (numbers?.Length > 0)
-            text += " {" + string.Join(", ", numbers.Select(p => $"{p.Key}={p.Value}")) + "}";
-        if (go.GetComponent<SyncTransform>() != null)
-            text += " at " + go.transform.position;
-        if (go.transform.parent?.GetComponent<KagayakiEffect>() != null)
-            text += " at " + ((RectTransform)go.transform).anchoredPosition;
-        if (go.GetComponent<NotificationAnimation>() != null || go.GetComponent<Dust>() != null || go.GetComponent<RandomSizeAndColor>() != null)
-            text += " scale " + go.transform.localScale;
-        if (go.GetComponent<StageColorCoordinator>() != null)
-            text += " ambient " + RenderSettings.ambientLight;
-        return text;
-    }
 }

@@ -134,9 +134,6 @@ public static class Program
         var material = go.GetComponent<Renderer>()?.sharedMaterial;
         if (material != null)
             line += $" [{material.name}]";
-        line += GameScene.Gadgets1State(go);
-        if (go.GetComponent<Camera>() != null || plug != null || go.GetComponent<StageObject>() != null || go.GetComponent<HandImage>() != null)
-            line += " at " + t.position;
         line += GameScene.Describe(go);
         Console.WriteLine(line);
         foreach (Transform child in t)
