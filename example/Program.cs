@@ -58,7 +58,7 @@ public static class Program
                     && Host.FindPath(arg.Substring(0, i)) != null && Host.FindPath(arg.Substring(i + 1).Trim()) != null);
                 if (split == 0)
                     throw new ArgumentException("no objects at " + arg);
-                Drag(Find(arg.Substring(0, split)), Find(arg.Substring(split + 1).Trim()));
+                Drag(ScreenPoint(Find(arg.Substring(0, split))), ScreenPoint(Find(arg.Substring(split + 1).Trim())));
                 break;
             case "press":
                 Host.PressUI(Find(arg));
@@ -88,7 +88,7 @@ public static class Program
 
     private static GameObject Find(string path) => Host.FindPath(path) ?? throw new ArgumentException("no object at " + path);
 
-    private static Vector2 ScreenPoint(GameObject go) =>
+    public static Vector2 ScreenPoint(GameObject go) =>
         go.transform is RectTransform ? (Vector2)go.transform.position : (Vector2)Camera.main.WorldToScreenPoint(go.transform.position);
 
     private static void Tap(GameObject go)
@@ -104,9 +104,9 @@ public static class Program
         Host.Step();
     }
 
-    private static void Drag(GameObject from, GameObject to)
+    /// <summary>The pointer pressed at a screen point, moved over some frames to another and released.</summary>
+    public static void Drag(Vector2 start, Vector2 end)
     {
-        Vector2 start = ScreenPoint(from), end = ScreenPoint(to);
         const int frames = 30;
         Host.SetPointer(start, true);
         Host.Step();

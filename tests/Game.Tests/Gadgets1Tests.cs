@@ -10,7 +10,7 @@ public class Gadgets1Tests : SceneTest
 
     private static void PowerByGenerator(string gadget)
     {
-        Drag($"StageParent/{gadget}Generator(Clone)/Crank/Handle", $"StageParent/{gadget}Generator(Clone)", 30);
+        Drag($"StageParent/{gadget}Generator(Clone)/Crank/Handle", $"StageParent/{gadget}Generator(Clone)");
         Drag($"StageParent/Plug{gadget}(Clone)", $"StageParent/{gadget}Generator(Clone)");
     }
 
@@ -45,7 +45,7 @@ public class Gadgets1Tests : SceneTest
         Host.RunSeconds(2f);
         Assert.False(Get<MiniCar>("StageParent/Car(Clone)").IsConnecting);
 
-        Drag("StageParent/CarGenerator(Clone)/Crank/Handle", "StageParent/CarGenerator(Clone)", 30);
+        Drag("StageParent/CarGenerator(Clone)/Crank/Handle", "StageParent/CarGenerator(Clone)");
         Assert.True(generator.isCharged);
         Host.RunSeconds(1f);
 

@@ -50,24 +50,10 @@ public abstract class SceneTest : IDisposable
 
     protected static SaveData Saved => JsonUtility.FromJson<SaveData>(PlayerPrefs.GetString("SaveData"));
 
-    protected static Vector2 ScreenPoint(string path) => Camera.main.WorldToScreenPoint(Find(path).transform.position);
+    /// <summary>The example's drag: the pointer pressed on one object, moved over some frames to a screen point and released.</summary>
+    protected static void Drag(string from, Vector2 to) => Program.Drag(Program.ScreenPoint(Find(from)), to);
 
-    /// <summary>The pointer pressed on one object, moved over some frames to a screen point and released.</summary>
-    protected static void Drag(string from, Vector2 to, int frames = 20)
-    {
-        Vector2 start = ScreenPoint(from);
-        Host.SetPointer(start, true);
-        Host.Step();
-        for (int i = 1; i <= frames; i++)
-        {
-            Host.SetPointer(Vector2.Lerp(start, to, i / (float)frames), true);
-            Host.Step();
-        }
-        Host.SetPointer(to, false);
-        Host.Step();
-    }
-
-    protected static void Drag(string from, string to, int frames = 20) => Drag(from, ScreenPoint(to), frames);
+    protected static void Drag(string from, string to) => Drag(from, Program.ScreenPoint(Find(to)));
 
     protected static void Tap(string path) => Tap(Find(path));
 
