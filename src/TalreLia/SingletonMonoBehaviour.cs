@@ -3,20 +3,16 @@ using UnityEngine;
 namespace TalreLia
 {
     /// <summary>
-    /// The framework's singleton over SolroTix's: the instance that Instance finds runs AwakeValidly;
-    /// any other copy destroys its object.
+    /// The framework's singleton over SolroTix's, whose Awake destroys a kept instance's later copy: the
+    /// instance that Instance finds runs AwakeValidly.
     /// </summary>
     public abstract class SingletonMonoBehaviour<T> : SolroTix.SingletonMonobehaviour<T> where T : MonoBehaviour
     {
         protected override void Awake()
         {
             base.Awake();
-            if (Instance != this)
-            {
-                Destroy(gameObject);
-                return;
-            }
-            AwakeValidly();
+            if (Instance == this)
+                AwakeValidly();
         }
 
         protected virtual void AwakeValidly()
