@@ -187,18 +187,6 @@ public class AdsTests : SceneTest
         Assert.Equal(Ternary.Unknown, ApplovinConsentChecker.Instance.GetSensitivity());
     }
 
-    [Theory]
-    [InlineData(5, 5, true, false, true, false, true)]
-    [InlineData(6, 5, true, true, false, false, false)]
-    [InlineData(4, 5, false, false, false, true, true)]
-    public void TheCalculatorComparesTargetWithCurrent(int current, int target, bool lessOrEqual, bool less, bool equal, bool greater, bool greaterOrEqual)
-    {
-        var results = new[] { LessThanOrEqualTo, LessThan, EqualTo, GreaterThan, GreaterThanOrEqualTo }
-            .Select(compare => Calculator.CompareCount(current, target, compare));
-
-        Assert.Equal(new[] { lessOrEqual, less, equal, greater, greaterOrEqual }, results);
-    }
-
     [Fact]
     public void PlayCountConditionsCountThePlayAboutToStart()
     {

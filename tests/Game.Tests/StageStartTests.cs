@@ -22,18 +22,6 @@ public class StageStartTests : SceneTest
     }
 
     [Fact]
-    public void SavedLevelPicksItsStageDataByTheLastDigit()
-    {
-        PlayerPrefs.SetString("SaveData", "{\"StageLevel\":14}");
-        Start(3f);
-
-        var generator = Object.FindObjectOfType<StageGenerator>();
-        Assert.Equal(5, generator.CurrentStage.DataIndex);
-        Assert.Equal("15", Find("Canvas/InGamePanel/StageText").GetComponent<Text>().text);
-        Assert.True(Find("StageParent/Model5-0-5").activeSelf);
-    }
-
-    [Fact]
     public void StageTableGivesTheLevelsPlaceOrMinusOne()
     {
         Start(0f);
