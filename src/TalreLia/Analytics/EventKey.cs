@@ -168,6 +168,10 @@ namespace TalreLia.Analytics
         public int MainParamIndex { get; set; }
     }
     
+    /// <summary>
+    /// This is the seven-parameter variant; the ten-parameter one below is the largest. An event with more parameters needs
+    /// another class in this pattern.
+    /// </summary>
     public class EventKey<T, T2, T3, T4, T5, T6, T7> : IEventKey
     {
         public EventKey(string eventName, params string[] parameterNames)
@@ -224,10 +228,6 @@ namespace TalreLia.Analytics
         public int MainParamIndex { get; set; }
     }
     
-    /// <summary>
-    /// This is the ten-parameter variant and the largest one. An event with more parameters needs
-    /// another class in this pattern.
-    /// </summary>
     public class EventKey<T, T2, T3, T4, T5, T6, T7, T8, T9, T10> : IEventKey
     {
         public EventKey(string eventName, params string[] parameterNames)
