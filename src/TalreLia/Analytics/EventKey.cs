@@ -169,7 +169,7 @@ namespace TalreLia.Analytics
     }
     
     /// <summary>
-    /// This is the seven-parameter variant and the largest one. An event with more parameters needs
+    /// This is the seven-parameter variant; the ten-parameter one below is the largest. An event with more parameters needs
     /// another class in this pattern.
     /// </summary>
     public class EventKey<T, T2, T3, T4, T5, T6, T7> : IEventKey
