@@ -79,8 +79,10 @@ public static partial class GameScene
             data.name = $"Challenge{id + 1}Stage{stage.Item2}";
             data.DataIndex = stage.Item1;
             data.StageID = $"C{id + 1}-{stage.Item2}";
-            // All Normal: of the packs' models only the floor's shows.
+            // All Normal but the stage object's slot: of the packs' models the floor and the stage objects (the mouse) show.
             data.Type = new StageData.StageType[7];
+            data.Type[5] = StageData.StageType.Bonus;
+            Tutorial(data);
             Host.SetField(data, "objectData", new[] { Gadget(0, 1f, false), Gadget(1, -1f, false) }[..stage.Item2]);
             Host.SetField(data, "socketData", new[] { Socket(0, 1f), Socket(1, -1f) }[..stage.Item2]);
             foreach (var empty in new[] { "hookUpObjectData", "plugData", "otherObjectData" })

@@ -12,7 +12,7 @@ using UnityEngine.UI;
 /// </summary>
 public static partial class GameScene
 {
-    private static GameObject coinPrefab;
+    private static GameObject coinPrefab, mousePrefab;
     private static GameObject[] gadgetPrefabs, plugPrefabs, socketPrefabs;
     private static Transform tutorialStart, tutorialEnd;
 
@@ -24,10 +24,15 @@ public static partial class GameScene
         coinPrefab = Obj("Coin", prefabs, typeof(SphereCollider), typeof(ParticleSystem), typeof(StageObjectCoin));
         coinPrefab.GetComponent<Collider>().isTrigger = true;
         Host.SetField(coinPrefab.GetComponent<StageObjectCoin>(), "model", Obj("Model", coinPrefab, typeof(MeshRenderer)));
+        mousePrefab = Obj("Mouse", prefabs, typeof(Animator), typeof(Mouse));
+        MouseParts(mousePrefab);
         tutorialStart = Obj("TutorialStart", stage).transform;
         tutorialStart.position = new Vector3(1f, 0.25f, 9f);
         tutorialEnd = Obj("TutorialEnd", stage).transform;
         tutorialEnd.position = new Vector3(1f, 0.5f, 14f);
+        // The power network: one node, its idle socket one that no plug of these stages goes into.
+        var network = Obj("Network", stage, typeof(NetworkManager)).GetComponent<NetworkManager>();
+        network.Nodes.Add(new NetworkManager.Node { Idle = Obj("IdleSocket", network.gameObject, typeof(PlugSocket)).GetComponent<PlugSocket>() });
     }
 
     /// <summary>A gadget prefab: its body with the components given (a NoBatteryObject among them) and its skins.</summary>
@@ -71,7 +76,7 @@ public static partial class GameScene
         return plug;
     }
 
-    /// <summary>Every stage has gadget A with its plug and socket; stages 1 and 3 have a second one, stage 1 a coin, stage 2 the tutorial.</summary>
+    /// <summary>Every stage has gadget A with its plug and socket; stages 1 and 3 have a second one, stage 1 a coin.</summary>
     private static void StageContent(StageData data, int index)
     {
         bool two = index == 1 || index == 3;
@@ -79,14 +84,18 @@ public static partial class GameScene
         Host.SetField(data, "socketData", new[] { Socket(0, 1f), Socket(1, -1f) }[..(two ? 2 : 1)]);
         Host.SetField(data, "hookUpObjectData", Array.Empty<object>());
         Host.SetField(data, "plugData", Array.Empty<object>());
-        Host.SetField(data, "otherObjectData", index == 1 ? new[] { Other(coinPrefab, 1f, 0.25f, 11.5f) } : Array.Empty<object>());
-        if (index == 2)
-        {
-            data.TutorialType = TutorialType.First;
-            data.TutorialObjects = new[] { tutorialStart };
-            data.TutorialEnd = tutorialEnd;
-        }
+        // The stage objects of data index 0's models stay as they stand (hidden), so its mouse comes as an other object.
+        Host.SetField(data, "otherObjectData", index == 1 ? new[] { Other(coinPrefab, 1f, 0.25f, 11.5f) }
+            : index == 0 ? new[] { Other(mousePrefab, -2f, 0.5f, 6f) } : Array.Empty<object>());
+        Tutorial(data);
         Gadgets1Content(data, index);
+    }
+
+    // Every stage shows the tutorial hint, from the start mark to the end mark (data index 1: from the second object to the first).
+    private static void Tutorial(StageData data)
+    {
+        data.TutorialObjects = new[] { tutorialStart, tutorialEnd };
+        data.TutorialEnd = tutorialEnd;
     }
 
     private static object Gadget(int i, float x, bool seenByMouse) =>
@@ -114,16 +123,17 @@ public static partial class GameScene
         return data;
     }
 
-    /// <summary>Stages 2 and 3 hold the mouse, stage 1 the moving obstacles, in the stage object's slot.</summary>
+    /// <summary>The stage object's slot: a mouse, which the tutorial hint waits on (stage 10's comes as an other object), stage 1's moving obstacles.</summary>
     private static Type StageObjectType(int pack, int group) =>
-        group == 0 && (pack == 2 || pack == 3) ? typeof(Mouse) : group == 1 && pack == 1 ? typeof(ObjectMoveController) : typeof(StageObject);
+        group == 0 && pack > 0 ? typeof(Mouse) : group == 1 && pack == 1 ? typeof(ObjectMoveController) : typeof(StageObject);
 
     private static void Dress(GameObject model, int pack, int group, int slot)
     {
         if (model.GetComponent<Mouse>() is Mouse mouse)
         {
-            // Faces +x (its up), where the plugs' sockets are; runs into the meat of stage 3.
-            model.transform.localPosition = new Vector3(-2f, 0.5f, 4f);
+            // Faces +x (its up), where the plugs' sockets are; runs into the meat of stage 3. On the other
+            // stages it stands in front of the plugs, out of the drags' way.
+            model.transform.localPosition = new Vector3(-2f, 0.5f, pack == 2 || pack == 3 ? 4f : -2f);
             model.transform.localRotation = Quaternion.Euler(0f, 0f, -90f);
             model.AddComponent<BoxCollider>();
             model.AddComponent<Animator>();

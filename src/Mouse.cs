@@ -166,10 +166,8 @@ public class Mouse : StageObject
 
     private void FindFood(System.Action<GameObject> onFound)
     {
-        // Searches within 200 units along +x only; without food there is nothing to walk to.
-        var food = ObjectManager.Current.SearchNearbyFood(transform.position, Vector3.right, 200f, foodLayer);
-        if (food != null)
-            onFound(food);
+        // Searches within 200 units along +x only.
+        onFound(ObjectManager.Current.SearchNearbyFood(transform.position, Vector3.right, 200f, foodLayer));
     }
 
     private bool CanView(Vector3 targetPos)

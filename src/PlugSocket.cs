@@ -41,7 +41,7 @@ public class PlugSocket : MonoBehaviour
     public virtual void PlugIn(Plug plug)
     {
         //Idポートのプラグは初期接続
-        if (NetworkManager.Instance?.Nodes.Count > 0 && NetworkManager.Instance.Nodes[0].Idle == this)
+        if (NetworkManager.Instance.Nodes[0].Idle == this)
         {
             ConnectingPlug = plug;
             IsConnecting = true;

@@ -194,8 +194,7 @@ public class StageFacade : MonoBehaviour
         UIManager.Instance.Panels.Game().ShowStage();
         foreach (var obj in Generator.CurrentStage.StageObjects)
             obj.OnStageStart();
-        if (Generator.CurrentStage.TutorialType != TutorialType.None)
-            ShowTutorial(Generator.CurrentStage);
+        ShowTutorial(Generator.CurrentStage);
         // Helpers[1] is started only when Helpers[0] is set. InitStage fills index 1 only together
         // with index 0.
         if (Generator.CurrentStage.Helpers[0] != null)
