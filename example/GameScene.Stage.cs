@@ -54,7 +54,7 @@ public static partial class GameScene
     /// <summary>A plug on a rope: its body carries coins off ("MarkTest"), its pin goes into a socket, its anchor is the tip.</summary>
     private static GameObject Plug(GameObject prefabs, string name)
     {
-        var plug = Obj(name, prefabs, typeof(MeshRenderer), typeof(BoxCollider), typeof(Rigidbody), typeof(RendererColorChanger), typeof(Plug), typeof(DragAndDrop));
+        var plug = Obj(name, prefabs, typeof(MeshRenderer), typeof(BoxCollider), typeof(Rigidbody), typeof(RendererColorChanger), typeof(Plug), typeof(StableColorChanger), typeof(DragAndDrop));
         plug.tag = "MarkTest";
         plug.GetComponent<BoxCollider>().size = Vector3.one * 0.5f;
         plug.GetComponent<Renderer>().sharedMaterial = new Material { name = "Plug" };
@@ -73,6 +73,8 @@ public static partial class GameScene
         component.Anchor = anchor.transform;
         component.Colliders = new Collider[] { plug.GetComponent<Collider>(), pin.GetComponent<Collider>() };
         component.Body = plug.GetComponent<Rigidbody>();
+        // A collision of the pin reports the plug's body (its rigidbody's object), so the changer sits there.
+        plug.GetComponent<StableColorChanger>().plug = component;
         return plug;
     }
 

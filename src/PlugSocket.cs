@@ -249,7 +249,7 @@ public class PlugSocket : MonoBehaviour
 
             holeObj?.SetActive(false);
 
-            var plug = col.collider.GetComponentInParent<Plug>();
+            var plug = col.gameObject.GetComponent<StableColorChanger>().plug;
             if (!IsConnecting && plug.OverlapSocketList.Contains(this))
             {
                 //プラグの片方が電池金具の場合は強制接続する
