@@ -41,7 +41,7 @@ public class PlugSocket : MonoBehaviour
     public virtual void PlugIn(Plug plug)
     {
         //Idポートのプラグは初期接続
-        if (NetworkManager.Instance?.Nodes.Count > 0 && NetworkManager.Instance.Nodes[0].Idle == this)
+        if (NetworkManager.Instance.Nodes[0].Idle == this)
         {
             ConnectingPlug = plug;
             IsConnecting = true;
@@ -249,7 +249,7 @@ public class PlugSocket : MonoBehaviour
 
             holeObj?.SetActive(false);
 
-            var plug = col.collider.GetComponentInParent<Plug>();
+            var plug = col.gameObject.GetComponent<StableColorChanger>().plug;
             if (!IsConnecting && plug.OverlapSocketList.Contains(this))
             {
                 //プラグの片方が電池金具の場合は強制接続する
