@@ -9,7 +9,7 @@ using Newtonsoft.Json.Linq;
 
 namespace com.adjust.sdk
 {
-    public enum AdjustEnvironment { Sandbox, Production }
+    public enum AdjustEnvironment { Production }
 
     public class AdjustConfig
     {

@@ -15,7 +15,7 @@ public static class MaxSdk
 
     public static bool IsInitialized { get; private set; }
 
-    public enum ConsentFlowUserGeography { Unknown, Gdpr, Other }
+    public enum ConsentFlowUserGeography { Gdpr, Other }
 
     public class SdkConfiguration
     {

@@ -31,7 +31,7 @@ namespace DG.Tweening
 
     public enum LoopType { Restart, Yoyo, Incremental }
 
-    public enum RotateMode { Fast, FastBeyond360, WorldAxisAdd, LocalAxisAdd }
+    public enum RotateMode { Fast, FastBeyond360, LocalAxisAdd }
 
     public abstract class Tween
     {
@@ -39,12 +39,10 @@ namespace DG.Tweening
         internal int loops = 1;
         internal LoopType loopType;
         internal Ease ease = DOTween.defaultEaseType;
-        internal AnimationCurve curve;
         internal bool active = true, playing = true, started, complete, isRelative, independent;
         internal object target;
         internal GameObject link;
-        internal Sequence parent;
-        internal TweenCallback onStart, onUpdate, onStepComplete, onComplete, onKill;
+        internal TweenCallback onStart, onStepComplete, onComplete;
 
         internal Tween() { DOTween.tweens.Add(this); }
 
@@ -54,17 +52,17 @@ namespace DG.Tweening
 
         internal virtual void Setup() { }
 
-        // f: eased fraction of the current loop; cycle: loop index; back: a Yoyo loop running backwards.
-        internal abstract void Apply(float f, int cycle, bool back, bool fire);
+        // f: eased fraction of the current loop; cycle: loop index.
+        internal abstract void Apply(float f, int cycle);
 
-        // Moves the tween to p seconds after its delay, firing callbacks when fire is set.
-        internal void Goto(float p, bool fire)
+        // Moves the tween to p seconds after its delay, firing its callbacks.
+        internal void Goto(float p)
         {
             if (!started)
             {
                 started = true;
                 Setup();
-                if (fire) onStart?.Invoke();
+                onStart?.Invoke();
             }
             float full = Full;
             // Frame steps that add up to a loop's end (60 x 1/60 s) reach it despite float rounding.
@@ -75,56 +73,40 @@ namespace DG.Tweening
             {
                 for (int j = (int)(pos / duration) + 1; j * duration <= p && (loops < 0 || j < loops); j++)
                 {
-                    Render(j - 1, duration, fire);
-                    if (fire) onStepComplete?.Invoke();
+                    Render(j - 1, duration);
+                    onStepComplete?.Invoke();
                     if (!active) return;
                 }
             }
             pos = p;
             int c = done ? loops - 1 : duration > 0 ? (int)(p / duration) : 0;
-            Render(c, done ? duration : p - c * duration, fire);
-            if (fire) onUpdate?.Invoke();
+            Render(c, done ? duration : p - c * duration);
             if (done && !complete)
             {
                 complete = true;
-                if (fire)
-                {
-                    onStepComplete?.Invoke();
-                    onComplete?.Invoke();
-                }
+                onStepComplete?.Invoke();
+                onComplete?.Invoke();
             }
             complete = done;
         }
 
-        void Render(int c, float tau, bool fire)
+        void Render(int c, float tau)
         {
             bool back = loopType == LoopType.Yoyo && (c & 1) == 1;
             float x = duration > 0 ? tau / duration : 1f;
             if (back) x = 1f - x;
-            Apply(curve != null ? curve.Evaluate(x) : Easing.Eval(ease, x), c, back, fire);
+            Apply(Easing.Eval(ease, x), c);
         }
 
         internal void DoComplete()
         {
             if (!active || loops < 0) return;
             waited = delay;
-            Goto(Full, true);
-            if (parent == null) DoKill();
+            Goto(Full);
+            DoKill();
         }
 
-        internal void DoKill()
-        {
-            if (!active) return;
-            Stop();
-            onKill?.Invoke();
-        }
-
-        internal void Stop()
-        {
-            active = false;
-            if (this is Sequence s)
-                foreach (var item in s.items) item.t?.Stop();
-        }
+        internal void DoKill() => active = false;
     }
 
     public class Tweener : Tween
@@ -136,58 +118,15 @@ namespace DG.Tweening
 
         internal override void Setup() => setup(isRelative);
 
-        internal override void Apply(float f, int cycle, bool back, bool fire) => apply(loopType == LoopType.Incremental ? f + cycle : f);
+        internal override void Apply(float f, int cycle) => apply(loopType == LoopType.Incremental ? f + cycle : f);
     }
 
+    // A sequence holds only its intervals: nothing to apply.
     public sealed class Sequence : Tween
     {
-        internal readonly List<(float at, Tween t, TweenCallback cb)> items = new List<(float, Tween, TweenCallback)>();
-        internal float lastAt, lastT;
-        int lastCycle = -1;
+        internal Sequence() { }
 
-        internal Sequence() { ease = Ease.Linear; }
-
-        internal Sequence Add(float at, Tween t, TweenCallback cb)
-        {
-            if (t != null)
-            {
-                if (t.parent != null || !t.active) return this;
-                t.parent = this;
-                t.delay = 0;
-                if (t.loops < 0) t.loops = 1;
-                duration = Math.Max(duration, at + t.Full);
-                lastAt = at;
-            }
-            items.Add((at, t, cb));
-            return this;
-        }
-
-        internal override void Apply(float f, int cycle, bool back, bool fire)
-        {
-            float time = f * duration;
-            if (cycle != lastCycle)
-            {
-                if (lastCycle >= 0 && loopType != LoopType.Yoyo)
-                    for (int i = items.Count - 1; i >= 0; i--)
-                        if (items[i].t != null && items[i].t.started) items[i].t.Goto(0, false);
-                lastCycle = cycle;
-                lastT = back ? float.MaxValue : -1f;
-            }
-            for (int n = items.Count, i = 0; i < n; i++)
-            {
-                var (at, t, cb) = items[back ? n - 1 - i : i];
-                if (cb != null)
-                {
-                    if (fire && (time >= lastT ? at > lastT && at <= time : at < lastT && at >= time)) cb();
-                }
-                else if (t.active && (time >= at || t.started && t.pos > 0))
-                {
-                    float p = Math.Min(Math.Max(time - at, 0f), t.Full);
-                    if (!t.started || p != t.pos) t.Goto(p, fire && time >= lastT);
-                }
-            }
-            lastT = time;
-        }
+        internal override void Apply(float f, int cycle) { }
     }
 
     static class Easing
@@ -268,7 +207,7 @@ namespace DG.Tweening
         {
             int n = 0;
             foreach (var t in tweens.ToArray())
-                if (t.active && t.parent == null && ReferenceEquals(t.target, target) && act(t)) n++;
+                if (t.active && ReferenceEquals(t.target, target) && act(t)) n++;
             return n;
         }
 
@@ -336,9 +275,7 @@ namespace DG.Tweening
 
     public static class TweenSettingsExtensions
     {
-        public static T SetEase<T>(this T t, Ease ease) where T : Tween { t.ease = ease; t.curve = null; return t; }
-
-        public static T SetEase<T>(this T t, AnimationCurve animCurve) where T : Tween { t.curve = animCurve; return t; }
+        public static T SetEase<T>(this T t, Ease ease) where T : Tween { t.ease = ease; return t; }
 
         public static T SetDelay<T>(this T t, float delay) where T : Tween { t.delay = delay; return t; }
 
@@ -364,55 +301,36 @@ namespace DG.Tweening
         public static T SetAs<T>(this T t, TweenParams tweenParams) where T : Tween
         {
             t.delay = 0;
-            t.ease = t is Sequence ? Ease.Linear : DOTween.defaultEaseType;
-            t.curve = null;
+            t.ease = DOTween.defaultEaseType;
             t.loops = 1;
             t.loopType = LoopType.Restart;
             t.isRelative = t.independent = false;
-            t.onStart = t.onUpdate = t.onStepComplete = t.onComplete = t.onKill = null;
+            t.onStart = t.onStepComplete = t.onComplete = null;
             return t.SetLink(tweenParams.link);
         }
 
         public static T OnStart<T>(this T t, TweenCallback action) where T : Tween { t.onStart = action; return t; }
 
-        public static T OnUpdate<T>(this T t, TweenCallback action) where T : Tween { t.onUpdate = action; return t; }
-
         public static T OnStepComplete<T>(this T t, TweenCallback action) where T : Tween { t.onStepComplete = action; return t; }
 
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.onComplete = action; return t; }
-
-        public static T OnKill<T>(this T t, TweenCallback action) where T : Tween { t.onKill = action; return t; }
-
-        public static Sequence Append(this Sequence s, Tween t) => s.Add(s.duration, t, null);
-
-        public static Sequence Join(this Sequence s, Tween t) => s.Add(s.lastAt, t, null);
-
-        public static Sequence Insert(this Sequence s, float atPosition, Tween t) => s.Add(atPosition, t, null);
 
         public static Sequence AppendInterval(this Sequence s, float interval)
         {
             s.duration += interval;
             return s;
         }
-
-        public static Sequence AppendCallback(this Sequence s, TweenCallback callback) => s.Add(s.duration, null, callback);
     }
 
     public static class TweenExtensions
     {
         public static T Play<T>(this T t) where T : Tween { t.playing = true; return t; }
 
-        public static T Pause<T>(this T t) where T : Tween { t.playing = false; return t; }
-
         public static void Kill(this Tween t, bool complete = false)
         {
             if (complete) t.DoComplete();
             t.DoKill();
         }
-
-        public static void Complete(this Tween t) => t.DoComplete();
-
-        public static bool IsActive(this Tween t) => t.active;
 
         public static bool IsPlaying(this Tween t) => t.active && t.playing && !t.complete;
 
@@ -443,7 +361,7 @@ namespace StandIn
             for (int i = 0, n = list.Count; i < n; i++)
             {
                 var t = list[i];
-                if (!t.active || t.parent != null) continue;
+                if (!t.active) continue;
                 if ((object)t.link != null && t.link == null)
                 {
                     t.DoKill();
@@ -457,16 +375,16 @@ namespace StandIn
                     if (t.waited < t.delay - Tween.Eps) continue;
                     dt = Math.Max(t.waited - t.delay, 0f);
                 }
-                t.Goto(t.pos + dt, true);
+                t.Goto(t.pos + dt);
                 if (t.complete) t.DoKill();
             }
-            list.RemoveAll(t => !t.active || t.parent != null);
+            list.RemoveAll(t => !t.active);
         }
 
         // Kills every tween (used between tests / on host reset).
         public static void Reset()
         {
-            foreach (var t in DOTween.tweens) t.Stop();
+            foreach (var t in DOTween.tweens) t.DoKill();
             DOTween.tweens.Clear();
         }
     }

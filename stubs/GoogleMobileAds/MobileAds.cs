@@ -29,7 +29,7 @@ namespace GoogleMobileAds.Api
 
     public class AdValue
     {
-        public enum PrecisionType { Unknown, Estimated, PublisherProvided, Precise }
+        public enum PrecisionType { Estimated }
 
         public long Value { get; internal set; }
 

@@ -9,7 +9,7 @@ namespace TMPro
         MidlineLeft, MidlineRight, CenterGeoAligned
     }
 
-    public abstract class TMP_Text : MaskableGraphic
+    public abstract class TMP_Text : Graphic
     {
         public string text { get; set; } = "";
         public float fontSize = 36f;

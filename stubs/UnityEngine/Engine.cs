@@ -16,18 +16,11 @@ namespace UnityEngine
         internal static bool inFixed;
         public static float timeScale = 1f;
         public static float fixedDeltaTime = 0.02f;
-        public static float maximumDeltaTime = 0.3333f;
         public static int frameCount { get; internal set; }
         public static float unscaledDeltaTime => StandIn.Engine.FrameSeconds;
         public static float deltaTime => inFixed ? fixedDeltaTime : StandIn.Engine.FrameSeconds * timeScale;
-        public static float smoothDeltaTime => deltaTime;
-        public static float fixedUnscaledDeltaTime => fixedDeltaTime;
         public static float time => inFixed ? fixedT : scaledTime;
-        public static float fixedTime => fixedT;
-        public static float unscaledTime => unscaled;
         public static float realtimeSinceStartup => unscaled;
-        public static float timeSinceLevelLoad => scaledTime - StandIn.Engine.levelLoadTime;
-        public static bool inFixedTimeStep => inFixed;
     }
 }
 
@@ -37,13 +30,12 @@ namespace StandIn
     public static class Engine
     {
         public const float FrameSeconds = 1f / 60f;
-        internal static float levelLoadTime;
         private static readonly List<GameObject> objects = new List<GameObject>();
         private static readonly List<Component> pendingAwake = new List<Component>();
         private static readonly HashSet<Component> awoken = new HashSet<Component>();
         private static readonly List<MonoBehaviour> pendingStart = new List<MonoBehaviour>();
         private static readonly HashSet<MonoBehaviour> started = new HashSet<MonoBehaviour>();
-        private static readonly List<(Object obj, float time)> destroyQueue = new List<(Object, float)>();
+        private static readonly List<Object> destroyQueue = new List<Object>();
         private static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         private static int loading;
         private static float fixedAccumulator;
@@ -158,10 +150,10 @@ namespace StandIn
             }
         }
 
-        internal static void Destroy(Object obj, float t)
+        internal static void Destroy(Object obj)
         {
             if (obj is null) return;
-            destroyQueue.Add((obj, Time.time + t));
+            destroyQueue.Add(obj);
         }
 
         internal static void DestroyNow(Object obj)
@@ -255,7 +247,7 @@ namespace StandIn
                 Debug.LogError($"Coroutine couldn't be started because the the game object '{mb.name}' is inactive!");
                 return null;
             }
-            var co = new Coroutine { owner = mb, root = routine };
+            var co = new Coroutine { owner = mb };
             co.stack.Push(routine);
             mb.coroutines.Add(co);
             Advance(co);
@@ -369,26 +361,10 @@ namespace StandIn
             }
             Host.DeliverPointerEvents();
             EachBehaviour("Update");
-            RunInvokes();
-            RunCoroutines(w => !(w is WaitForEndOfFrame) && !(w is WaitForFixedUpdate));
+            RunCoroutines(w => !(w is WaitForFixedUpdate));
             TweenRunner.Update(Time.deltaTime, Time.unscaledDeltaTime);
             EachBehaviour("LateUpdate");
-            RunCoroutines(w => w is WaitForEndOfFrame);
             EndOfFrame();
-        }
-
-        private static void RunInvokes()
-        {
-            foreach (var go in objects.ToArray())
-                foreach (var c in go.components.ToArray())
-                    if (c is MonoBehaviour mb && mb.invokes.Count > 0 && !mb.destroyed)
-                        foreach (var inv in mb.invokes.ToArray())
-                        {
-                            if (Time.time < inv.time - 1e-4f) continue;
-                            mb.invokes.Remove(inv);
-                            if (inv.repeat >= 0) mb.invokes.Add((inv.method, inv.time + Mathf.Max(inv.repeat, 1e-3f), inv.repeat));
-                            if (go.activeInHierarchy) Call(mb, inv.method, null);
-                        }
         }
 
         private static readonly List<(Func<bool> when, Action what)> waiting = new List<(Func<bool>, Action)>();
@@ -398,8 +374,7 @@ namespace StandIn
         {
             foreach (var w in waiting.ToList())
                 if (w.when()) { waiting.Remove(w); w.what(); }
-            var due = destroyQueue.Where(d => Time.time >= d.time - 1e-4f).ToList();
-            foreach (var d in due) { destroyQueue.Remove(d); DestroyNow(d.obj); }
+            foreach (var d in destroyQueue.ToList()) { destroyQueue.Remove(d); DestroyNow(d); }
             if (pendingScene != null)
             {
                 var name = pendingScene;
@@ -413,7 +388,6 @@ namespace StandIn
         {
             foreach (var go in objects.Where(o => o.transform.parent == null && !o.dontDestroy).ToList()) DestroyNow(go);
             UnityEngine.SceneManagement.SceneManager.active = new UnityEngine.SceneManagement.Scene(name);
-            levelLoadTime = Time.time;
             loading++;
             try { Host.SceneBuilder?.Invoke(name); }
             finally { loading--; }

@@ -23,9 +23,7 @@ namespace UnityEngine.Networking
         {
             Sent.Add(url);
             Console.WriteLine($"[web] GET {url}: no network");
-            var op = new AsyncOperation();
-            op.Complete();
-            return op;
+            return new AsyncOperation { isDone = true };
         }
 
         public void Dispose() { }

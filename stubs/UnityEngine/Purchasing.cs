@@ -9,10 +9,10 @@ using System.Linq;
 
 namespace UnityEngine.Purchasing
 {
-    public enum ProductType { Consumable = 0, NonConsumable = 1, Subscription = 2 }
-    public enum InitializationFailureReason { PurchasingUnavailable = 0, NoProductsAvailable = 1, AppNotKnown = 2 }
+    public enum ProductType { NonConsumable = 1, Subscription = 2 }
+    public enum InitializationFailureReason { }
     public enum PurchaseFailureReason { PurchasingUnavailable = 0, ExistingPurchasePending = 1, ProductUnavailable = 2, UserCancelled = 4, PaymentDeclined = 5 }
-    public enum PurchaseProcessingResult { Complete = 0, Pending = 1 }
+    public enum PurchaseProcessingResult { Complete = 0 }
 
     public class ProductDefinition
     {

@@ -16,7 +16,6 @@ namespace UnityEngine
 
     public interface ILogger
     {
-        bool logEnabled { get; set; }
         void Log(LogType type, object message);
     }
 
@@ -24,32 +23,24 @@ namespace UnityEngine
     {
         private sealed class Logger : ILogger
         {
-            public bool logEnabled { get; set; } = true;
-            public void Log(LogType type, object message) { if (logEnabled) Write(type, message); }
+            public void Log(LogType type, object message) => Write(type, message);
         }
 
         /// <summary>Where log lines go; the host may silence plain logs.</summary>
         public static Action<LogType, string> Sink = (t, m) => Console.Error.WriteLine($"[{t}] {m}");
         public static ILogger unityLogger { get; } = new Logger();
         public static bool isDebugBuild => false;
-        private static void Write(LogType t, object m) { if (unityLogger.logEnabled) Sink(t, m?.ToString() ?? "Null"); }
+        private static void Write(LogType t, object m) => Sink(t, m?.ToString() ?? "Null");
         public static void Log(object m) => Write(LogType.Log, m);
-        public static void Log(object m, Object context) => Write(LogType.Log, m);
         public static void LogFormat(string f, params object[] a) => Write(LogType.Log, string.Format(f, a));
         public static void LogWarning(object m) => Write(LogType.Warning, m);
-        public static void LogWarning(object m, Object context) => Write(LogType.Warning, m);
-        public static void LogWarningFormat(string f, params object[] a) => Write(LogType.Warning, string.Format(f, a));
         public static void LogError(object m) => Write(LogType.Error, m);
-        public static void LogError(object m, Object context) => Write(LogType.Error, m);
-        public static void LogErrorFormat(string f, params object[] a) => Write(LogType.Error, string.Format(f, a));
         public static void LogException(Exception e) => Sink(LogType.Exception, e.ToString());
         public static void Assert(bool condition) { if (!condition) Write(LogType.Assert, "Assertion failed"); }
         public static void Assert(bool condition, object message) { if (!condition) Write(LogType.Assert, message); }
         public static void DrawRay(Vector3 start, Vector3 dir) { }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration = 0f) { }
-        public static void DrawLine(Vector3 start, Vector3 end) { }
         public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration = 0f) { }
-        public static void Break() { }
     }
 
     /// <summary>Kept in memory, written by Save() to persistentDataPath/PlayerPrefs.json.</summary>
@@ -65,7 +56,6 @@ namespace UnityEngine
         public static IReadOnlyDictionary<string, JToken> All => Values;
         public static bool HasKey(string key) => Values.ContainsKey(key);
         public static void DeleteKey(string key) => Values.Remove(key);
-        public static void DeleteAll() => Values.Clear();
         public static void SetInt(string key, int value) => Values[key] = value;
         public static void SetFloat(string key, float value) => Values[key] = value;
         public static void SetString(string key, string value) => Values[key] = value;
@@ -150,7 +140,6 @@ namespace UnityEngine
         public TextAsset() { }
         public TextAsset(string text) { this.text = text; }
         public string text { get; }
-        public byte[] bytes => System.Text.Encoding.UTF8.GetBytes(text ?? "");
     }
 
     /// <summary>Loads settings assets from Resources/&lt;path&gt;.json beside the program; art without a file is a blank placeholder.</summary>
@@ -159,13 +148,12 @@ namespace UnityEngine
         private static readonly Dictionary<(string, Type), Object> loaded = new Dictionary<(string, Type), Object>();
         private static readonly HashSet<Type> placeholders = new HashSet<Type>
         {
-            typeof(Material), typeof(Sprite), typeof(Texture), typeof(Texture2D), typeof(Mesh), typeof(AudioClip), typeof(Shader), typeof(Font),
+            typeof(Material), typeof(Sprite), typeof(Mesh), typeof(AudioClip), typeof(Shader), typeof(Font),
         };
 
         public static string Folder => Path.Combine(AppContext.BaseDirectory, "Resources");
         public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
         internal static void Register(string path, Object asset) => loaded[(path, asset.GetType())] = asset;
-        public static Object Load(string path) => Load(path, typeof(Object));
         public static Object Load(string path, Type type)
         {
             if (loaded.TryGetValue((path, type), out var cached)) return cached;
@@ -194,19 +182,11 @@ namespace UnityEngine
             Object.DontDestroyOnLoad(go);
             return go;
         }
-
-        public static T[] LoadAll<T>(string path) where T : Object
-        {
-            var dir = Path.Combine(Folder, path);
-            if (!Directory.Exists(dir)) return new T[0];
-            return Directory.GetFiles(dir, "*.json").Select(f => Load<T>(Path.Combine(path, Path.GetFileNameWithoutExtension(f)))).Where(o => o != null).ToArray();
-        }
-        public static void UnloadUnusedAssets() { }
     }
 
-    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
-    public enum NetworkReachability { NotReachable = 0, ReachableViaCarrierDataNetwork = 1, ReachableViaLocalAreaNetwork = 2 }
-    public enum SystemLanguage { Japanese = 22, English = 10, Korean = 23, ChineseSimplified = 40, ChineseTraditional = 41, Unknown = 42 }
+    public enum RuntimePlatform { IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
+    public enum NetworkReachability { NotReachable = 0 }
+    public enum SystemLanguage { Japanese = 22, English = 10, Korean = 23 }
 
     public static class Application
     {
@@ -220,18 +200,13 @@ namespace UnityEngine
         }
         public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
         public static bool isEditor => false;
-        public static bool isPlaying => true;
-        public static bool isMobilePlatform => false;
         public static string identifier => "com.standin.game";
         public static string productName => "Game";
         public static string version => "1.0";
-        public static string unityVersion => "stand-in";
-        public static int targetFrameRate = 60;
         /// <summary>The device's language: the environment variable UNITY_SYSTEM_LANGUAGE (a SystemLanguage name), else English.</summary>
         public static SystemLanguage systemLanguage =>
             Enum.TryParse(Environment.GetEnvironmentVariable("UNITY_SYSTEM_LANGUAGE"), out SystemLanguage language) ? language : SystemLanguage.English;
-        public static NetworkReachability internetReachability => NetworkReachability.NotReachable;
-        public static NetworkReachability networkReachability => internetReachability;
+        public static NetworkReachability networkReachability => NetworkReachability.NotReachable;
         public static readonly List<string> OpenedUrls = new List<string>();
         public static void OpenURL(string url) { OpenedUrls.Add(url); Console.WriteLine($"[url] opened {url}"); }
         public static void Quit() { PlayerPrefs.Save(); }
@@ -247,46 +222,31 @@ namespace UnityEngine
     public static class Screen
     {
         public static int width = 750, height = 1334;
-        public static float dpi => 326f;
         public static Rect safeArea => new Rect(0, 0, width, height);
-        public static bool fullScreen = true;
-        public static int sleepTimeout;
     }
-
-    public enum KeyCode { None = 0, Escape = 27, Space = 32, Mouse0 = 323 }
 
     public static class Input
     {
         private static Vector2 nextPos, pos;
         private static bool nextDown, down, wasDown;
-        public static bool multiTouchEnabled = true;
         internal static void SetPointer(Vector2 p, bool d) { nextPos = p; nextDown = d; }
         internal static void BeginFrame() { wasDown = down; down = nextDown; pos = nextPos; }
         public static Vector3 mousePosition => pos;
         public static bool GetMouseButton(int button) => button == 0 && down;
         public static bool GetMouseButtonDown(int button) => button == 0 && down && !wasDown;
         public static bool GetMouseButtonUp(int button) => button == 0 && !down && wasDown;
-        public static bool GetKeyDown(KeyCode key) => false;
-        public static bool GetKey(KeyCode key) => false;
-        public static int touchCount => down ? 1 : 0;
-        public static float GetAxis(string axis) => 0f;
     }
 
-    public class AsyncOperation : YieldInstruction
+    public class AsyncOperation
     {
         public bool isDone { get; internal set; }
-        public float progress => isDone ? 1f : allowSceneActivation ? 0f : 0.9f;
-        public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
-        public event Action<AsyncOperation> completed;
-        internal void Complete() { isDone = true; completed?.Invoke(this); }
+        public float progress => isDone ? 1f : 0f;
     }
 
     [Serializable]
     public struct LayerMask
     {
         [SerializeField] private int m_Mask;
-        public int value { get => m_Mask; set => m_Mask = value; }
         public static implicit operator int(LayerMask m) => m.m_Mask;
         public static implicit operator LayerMask(int v) => new LayerMask { m_Mask = v };
         private static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
@@ -299,44 +259,30 @@ namespace UnityEngine
             return 8 + userLayers.IndexOf(name) % 24;
         }
         private static readonly List<string> userLayers = new List<string>();
-        public static string LayerToName(int layer) => layer < names.Length ? names[layer] : layer - 8 < userLayers.Count ? userLayers[layer - 8] : "";
-        public static int GetMask(params string[] layerNames) => layerNames.Aggregate(0, (m, n) => m | 1 << NameToLayer(n));
     }
 
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeReference : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
-    public abstract class PropertyAttribute : Attribute { public int order { get; set; } }
+    public abstract class PropertyAttribute : Attribute { }
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
     public class HeaderAttribute : PropertyAttribute { public readonly string header; public HeaderAttribute(string header) { this.header = header; } }
     [AttributeUsage(AttributeTargets.Field | AttributeTargets.Class, AllowMultiple = true)]
     public class SpaceAttribute : PropertyAttribute { public readonly float height; public SpaceAttribute() { height = 8; } public SpaceAttribute(float height) { this.height = height; } }
     public class TooltipAttribute : PropertyAttribute { public TooltipAttribute(string tooltip) { } }
     public sealed class RangeAttribute : PropertyAttribute { public readonly float min, max; public RangeAttribute(float min, float max) { this.min = min; this.max = max; } }
-    public sealed class MinAttribute : PropertyAttribute { public MinAttribute(float min) { } }
-    public sealed class MultilineAttribute : PropertyAttribute { public MultilineAttribute() { } public MultilineAttribute(int lines) { } }
-    public sealed class TextAreaAttribute : PropertyAttribute { public TextAreaAttribute() { } public TextAreaAttribute(int minLines, int maxLines) { } }
+    public sealed class MultilineAttribute : PropertyAttribute { public MultilineAttribute() { } }
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
     public sealed class RequireComponent : Attribute
     {
-        public Type m_Type0, m_Type1, m_Type2;
+        public Type m_Type0, m_Type1;
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
         public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; m_Type2 = requiredComponent3; }
     }
     [AttributeUsage(AttributeTargets.Class)]
     public sealed class CreateAssetMenuAttribute : Attribute { public string menuName { get; set; } public string fileName { get; set; } public int order { get; set; } }
     [AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
-    public sealed class ContextMenu : Attribute { public ContextMenu(string itemName) { } public ContextMenu(string itemName, bool isValidateFunction) { } }
+    public sealed class ContextMenu : Attribute { public ContextMenu(string itemName) { } }
     public sealed class ExecuteInEditMode : Attribute { }
-    public sealed class ExecuteAlways : Attribute { }
-    public sealed class DisallowMultipleComponent : Attribute { }
-    public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
-    public sealed class DefaultExecutionOrder : Attribute { public DefaultExecutionOrder(int order) { } }
-    public sealed class SelectionBaseAttribute : Attribute { }
-    public enum RuntimeInitializeLoadType { AfterSceneLoad = 0, BeforeSceneLoad = 1, AfterAssembliesLoaded = 2, BeforeSplashScreen = 3, SubsystemRegistration = 4 }
-    [AttributeUsage(AttributeTargets.Method)]
-    public sealed class RuntimeInitializeOnLoadMethodAttribute : Attribute { public RuntimeInitializeOnLoadMethodAttribute() { } public RuntimeInitializeOnLoadMethodAttribute(RuntimeInitializeLoadType loadType) { } }
 }
 
 namespace UnityEngine.Serialization
@@ -347,14 +293,12 @@ namespace UnityEngine.Serialization
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single = 0, Additive = 1 }
+    public enum LoadSceneMode { Single = 0 }
 
     public struct Scene
     {
         internal Scene(string name) { this.name = name; }
         public string name { get; }
-        public bool isLoaded => name != null;
-        public int buildIndex => 0;
         public GameObject[] GetRootGameObjects() => Host.Roots().Where(g => !g.dontDestroy).ToArray();
     }
 
@@ -364,14 +308,12 @@ namespace UnityEngine.SceneManagement
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
         internal static void RaiseLoaded() => sceneLoaded?.Invoke(active, LoadSceneMode.Single);
         public static Scene GetActiveScene() => active;
-        public static int sceneCount => 1;
         /// <summary>As in Unity, the scene changes at the end of the current frame.</summary>
         public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single) => Engine.pendingScene = sceneName;
-        public static void LoadScene(int sceneBuildIndex) => Engine.pendingScene = active.name;
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
         {
             var op = new AsyncOperation();
-            Engine.RunWhen(() => op.allowSceneActivation, () => { Engine.LoadScene(sceneName); op.Complete(); });
+            Engine.RunWhen(() => true, () => { Engine.LoadScene(sceneName); op.isDone = true; });
             return op;
         }
     }
