@@ -231,6 +231,8 @@ public static partial class GameScene
         // Inactive until shown, so the singleton wakes only in its copy.
         var root = Hidden("SkinSelector", prefabs, typeof(RectTransform), typeof(SkinSelector));
         var selector = root.GetComponent<SkinSelector>();
+        // Made once by SkinManager and kept over scene loads.
+        Host.SetField(selector, "dontDestroyOnLoad", true);
         Gauge Gauge(GameObject parent)
         {
             var gauge = UI("Gauge", parent, typeof(Gauge));

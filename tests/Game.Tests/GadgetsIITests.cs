@@ -95,6 +95,19 @@ public class GadgetsIITests : SceneTest
     }
 
     [Fact]
+    public void ACrashAfterTheClearDoesNotStopTheWayToTheNextStage()
+    {
+        Save("{\"StageLevel\":7,\"StageClearPoint\":80}");
+        Start(3f);
+        Drag("StageParent/PlugLamp(Clone)", "StageParent/Extension");
+        Drag("StageParent/PlugCannon(Clone)", "StageParent/SocketCannon(Clone)");
+        Drag("StageParent/PlugVacuum(Clone)", "StageParent/SocketVacuum(Clone)");
+        Host.RunSeconds(3f);
+        Assert.True(Get<TimeManager>("StageManagers").isStop);
+        Assert.True(Shown("PopupCanvas/ChestSkinGetPanel/PhoneSkinGetWindow"));
+    }
+
+    [Fact]
     public void APlugOnThePlatePowersItsHookedUpGadgetAndTakingItOffTurnsItOff()
     {
         StartAt(7);

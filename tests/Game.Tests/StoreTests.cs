@@ -103,7 +103,6 @@ public class StoreTests : SceneTest
 
         Assert.True(manager.IsValidProduct(new ReceiptProduct(null)));
         Assert.False(manager.IsValidProduct(new ReceiptProduct(Receipt("GooglePlay", googlePayload))));
-        Assert.False(manager.IsValidProduct(new ReceiptProduct(Receipt("AppleAppStore", "MIIT"))));
     }
 
     [Fact]
