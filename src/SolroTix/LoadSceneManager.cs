@@ -55,7 +55,7 @@ namespace SolroTix {
                         // The fade-out starts only after the new scene has finished loading.
                         FadeOut(duration, fadeColor);
                     }
-                }));
+                }, true));
             }
         }
 

@@ -74,9 +74,13 @@ namespace SolroTix
 				{
 					return;
 				}
+				TextAnchor previous = this.Alignment;
 				this.TextMesh.alignment = TextUtil.TextAnchorToTextOption(value);
 				Vector3 position = base.transform.position;
 				float x = base.transform.localScale.x;
+				// The previous alignment's shift is undone first (a left one moved right, a right one
+				// left; the anchor's column is its value mod 3), so shifts never pile up.
+				position.x -= (float)(1 - (int)previous % 3) * (float)this.TextMesh.text.Length * ((float)this.TextMesh.fontSize * 0.2f) * x;
 				switch (value)
 				{
 				case TextAnchor.UpperLeft:

@@ -16,8 +16,8 @@ namespace SolroTix
 			base.OnClick();
 			if (base.Interactable)
 			{
-				// Completing any running tween first stops repeated presses from starting at a
-				// half-moved position.
+				// Completing any running tween (targeted at the face below) first stops repeated
+				// presses from starting at a half-moved position.
 				this.buttonImage.RectTransform.DOComplete(true);
 				Vector3 localPosition = this.buttonImage.RectTransform.localPosition;
 				// Moves down 10 units over 0.5 seconds, then snaps back to the start.
@@ -25,7 +25,7 @@ namespace SolroTix
 				DOTween.To(delegate(float t)
 				{
 					this.buttonImage.RectTransform.localPosition = Vector3.Lerp(localPosition, endPosition, t);
-				}, 0f, 1f, 0.5f).OnComplete(delegate
+				}, 0f, 1f, 0.5f).SetTarget(this.buttonImage.RectTransform).OnComplete(delegate
 				{
 					this.buttonImage.RectTransform.localPosition = localPosition;
 				});

@@ -156,7 +156,9 @@ namespace TalreLia
                 Application.platform == RuntimePlatform.Android ||
                 ClassSingleton.IsConnectedRemote())
             {
-                return Screen.safeArea;
+                // Screen.safeArea is in pixels; the other branches and callers use 0..1 of the screen.
+                Rect safeArea = Screen.safeArea;
+                return new Rect(safeArea.x / Screen.width, safeArea.y / Screen.height, safeArea.width / Screen.width, safeArea.height / Screen.height);
             }
 
             return GetScreenArea();

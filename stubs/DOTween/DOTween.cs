@@ -309,6 +309,8 @@ namespace DG.Tweening
             return t.SetLink(tweenParams.link);
         }
 
+        public static T SetTarget<T>(this T t, object target) where T : Tween { t.target = target; return t; }
+
         public static T OnStart<T>(this T t, TweenCallback action) where T : Tween { t.onStart = action; return t; }
 
         public static T OnStepComplete<T>(this T t, TweenCallback action) where T : Tween { t.onStepComplete = action; return t; }

@@ -76,6 +76,21 @@ public class UIPartsTests : SceneTest
         Assert.Equal("x5", label.Message.text);
     }
 
+    [Fact]
+    public void Button3DPressedAgainMidPressSettlesItsFaceBackInPlace()
+    {
+        var root = Part("Button", null, typeof(Image), typeof(UGUIButton3D));
+        var face = Part("Face", root, typeof(UGUIImage)).GetComponent<UGUIImage>();
+        Host.SetField(root.GetComponent<UGUIButton3D>(), "buttonImage", face);
+        root.SetActive(true);
+
+        Tap(root);
+        Host.RunSeconds(0.25f);
+        Tap(root);
+        Host.RunSeconds(0.6f);
+        Assert.Equal(Vector3.zero, face.RectTransform.localPosition);
+    }
+
     private static ButtonParts ButtonParts(out ImageParts face)
     {
         var root = Part("Button", null, typeof(ButtonParts));
@@ -283,6 +298,13 @@ public class UIPartsTests : SceneTest
         Assert.Same(newCanvas, Find("Canvas"));
         Assert.False(panel.gameObject.activeSelf);
         Assert.Equal(0f, panel.color.a);
+
+        bool hidden = false;
+        manager.LoadSceneAsync("Game", Color.black, null, 1f);
+        for (int i = 0; i < 90; i++, Host.Step())
+            hidden |= !panel.gameObject.activeSelf;
+        Assert.False(hidden);
+        Assert.NotSame(newCanvas, Find("Canvas"));
     }
 
     [Fact]
