@@ -289,8 +289,10 @@ public class FrameworkServicesTests : SceneTest
 
         var plays = Asset<UserAchievement>(("type", UserAchievement.AchievementType.PlayCountOfEachDayAchievementType), ("value", 2));
         var hat = Asset<PayCoinAchievement>(("itemName", "hat"), ("value", 50));
-        Host.SetField(UserAchievementManager.Instance, "achievements", new List<AchievementBase> { plays, hat });
+        var stamina = Asset<UserAchievement>(("type", UserAchievement.AchievementType.ConsecutiveStaminaRecoveryCountAchievementType), ("value", 1));
+        Host.SetField(UserAchievementManager.Instance, "achievements", new List<AchievementBase> { plays, hat, stamina });
         var user = UserDataManager.Instance;
+        user.Login();
         user.EarnVirtualCoin(user.GetVirtualCoin("default"), 60);
         var unlocked = new List<UserAchievement>();
         UserAchievementManager.Instance.OnAchievementUnlocked += list => unlocked.AddRange(list);
@@ -305,6 +307,15 @@ public class FrameworkServicesTests : SceneTest
         Assert.Equal(10, user.GetVirtualCoin("default").GetCount());
         Assert.True(plays.IsUnlocked && hat.IsUnlocked && UserAchievementManager.Instance.IsUnlocked(hat));
         Assert.Contains("hat", PlayerPrefs.GetString("AchievementDataKey"));
+        // A login day is no stamina recovery; a saved key that holds another one unlocks no other.
+        AchievementsManager.Instance.StatisticsManager.ConsecutiveStaminaRecoveryCount = 1;
+        UserAchievementManager.Instance.CheckLoginAchievements();
+        AchievementsManager.Instance.StatisticsManager.ConsecutiveStaminaRecoveryCount = 0;
+        Assert.True(stamina.IsUnlocked);
+        var ha = Asset<PayCoinAchievement>(("itemName", "ha"));
+        Host.SetField(UserAchievementManager.Instance, "achievements", new List<AchievementBase> { ha });
+        typeof(UserAchievementManager).GetMethod("LoadData", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(UserAchievementManager.Instance, null);
+        Assert.False(ha.IsUnlocked);
     }
 
     [Fact]

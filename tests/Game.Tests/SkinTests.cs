@@ -186,6 +186,9 @@ public class SkinTests : SceneTest
     public void TheSkinSelectorListsGroupsChoosesASkinAndALongPressShowsItsDetail()
     {
         Start(3f);
+        // A found blind skin counts in neither gauge: the phones are 2 of 2, all skins 3 of 4.
+        TalreLia.User.SkinManager.Instance.SkinGroups[0].Skins[0].Condition.IsBlind = true;
+        TalreLia.User.SkinManager.Instance.SkinGroups[1].Skins[1].Achievement = ScriptableObject.CreateInstance<TalreLia.User.PayCoinAchievement>();
         Tap("Canvas/InGamePanel/SkinSelectorButton");
         Assert.Equal("Phone(3)", Text("SkinSelector(Clone)/Groups/Phone/Label"));
         Assert.True(Shown("SkinSelector(Clone)/Skins/PhoneSkin0/SelectedMark"));
@@ -199,6 +202,8 @@ public class SkinTests : SceneTest
         Host.RunSeconds(0.6f);
         Assert.True(Shown("SkinSelector(Clone)/Dialog"));
         Assert.Equal("PhoneSkin2", Text("SkinSelector(Clone)/Dialog/Label"));
+        Assert.Equal(0.75f, Find("SkinSelector(Clone)/Dialog/Gauge").GetComponent<TalreLia.UI.Gauge>().GetRatio());
+        Assert.StartsWith("Phone : 100%", Text("SkinSelector(Clone)/Achievement"));
 
         Tap("SkinSelector(Clone)/Groups/Plug");
         Assert.Equal(new[] { "PlugSkin0", "PlugSkin1" }, Find("SkinSelector(Clone)/Skins").transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.name));

@@ -94,7 +94,7 @@ namespace TalreLia.RemoteConfig {
         public override string ToString() {
 
             return this.GetType().ToString() + ": key[" + key + "] == " + Getter(key)
-                + " (DefaultValue == " + DefaultValue.ToString() + ")";
+                + " (DefaultValue == " + DefaultValue?.ToString() + ")";
 
         }
     }

@@ -217,6 +217,8 @@ namespace TalreLia.RemoteConfig
                     remoteConfigMemberInfoPerType.Add(type,
                         new RemoteConfigMemberInfoPackage { fieldInfo = fields, propertyInfo = properties });
 
+                    // A name met again (a member inherited by a subclass, or another type's member of the
+                    // same name) keeps its first default.
                     foreach (var fieldInfo in fields)
                     {
                         // 필드에부가된 사용자 지정특성을 검색합니다.
@@ -225,30 +227,30 @@ namespace TalreLia.RemoteConfig
                             if (attr is DefaultValueForRemoteConfig defaultValue)
                             {
                                 if (fieldInfo.FieldType == typeof(bool))
-                                    defaults.Add(fieldInfo.Name, (bool)defaultValue.Value);
+                                    defaults.TryAdd(fieldInfo.Name, (bool)defaultValue.Value);
                                 else if (fieldInfo.FieldType == typeof(int))
-                                    defaults.Add(fieldInfo.Name, Convert.ToInt32(defaultValue.Value));
+                                    defaults.TryAdd(fieldInfo.Name, Convert.ToInt32(defaultValue.Value));
                                 else if (fieldInfo.FieldType == typeof(long))
-                                    defaults.Add(fieldInfo.Name, Convert.ToInt64(defaultValue.Value));
+                                    defaults.TryAdd(fieldInfo.Name, Convert.ToInt64(defaultValue.Value));
                                 else if (fieldInfo.FieldType == typeof(double))
-                                    defaults.Add(fieldInfo.Name, Convert.ToDouble(defaultValue.Value));
+                                    defaults.TryAdd(fieldInfo.Name, Convert.ToDouble(defaultValue.Value));
                                 else if (fieldInfo.FieldType == typeof(float))
-                                    defaults.Add(fieldInfo.Name, Convert.ToSingle(defaultValue.Value));
+                                    defaults.TryAdd(fieldInfo.Name, Convert.ToSingle(defaultValue.Value));
                                 else if (fieldInfo.FieldType == typeof(string))
-                                    defaults.Add(fieldInfo.Name, defaultValue.Value);
+                                    defaults.TryAdd(fieldInfo.Name, defaultValue.Value);
                                 else if (defaultValue.Value is GameObject prefab)
                                 {
                                     var component = prefab.GetComponent(fieldInfo.FieldType);
                                     if (component != null)
-                                        defaults.Add(component.GetType().FullName + "$" + prefab.name, component);
+                                        defaults.TryAdd(component.GetType().FullName + "$" + prefab.name, component);
                                 }
                                 else if (defaultValue.Value is ScriptableObject so)
                                 {
-                                    defaults.Add(so.GetType().FullName + "$" + so.name, so);
+                                    defaults.TryAdd(so.GetType().FullName + "$" + so.name, so);
                                 }
                                 else if (defaultValue.Value is RemoteConfigJson json)
                                 {
-                                    defaults.Add(json.GetType().FullName + "$" + json.name, json);
+                                    defaults.TryAdd(json.GetType().FullName + "$" + json.name, json);
                                 }
                             }
                     }
@@ -260,17 +262,17 @@ namespace TalreLia.RemoteConfig
                             if (attr is DefaultValueForRemoteConfig defaultValue)
                             {
                                 if (propertyInfo.PropertyType == typeof(bool))
-                                    defaults.Add(propertyInfo.Name, (bool)defaultValue.Value);
+                                    defaults.TryAdd(propertyInfo.Name, (bool)defaultValue.Value);
                                 else if (propertyInfo.PropertyType == typeof(int))
-                                    defaults.Add(propertyInfo.Name, Convert.ToInt32(defaultValue.Value));
+                                    defaults.TryAdd(propertyInfo.Name, Convert.ToInt32(defaultValue.Value));
                                 else if (propertyInfo.PropertyType == typeof(long))
-                                    defaults.Add(propertyInfo.Name, Convert.ToInt64(defaultValue.Value));
+                                    defaults.TryAdd(propertyInfo.Name, Convert.ToInt64(defaultValue.Value));
                                 else if (propertyInfo.PropertyType == typeof(double))
-                                    defaults.Add(propertyInfo.Name, Convert.ToDouble(defaultValue.Value));
+                                    defaults.TryAdd(propertyInfo.Name, Convert.ToDouble(defaultValue.Value));
                                 else if (propertyInfo.PropertyType == typeof(float))
-                                    defaults.Add(propertyInfo.Name, Convert.ToSingle(defaultValue.Value));
+                                    defaults.TryAdd(propertyInfo.Name, Convert.ToSingle(defaultValue.Value));
                                 else if (propertyInfo.PropertyType == typeof(string))
-                                    defaults.Add(propertyInfo.Name, defaultValue.Value);
+                                    defaults.TryAdd(propertyInfo.Name, defaultValue.Value);
                             }
                     }
                 }

@@ -102,8 +102,8 @@ namespace TalreLia.User
 
         public override int GetHashCode()
         {
-            // Leaves out targetAchievementStage and projectKey, which Equals does compare.
-            return base.GetHashCode() ^ type.GetHashCode() ^ compare.GetHashCode();
+            // Leaves out projectKey, since Equals takes a null and an empty one as the same.
+            return type.GetHashCode() ^ compare.GetHashCode() ^ targetAchievementStage.GetHashCode();
         }
 
         /// <summary>

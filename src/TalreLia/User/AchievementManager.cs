@@ -42,14 +42,13 @@ namespace TalreLia.User
 		}
 
 		/// <summary>
-		/// Both lookups compare against the consecutive login day count, not the stamina or
-		/// reward-video counts their types name.
+		/// Each lookup compares against the stamina or reward-video count its type names.
 		/// </summary>
 		public void CheckLoginAchievements()
 		{
-			int consecutiveLoginDays = AchievementsManager.Instance.StatisticsManager.ConsecutiveLoginDays;
-			List<Achievement> list = this.FindCompletedAchievements(Achievement.AchievementType.ConsecutiveStaminaRecoveryCountAchievementType, consecutiveLoginDays, "");
-			List<Achievement> list2 = this.FindCompletedAchievements(Achievement.AchievementType.ConsecutiveRewardVideoWatchCountAchievementType, consecutiveLoginDays, "");
+			StatisticsManager statisticsManager = AchievementsManager.Instance.StatisticsManager;
+			List<Achievement> list = this.FindCompletedAchievements(Achievement.AchievementType.ConsecutiveStaminaRecoveryCountAchievementType, statisticsManager.ConsecutiveStaminaRecoveryCount, "");
+			List<Achievement> list2 = this.FindCompletedAchievements(Achievement.AchievementType.ConsecutiveRewardVideoWatchCountAchievementType, statisticsManager.ConsecutiveRewardVideoWatchCount, "");
 			this.UnlockAchievement(list);
 			this.UnlockAchievement(list2);
 		}
@@ -153,8 +152,7 @@ namespace TalreLia.User
 		}
 
 		/// <summary>
-		/// Unlock matching is a substring test on the raw JSON, so a key contained in another key
-		/// also matches.
+		/// An asset is unlocked when its key is one of the saved keys.
 		/// </summary>
 		private void LoadData()
 		{
@@ -162,7 +160,7 @@ namespace TalreLia.User
 			if (!string.IsNullOrEmpty(unlocked))
 			{
 				this.data = JsonUtility.FromJson<AchievementManager.AchievementData>(unlocked);
-				foreach (AchievementBase achievementBase in this.achievements.Where((AchievementBase a) => unlocked.Contains(a.GetKey(false))))
+				foreach (AchievementBase achievementBase in this.achievements.Where((AchievementBase a) => this.IsUnlocked(a)))
 				{
 					achievementBase.Unlock();
 				}

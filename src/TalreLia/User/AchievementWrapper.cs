@@ -20,15 +20,15 @@ namespace TalreLia.User
 		}
 
 		/// <summary>
-		/// Reads save data on every access and does a substring match on the raw JSON rather than
-		/// the parsed keys.
+		/// Reads save data on every access and looks for the key as a whole quoted string in the raw
+		/// JSON, so a longer key that contains it does not match.
 		/// </summary>
 		public override bool IsUnlocked
 		{
 			get
 			{
 				string value = DataManager<SaveData>.Value.Get("AchievementDataKey", "");
-				return !string.IsNullOrEmpty(value) && value.Contains(this.GetKey(false));
+				return !string.IsNullOrEmpty(value) && value.Contains("\"" + this.GetKey(false) + "\"");
 			}
 		}
 

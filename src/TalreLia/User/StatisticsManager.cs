@@ -2,7 +2,7 @@ namespace TalreLia.User
 {
     /// <summary>
     /// The counts that achievements are checked against: logins, plays and rewarded ads from the
-    /// user data; posts and stamina recoveries as the game reports them.
+    /// user data; posts, stamina recoveries and the consecutive counts as the game reports them.
     /// </summary>
     public class StatisticsManager
     {
@@ -15,5 +15,9 @@ namespace TalreLia.User
         public int AchievedPostCountOfTheDay { get; set; }
 
         public int StaminaRecoveryCountOfTheDay { get; set; }
+
+        public int ConsecutiveStaminaRecoveryCount { get; set; }
+
+        public int ConsecutiveRewardVideoWatchCount { get; set; }
     }
 }

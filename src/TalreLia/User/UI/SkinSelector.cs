@@ -93,14 +93,13 @@ namespace TalreLia.User.UI
                 {
                     return;
                 }
-                // Owned count covers only the current group's items. The total skips blind skins
-                // while owned counts every released skin, so the gauge can exceed 1. With zero
-                // non-blind skins the float division yields NaN or Infinity.
+                // Owned count covers only the current group's items. Blind skins are left out of
+                // both counts; with zero non-blind skins the gauge is empty.
                 int current = 0;
                 int max = 0;
                 foreach ( var skinItem in skinItems )
                 {
-                    if ( skinItem.Skin.IsReleased )
+                    if ( skinItem.Skin.IsReleased && !skinItem.Skin.Condition.IsBlind )
                     {
                         current++;
                     }
@@ -120,7 +119,7 @@ namespace TalreLia.User.UI
                 achievementText.text = "出現済み : \n";
                 foreach ( var skin in group.Skins )
                 {
-                    if ( skin.IsReleased )
+                    if ( skin.IsReleased && !skin.Condition.IsBlind )
                     {
                         mainCurrent++;
                     }
@@ -133,11 +132,10 @@ namespace TalreLia.User.UI
 
                 }
 
-                skinsGauge.SetValue( (float)current / (float)max );
-                // Truncates rather than rounds: 2 of 3 gives 66. If mainMax is 0 the division
-                // gives NaN or Infinity, and the short cast of that is not a meaningful
-                // percentage.
-                short mainValue = (short)( (float)mainCurrent / (float)mainMax * 100 );
+                skinsGauge.SetValue( max > 0 ? (float)current / (float)max : 0f );
+                // Truncates rather than rounds: 2 of 3 gives 66; a group with no visible skins
+                // gives 0.
+                short mainValue = (short)( mainMax > 0 ? (float)mainCurrent / (float)mainMax * 100 : 0 );
                 // Puts the group heading before the header and description lines built above.
                 achievementText.text = $"{AppCore.Instance.GetMatchSkin().Group.Name} : {mainValue}%\n" + achievementText.text;
             } );

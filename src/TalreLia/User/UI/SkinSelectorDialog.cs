@@ -12,8 +12,7 @@ namespace TalreLia.User.UI
 
         /// <summary>
         /// Counts across all groups, unlike the screen's per-group gauge. Blind skins are left out
-        /// of the total but still count when released, so the ratio can exceed 1 and is NaN with no
-        /// visible skins.
+        /// of both counts; with no visible skins the gauge is empty.
         /// </summary>
         public void Show( Skin skin )
         {
@@ -28,7 +27,7 @@ namespace TalreLia.User.UI
                         max++;
                     }
 
-                    if ( sinSkin.IsReleased )
+                    if ( sinSkin.IsReleased && !sinSkin.Condition.IsBlind )
                     {
                         current++;
                     }
@@ -37,7 +36,7 @@ namespace TalreLia.User.UI
 
             thumbnail.sprite = skin.Thumbnail;
             label.text = skin.Description;
-            gauge.SetValue( (float)current / (float)max );
+            gauge.SetValue( max > 0 ? (float)current / (float)max : 0f );
             gameObject.SetActive( true );
         }
 
