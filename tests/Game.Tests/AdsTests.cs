@@ -147,7 +147,14 @@ public class AdsTests : SceneTest
     public void ConsentGivenOrRefusedIsKeptAndReportedAfterARestart()
     {
         InRegionOf(new CultureInfo("de-DE"));
+        ConsentChecker.Status? applovin = null;
+        ApplovinConsentChecker.Instance.Init(TimeSpan.Zero, status => applovin = status);
+        var (stdout, printed) = (Console.Out, new System.IO.StringWriter());
+        Console.SetOut(printed);
         Start(1f);
+        Console.SetOut(stdout);
+        Assert.Equal(ConsentChecker.Status.Failed, applovin);
+        Assert.Contains("[ads] MAX user consent False", printed.ToString());
         Tap(Find("ConsentForm/DoNotConsent"));
         Assert.Equal(ConsentChecker.Status.Denied, AdmobConsentChecker.Instance.GetConsent());
         Assert.Equal(ConsentChecker.Status.Failed, IronsourceConsentChecker.Instance.GetConsent());
@@ -165,6 +172,7 @@ public class AdsTests : SceneTest
         Assert.Equal(ConsentChecker.Status.Consented, ApplovinConsentChecker.Instance.GetConsent());
         Assert.Equal(ConsentChecker.Status.Consented, IronsourceConsentChecker.Instance.GetConsent());
         Assert.True(IronSource.Agent.Consent);
+        Assert.Equal(ConsentChecker.Status.Consented, applovin);
     }
 
     [Fact]

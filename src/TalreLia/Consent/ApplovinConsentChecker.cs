@@ -36,21 +36,22 @@ namespace TalreLia.Consent
             {
                 Log.Debug(this, $"Initialized.");
 
-                // Consent is set to true first; only the AdMob-sensitive branch below sets it back
-                // to false.
+                // Consent is set to true first; the GDPR branch below sets the consent kept for the
+                // user instead, and the AdMob-sensitive branch sets it back to false.
                 MaxSdk.SetHasUserConsent(true);
 
                 var applovinConsentStatus = con.ConsentFlowUserGeography;
                 switch (applovinConsentStatus)
                 {
-                    // Gdpr never calls inited, so callers waiting on Init get no answer for this
-                    // geography.
+                    // Gdpr reports the consent kept so far (given through the AdMob consent form).
                     case MaxSdk.ConsentFlowUserGeography.Gdpr:
                         {
                             // EU, UK
                             // Must show indicator
                             // Show indicator forever
                             PluginPrefs.Save(KeyForSensitivity, (bool?)true);
+                            MaxSdk.SetHasUserConsent(GetConsent() == Status.Consented);
+                            inited(GetConsent());
                         }
                         break;
 
@@ -95,6 +96,11 @@ namespace TalreLia.Consent
                                     throw new ImpossibleSwitchCaseException();
                             }
                         }
+                        break;
+
+                    // An unknown geography is reported as such.
+                    default:
+                        inited(Status.Unknown);
                         break;
                 }
             };
