@@ -54,11 +54,11 @@ namespace TalreLia
         }
 
         /// <summary>
-        /// Does the asset exist?
+        /// Does the asset exist? Asks Resources alone, so an absent asset is not stood in for.
         /// </summary>
         public static bool Exists()
         {
-            return Load();
+            return Resources.Load<T>(GetResourcesPath()) != null;
         }
 
         /// <summary>

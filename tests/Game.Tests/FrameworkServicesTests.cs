@@ -67,7 +67,9 @@ public class FrameworkServicesTests : SceneTest
     [Fact]
     public void OfflineTheRemoteConfigDefaultsStandAndReachTheirMembers()
     {
+        Assert.False(SettingsObject<UserDataManager>.Exists());
         Start(0.1f);
+        Assert.True(SettingsObject<RemoteConfigManager>.Exists());
         var remoteConfig = RemoteConfigManager.Instance;
         bool? activated = null;
         remoteConfig.FetchAsyncAndActivateFetched(result => activated = result);
@@ -127,13 +129,14 @@ public class FrameworkServicesTests : SceneTest
     [Fact]
     public void TheStartClearsAndSchedulesTheReengagementNotifications()
     {
+        At(new DateTime(2024, 3, 1, 20, 0, 0));
         Start(0.1f);
 
         var scheduled = UTNotifications.Manager.Instance.Scheduled;
         Assert.Equal(new[] { 1000000024, 1000000029 }, scheduled.Keys.OrderBy(id => id));
         Assert.Equal("A new stage is ready to power up!", scheduled[1000000024].text);
         Assert.Equal(TimeSpan.FromDays(1), scheduled[1000000024].repeat);
-        Assert.Equal(TimeSpan.FromHours(19), scheduled[1000000029].when.TimeOfDay);
+        Assert.Equal(new DateTime(2024, 3, 2, 19, 0, 0), scheduled[1000000029].when);
         Assert.Equal(0, UTNotifications.Manager.Instance.Badge);
     }
 
@@ -148,6 +151,8 @@ public class FrameworkServicesTests : SceneTest
         }
 
         Assert.True(Decodes("{\"body\":\"b\",\"time\":\"07:00:00\",\"repeat\":\"1.00:00:00x3\"}"));
+        manager.Init();
+        Assert.Equal(TimeSpan.FromDays(1), UTNotifications.Manager.Instance.Scheduled[1000000017].repeat);
         Assert.True(Decodes("{\"body\":\"b\",\"delay\":\"00:00:00\",\"time\":\"23:00:00\"}"));
         Assert.False(Decodes("{\"body\":\"b\",\"time\":\"22:30:00\"}"));
         Assert.False(Decodes("{\"body\":\"b\",\"delay\":\"-01:00:00\"}"));
@@ -259,6 +264,12 @@ public class FrameworkServicesTests : SceneTest
         }
         Assert.Equal(20, lower.GetBestScore(1));
         Assert.Equal(-5, lower.GetBestScore(2, -5));
+        lower.StartStage(2);
+        lower.Fail(2);
+        Assert.Equal(-5, lower.GetBestScore(2, -5));
+        lower.StartStage(2);
+        lower.Success(2, 40, 0);
+        Assert.Equal(40, lower.GetBestScore(2));
 
         var scores = StageScoreManager.Default;
         Assert.False(scores.Success(3, 10, 0));

@@ -155,11 +155,9 @@ namespace TalreLia.Notification
                          + (n.Type == ReengagementNotification.NotificationType.Delayed ? 0 : 10)
                          + n.IdHours;
 
-                // A positive repeat count passes TimeSpan.MaxValue as the repeat; otherwise the
-                // parsed interval is passed, which is zero when no repeat was given.
-                var repeat = 0 < n.RepeatCount
-                    ? TimeSpan.MaxValue
-                    : n.RepeatInterval;
+                // The parsed interval is passed as the repeat, with or without a repeat count; it is
+                // zero when no repeat was given.
+                var repeat = n.RepeatInterval;
 
                 ShowLogFormat("Schedule Reengagement Notification: {0}", n.ToString());
 
@@ -298,12 +296,12 @@ namespace TalreLia.Notification
             public int Badge => badge;
             /// <summary>
             /// Schedule is computed on every read from the current time; a delayed one is now plus
-            /// the delay, a timed one is today's date plus the time of day, which can already be
-            /// past.
+            /// the delay, a timed one is the next coming time of day: today's, or tomorrow's once
+            /// today's has passed.
             /// </summary>
             public DateTime Schedule => Type == NotificationType.Delayed
                 ? SystemTime.Now().Add(_delay)
-                : SystemTime.Now().Date.Add(_time);
+                : SystemTime.Now().Date.AddDays(SystemTime.Now().TimeOfDay < _time ? 0 : 1).Add(_time);
             public TimeSpan RepeatInterval => _repeatInterval;
             /// <summary>
             /// Whole hours of the delay or of the time of day, the same on every run.

@@ -44,6 +44,6 @@ namespace TalreLia.StageSystem
         /// <summary>
         /// 平均プレイスコア
         /// </summary>
-        public double AverageScore => (double)totalScore / playCount;
+        public double AverageScore => playCount == 0 ? 0 : (double)totalScore / playCount;
     }
 }

@@ -200,9 +200,9 @@ namespace TalreLia.StageSystem
                 scoreSet.totalScore += score;
                 scoreSet.totalContinueCount += continueCount;
 
-                // The first recorded play always sets best, so isBetterScore's rule against zero
-                // is not applied to it.
-                if (scoreSet.playCount == 1)
+                // The first recorded clear always sets best, so isBetterScore's rule against zero
+                // is not applied to it; plays that failed or skipped set no best.
+                if (scoreSet.clearCount == 1)
                 {
                     scoreSet.bestScore = score;
                 }
@@ -332,9 +332,9 @@ namespace TalreLia.StageSystem
             var store = GetStore(stageId);
             var scoreSet = store.Get<ScoreSet>(key, new ScoreSet());
 
-            // Uses playCount, not bestScore, to tell if a best exists, because a best of 0 is a
-            // valid value.
-            return scoreSet.playCount == 0 ? defaultValue : scoreSet.bestScore;
+            // Uses clearCount, not bestScore, to tell if a best exists, because a best of 0 is a
+            // valid value and only a clear sets it.
+            return scoreSet.clearCount == 0 ? defaultValue : scoreSet.bestScore;
         }
 
         /// <summary>
