@@ -136,6 +136,7 @@ public class StoreTests : SceneTest
 
         Tap("RateDialog(Clone)/Canvas/Star4");
         Assert.Equal(4, rate.RateScore);
+        Assert.Equal(("StarOn", "StarOff"), (Get<Image>("RateDialog(Clone)/Canvas/Star4").sprite.name, Get<Image>("RateDialog(Clone)/Canvas/Star5").sprite.name));
         Assert.StartsWith("itms-apps://", Application.OpenedUrls.Last());
 
         rate.Rate(3);

@@ -96,8 +96,8 @@ namespace TalreLia.CrossPromotion
                     });
 
                     var clickLinkWithParameter = AddLinkParameters(setting.impressionLink, setting);
-                    // Each Play call adds another listener, so calling Play twice on one object
-                    // opens the link once per call.
+                    // The listener of an earlier Play goes, so a click opens only this ad's link.
+                    crossPromotionAdButton.onClick.RemoveAllListeners();
                     crossPromotionAdButton.onClick.AddListener(() =>
                     {
                         Application.OpenURL(clickLinkWithParameter);
@@ -148,6 +148,7 @@ namespace TalreLia.CrossPromotion
                     });
 
                     var clickLinkWithParameter = AddLinkParameters(setting.impressionLink, setting);
+                    crossPromotionAdButton.onClick.RemoveAllListeners();
                     crossPromotionAdButton.onClick.AddListener(() =>
                     {
                         Application.OpenURL(clickLinkWithParameter);

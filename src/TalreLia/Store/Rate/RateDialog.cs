@@ -57,8 +57,11 @@ namespace TalreLia.Store.Rate {
         private void SetRateScore(int rate, bool animate = true) {
             this.RateScore = rate;
             if (0 < rate) {
-                // Every star is lit for any positive score, whichever star was touched.
-                for (int i = 0; i < 5; i++) this.stars[i].TurnOn(animate);
+                // The stars up to the score are lit, the others unlit.
+                for (int i = 0; i < 5; i++) {
+                    if (i < rate) this.stars[i].TurnOn(animate);
+                    else this.stars[i].TurnOff();
+                }
                 // Shortens the delay before the dialog hides after a tap. A score of 0 makes the
                 // hide happen on the next tween update.
                 this.waitTapDuration = 0.2f;

@@ -79,9 +79,9 @@ namespace TalreLia.Store.Rate {
                     }
                     break;
                 case RateState.Refusal: {
-                        // Refusal (set by Postpone) shows again once intervalOnRefused has passed
-                        // since the last state change. intervalOnPostponed is not read here.
-                        if (this.data.IsAfterFromRateAction(this.intervalOnRefused)) {
+                        // Refusal (set by Postpone) shows again once intervalOnPostponed has passed
+                        // since the last state change.
+                        if (this.data.IsAfterFromRateAction(this.intervalOnPostponed)) {
                             RateDialog rateDialog = this.GetDialog();
                             rateDialog.Show(this.titleLabelText);
                             return true;
@@ -112,8 +112,9 @@ namespace TalreLia.Store.Rate {
             body = UnityEngine.Networking.UnityWebRequest.EscapeURL(body);
 
             // EscapeURL encodes spaces as '+', which mail clients would show literally in the
-            // body. Replacing them with %20 gives real spaces. Any literal '+' was already encoded
-            // as %2B, so it is unaffected.
+            // subject and body. Replacing them with %20 gives real spaces. Any literal '+' was
+            // already encoded as %2B, so it is unaffected.
+            subject = subject.Replace("+", "%20");
             body = body.Replace("+", "%20");
             string packageId = SettingsObject<PurchaseManager>.Instance.PackageId;
             string adress = string.Format(this.emailAdress, packageId);

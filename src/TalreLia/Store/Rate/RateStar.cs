@@ -54,10 +54,10 @@ namespace TalreLia.Store.Rate {
                 this.transform.localScale = Vector3.one;
                 return;
             }
-            // The tween is not killed by TurnOff. A TurnOff during the 0.3 s can be overwritten by
-            // the running tween's scale.
+            // The tween is not killed by TurnOff, but it stops scaling once the star is unlit, so
+            // a TurnOff during the 0.3 s keeps its 0.9.
             DOVirtual.Float(0, 1, duration, (t) => {
-                this.transform.localScale = Vector3.one * Mathf.Lerp(0.9f, 1f, t);
+                if (isOn) this.transform.localScale = Vector3.one * Mathf.Lerp(0.9f, 1f, t);
             }).SetEase(Ease.OutSine).Play();
         }
         public void TurnOff() {
