@@ -11,17 +11,17 @@ public class FailedChallengePanel : BaseChallengeScenePanel {
   private float extraTime;
 
   public override void Activate(){
-    // OK adds 15 seconds once the challenge has been retried, and no time before.
-    this.addTime.text.text = GameDataManager.instance.saveData.ChallengeMegamixRetryChallengeCount > 0 ? "+15.00" : "+0.00";
+    // OK adds 15 seconds while the rescue is unused, and no time once it is used.
+    this.addTime.text.text = GameDataManager.instance.saveData.ChallengeMegamixRetryChallengeCount == 0 ? "+15.00" : "+0.00";
     base.Activate();
   }
 
   #region Event Listener
 
   protected override void OnOk(){
-    // Once retried, a watched ad adds 100 stars and 15 seconds and sets the count to 1, so it
-    // never drops to zero on this path.
-    if(GameDataManager.instance.saveData.ChallengeMegamixRetryChallengeCount > 0){
+    // While the rescue is unused (count 0), a watched ad adds 100 stars and 15 seconds and sets
+    // the count to 1, so it is offered once.
+    if(GameDataManager.instance.saveData.ChallengeMegamixRetryChallengeCount == 0){
       MaxSDKManager.Instance.ShowAd(()=>{
         GameDataManager.instance.saveData.StarCount += 100;
         // Adds time without a new countdown: the timer runs on.
@@ -37,8 +37,8 @@ public class FailedChallengePanel : BaseChallengeScenePanel {
     }
     else
     {
-      // Without retries the stage objects are reset and the run starts again from stage 0; the
-      // retry is counted.
+      // Once the rescue is used the stage objects are reset and the run starts again from stage 0;
+      // the retry is counted.
       GameDataManager.instance.saveData.ChallengeMegamixRetryChallengeCount++;
       GameDataManager.instance.Save();
       ChallengeManager.Instance.Init(ChallengeManager.Instance.CurrentData);

@@ -111,33 +111,33 @@ public class ChallengeTests : SceneTest
     }
 
     [Fact]
-    public void TimeUpOffersRetryFirstThenContinueWithFifteenSecondsOrGivingUp()
+    public void TimeUpOffersTheRescueOnceThenRetryOrGivingUp()
     {
         StartFirstChallenge(1.55f);
         Assert.Matches(@"^0:01\.0\d$", Text(Canvas + "TimerUI/TimerText"));
         Host.RunSeconds(1.5f);
         Assert.True(Shown(Canvas + "FailedChallengePanel"));
         Assert.Equal("0:00.00", Text(Canvas + "TimerUI/TimerText"));
-        Assert.Equal("+0.00", Text(Canvas + "FailedChallengePanel/AddTime"));
+        Assert.Equal("+15.00", Text(Canvas + "FailedChallengePanel/AddTime"));
         Assert.Equal(GameState.GameOver, GamePlayManager.Instance.State);
 
-        // Retry: counted, the countdown and the first stage again.
-        Manager.CurrentStageIndex = 1;
-        Tap(Canvas + "FailedChallengePanel/OkButton");
-        Assert.Equal(1, Saved.ChallengeMegamixRetryChallengeCount);
-        Assert.Equal("3", Text(Canvas + "CountDownUI/CountDownText"));
-        Assert.Equal(0, Manager.CurrentStageIndex);
-        Host.RunSeconds(5.5f);
-        Assert.Equal("+15.00", Text(Canvas + "FailedChallengePanel/AddTime"));
-
-        // Continue: after the ad the timer runs on with 15 s.
+        // The rescue: after the ad the timer runs on with 15 s.
         Tap(Canvas + "FailedChallengePanel/OkButton");
         Assert.False(Shown(Canvas + "FailedChallengePanel"));
-        Assert.Equal(100, Saved.StarCount);
+        Assert.Equal((100, 1), (Saved.StarCount, Saved.ChallengeMegamixRetryChallengeCount));
         Host.RunSeconds(1f);
         Assert.Matches(@"^0:1[34]\.\d\d$", Text(Canvas + "TimerUI/TimerText"));
 
+        // Used once: OK retries, counted, the countdown and the first stage again.
         Host.RunSeconds(15f);
+        Assert.Equal("+0.00", Text(Canvas + "FailedChallengePanel/AddTime"));
+        Manager.CurrentStageIndex = 1;
+        Tap(Canvas + "FailedChallengePanel/OkButton");
+        Assert.Equal((100, 2), (Saved.StarCount, Saved.ChallengeMegamixRetryChallengeCount));
+        Assert.Equal("3", Text(Canvas + "CountDownUI/CountDownText"));
+        Assert.Equal(0, Manager.CurrentStageIndex);
+
+        Host.RunSeconds(5.5f);
         Tap(Canvas + "FailedChallengePanel/NoButton");
         Assert.True(Shown(Canvas + "SuggestStartChallengePanel") && !Shown(Canvas + "FailedChallengePanel"));
         Assert.False(Manager.IsChallengeMode);
