@@ -24,8 +24,10 @@ public class CompletedChallengePanel : BaseChallengeScenePanel {
       this.DeActivate();
     }
     else{
-      // StartChallengeMode resets CurrentStageIndex to 0.
+      // StartChallengeMode resets CurrentStageIndex to 0, so the next stage's index is set after it.
+      int nextIndex = ChallengeManager.Instance.CurrentStageIndex + 1;
       ChallengeManager.Instance.StartChallengeMode();
+      ChallengeManager.Instance.CurrentStageIndex = nextIndex;
       this.DeActivate();
     }
   }

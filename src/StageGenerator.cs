@@ -200,9 +200,10 @@ public partial class StageGenerator : MonoBehaviour
                 }
                 else
                 {
+                    // A slot past the stage's type list stays hidden.
                     for (int i = 0; i < model.Length; i++)
                     {
-                        if (i == (int)data.Type[i])
+                        if (i < data.Type.Length && i == (int)data.Type[i])
                             model[i].gameObject.SetActive(true);
                         else
                             model[i].gameObject.SetActive(false);

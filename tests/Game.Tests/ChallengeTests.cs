@@ -56,6 +56,8 @@ public class ChallengeTests : SceneTest
         Tap(Canvas + "SuggestStartChallengePanel/NoButton");
         Assert.True(Shown(Canvas + "ChallengeMenu") && !Shown(Canvas + "SuggestStartChallengePanel"));
 
+        // A type list shorter than the seven model slots: the slots past it stay hidden.
+        Manager.ChallengeDataList[0].StageDataList[0].Type = new[] { StageData.StageType.Normal, StageData.StageType.Coin };
         Tap(Canvas + "ChallengeMenu/Content/Challenge1/Button");
         Tap(Canvas + "SuggestStartChallengePanel/OkButton");
         Assert.Equal("3", Text(Canvas + "CountDownUI/CountDownText"));
