@@ -97,6 +97,7 @@ public class PhoneSkinGetWindow : MonoBehaviour
 		base.gameObject.SetActive(true);
 		// The reward button becomes interactable after 0.6 s of unscaled time, matching the 0.6
 		// passed to ChangePreiod. It still counts down when timeScale is zero.
+		rewardButton.interactable = false;
 		interactableControlCoroutine = StartCoroutine(ButtonActiveController());
 	}
 

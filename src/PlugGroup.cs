@@ -148,7 +148,9 @@ public class PlugGroup : ItemGroup
             }
 
             ItemManager _lightHolder = DataFetcher.material.Get(lightID).ItemHolder;
-            if (null == _lightHolder)
+            // The light stands in the hole, so without a hole (none set here or by an earlier call)
+            // no light is placed.
+            if (null == _lightHolder || null == holeObj)
             {
 
             }
@@ -156,8 +158,6 @@ public class PlugGroup : ItemGroup
             {
                 _lightHolder.ObjectInit();
 
-                // This assumes holeObj was set, here or by an earlier call. If it was never set,
-                // this throws.
                 _lightHolder.transform.SetParent(holeObj.transform);
 
                 // These local values are set after SetParent, so the light sits at the hole's

@@ -66,8 +66,8 @@ public class RuletRewardWindow : MonoBehaviour
 
         gameObject.SetActive(true);
 
-        // Hides every child of the coin count by zeroing its alpha. Deactivate fades them back to
-        // zero, so nothing here fades them in.
+        // Hides every child of the coin count by zeroing its alpha. ShowAnimation fades them in for a
+        // coin result, and Deactivate fades them back to zero.
         foreach (Transform child in coinNumText.TopTransform)
         {
             child.GetComponent<UGUIImage>().Color = new Color(0.4f, 0.3f, 0.2f, 0);
@@ -127,6 +127,10 @@ public class RuletRewardWindow : MonoBehaviour
 
             // Child index 1 of the text's top transform must be the coin icon image.
             coinNumText.TopTransform.GetChild(1).GetComponent<UGUIImage>().Init(coinSprite);
+            foreach (Transform child in coinNumText.TopTransform)
+            {
+                child.GetComponent<UGUIImage>().DOFade(1, 0.5f);
+            }
         }
 
         rewardImage.RectTransform.DOShakeScale(0.5f, 0.4f, 4).SetLoops(-1);
@@ -159,6 +163,8 @@ public class RuletRewardWindow : MonoBehaviour
             yield return new WaitForSeconds(0.35f);
             closeButton.RectTransform.localScale = Vector3.zero;
 
+            // The endless shake of ShowAnimation goes first, so it does not fight the shrink.
+            rewardImage.RectTransform.DOKill();
             rewardImage.RectTransform.DOScale(Vector3.zero, 0.4f).SetEase(Ease.InBack);
             yield return new WaitForSeconds(0.35f);
             baseImage.DOFade(0, 0.3f);

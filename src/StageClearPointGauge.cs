@@ -147,12 +147,14 @@ public class StageClearPointGauge : MonoBehaviour
 		}, 0f, 1f, 0.6f).SetEase(Ease.OutSine).SetAs(openTweenParams);
 		// Holds the raised gauge for a second before it slides back down.
 		yield return new WaitForSeconds(1f);
+		// The parameter runs to the end fill, 0.999 at most, so a full gauge ends on the full image
+		// without the tip.
 		DOTween.To(delegate(float t)
 		{
 			gaugeImage.SetActiveIfNot(!Mathf.Approximately(0.999f, t));
 			gaugeImageFull.SetActiveIfNot(Mathf.Approximately(0.999f, t));
 			tipImage.SetActiveIfNot(!Mathf.Approximately(0.999f, t));
-		}, 0f, 1f, 0.1f).SetAs(openTweenParams);
+		}, 0f, Mathf.Min(endGaugeValue, 0.999f), 0.1f).SetAs(openTweenParams);
 		((RectTransform)transform.Find("Container")).DOAnchorPos(containerStartPos, 0.25f).SetEase(Ease.InSine).SetAs(openTweenParams);
 		yield return new WaitForSeconds(0.25f);
 		HideText();

@@ -35,6 +35,13 @@ public class SkinTests : SceneTest
         Assert.Equal(GameState.READY, Store.CurrentState);
         Assert.False(Find("ItemViewer").activeSelf);
         Assert.False(model.activeInHierarchy || Shown("ItemViewer/PlugView/Hole"));
+
+        // A hole material without a holder: the pin is previewed, with no hole and no light.
+        Restart();
+        DataFetcher.material.Get(0).ItemHolder = null;
+        Tap("Canvas/InGamePanel/SkinIcon");
+        Tap("ItemViewer/PlugTab");
+        Assert.True(Shown("ItemViewer/PlugView/Pin0") && !Shown("ItemViewer/PlugView/Light"));
     }
 
     [Fact]
@@ -90,6 +97,8 @@ public class SkinTests : SceneTest
         Tap("PopupCanvas/Rulet/RewardWindow/GetButton");
         Host.RunSeconds(2f);
         Assert.Equal(50, Saved.Coin);
+        // Dismissed, the reward image has shrunk away: its endless shake is gone with it.
+        Assert.Equal(Vector3.zero, Find("PopupCanvas/Rulet/RewardWindow/Reward").transform.localScale);
 
         UnityEngine.Random.InitState(0);
         Tap("PopupCanvas/Rulet/SpinButton");
@@ -157,7 +166,7 @@ public class SkinTests : SceneTest
         Save("{\"StageClearPoint\":80}");
         Start(3f);
         GamePlayManager.Instance.StageClear();
-        Host.RunSeconds(3f);
+        Host.RunSeconds(3.5f);
         Assert.True(Shown("PopupCanvas/ChestSkinGetPanel/PhoneSkinGetWindow/ModelView/PhoneSkin1(Clone)"));
         Tap("PopupCanvas/ChestSkinGetPanel/PhoneSkinGetWindow/RewardButton");
         Assert.True(Unlocked(SkinGroup.Phone, 1));

@@ -201,6 +201,9 @@ public class StagePlayTests : SceneTest
         Host.RunSeconds(1.5f);
         Assert.Equal(1, full);
         Assert.True(gauge.IsAvailable);
+        // Filled, the gauge shows its full image without the tip.
+        const string container = "Canvas/InGamePanel/ClearPointGauge/Container/";
+        Assert.True(Shown(container + "GaugeFull") && !Shown(container + "Tip"));
     }
 
     private class TubeMesh : IRopeMeshGenerator
