@@ -67,7 +67,8 @@ public static partial class GameScene
             ("mask", (LayerMask)Physics.DefaultRaycastLayers), ("glowEffect", Hidden("Glow", laser, typeof(ParticleSystem), typeof(BaseEffect)).GetComponent<BaseEffect>()));
         Set<Destroyer>(Body("Destroyer", Vector3.one, false, typeof(StageObject), typeof(Destroyer)), ("effect", Obj("Flash", prefabs, typeof(ParticleSystem))));
         Body("Mirror", new Vector3(0.1f, 1f, 2f), false, typeof(StageObject));
-        Body("Player", Vector3.one, false, typeof(StageObject), typeof(PlayerController));
+        // The player has one life, so the beam that reaches it kills it.
+        Body("Player", Vector3.one, false, typeof(StageObject), typeof(PlayerController)).GetComponent<PlayerController>().Life.currentLife = 1;
         var lamp = Gadget("Lamp", typeof(LightBulb), typeof(DarkLight), typeof(PlugSocket));
         Set<PlugSocket>(lamp, ("socketLight", Hidden("SocketLight", lamp)));
         Set<DarkLight>(lamp, ("lightImage", Hidden("Light", lamp)), ("darkImage", Obj("Dark", lamp)), ("backImage", Hidden("Back", lamp)));

@@ -130,11 +130,11 @@ public class Laser : NoBatteryObject
             count++;
 
             // A player hit ends the trace; the beam does not pass through or reflect off the
-            // player.
+            // player. Only the full beam hurts, so a growing beam costs one life, not one a frame.
             PlayerController player = hit.transform.GetComponent<PlayerController>();
             if (player)
             {
-                player.Life.Damage();
+                if (distance >= 1f) player.Life.Damage();
                 yield break;
             }
 
@@ -153,8 +153,9 @@ public class Laser : NoBatteryObject
             Vector3 plus = GetNextDirection(hit, direction);
             // Cleared before the bounces so Destroyer.objects starts empty for each trace.
             Destroyer.objects.Clear();
-            //repeat - collider hit point -> direction
-            while (true)
+            //repeat - collider hit point -> direction; a beam caught between facing mirrors ends
+            // at its 100th vertex
+            while (count < 100)
             {
                 // With isWaitFrame a frame passes before each bounce, so a chain of n reflections
                 // takes n frames to draw.
@@ -173,7 +174,7 @@ public class Laser : NoBatteryObject
                     player = hit.transform.GetComponent<PlayerController>();
                     if (player)
                     {
-                        player.Life.Damage();
+                        if (distance >= 1f) player.Life.Damage();
                         yield break;
                     }
 

@@ -19,7 +19,7 @@ public class Gadgets1Tests : SceneTest
     {
         StartAt(3);
         PowerByGenerator("Laser");
-        Host.RunSeconds(2f);
+        Host.RunSeconds(3f);
 
         var line = Get<LineRenderer>("StageParent/Laser(Clone)/Beam");
         Assert.Equal(3, line.positionCount);
@@ -34,6 +34,16 @@ public class Gadgets1Tests : SceneTest
         Unplug("StageParent/LaserGenerator(Clone)/PlugLaser(Clone)");
         Assert.False(line.gameObject.activeSelf);
         Assert.False(Get<Laser>("StageParent/Laser(Clone)").IsPowerOn);
+    }
+
+    [Fact]
+    public void TheGrowingBeamCostsThePlayerOneLife()
+    {
+        StartAt(3);
+        Get<PlayerController>("StageParent/Player(Clone)").Life.currentLife = 3;
+        PowerByGenerator("Laser");
+        Host.RunSeconds(3f);
+        Assert.Equal(2, Get<PlayerController>("StageParent/Player(Clone)").Life.currentLife);
     }
 
     [Fact]
@@ -236,6 +246,12 @@ public class Gadgets1Tests : SceneTest
         Host.RunSeconds(1f);
         Assert.Equal(2, line.positionCount);
         Assert.Equal(100f, line.GetPosition(1).z, 1);
+
+        new GameObject("Mirror", typeof(BoxCollider)).transform.position = new Vector3(0f, 0f, 5f);
+        new GameObject("Mirror", typeof(BoxCollider)).transform.position = new Vector3(0f, 0f, -5f);
+        laser.OnConnected();
+        Host.RunSeconds(3f);
+        Assert.Equal(100, line.positionCount);
     }
 
     [Fact]
