@@ -5,7 +5,7 @@ using SolroTix;
 using UnityEngine;
 
 /// <summary>
-/// Magnet that, while powered, pulls the first rigidbody found below it toward itself.
+/// Magnet that, while powered, pulls the nearest rigidbody below it toward itself.
 /// </summary>
 public class Maget : NoBatteryObject
 {
@@ -80,6 +80,8 @@ public class Maget : NoBatteryObject
     {
         Rigidbody body = null;
         RaycastHit[] hits = Physics.RaycastAll(ray, 10000f);
+        // RaycastAll gives its hits in no set order: nearest first.
+        System.Array.Sort(hits, (a, b) => a.distance.CompareTo(b.distance));
         for (int i = 0; i < hits.Length; i++)
         {
             var hit = hits[i];

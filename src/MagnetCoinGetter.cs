@@ -5,8 +5,8 @@ using SolroTix;
 using UnityEngine;
 
 /// <summary>
-/// Coin magnet: while powered, it sets the velocity of rigidbodies toward itself, then pauses 1 s
-/// between pulls.
+/// Coin magnet: while powered, it sets the velocity of the rigidbodies its ray hits toward itself,
+/// then pauses 1 s between pulls.
 /// </summary>
 public class MagnetCoinGetter : NoBatteryObject
 {
@@ -65,19 +65,22 @@ public class MagnetCoinGetter : NoBatteryObject
         }
     }
 
+    /// <summary>
+    /// The rigidbodies the ray hits (on a hit collider or its parent), or null when it hits none.
+    /// </summary>
     private Rigidbody[] GetHitBlockBody()
     {
-        Rigidbody[] body = null;
+        var body = new List<Rigidbody>();
         RaycastHit[] hits = Physics.RaycastAll(ray, 1000000f);
         for (int i = 0; i < hits.Length; i++)
         {
             var hit = hits[i];
-            body = FindObjectsByType<Rigidbody>(FindObjectsSortMode.InstanceID);
-            if (!body[0]) continue;
-            else break;
+            var hitBody = hit.collider.gameObject.GetComponentInParent<Rigidbody>();
+            if (!hitBody) continue;
+            else body.Add(hitBody);
         }
 
-        return body;
+        return body.Count > 0 ? body.ToArray() : null;
     }
 
     private void OnTriggerEnter(Collider col)

@@ -137,6 +137,7 @@ public class Gadgets1Tests : SceneTest
             Assert.InRange(coin.transform.position.z, 21f, 22.3f);
             Assert.True(coin.GetComponent<Rigidbody>().isKinematic);
         }
+        Assert.Equal(-3f, Position("StageParent/Iron(Clone)").x, 2);
     }
 
     [Fact]
