@@ -176,6 +176,12 @@ public class Gadgets1Tests : SceneTest
         Assert.Equal(-0.5f, Find("StageParent/Door(Clone)/Left").transform.localPosition.x, 3);
         Assert.Equal(1.5f, Find("StageParent/Door(Clone)/Right").transform.localPosition.x, 3);
         Assert.False(door.IsConnecting);
+
+        Drag("StageParent/PlugDoor(Clone)", "StageParent/SocketDoor(Clone)");
+        Host.RunSeconds(0.3f);
+        Unplug("StageParent/PlugDoor(Clone)");
+        Host.RunSeconds(2f);
+        Assert.Equal(-0.5f, Find("StageParent/Door(Clone)/Left").transform.localPosition.x, 3);
     }
 
     [Fact]
