@@ -13,6 +13,10 @@ using UnityEngine;
 public static partial class GameScene
 {
     private const int FoodLayer = 8;
+
+    // The mouse looks past the Default layer, so what it sees of a plug stands on a layer of its own.
+    private const int PlugViewLayer = 9;
+
     private static GameObject prefabs2;
 
     /// <summary>Scene-wide parts: time, replica speed, the effector, the stage colours and a notification badge.</summary>
@@ -62,6 +66,7 @@ public static partial class GameScene
             var plug = Plug(prefabs2, "PlugRadio");
             var view = Obj("View", plug, typeof(BoxCollider2D));
             view.tag = "Plug";
+            view.layer = PlugViewLayer;
             gadgets = new[] { Entry(Gadget2<NoBatteryObject>("Radio"), new Vector3(2f, 0.5f, 17f), plug, 1f, 12f) };
             sockets = new[] { Socket2("SocketRadio", 2f), Data("SocketData", ("Socket", MouseHole()), ("Pos", new Vector3(-1f, 0.5f, 15f))) };
             others = new[] { Other(Cheese(), -1f, 0.5f, 12f), Other(Gate(), 3f, 0.5f, 19.5f) };

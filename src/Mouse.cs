@@ -183,7 +183,9 @@ public class Mouse : StageObject
             new Vector2(1.0f, 1.0f),
             Vector2.Angle(this.transform.up, direction),
             direction,
-            ~LayerMask.NameToLayer("Default")
+            float.PositiveInfinity,
+            // Without end, on every layer but Default: the mask holds the layer's bit, not its index.
+            ~(1 << LayerMask.NameToLayer("Default"))
         );
 
         return (rayresult

@@ -192,6 +192,16 @@ public class GadgetsIITests : SceneTest
     }
 
     [Fact]
+    public void TheMouseSeesThePlugPastWhatStandsOnTheDefaultLayer()
+    {
+        Save("{\"StageLevel\":8}");
+        Host.LoadScene("Game");
+        new GameObject("Crate", typeof(BoxCollider2D)).transform.position = new Vector3(-2f, 0.5f, 12f);
+        Host.RunSeconds(3.5f);
+        Assert.True(Position("StageParent/Mouse").x > -3.5f);
+    }
+
+    [Fact]
     public void APlugInItsSocketIsOutOfTheMousesSightAndTheStageIsCleared()
     {
         StartAt(8);
