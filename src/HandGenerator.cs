@@ -67,7 +67,7 @@ public class HandGenerator : PlugSocket
             // The handle rises at speed units per second for as long as the press is held; with
             // speed 0.5 it passes the 0.2 charge threshold after about 0.4 s.
             handle.localPosition += new Vector3(0, speed * Time.deltaTime, 0);
-            chargePower += chargePower + speed * Time.deltaTime;
+            chargePower += speed * Time.deltaTime;
             var chargeShape = chargeParticle.shape;
             chargeShape.rotation += new Vector3(0, 0, speed * Time.deltaTime * 500);
 

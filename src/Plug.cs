@@ -172,16 +172,17 @@ public class Plug : MonoBehaviour
 
     private void LateUpdate()
     {
-        // Cleared each frame after Update; OnTriggerStay sets it again only while touching a Wall,
-        // so it holds true only during wall contact.
+        // Cleared each frame after Update while the component is enabled (Awake disables it);
+        // OnTriggerStay sets it again only while touching a Wall, and OnTriggerExit clears it when
+        // the contact ends, so it holds true only during wall contact.
         CanConnect = false;
     }
 
     private void OnCollisionEnter(Collision col)
     {
-        // Sockets are collected only while the owning object is not powered on; a socket that
-        // already has a plug is left out.
-        if (col.collider.CompareTag("Socket") && !NoBatteryObject.IsPowerOn)
+        // Sockets are collected only while the owning object (if any) is not powered on; a socket
+        // that already has a plug is left out.
+        if (col.collider.CompareTag("Socket") && (NoBatteryObject == null || !NoBatteryObject.IsPowerOn))
         {
             var socket = col.collider.gameObject.GetComponent<PlugSocket>()
                 ?? col.collider.gameObject.GetComponentInParent<PlugSocket>();
@@ -192,7 +193,7 @@ public class Plug : MonoBehaviour
 
     private void OnCollisionStay(Collision col)
     {
-        if (col.collider.CompareTag("Socket") && !NoBatteryObject.IsPowerOn)
+        if (col.collider.CompareTag("Socket") && (NoBatteryObject == null || !NoBatteryObject.IsPowerOn))
         {
             var socket = col.collider.gameObject.GetComponent<PlugSocket>()
                 ?? col.collider.gameObject.GetComponentInParent<PlugSocket>();
@@ -206,6 +207,14 @@ public class Plug : MonoBehaviour
         if (col.CompareTag("Wall"))
         {
             CanConnect = true;
+        }
+    }
+
+    private void OnTriggerExit(Collider col)
+    {
+        if (col.CompareTag("Wall"))
+        {
+            CanConnect = false;
         }
     }
 

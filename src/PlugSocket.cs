@@ -121,7 +121,7 @@ public class PlugSocket : MonoBehaviour
                 Debug.Log("The Bed's Ring!");
 
             }
-            else if (plug.NoBatteryObject.IsLampHolderOnlyOn)
+            else if (plug.NoBatteryObject != null && plug.NoBatteryObject.IsLampHolderOnlyOn)
             {
                 plug.NoBatteryObject.IsPowerOn = true;
                 OnPlugIn?.Invoke(plug);
@@ -145,7 +145,8 @@ public class PlugSocket : MonoBehaviour
             }
             else
             {
-                plug.NoBatteryObject.SetPower(true);
+                // A plug without a gadget only connects the socket.
+                plug.NoBatteryObject?.SetPower(true);
                 OnPlugIn?.Invoke(plug);
 
                 IsConnecting = true;
@@ -278,7 +279,7 @@ public class PlugSocket : MonoBehaviour
                         // kinematic after the half-second snap tween.
                         body.isKinematic = !useGravity;
                         var offsetPos = transform.position - plug.Anchor.position;
-                        col.transform.parent.DOMove(transform.position + offsetPos, 0.5f);
+                        col.transform.parent.DOMove(col.transform.parent.position + offsetPos, 0.5f);
                         col.transform.parent.DORotateQuaternion(transform.rotation, 0.5f)
                         .OnComplete(() => body.isKinematic = true);
                     }

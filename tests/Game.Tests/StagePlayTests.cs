@@ -26,6 +26,30 @@ public class StagePlayTests : SceneTest
     }
 
     [Fact]
+    public void APlugWithoutAGadgetStillGoesIn()
+    {
+        Start(3f);
+        PlugA.SetObject(null);
+        Drag("StageParent/PlugA(Clone)", "StageParent/SocketA(Clone)");
+        Assert.True(Get<PlugSocket>("StageParent/SocketA(Clone)").IsConnecting);
+    }
+
+    [Fact]
+    public void APlugWhosePinFallsOnASocketSnapsItsAnchorOntoIt()
+    {
+        Start(3f);
+        var socket = Get<PlugSocket>("StageParent/SocketA(Clone)");
+        var plug = PlugA;
+        plug.transform.SetParent(new GameObject("Holder").transform);
+        plug.transform.position = new Vector3(1f, 1.05f, 13.2f);
+        plug.Body.isKinematic = false;
+        plug.OverlapSocketList.Add(socket);
+        Host.RunSeconds(1f);
+        Assert.Same(socket, plug.ConnectingSocket);
+        Assert.Equal(0f, Vector3.Distance(socket.transform.position, plug.Anchor.position), 2);
+    }
+
+    [Fact]
     public void PullingAPlugAwayUnplugsItAndItStaysOutWhereNoSocketIs()
     {
         Start(3f);
