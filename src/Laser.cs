@@ -80,7 +80,8 @@ public class Laser : NoBatteryObject
         {
             DOTween.To((t) =>
             {
-                StartCoroutine(DrawLight(t, false));
+                // Unplugged while it grows, the beam is traced no further.
+                if (IsConnecting) StartCoroutine(DrawLight(t, false));
             }, 0, 1, 1.5f).SetLink(gameObject);
         }
         else

@@ -47,6 +47,17 @@ public class Gadgets1Tests : SceneTest
     }
 
     [Fact]
+    public void ALaserUnpluggedWhileItsBeamGrowsHurtsNoOne()
+    {
+        StartAt(3);
+        PowerByGenerator("Laser");
+        Host.RunSeconds(1.5f);
+        Unplug("StageParent/LaserGenerator(Clone)/PlugLaser(Clone)");
+        Host.RunSeconds(2f);
+        Assert.Equal(1, Get<PlayerController>("StageParent/Player(Clone)").Life.currentLife);
+    }
+
+    [Fact]
     public void TheGeneratorPowersItsGadgetWithASparkOnlyOnceItsHandleCharged()
     {
         StartAt(3);
