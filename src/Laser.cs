@@ -80,7 +80,8 @@ public class Laser : NoBatteryObject
         {
             DOTween.To((t) =>
             {
-                StartCoroutine(DrawLight(t, false));
+                // Unplugged while it grows, the beam is traced no further.
+                if (IsConnecting) StartCoroutine(DrawLight(t, false));
             }, 0, 1, 1.5f).SetLink(gameObject);
         }
         else
@@ -130,11 +131,11 @@ public class Laser : NoBatteryObject
             count++;
 
             // A player hit ends the trace; the beam does not pass through or reflect off the
-            // player.
+            // player. Only the full beam hurts, so a growing beam costs one life, not one a frame.
             PlayerController player = hit.transform.GetComponent<PlayerController>();
             if (player)
             {
-                player.Life.Damage();
+                if (distance >= 1f) player.Life.Damage();
                 yield break;
             }
 
@@ -153,8 +154,9 @@ public class Laser : NoBatteryObject
             Vector3 plus = GetNextDirection(hit, direction);
             // Cleared before the bounces so Destroyer.objects starts empty for each trace.
             Destroyer.objects.Clear();
-            //repeat - collider hit point -> direction
-            while (true)
+            //repeat - collider hit point -> direction; a beam caught between facing mirrors ends
+            // at its 100th vertex
+            while (count < 100)
             {
                 // With isWaitFrame a frame passes before each bounce, so a chain of n reflections
                 // takes n frames to draw.
@@ -173,7 +175,7 @@ public class Laser : NoBatteryObject
                     player = hit.transform.GetComponent<PlayerController>();
                     if (player)
                     {
-                        player.Life.Damage();
+                        if (distance >= 1f) player.Life.Damage();
                         yield break;
                     }
 

@@ -19,7 +19,7 @@ public class Gadgets1Tests : SceneTest
     {
         StartAt(3);
         PowerByGenerator("Laser");
-        Host.RunSeconds(2f);
+        Host.RunSeconds(3f);
 
         var line = Get<LineRenderer>("StageParent/Laser(Clone)/Beam");
         Assert.Equal(3, line.positionCount);
@@ -34,6 +34,27 @@ public class Gadgets1Tests : SceneTest
         Unplug("StageParent/LaserGenerator(Clone)/PlugLaser(Clone)");
         Assert.False(line.gameObject.activeSelf);
         Assert.False(Get<Laser>("StageParent/Laser(Clone)").IsPowerOn);
+    }
+
+    [Fact]
+    public void TheGrowingBeamCostsThePlayerOneLife()
+    {
+        StartAt(3);
+        Get<PlayerController>("StageParent/Player(Clone)").Life.currentLife = 3;
+        PowerByGenerator("Laser");
+        Host.RunSeconds(3f);
+        Assert.Equal(2, Get<PlayerController>("StageParent/Player(Clone)").Life.currentLife);
+    }
+
+    [Fact]
+    public void ALaserUnpluggedWhileItsBeamGrowsHurtsNoOne()
+    {
+        StartAt(3);
+        PowerByGenerator("Laser");
+        Host.RunSeconds(1.5f);
+        Unplug("StageParent/LaserGenerator(Clone)/PlugLaser(Clone)");
+        Host.RunSeconds(2f);
+        Assert.Equal(1, Get<PlayerController>("StageParent/Player(Clone)").Life.currentLife);
     }
 
     [Fact]
@@ -127,6 +148,7 @@ public class Gadgets1Tests : SceneTest
             Assert.InRange(coin.transform.position.z, 21f, 22.3f);
             Assert.True(coin.GetComponent<Rigidbody>().isKinematic);
         }
+        Assert.Equal(-3f, Position("StageParent/Iron(Clone)").x, 2);
     }
 
     [Fact]
@@ -165,6 +187,12 @@ public class Gadgets1Tests : SceneTest
         Assert.Equal(-0.5f, Find("StageParent/Door(Clone)/Left").transform.localPosition.x, 3);
         Assert.Equal(1.5f, Find("StageParent/Door(Clone)/Right").transform.localPosition.x, 3);
         Assert.False(door.IsConnecting);
+
+        Drag("StageParent/PlugDoor(Clone)", "StageParent/SocketDoor(Clone)");
+        Host.RunSeconds(0.3f);
+        Unplug("StageParent/PlugDoor(Clone)");
+        Host.RunSeconds(2f);
+        Assert.Equal(-0.5f, Find("StageParent/Door(Clone)/Left").transform.localPosition.x, 3);
     }
 
     [Fact]
@@ -236,6 +264,12 @@ public class Gadgets1Tests : SceneTest
         Host.RunSeconds(1f);
         Assert.Equal(2, line.positionCount);
         Assert.Equal(100f, line.GetPosition(1).z, 1);
+
+        new GameObject("Mirror", typeof(BoxCollider)).transform.position = new Vector3(0f, 0f, 5f);
+        new GameObject("Mirror", typeof(BoxCollider)).transform.position = new Vector3(0f, 0f, -5f);
+        laser.OnConnected();
+        Host.RunSeconds(3f);
+        Assert.Equal(100, line.positionCount);
     }
 
     [Fact]
