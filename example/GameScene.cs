@@ -115,7 +115,8 @@ public static partial class GameScene
         data.Type[5] = StageData.StageType.Bonus;
         if (index >= 1 && index <= 4)
             data.Type[index] = (StageData.StageType)index;
-        data.StageTableIndex = new[] { 1, 2, 3 };
+        // The dark stage shows the floor table of its block of ten levels: every table but the first is listed.
+        data.StageTableIndex = Enumerable.Range(1, PackCount - 1).ToArray();
         StageContent(data, index);
 
         var pack = ScriptableObject.CreateInstance<StageDataPack>();
