@@ -96,9 +96,9 @@ public class ChallengeManager : SingletonMonobehaviour<ChallengeManager> {
     int nextIndex = this.CurrentStageIndex + 1;
     if(CurrentData.StageDataList.Length <= nextIndex){
       if(CurrentData.Type is ChallengeData.ChallengeType.Megamix){
-        var currentData = Array.Find(this.ChallengeDataList, data => data.ID == this.CurrentData.ID + 1);
-        if(currentData != null){
-          currentData.IsUnlocked = true;
+        var nextData = Array.Find(this.ChallengeDataList, data => data.ID == this.CurrentData.ID + 1);
+        if(nextData != null){
+          nextData.IsUnlocked = true;
         }
       }
       this.CurrentData.RefleshTime(ChallengeTimer.Instance.GetElapsedTime());

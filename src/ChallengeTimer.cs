@@ -47,7 +47,7 @@ public class ChallengeTimer : SingletonMonobehaviour<ChallengeTimer> {
  private IEnumerator StartCountDown(){
    this.timerUI.SetActive(false);
    this.countDownUI.SetActive(true);
-   var range = UnityEngine.Random.Range(0, 100);
+   var roll = UnityEngine.Random.Range(0, 100);
    for (int i = 3; i > 0; i--)
    {
      this.countDownText.text.text = i.ToString();
@@ -58,7 +58,7 @@ public class ChallengeTimer : SingletonMonobehaviour<ChallengeTimer> {
        AudioManager.Instance.Play("challenge_count", 1);
      }
      if(i is 1){
-       if(range < 10){
+       if(roll < 10){
          AudioManager.Instance.Play("challenge_count", 3);
        }
        else{
