@@ -39,9 +39,7 @@ public class GetSkinWindow : MonoBehaviour
     {
         get
         {
-            bool b;
-            b = false;
-            return b;
+            return false;
         }
     }
 

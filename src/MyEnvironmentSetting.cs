@@ -9,8 +9,4 @@ public class MyEnvironmentSetting : EnvironmentSetting
 		Shader.DisableKeyword("_USEDITHERMASK_OFF");
 		base.Apply();
 	}
-
-	public MyEnvironmentSetting()
-	{
-	}
 }
