@@ -61,10 +61,10 @@ public class StageClearPointGauge : MonoBehaviour
 	private string GetNextUnlockSkinID()
 	{
 		IEnumerable<StageSkinResources> availableSkin = Singleton<StageSkinManager>.Instance.AvailableSkin;
-		int num = availableSkin.Count((StageSkinResources n) => n.purchased) + 1;
+		int nextIndex = availableSkin.Count((StageSkinResources n) => n.purchased) + 1;
 		foreach (StageSkinResources item in availableSkin)
 		{
-			if (item.index == num)
+			if (item.index == nextIndex)
 			{
 				return item.defaultInfo.ID;
 			}
@@ -77,16 +77,16 @@ public class StageClearPointGauge : MonoBehaviour
 		int currentPoint = CurrentPoint;
 		// Reaching 100 splits the gain into two animations. With 70 plus 50, it keeps 20, animates
 		// 70→100, fires the full event, then animates 0→20.
-		if (100 <= currentPoint + value)
+		if (max <= currentPoint + value)
 		{
-			int num = 100 - currentPoint;
-			int num2 = currentPoint + value - 100;
-			CurrentPoint = num2;
-			return StartCoroutine(AddPointAnimation(currentPoint, currentPoint + num).Continue(delegate
+			int toFull = max - currentPoint;
+			int carriedOver = currentPoint + value - max;
+			CurrentPoint = carriedOver;
+			return StartCoroutine(AddPointAnimation(currentPoint, currentPoint + toFull).Continue(delegate
 			{
 				IsAvailable = true;
 				OnFullPoint();
-				return AddPointAnimation(0, num2);
+				return AddPointAnimation(0, carriedOver);
 			}));
 		}
 		CurrentPoint = value + currentPoint;
@@ -97,13 +97,13 @@ public class StageClearPointGauge : MonoBehaviour
 	{
 		// Fill at or above 0.999 counts as full. The tip shows only strictly between empty and
 		// full, at x = 2550 × fill, so 0.5 gives 1275.
-		float num = ((float)CurrentPoint / 100f).Clamp01();
-		gaugeImage.SetFillAmount(num);
-		gaugeImageFull.SetActiveIfNot(num >= 0.999f);
-		tipImage.SetLocalPositionX(2550f * num);
-		tipImage.SetActiveIfNot(0f < num && num < 0.999f);
+		float fill = (CurrentPoint / (float)max).Clamp01();
+		gaugeImage.SetFillAmount(fill);
+		gaugeImageFull.SetActiveIfNot(fill >= 0.999f);
+		tipImage.SetLocalPositionX(2550f * fill);
+		tipImage.SetActiveIfNot(0f < fill && fill < 0.999f);
 		text.SetText(CurrentPoint.ToString());
-		if (0.999f <= num)
+		if (0.999f <= fill)
 		{
 			((RectTransform)gaugeImage.transform).sizeDelta = new Vector2(2515f, 225f);
 		}
@@ -111,8 +111,8 @@ public class StageClearPointGauge : MonoBehaviour
 
 	private IEnumerator AddPointAnimation(int start, int end)
 	{
-		float startGaugeValue = (float)Mathf.Clamp(start, 0, 100) / 100f;
-		float endGaugeValue = (float)Mathf.Clamp(end, 0, 100) / 100f;
+		float startGaugeValue = Mathf.Clamp(start, 0, max) / (float)max;
+		float endGaugeValue = Mathf.Clamp(end, 0, max) / (float)max;
 		Vector2 containerStartPos = ((RectTransform)transform).anchoredPosition;
 		Vector2 containerFinalPos = new Vector2(containerStartPos.x, containerStartPos.y + 80f);
 		// Every tween is linked to this object so it dies with it.

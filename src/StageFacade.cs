@@ -121,10 +121,10 @@ public class StageFacade : MonoBehaviour
                     yield return UtilClass.hcObjectPool.GetYield(() => GamePlayManager.Instance.Mouse.transform.eulerAngles.y != 0);
 
                     var cameraCompo = GamePlayManager.Instance.CameraCompo;
-                    var x = cameraCompo.rotationY;
-                    // x is read once here, so the wait ends on the first change from this
+                    var startRotationY = cameraCompo.rotationY;
+                    // startRotationY is read once here, so the wait ends on the first change from this
                     // snapshot.
-                    yield return UtilClass.hcObjectPool.GetYield(() => x != cameraCompo.rotationY);
+                    yield return UtilClass.hcObjectPool.GetYield(() => startRotationY != cameraCompo.rotationY);
 
                     UIManager.Instance.Panels.Game().tutorialHand.SetActive(false);
                 }
@@ -232,8 +232,7 @@ public class StageFacade : MonoBehaviour
 
     void InitInfo()
     {
-        var info = GameDataManager.instance.saveData.CurrentSkinInfo;
-        UpdateSkin(info);
+        UpdateSkin(GameDataManager.instance.saveData.CurrentSkinInfo);
     }
 
     /// <summary>

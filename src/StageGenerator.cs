@@ -94,7 +94,7 @@ public partial class StageGenerator : MonoBehaviour
         // In challenge mode the challenge's current stage is built.
         CurrentStage = ChallengeManager.Instance.IsChallengeMode ? ChallengeManager.Instance.GetCurrentStageData : GetStageData(stageLevel + 1);
         if (StageTable == null || GetStageDataIndexByStageTable(stageLevel + 1, StageTable) == 0)
-            StageTable = ((int)(Random.Range(1f, (float)packs.Length))).ToString();
+            StageTable = ((int)(Random.Range(1f, packs.Length))).ToString();
 
         if (CurrentStage.DataIndex == 3)
             foreach (var item in CurrentStage.StageTableIndex)
@@ -135,9 +135,9 @@ public partial class StageGenerator : MonoBehaviour
         Vector3 cameraStart = cameraTransform.position;
         Vector3 cameraEnd = new Vector3(0f, 15f, 3f);
 
-        DOTween.To(start =>
+        DOTween.To(t =>
             {
-                cameraTransform.position = Vector3.Lerp(cameraStart, cameraEnd, start);
+                cameraTransform.position = Vector3.Lerp(cameraStart, cameraEnd, t);
             }, 0, 1, 0.5f)
             .SetDelay(0.5f);
         // Waits 2s, past the 0.5s delay plus the 0.5s move, before shifting the root and starting.
@@ -236,8 +236,8 @@ public partial class StageGenerator : MonoBehaviour
                 if (data.DataIndex == 0
                     && model[0].name.Contains("ClosedDoor"))
                 {
-                    var compo = model[0].GetComponent<SecurityDoor>();
-                    compo.renderersInChildren[current].gameObject.SetActive(false);
+                    var door = model[0].GetComponent<SecurityDoor>();
+                    door.renderersInChildren[current].gameObject.SetActive(false);
                 }
             }
             else
@@ -280,10 +280,10 @@ public partial class StageGenerator : MonoBehaviour
     {
         if (!table.Contains(index.ToString()))
             return -1;
-        var array = table.Split('-');
-        for (int i = 0; i < array.Length; i++)
+        var entries = table.Split('-');
+        for (int i = 0; i < entries.Length; i++)
         {
-            if (array[i].Equals(index.ToString()))
+            if (entries[i].Equals(index.ToString()))
             {
                 return i;
             }
@@ -317,10 +317,10 @@ public partial class StageGenerator : MonoBehaviour
         var currentPhoneSkin = GameDataManager.instance.saveData.CurrentSkin;
         if (CurrentStage.DataIndex == 5)
         {
-            var e = floorParent.GetChild(0).GetComponent<Helper>();
-            e.StarterMaterial = currentPhoneSkin.model.GetComponentInChildren<MeshRenderer>().sharedMaterial;
+            var helper = floorParent.GetChild(0).GetComponent<Helper>();
+            helper.StarterMaterial = currentPhoneSkin.model.GetComponentInChildren<MeshRenderer>().sharedMaterial;
             currentFloors[currentFloors.Length - 1].sharedMaterial = currentPhoneSkin.model.GetComponentInChildren<MeshRenderer>().sharedMaterial;
-            e.StarterMaterial = currentPhoneSkin.model.GetComponentInChildren<MeshRenderer>().sharedMaterial;
+            helper.StarterMaterial = currentPhoneSkin.model.GetComponentInChildren<MeshRenderer>().sharedMaterial;
         }
     }
 
