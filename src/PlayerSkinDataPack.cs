@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class PlayerSkinDataPack : SingletonMonobehaviour<PlayerSkinDataPack>
 {
-    public Material GetMaterial_ペットショップコウケン(PhoneColor color)
+    public Material GetMaterial(PhoneColor color)
     {
         return FindObjectOfType<StageGenerator>().GetPhoneMaterial(color);
     }

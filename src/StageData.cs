@@ -202,19 +202,19 @@ public class StageData : ScriptableObject
         // Colors other than these four leave the current skin unchanged.
         if (PlayerController.Instance.CurrentColor == PhoneColor.Blue)
         {
-            obj.ChangeSkin(PhoneColor.Blue, PlayerSkinDataPack.Instance.GetMaterial_ペットショップコウケン(PhoneColor.Blue));
+            obj.ChangeSkin(PhoneColor.Blue, PlayerSkinDataPack.Instance.GetMaterial(PhoneColor.Blue));
         }
         else if (PlayerController.Instance.CurrentColor == PhoneColor.Pink)
         {
-            obj.ChangeSkin(PhoneColor.Pink, PlayerSkinDataPack.Instance.GetMaterial_ペットショップコウケン(PhoneColor.Pink));
+            obj.ChangeSkin(PhoneColor.Pink, PlayerSkinDataPack.Instance.GetMaterial(PhoneColor.Pink));
         }
         else if (PlayerController.Instance.CurrentColor == PhoneColor.Purple)
         {
-            obj.ChangeSkin(PhoneColor.Purple, PlayerSkinDataPack.Instance.GetMaterial_ペットショップコウケン(PhoneColor.Purple));
+            obj.ChangeSkin(PhoneColor.Purple, PlayerSkinDataPack.Instance.GetMaterial(PhoneColor.Purple));
         }
         else if (PlayerController.Instance.CurrentColor == PhoneColor.White)
         {
-            obj.ChangeSkin(PhoneColor.White, PlayerSkinDataPack.Instance.GetMaterial_ペットショップコウケン(PhoneColor.White));
+            obj.ChangeSkin(PhoneColor.White, PlayerSkinDataPack.Instance.GetMaterial(PhoneColor.White));
         }
     }
 
@@ -240,10 +240,10 @@ public class StageData : ScriptableObject
             // shares.
             if (objects[i] == null)
             {
-                var sth = go.GetComponent<StageObject>();
-                if (sth != null)
+                var stageObject = go.GetComponent<StageObject>();
+                if (stageObject != null)
                 {
-                    objects[i] = sth.ShareNoBatteryData;
+                    objects[i] = stageObject.ShareNoBatteryData;
                 }
             }
             
@@ -287,16 +287,16 @@ public class StageData : ScriptableObject
                 var go = Instantiate(config.NoBatteryObject.gameObject, parent);
                 go.transform.position = config.ObjectPos;
                 go.transform.rotation = Quaternion.Euler(config.ObjectRot);
-                var o = go.GetComponent<NoBatteryObject>();
-                if (o == null)
+                var noBatteryObject = go.GetComponent<NoBatteryObject>();
+                if (noBatteryObject == null)
                 {
-                    var sth = go.GetComponent<StageObject>();
-                    if (sth != null)
+                    var stageObject = go.GetComponent<StageObject>();
+                    if (stageObject != null)
                     {
-                        o = sth.ShareNoBatteryData;
+                        noBatteryObject = stageObject.ShareNoBatteryData;
                     }
                 }
-                o.ChangeSkin(config.Color, config.NoBatteryObject.GetComponent<NoBatteryObject>().GetMaterial(config.Color));
+                noBatteryObject.ChangeSkin(config.Color, config.NoBatteryObject.GetComponent<NoBatteryObject>().GetMaterial(config.Color));
 
                 // Hook-up objects always use the shared plug prefab and are given their plug
                 // directly rather than through plugData.
@@ -305,7 +305,7 @@ public class StageData : ScriptableObject
                 plug.inPlugRot = config.PlugRot;
                 plug.ropeLength = config.RopeLength;
 
-                config.HookUpObject.Init(plug, o);
+                config.HookUpObject.Init(plug, noBatteryObject);
             }
         }
 
