@@ -183,12 +183,12 @@ public class HandGenerator : PlugSocket
         {
             PoolMonoBehaviour sp3 = pool.GetObject();
             // The start position set here is replaced on the tween's first update by the lerp from
-            // GetLeftMugFortuneTransform.
+            // GetHandGeneratorTransform.
             sp3.transform.position = Vector3.Lerp(laser.transform.position, Vector3.zero, 0.8f);
 
             DOTween.To((t) =>
             {
-                sp3.transform.position = Vector3.Lerp(TransformExtention.GetLeftMugFortuneTransform().position, laser.transform.position, t);
+                sp3.transform.position = Vector3.Lerp(TransformExtention.GetHandGeneratorTransform().position, laser.transform.position, t);
 
             }, 0, 1, 1);
             yield return new WaitForSeconds(0.3f);
@@ -204,7 +204,7 @@ public class HandGenerator : PlugSocket
 
             DOTween.To((t) =>
             {
-                sp3.transform.position = Vector3.Lerp(TransformExtention.GetLeftMugFortuneTransform().position, lightBulb.GetComponent<DarkLight>().transform.position, t);
+                sp3.transform.position = Vector3.Lerp(TransformExtention.GetHandGeneratorTransform().position, lightBulb.GetComponent<DarkLight>().transform.position, t);
 
             }, 0, 1, 1);
             yield return new WaitForSeconds(0.3f);
@@ -223,7 +223,7 @@ public class HandGenerator : PlugSocket
             
             DOTween.To((t) =>
             {
-                sp3.transform.position = Vector3.Lerp(TransformExtention.GetLeftMugFortuneTransform().position, miniCar.transform.position, t);
+                sp3.transform.position = Vector3.Lerp(TransformExtention.GetHandGeneratorTransform().position, miniCar.transform.position, t);
 
             }, 0, 1, 1);
             yield return new WaitForSeconds(0.3f);

@@ -116,15 +116,15 @@ public class StageFacade : MonoBehaviour
                     GameObject touchObject = UIManager.Instance.Panels.Game().touchObject;
                     touchObject.SetActive(true);
 
-                    yield return UtilClass.hcObjectPool.GetYield(() => GamePlayManager.Instance.Mouse.transform.eulerAngles.y == 0);
+                    yield return UtilClass.yieldPool.GetYield(() => GamePlayManager.Instance.Mouse.transform.eulerAngles.y == 0);
                     touchObject.SetActive(false);
-                    yield return UtilClass.hcObjectPool.GetYield(() => GamePlayManager.Instance.Mouse.transform.eulerAngles.y != 0);
+                    yield return UtilClass.yieldPool.GetYield(() => GamePlayManager.Instance.Mouse.transform.eulerAngles.y != 0);
 
                     var cameraCompo = GamePlayManager.Instance.CameraCompo;
                     var startRotationY = cameraCompo.rotationY;
                     // startRotationY is read once here, so the wait ends on the first change from this
                     // snapshot.
-                    yield return UtilClass.hcObjectPool.GetYield(() => startRotationY != cameraCompo.rotationY);
+                    yield return UtilClass.yieldPool.GetYield(() => startRotationY != cameraCompo.rotationY);
 
                     UIManager.Instance.Panels.Game().tutorialHand.SetActive(false);
                 }
@@ -149,7 +149,7 @@ public class StageFacade : MonoBehaviour
     {
         IEnumerator TutorialLoop()
         {
-            yield return UtilClass.hcObjectPool.GetYield
+            yield return UtilClass.yieldPool.GetYield
             (() => GamePlayManager.Instance.Mouse.state == PlayerState.Walk);
 
             while (true)
@@ -163,23 +163,23 @@ public class StageFacade : MonoBehaviour
                 .SetUpdate(true)
                 .OnComplete(() => tutorialObject.transform.DOMove(firstPos, 1.1f))
                 .SetLoops(-1);
-                yield return UtilClass.hcObjectPool.GetYield(() => GamePlayManager.Instance.Mouse.state == PlayerState.Run);
+                yield return UtilClass.yieldPool.GetYield(() => GamePlayManager.Instance.Mouse.state == PlayerState.Run);
                 tutorialObject.transform.DOKill();
                 tutorialObject.SetActive(false);
                 // This moves the end transform itself, not the hand, so the scene object bounces
                 // back to the start position.
                 var dotween = DOTween.To(()=> end.position, ((pos) => end.position = pos), first.position, 2f)
                     .SetEase(Ease.OutBounce);
-                yield return UtilClass.hcObjectPool.GetYield(()=>!dotween.IsPlaying());
-                yield return UtilClass.hcObjectPool.GetYield(() => GamePlayManager.Instance.Mouse.state == PlayerState.Walk);
+                yield return UtilClass.yieldPool.GetYield(()=>!dotween.IsPlaying());
+                yield return UtilClass.yieldPool.GetYield(() => GamePlayManager.Instance.Mouse.state == PlayerState.Walk);
                 while (true)
                 {
-                    yield return UtilClass.hcObjectPool.GetYield(() => GamePlayManager.Instance.Mouse.state == PlayerState.Run);
+                    yield return UtilClass.yieldPool.GetYield(() => GamePlayManager.Instance.Mouse.state == PlayerState.Run);
                     if (!predicate())
                         break;
                     dotween = DOTween.To(() => end.position, ((pos) => end.position = pos), first.position, 2f)
                         .SetEase(Ease.OutBounce);
-                    yield return UtilClass.hcObjectPool.GetYield(() => !dotween.IsPlaying());
+                    yield return UtilClass.yieldPool.GetYield(() => !dotween.IsPlaying());
                 }
             }
         }

@@ -8,7 +8,7 @@ public static class UtilClass
     /// Reuses wait-until instructions, so coroutines that wait on a condition do not allocate one
     /// per wait.
     /// </summary>
-    public static readonly YieldPool hcObjectPool = new YieldPool();
+    public static readonly YieldPool yieldPool = new YieldPool();
 
     public class YieldPool
     {

@@ -92,18 +92,18 @@ public class WalkMouse : Mouse {
             var moved = Vector3.zero;
             var dotween = DOTween.To(() => moved, x => { base.transform.position += x - moved; moved = x; },
                 new Vector3(0, 0, -5f), 1.5f);
-            yield return UtilClass.hcObjectPool.GetYield(()=>!dotween.IsPlaying());
+            yield return UtilClass.yieldPool.GetYield(()=>!dotween.IsPlaying());
 		}
 		else
         {
             var moved = Vector3.zero;
             var dotween = DOTween.To(() => moved, x => { base.transform.position += x - moved; moved = x; },
                 new Vector3(0, 0, 5f), 1.5f);
-            yield return UtilClass.hcObjectPool.GetYield(() => !dotween.IsPlaying());
+            yield return UtilClass.yieldPool.GetYield(() => !dotween.IsPlaying());
             {
 	            var vector3 = new Vector3(0, 200, 0);
 	            var dot = transform.DORotate(vector3, 0.3f, RotateMode.LocalAxisAdd);
-	            yield return UtilClass.hcObjectPool.GetYield(() => !dot.IsPlaying());
+	            yield return UtilClass.yieldPool.GetYield(() => !dot.IsPlaying());
             }
         }
 
