@@ -8,10 +8,8 @@ public class PreciseLocaleText : MonoBehaviour
 {
     private void Start()
     {
-        string str = "1";
         // UTF-16 counts both strings as one code unit, so each logs two bytes.
-        Debug.Log(System.Text.Encoding.Unicode.GetByteCount(str));
-        string str2 = "あ";
-        Debug.Log(System.Text.Encoding.Unicode.GetByteCount(str2));
+        Debug.Log(System.Text.Encoding.Unicode.GetByteCount("1"));
+        Debug.Log(System.Text.Encoding.Unicode.GetByteCount("あ"));
     }
 }
