@@ -154,10 +154,10 @@ public class ArmMachine : NoBatteryObject
 		}
 		else if (col.collider.tag != "Player")
 		{
-			TagChanger componentInParent = col.collider.GetComponentInParent<TagChanger>();
-			if (componentInParent)
+			TagChanger tagChanger = col.collider.GetComponentInParent<TagChanger>();
+			if (tagChanger)
 			{
-				componentInParent.CheckChange();
+				tagChanger.CheckChange();
 			}
 			base.StartCoroutine(this.EndStretchArm());
 		}

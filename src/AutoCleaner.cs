@@ -63,10 +63,6 @@ public class AutoCleaner : NoBatteryObject
 		base.OnDisconnected();
 	}
 
-	public AutoCleaner()
-	{
-	}
-
 	private void OnCleanerCollision(Collision col)
 	{
 		// isGameOver guards against repeated contacts; only the first one plays the effect, stops
@@ -84,9 +80,8 @@ public class AutoCleaner : NoBatteryObject
 		this.rumbaEff.Play();
 		AudioManager.StopBGM();
 		TimeManager timeManager = GameObject.FindObjectOfType<TimeManager>();
-		bool flag = this.isRendererd.GetOneRenderer();
 		// Time is stopped only when the renderer check passes and no forced tutorial is running.
-		if (flag && !TutorialManager.forceTutorial)
+		if (this.isRendererd.GetOneRenderer() && !TutorialManager.forceTutorial)
 		{
 			timeManager.isStop = true;
 		}
@@ -97,11 +92,10 @@ public class AutoCleaner : NoBatteryObject
 			this.isMoved = false;
 		}, false);
 		this.isMoved = true;
-		Vector3 vector = base.transform.localPosition;
-		vector = new Vector3(vector.x, 0.2f, vector.z);
-		Vector3 vector2 = -normal;
-		Vector3 b = vector2 * this.repulsionPower;
-		base.transform.DOLocalMove(vector + b, 0.5f, false).SetEase(Ease.OutExpo);
+		Vector3 position = base.transform.localPosition;
+		position = new Vector3(position.x, 0.2f, position.z);
+		Vector3 pushBack = -normal * this.repulsionPower;
+		base.transform.DOLocalMove(position + pushBack, 0.5f, false).SetEase(Ease.OutExpo);
 		if (!this.notFailureStage)
 		{
 			this.alarm.SetActive(false);

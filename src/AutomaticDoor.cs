@@ -65,10 +65,6 @@ public class AutomaticDoor : NoBatteryObject
 		}, 0f, 1f, 0.75f);
 	}
 
-	public AutomaticDoor()
-	{
-	}
-
 	[SerializeField]
 	private Transform left;
 

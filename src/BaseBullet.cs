@@ -14,10 +14,10 @@ public class BaseBullet : MonoBehaviour
 		isFirstTouch = true;
 		if (collision.gameObject.CompareTag("Midium"))
 		{
-			CollisionMedium component = collision.gameObject.GetComponent<CollisionMedium>();
-			if (component != null)
+			CollisionMedium medium = collision.gameObject.GetComponent<CollisionMedium>();
+			if (medium != null)
 			{
-				component.Active();
+				medium.Active();
 			}
 		}
 	}
