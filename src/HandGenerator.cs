@@ -148,32 +148,32 @@ public class HandGenerator : PlugSocket
     private IEnumerator EnergyAnimation()
     { 
         yield return new WaitUntil(() => isCharged);
-        PoolMonoBehaviour sp = pool.GetObject();
-        sp.transform.position = transform.position;
+        PoolMonoBehaviour plugSpark = pool.GetObject();
+        plugSpark.transform.position = transform.position;
         // The plug is looked up among the children, so this depends on PlugIn having parented it
         // here first.
         Plug plug = GetComponentInChildren<Plug>();
         DOTween.To((t) =>
         {
-            sp.transform.position = Vector3.Lerp(transform.position, plug.transform.position, t);
+            plugSpark.transform.position = Vector3.Lerp(transform.position, plug.transform.position, t);
             
         }, 0, 1, 1);
 
         yield return new WaitForSeconds(0.3f);
 
-        PoolMonoBehaviour sp2 = pool.GetObject();
+        PoolMonoBehaviour returnSpark = pool.GetObject();
         // The second particle travels from the rope's minus-charge end back to the generator; it
         // reads rope.minusChargeObject every frame, so the object must keep a first child for the
         // whole tween.
-        sp2.transform.position = rope.minusChargeObject.transform.GetChild(0).position;
+        returnSpark.transform.position = rope.minusChargeObject.transform.GetChild(0).position;
         DOTween.To((t) =>
         {
-            sp2.transform.position = Vector3.Lerp(rope.minusChargeObject.transform.GetChild(0).position, transform.position, t);
+            returnSpark.transform.position = Vector3.Lerp(rope.minusChargeObject.transform.GetChild(0).position, transform.position, t);
 
         }, 0, 1, 1);
 
         yield return new WaitForSeconds(0.3f);
-        GameObject sp2c = Instantiate(sparkParticle, transform.position, Quaternion.identity);
+        Instantiate(sparkParticle, transform.position, Quaternion.identity);
         
         //Laser
         Laser laser = plug.NoBatteryObject.GetComponent<Laser>();
@@ -181,14 +181,14 @@ public class HandGenerator : PlugSocket
         // one of them powers each in turn, 0.3 s apart.
         if(laser != null)
         {
-            PoolMonoBehaviour sp3 = pool.GetObject();
+            PoolMonoBehaviour gadgetSpark = pool.GetObject();
             // The start position set here is replaced on the tween's first update by the lerp from
             // GetLeftMugFortuneTransform.
-            sp3.transform.position = Vector3.Lerp(laser.transform.position, Vector3.zero, 0.8f);
+            gadgetSpark.transform.position = Vector3.Lerp(laser.transform.position, Vector3.zero, 0.8f);
 
             DOTween.To((t) =>
             {
-                sp3.transform.position = Vector3.Lerp(TransformExtention.GetLeftMugFortuneTransform().position, laser.transform.position, t);
+                gadgetSpark.transform.position = Vector3.Lerp(TransformExtention.GetLeftMugFortuneTransform().position, laser.transform.position, t);
 
             }, 0, 1, 1);
             yield return new WaitForSeconds(0.3f);
@@ -199,12 +199,12 @@ public class HandGenerator : PlugSocket
         LightBulb lightBulb = plug.NoBatteryObject.GetComponent<LightBulb>();
         if (lightBulb != null)
         {
-            PoolMonoBehaviour sp3 = pool.GetObject();
-            sp3.transform.position = Vector3.Lerp(lightBulb.GetComponent<DarkLight>().transform.position, Vector3.zero, 0.8f);
+            PoolMonoBehaviour gadgetSpark = pool.GetObject();
+            gadgetSpark.transform.position = Vector3.Lerp(lightBulb.GetComponent<DarkLight>().transform.position, Vector3.zero, 0.8f);
 
             DOTween.To((t) =>
             {
-                sp3.transform.position = Vector3.Lerp(TransformExtention.GetLeftMugFortuneTransform().position, lightBulb.GetComponent<DarkLight>().transform.position, t);
+                gadgetSpark.transform.position = Vector3.Lerp(TransformExtention.GetLeftMugFortuneTransform().position, lightBulb.GetComponent<DarkLight>().transform.position, t);
 
             }, 0, 1, 1);
             yield return new WaitForSeconds(0.3f);
@@ -218,12 +218,12 @@ public class HandGenerator : PlugSocket
         MiniCar miniCar = plug.NoBatteryObject.GetComponentInChildren<MiniCar>();
         if (miniCar != null)
         {
-            PoolMonoBehaviour sp3 = pool.GetObject();
-            sp3.transform.position = Vector3.Lerp(miniCar.transform.position, Vector3.zero, 0.8f);
+            PoolMonoBehaviour gadgetSpark = pool.GetObject();
+            gadgetSpark.transform.position = Vector3.Lerp(miniCar.transform.position, Vector3.zero, 0.8f);
             
             DOTween.To((t) =>
             {
-                sp3.transform.position = Vector3.Lerp(TransformExtention.GetLeftMugFortuneTransform().position, miniCar.transform.position, t);
+                gadgetSpark.transform.position = Vector3.Lerp(TransformExtention.GetLeftMugFortuneTransform().position, miniCar.transform.position, t);
 
             }, 0, 1, 1);
             yield return new WaitForSeconds(0.3f);

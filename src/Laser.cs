@@ -151,7 +151,7 @@ public class Laser : NoBatteryObject
             
             
             //Direction of reflection
-            Vector3 plus = GetNextDirection(hit, direction);
+            Vector3 nextDirection = GetNextDirection(hit, direction);
             // Cleared before the bounces so Destroyer.objects starts empty for each trace.
             Destroyer.objects.Clear();
             //repeat - collider hit point -> direction; a beam caught between facing mirrors ends
@@ -162,7 +162,7 @@ public class Laser : NoBatteryObject
                 // takes n frames to draw.
                 if (isWaitFrame) yield return null;
 
-                direction = plus;
+                direction = nextDirection;
 
                 if(Physics.Raycast(endPosition, direction, out hit, 200 * distance, mask))
                 {
@@ -189,7 +189,7 @@ public class Laser : NoBatteryObject
                         yield break;
                     }
 
-                    plus = GetNextDirection(hit, direction);
+                    nextDirection = GetNextDirection(hit, direction);
                 }
                 else
                 {
@@ -213,11 +213,11 @@ public class Laser : NoBatteryObject
     {
         Vector3 normal = hit.normal;
         // Positive when the ray hits the front face of the surface.
-        float angle = Vector3.Dot(normal, -direction);
+        float dot = Vector3.Dot(normal, -direction);
 
-        Vector3 lenticular = angle * 2f * normal;
+        Vector3 offset = dot * 2f * normal;
 
-        return direction + lenticular;
+        return direction + offset;
     }
 
     
