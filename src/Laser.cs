@@ -96,7 +96,6 @@ public class Laser : NoBatteryObject
         if (line != null)
         {
             Rigidbody lineRigidbody = line.GetComponent<Rigidbody>();
-            Collider collider = line.GetComponent<Collider>();
             lineRigidbody.useGravity = true;
             // Gravity is on only while waiting for the grounded check, which gives up after 2 s.
             yield return StartCoroutine(EntityUtilities.WhileIsNotOnGround(gameObject, 2f));

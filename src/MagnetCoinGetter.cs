@@ -46,15 +46,15 @@ public class MagnetCoinGetter : NoBatteryObject
             // The ray points upward, the opposite of Maget.
             ray = new Ray(transform.position, transform.up);
             Debug.DrawLine(ray.origin, ray.origin + ray.direction * 10000f, Color.red);
-            Rigidbody[] block = GetHitBlockBody();
-            if (block == null) continue;
+            Rigidbody[] blocks = GetHitBlockBody();
+            if (blocks == null) continue;
             {
-                float distance = (block[0].transform.position - transform.position).magnitude;
+                float distance = (blocks[0].transform.position - transform.position).magnitude;
 
                 if (distance < 0.1) continue;
                 else Debug.Log("Distance : " + distance);
 
-                foreach (var rigidbody in block)
+                foreach (var rigidbody in blocks)
                 {
                     // Velocity is assigned, not added, so each pull replaces the current motion
                     // with a fixed speed toward the magnet.
@@ -70,17 +70,17 @@ public class MagnetCoinGetter : NoBatteryObject
     /// </summary>
     private Rigidbody[] GetHitBlockBody()
     {
-        var body = new List<Rigidbody>();
+        var bodies = new List<Rigidbody>();
         RaycastHit[] hits = Physics.RaycastAll(ray, 1000000f);
         for (int i = 0; i < hits.Length; i++)
         {
             var hit = hits[i];
             var hitBody = hit.collider.gameObject.GetComponentInParent<Rigidbody>();
             if (!hitBody) continue;
-            else body.Add(hitBody);
+            else bodies.Add(hitBody);
         }
 
-        return body.Count > 0 ? body.ToArray() : null;
+        return bodies.Count > 0 ? bodies.ToArray() : null;
     }
 
     private void OnTriggerEnter(Collider col)

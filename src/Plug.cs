@@ -290,17 +290,17 @@ public class Plug : MonoBehaviour
 
         foreach (var col in Colliders)
         {
-            var pos1 = col.transform.position;
-            var quaternion1 = col.transform.rotation;
+            var plugPos = col.transform.position;
+            var plugRot = col.transform.rotation;
 
-            foreach (var c in socket.GetComponentsInChildren<Collider>())
+            foreach (var socketCol in socket.GetComponentsInChildren<Collider>())
             {
-                var pos2 = c.transform.position;
-                var quaternion2 = c.transform.rotation;
+                var socketPos = socketCol.transform.position;
+                var socketRot = socketCol.transform.rotation;
 
                 // True as soon as any plug collider and any socket child collider overlap at their
                 // current poses.
-                if (Physics.ComputePenetration(col, pos1, quaternion1, c, pos2, quaternion2,
+                if (Physics.ComputePenetration(col, plugPos, plugRot, socketCol, socketPos, socketRot,
                     out var direction, out var distance))
                 {
                     return true;
@@ -318,7 +318,7 @@ public class Plug : MonoBehaviour
     {
         var matrix = Matrix4x4.TRS(position, rotation, scale);
         (Vector3 pos, Quaternion q, Vector3 size) = (Vector3.zero, Quaternion.identity, new Vector3(0.2f, 0.2f, 0.2f));
-        var m4 = Matrix4x4.TRS(pos, q, size);
-        var error = matrix * m4;
+        var cubeMatrix = Matrix4x4.TRS(pos, q, size);
+        var worldCube = matrix * cubeMatrix;
     }
 }

@@ -296,8 +296,7 @@ public class PlugSocket : MonoBehaviour
         {
             var pos = transform.position;
             pos.x -= 1.0f;
-            var hole = Instantiate(holePrefab, pos, Quaternion.LookRotation(-transform.forward));
-            holeObj = hole;
+            holeObj = Instantiate(holePrefab, pos, Quaternion.LookRotation(-transform.forward));
         }
     }
 }

@@ -31,9 +31,9 @@ public class StageObjectCoin : StageObject
         model.gameObject.SetActive(false);
         GetComponent<ParticleSystem>().Play();
         // Throws if the coin text is not an integer.
-        int c1 = int.Parse(StageUIController.Instance.collectCoinTxt.text);
-        c1 += CoinManager.Instance.IncreaseRate;
-        StageUIController.Instance.collectCoinTxt.text = c1.ToString();
+        int coinCount = int.Parse(StageUIController.Instance.collectCoinTxt.text);
+        coinCount += CoinManager.Instance.IncreaseRate;
+        StageUIController.Instance.collectCoinTxt.text = coinCount.ToString();
         CoinManager.Instance.AddCoin(CoinManager.Instance.IncreaseRate);
     }
 }
