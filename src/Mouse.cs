@@ -132,11 +132,9 @@ public class Mouse : StageObject
             }
         }
 
-        var corrdinates = PlugManager.current.PlugCoordinates;
-
-        foreach (var item in corrdinates)
+        foreach (var candidate in PlugManager.current.PlugCoordinates)
         {
-            if (IsViewPlug(item, out var targetPos))
+            if (IsViewPlug(candidate, out var targetPos))
             {
                 onFound(targetPos);
 
@@ -159,9 +157,7 @@ public class Mouse : StageObject
 
         targetPos = new Vector3(plug.transform.position.x, transform.position.y, transform.position.z);
 
-        var isView = CanView(targetPos);
-
-        return isView;
+        return CanView(targetPos);
     }
 
     private void FindFood(System.Action<GameObject> onFound)
@@ -217,9 +213,9 @@ public class Mouse : StageObject
         state = speed > moveSpeed ? PlayerState.Run : PlayerState.Walk;
         while (dist > 0.1f)
         {
-            var dotSpeed = Vector3.MoveTowards(mouseTransform.position, pos, speed * Time.deltaTime) - mouseTransform.position;
+            var step = Vector3.MoveTowards(mouseTransform.position, pos, speed * Time.deltaTime) - mouseTransform.position;
 
-            this.transform.position += dotSpeed;
+            this.transform.position += step;
 
             dist = (pos - mouseTransform.position).magnitude;
 

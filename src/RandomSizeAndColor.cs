@@ -21,7 +21,6 @@ public class RandomSizeAndColor : MonoBehaviour
     {
         // The integer overload excludes the upper bound, so this picks one of Color_0 to Color_9.
         int value = Random.Range(0, 10);
-        var color = Resources.Load<Material>("Color_" + value);
-        return color;
+        return Resources.Load<Material>("Color_" + value);
     }
 }

@@ -35,7 +35,7 @@ public class SocketByMouse : PlugSocket
 
         var defaultMat = mouseTransform.GetComponentInChildren<SkinnedMeshRenderer>().material;
 
-        Action<float> makerAction = (t) => {
+        Action<float> move = (t) => {
             mouseTransform.position = start + diff * t;
         };
         Action complete = () =>
@@ -52,7 +52,7 @@ public class SocketByMouse : PlugSocket
             rope = null;
         };
 
-        DOTween.To(() => 0f, t => makerAction(t), 1f, 1).OnComplete(() => complete());
+        DOTween.To(() => 0f, t => move(t), 1f, 1).OnComplete(() => complete());
     }
 
     /// <summary>
@@ -67,10 +67,10 @@ public class SocketByMouse : PlugSocket
             smokeParticle.Play();
             
             //オブジェクトのマテリアルを書き換え
-            var smr = mouseTransform.GetComponentInChildren<SkinnedMeshRenderer>();
+            var skinRenderer = mouseTransform.GetComponentInChildren<SkinnedMeshRenderer>();
             // Assigning material gives this renderer its own copy, so other mice keep their
             // material.
-            smr.material = damageMat;
+            skinRenderer.material = damageMat;
         });
 
         yield return new WaitForSeconds(4f);

@@ -52,14 +52,14 @@ public class VentilationFan : NoBatteryObject
         // The impulse is applied once when the Rigidbody is added, then the tween below drives the
         // propeller position directly for three seconds before it is hidden.
         propeller.gameObject.AddComponent<Rigidbody>().AddForce(propeller.transform.up * 100, ForceMode.Impulse);
-        var transform = propeller.transform;
-        var startPosition = transform.position;
+        var propellerTransform = propeller.transform;
+        var startPosition = propellerTransform.position;
 
         // Eases t from 0 to 3 over 3 seconds, lifting the propeller up to 3 units above where it
         // started.
         DOTween.To((t) =>
         {
-            transform.position = startPosition + new Vector3(0, t, 0);
+            propellerTransform.position = startPosition + new Vector3(0, t, 0);
         }, 0, 3, 3).SetEase(Ease.InQuint).SetLink(gameObject)
             .OnComplete(() => propeller.gameObject.SetActive(false));
 

@@ -90,20 +90,19 @@ public class WalkMouse : Mouse {
             // The tween hands out a growing total offset; each step adds what it grew by, so the
             // trip is 5 units.
             var moved = Vector3.zero;
-            var dotween = DOTween.To(() => moved, x => { base.transform.position += x - moved; moved = x; },
+            var tween = DOTween.To(() => moved, x => { base.transform.position += x - moved; moved = x; },
                 new Vector3(0, 0, -5f), 1.5f);
-            yield return UtilClass.hcObjectPool.GetYield(()=>!dotween.IsPlaying());
+            yield return UtilClass.hcObjectPool.GetYield(()=>!tween.IsPlaying());
 		}
 		else
         {
             var moved = Vector3.zero;
-            var dotween = DOTween.To(() => moved, x => { base.transform.position += x - moved; moved = x; },
+            var tween = DOTween.To(() => moved, x => { base.transform.position += x - moved; moved = x; },
                 new Vector3(0, 0, 5f), 1.5f);
-            yield return UtilClass.hcObjectPool.GetYield(() => !dotween.IsPlaying());
+            yield return UtilClass.hcObjectPool.GetYield(() => !tween.IsPlaying());
             {
-	            var vector3 = new Vector3(0, 200, 0);
-	            var dot = transform.DORotate(vector3, 0.3f, RotateMode.LocalAxisAdd);
-	            yield return UtilClass.hcObjectPool.GetYield(() => !dot.IsPlaying());
+	            var turn = transform.DORotate(new Vector3(0, 200, 0), 0.3f, RotateMode.LocalAxisAdd);
+	            yield return UtilClass.hcObjectPool.GetYield(() => !turn.IsPlaying());
             }
         }
 
