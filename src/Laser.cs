@@ -96,7 +96,6 @@ public class Laser : NoBatteryObject
         if (line != null)
         {
             Rigidbody lineRigidbody = line.GetComponent<Rigidbody>();
-            Collider collider = line.GetComponent<Collider>();
             lineRigidbody.useGravity = true;
             // Gravity is on only while waiting for the grounded check, which gives up after 2 s.
             yield return StartCoroutine(EntityUtilities.WhileIsNotOnGround(gameObject, 2f));
@@ -151,7 +150,7 @@ public class Laser : NoBatteryObject
             
             
             //Direction of reflection
-            Vector3 plus = GetNextDirection(hit, direction);
+            Vector3 nextDirection = GetNextDirection(hit, direction);
             // Cleared before the bounces so Destroyer.objects starts empty for each trace.
             Destroyer.objects.Clear();
             //repeat - collider hit point -> direction; a beam caught between facing mirrors ends
@@ -162,7 +161,7 @@ public class Laser : NoBatteryObject
                 // takes n frames to draw.
                 if (isWaitFrame) yield return null;
 
-                direction = plus;
+                direction = nextDirection;
 
                 if(Physics.Raycast(endPosition, direction, out hit, 200 * distance, mask))
                 {
@@ -189,7 +188,7 @@ public class Laser : NoBatteryObject
                         yield break;
                     }
 
-                    plus = GetNextDirection(hit, direction);
+                    nextDirection = GetNextDirection(hit, direction);
                 }
                 else
                 {
@@ -213,11 +212,11 @@ public class Laser : NoBatteryObject
     {
         Vector3 normal = hit.normal;
         // Positive when the ray hits the front face of the surface.
-        float angle = Vector3.Dot(normal, -direction);
+        float dot = Vector3.Dot(normal, -direction);
 
-        Vector3 lenticular = angle * 2f * normal;
+        Vector3 offset = dot * 2f * normal;
 
-        return direction + lenticular;
+        return direction + offset;
     }
 
     
