@@ -56,7 +56,7 @@ namespace SolroTix
 			}
 			set
 			{
-				this.TextMesh.fontSize = (float)value;
+				this.TextMesh.fontSize = value;
 			}
 		}
 
@@ -77,10 +77,10 @@ namespace SolroTix
 				TextAnchor previous = this.Alignment;
 				this.TextMesh.alignment = TextUtil.TextAnchorToTextOption(value);
 				Vector3 position = base.transform.position;
-				float x = base.transform.localScale.x;
+				float scaleX = base.transform.localScale.x;
 				// The previous alignment's shift is undone first (a left one moved right, a right one
 				// left; the anchor's column is its value mod 3), so shifts never pile up.
-				position.x -= (float)(1 - (int)previous % 3) * (float)this.TextMesh.text.Length * ((float)this.TextMesh.fontSize * 0.2f) * x;
+				position.x -= (float)(1 - (int)previous % 3) * this.TextMesh.text.Length * (this.TextMesh.fontSize * 0.2f) * scaleX;
 				switch (value)
 				{
 				case TextAnchor.UpperLeft:
@@ -88,12 +88,12 @@ namespace SolroTix
 				case TextAnchor.LowerLeft:
 					// Shifts by text length times a fifth of the font size times x scale, e.g. 10
 					// chars at size 20, scale 1 gives 40.
-					position.x += (float)this.TextMesh.text.Length * ((float)this.TextMesh.fontSize * 0.2f) * x;
+					position.x += this.TextMesh.text.Length * (this.TextMesh.fontSize * 0.2f) * scaleX;
 					break;
 				case TextAnchor.UpperRight:
 				case TextAnchor.MiddleRight:
 				case TextAnchor.LowerRight:
-					position.x -= (float)this.TextMesh.text.Length * ((float)this.TextMesh.fontSize * 0.2f) * x;
+					position.x -= this.TextMesh.text.Length * (this.TextMesh.fontSize * 0.2f) * scaleX;
 					break;
 				}
 				base.transform.position = position;

@@ -44,7 +44,7 @@ namespace SolroTix
 			}
 			set
 			{
-				this.Message.fontSize = (float)value;
+				this.Message.fontSize = value;
 			}
 		}
 
