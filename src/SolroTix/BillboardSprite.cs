@@ -7,7 +7,7 @@ namespace SolroTix {
         [SerializeField]
         private float updateIntervalTime;
 
-        private float t;
+        private float elapsedTime;
 
         private Transform CameraTransform {
             get {
@@ -23,11 +23,11 @@ namespace SolroTix {
 
         void Update() {
             // With an interval of 0, the rotation updates every other frame.
-            if (t > updateIntervalTime) {
+            if (elapsedTime > updateIntervalTime) {
                 LookTarget();
-                t = 0;
+                elapsedTime = 0;
             } else {
-                t += Time.deltaTime;
+                elapsedTime += Time.deltaTime;
             }
         }
 

@@ -41,9 +41,9 @@ namespace SolroTix {
         public void LoadSceneAsync(string loadSceneName, Color fadeColor, Action<float> loading, float duration = 1.0f) {
             if (fadeCoroutine == null) {
                 fadeCoroutine = StartCoroutine(Fade(panel.color, fadeColor, duration, () => {
-                    StartCoroutine(Coroutine());
+                    StartCoroutine(LoadAndFadeOut());
 
-                    IEnumerator Coroutine() {
+                    IEnumerator LoadAndFadeOut() {
                         var asyncOperation = SceneManager.LoadSceneAsync(loadSceneName);
                         while (!asyncOperation.isDone) {
                             // Progress is reported once per frame while loading. Once isDone is

@@ -16,10 +16,10 @@ namespace SolroTix
 				}
 				if (SingletonMonobehaviour<T>.instance == null)
 				{
-					GameObject gameObject = GameObject.FindGameObjectWithTag(SingletonMonobehaviour<T>.findTag);
-					if (gameObject != null)
+					GameObject taggedObject = GameObject.FindGameObjectWithTag(SingletonMonobehaviour<T>.findTag);
+					if (taggedObject != null)
 					{
-						SingletonMonobehaviour<T>.instance = gameObject.GetComponent<T>();
+						SingletonMonobehaviour<T>.instance = taggedObject.GetComponent<T>();
 					}
 				}
 				return SingletonMonobehaviour<T>.instance;
@@ -51,10 +51,6 @@ namespace SolroTix
 			{
 				SingletonMonobehaviour<T>.instance = default(T);
 			}
-		}
-
-		public SingletonMonobehaviour()
-		{
 		}
 
 		private static readonly string findTag = "Respawn";

@@ -96,14 +96,14 @@ namespace SolroTix
 
 		private IEnumerator PlayPressedAnimation()
 		{
-			UGUIImage uguiimage = this.surfaceImage;
+			UGUIImage surface = this.surfaceImage;
 			// Animates from the current position back to the position recorded in Awake over 0.5
 			// seconds.
-			Vector2 startPos = uguiimage.RectTransform.anchoredPosition;
+			Vector2 startPos = surface.RectTransform.anchoredPosition;
 			Vector2 finalPos = this.surfaceStartPos;
 			yield return DOTween.To(delegate(float t)
 			{
-				uguiimage.RectTransform.anchoredPosition = Vector2.Lerp(startPos, finalPos, t);
+				surface.RectTransform.anchoredPosition = Vector2.Lerp(startPos, finalPos, t);
 			}, 0f, 1f, 0.5f).WaitForCompletion();
 			yield break;
 		}
@@ -150,9 +150,9 @@ namespace SolroTix
 				this.isInited = true;
 				this.surfaceStartPos = this.surfaceImage.RectTransform.anchoredPosition;
 				this.defaultColorDictionary = new Dictionary<UGUIParts, Color>();
-				foreach (UGUIParts uguiparts in base.gameObject.GetComponentsInChildren<UGUIParts>(true))
+				foreach (UGUIParts part in base.gameObject.GetComponentsInChildren<UGUIParts>(true))
 				{
-					this.defaultColorDictionary.Add(uguiparts, uguiparts.Color);
+					this.defaultColorDictionary.Add(part, part.Color);
 				}
 				// Applying white makes every child show its recorded original colour.
 				this.Color = Color.white;
