@@ -98,7 +98,7 @@ namespace Dralavel {
 
             imageColorCor = this.StartCoroutineWatch(
                 CorUtil.ChangeValue(
-                    _ => ChangeColor(imageColorCurve, _),
+                    rate => ChangeColor(imageColorCurve, rate),
                     duration,
                     onFinish
                 ),

@@ -400,9 +400,6 @@ namespace Dralavel
 		{
 		}
 
-		/// <summary>
-		/// The parameter name oya is kept as it stands.
-		/// </summary>
 		public virtual void SetParent(Transform oya)
 		{
 			transform.SetParent(oya);
