@@ -19,19 +19,19 @@ namespace TalreLia
             }
 
             var versionString = os.Remove(0, idx + 1);
-            var v = versionString.Split('.');
+            var parts = versionString.Split('.');
 
-            if (v.Length == 1)
+            if (parts.Length == 1)
             {
                 versionString += ".0";
             }
 
-            if (v.Length == 2)
+            if (parts.Length == 2)
             {
                 versionString += ".0";
             }
 
-            if (v.Length > 1 && !(v[0].Length == 2 && v[1].Length == 2))
+            if (parts.Length > 1 && !(parts[0].Length == 2 && parts[1].Length == 2))
             {
                 versionString = $"0{versionString}";
             }

@@ -129,9 +129,8 @@ namespace TalreLia.Analytics
             };
 
             handlerCallback = () => handler(true);
-            Action showResultTimeout = () => handler(false);
 
-            timeoutTimer = Timer.Register(timeout, showResultTimeout);
+            timeoutTimer = Timer.Register(timeout, () => handler(false));
             FirebaseAdapter.Instance.InitEvent += handlerCallback;
             if (IsFirebaseAnalyticsInited) handlerCallback();
         }
@@ -165,7 +164,6 @@ namespace TalreLia.Analytics
         void SendAdRevenueEventToFirebase(Ads.AdRevenue revenue)
         {
             var network = Enum.GetName(typeof(Ads.AdRevenueNetworkId), revenue.NetworkId);
-            var ownNetwork = AdNetworkPropertyOrganicValue;
 
             var parameters = new Dictionary<string, object>
             {
@@ -175,7 +173,7 @@ namespace TalreLia.Analytics
                 {FirebaseAnalytics.ParameterLevelName, LevelProgress.CurrentLevel.Id},
                 {FirebaseAnalytics.ParameterAdUnitName, revenue.AdUnitIdentifier},
                 {FirebaseAnalytics.ParameterAdFormat, revenue.AdFormatName},
-                {FirebaseAnalytics.ParameterAdPlatform, ownNetwork},
+                {FirebaseAnalytics.ParameterAdPlatform, AdNetworkPropertyOrganicValue},
                 {"ad_placement", network},
             };
 
