@@ -54,9 +54,7 @@ namespace TalreLia.Analytics
 
         static AnalyticsManager CreateForDebug()
         {
-            var actual = new AnalyticsManager();
-
-            return actual;
+            return new AnalyticsManager();
         }
 
         List<AnalyticsAdapter> adapters = new List<AnalyticsAdapter>();
@@ -114,10 +112,8 @@ namespace TalreLia.Analytics
 
         public void SendAdRevenueEvent(AdRevenue revenue)
         {
-            var key = new AdRevenueEventKey(revenue);
-
             // The ad type is sent as its integer value, not its name.
-            SendEvent(key, revenue.Revenue, revenue.CurrencyCode, (int)revenue.AdType);
+            SendEvent(new AdRevenueEventKey(revenue), revenue.Revenue, revenue.CurrencyCode, (int)revenue.AdType);
         }
 
         /// <summary>

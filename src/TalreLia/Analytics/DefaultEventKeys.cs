@@ -61,8 +61,7 @@ namespace TalreLia.Analytics
         /// gives "&lt;PostScore&gt;_daily", carrying one int score.
         /// </summary>
         public static EventKey<int> CreateExtKey(string key) {
-            EventKey<int> eventKey = new EventKey<int>(EventName.PostScore + "_" + key, ParameterName.Score);
-            return eventKey;
+            return new EventKey<int>(EventName.PostScore + "_" + key, ParameterName.Score);
         }
 
         /// <summary>
@@ -70,8 +69,7 @@ namespace TalreLia.Analytics
         /// "daily" gives "post_best_score_daily".
         /// </summary>
         public static EventKey<int> CreateExtBestKey(string key) {
-            EventKey<int> eventKey = new EventKey<int>(EventName.PostBestScore + "_" + key, ParameterName.Score);
-            return eventKey;
+            return new EventKey<int>(EventName.PostBestScore + "_" + key, ParameterName.Score);
         }
 
         /// <summary>

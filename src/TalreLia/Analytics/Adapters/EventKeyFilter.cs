@@ -79,10 +79,10 @@ namespace TalreLia.Analytics.Adapters
     /// string.
     /// </summary>
     public class EventKeyListFilter : EventKeyFilter {
-        private HashSet<IEventKey> eventNames;
+        private HashSet<IEventKey> eventKeys;
 
-        public EventKeyListFilter(params IEventKey[] eventKeys) { eventNames = new HashSet<IEventKey>(eventKeys); }
+        public EventKeyListFilter(params IEventKey[] eventKeys) { this.eventKeys = new HashSet<IEventKey>(eventKeys); }
 
-        public bool IsTargetEventKey(IEventKey eventKey) { return eventNames.Contains(eventKey); }
+        public bool IsTargetEventKey(IEventKey eventKey) { return eventKeys.Contains(eventKey); }
     }
 }
