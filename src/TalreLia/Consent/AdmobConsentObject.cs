@@ -102,16 +102,16 @@ namespace TalreLia.Consent
 
         /// <summary>
         /// Expects "method&lt;splitter&gt;status&lt;separator&gt;...". Only the first value is
-        /// used; a message without the splitter throws on method[1].
+        /// used; a message without the splitter throws on parts[1].
         /// </summary>
         public void OnRecievePluginCallback(string message)
         {
-            var method = message.Split(MethodValueSplitter[0]);
+            var parts = message.Split(MethodValueSplitter[0]);
 
-            var statusStr = method[1].Split(ValueSeparater[0])[0];
+            var statusStr = parts[1].Split(ValueSeparater[0])[0];
             var status = Convert(statusStr);
 
-            switch (method[0])
+            switch (parts[0])
             {
                 case CheckConsentMethod:
                     // Invoked without a null check; CheckConsent rejects null, but a CheckConsent

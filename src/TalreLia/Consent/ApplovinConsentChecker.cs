@@ -32,7 +32,7 @@ namespace TalreLia.Consent
         public override void Init(TimeSpan timespan, Action<Status> inited)
         {
             // Need Applovin Initialize first
-            MaxSdkCallbacks.OnSdkInitializedEvent += (con) =>
+            MaxSdkCallbacks.OnSdkInitializedEvent += (sdkConfiguration) =>
             {
                 Log.Debug(this, $"Initialized.");
 
@@ -40,8 +40,7 @@ namespace TalreLia.Consent
                 // user instead, and the AdMob-sensitive branch sets it back to false.
                 MaxSdk.SetHasUserConsent(true);
 
-                var applovinConsentStatus = con.ConsentFlowUserGeography;
-                switch (applovinConsentStatus)
+                switch (sdkConfiguration.ConsentFlowUserGeography)
                 {
                     // Gdpr reports the consent kept so far (given through the AdMob consent form).
                     case MaxSdk.ConsentFlowUserGeography.Gdpr:
