@@ -56,9 +56,9 @@ namespace TalreLia.Store.Rate {
 
         private void SetRateScore(int rate, bool animate = true) {
             this.RateScore = rate;
-            if (0 < rate) {
+            if (MinRateScore < rate) {
                 // The stars up to the score are lit, the others unlit.
-                for (int i = 0; i < 5; i++) {
+                for (int i = 0; i < MaxRateScore; i++) {
                     if (i < rate) this.stars[i].TurnOn(animate);
                     else this.stars[i].TurnOff();
                 }
@@ -67,7 +67,7 @@ namespace TalreLia.Store.Rate {
                 this.waitTapDuration = 0.2f;
                 this.titleLabel.text = "Thank you!";
             } else {
-                for (int i = 0; i < 5; i++) this.stars[i].TurnOff();
+                for (int i = 0; i < MaxRateScore; i++) this.stars[i].TurnOff();
                 this.waitTapDuration = 0;
                 this.titleLabel.text = "set your score!";
             }
@@ -88,7 +88,7 @@ namespace TalreLia.Store.Rate {
 
             // Starts with all stars off and no animation, so nothing tweens while the dialog is
             // hidden.
-            this.SetRateScore(0, false);
+            this.SetRateScore(MinRateScore, false);
         }
 
         public virtual void Show(string title) {

@@ -72,8 +72,7 @@ namespace TalreLia.Store.Rate {
                         this.data.CountToShow += 1;
                         this.SaveData();
                         if (this.data.CountToShow == 3) {
-                            RateDialog rateDialog = this.GetDialog();
-                            rateDialog.Show(this.titleLabelText);
+                            this.GetDialog().Show(this.titleLabelText);
                             return true;
                         }
                     }
@@ -82,8 +81,7 @@ namespace TalreLia.Store.Rate {
                         // Refusal (set by Postpone) shows again once intervalOnPostponed has passed
                         // since the last state change.
                         if (this.data.IsAfterFromRateAction(this.intervalOnPostponed)) {
-                            RateDialog rateDialog = this.GetDialog();
-                            rateDialog.Show(this.titleLabelText);
+                            this.GetDialog().Show(this.titleLabelText);
                             return true;
                         }
                     }
