@@ -138,9 +138,7 @@ namespace TalreLia.Notification
                 return;
             }
 
-            var ReengagementNotifications = reengagementConfig.GetValidNotifications();
-
-            foreach (var n in ReengagementNotifications)
+            foreach (var n in reengagementConfig.GetValidNotifications())
             {
                 // Only delayed notifications use the configured badge; timed ones always carry a
                 // badge of 1.
