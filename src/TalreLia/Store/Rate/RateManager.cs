@@ -167,14 +167,12 @@ namespace TalreLia.Store.Rate {
 
         private void LoadData() {
 
-            // The SaveData existence check is made under RateDataKey, but the read below uses the
-            // literal "RateData". The two must stay the same string.
             if (!SettingsObject<SaveData>.Instance.Has(RateDataKey)) {
                 this.data = new RateData();
                 return;
             }
             try {
-                var json = PlayerPrefs.GetString("RateData", null);
+                var json = PlayerPrefs.GetString(RateDataKey, null);
                 if (string.IsNullOrEmpty(json)) {
                     this.data = new RateData();
                     return;
