@@ -72,8 +72,7 @@ namespace TalreLia.Store.Rate {
                         this.data.CountToShow += 1;
                         this.SaveData();
                         if (this.data.CountToShow == 3) {
-                            RateDialog rateDialog = this.GetDialog();
-                            rateDialog.Show(this.titleLabelText);
+                            this.GetDialog().Show(this.titleLabelText);
                             return true;
                         }
                     }
@@ -82,8 +81,7 @@ namespace TalreLia.Store.Rate {
                         // Refusal (set by Postpone) shows again once intervalOnPostponed has passed
                         // since the last state change.
                         if (this.data.IsAfterFromRateAction(this.intervalOnPostponed)) {
-                            RateDialog rateDialog = this.GetDialog();
-                            rateDialog.Show(this.titleLabelText);
+                            this.GetDialog().Show(this.titleLabelText);
                             return true;
                         }
                     }
@@ -169,14 +167,12 @@ namespace TalreLia.Store.Rate {
 
         private void LoadData() {
 
-            // The SaveData existence check is made under RateDataKey, but the read below uses the
-            // literal "RateData". The two must stay the same string.
             if (!SettingsObject<SaveData>.Instance.Has(RateDataKey)) {
                 this.data = new RateData();
                 return;
             }
             try {
-                var json = PlayerPrefs.GetString("RateData", null);
+                var json = PlayerPrefs.GetString(RateDataKey, null);
                 if (string.IsNullOrEmpty(json)) {
                     this.data = new RateData();
                     return;
