@@ -118,9 +118,9 @@ namespace TalreLia.Conditions
         /// <summary>
         /// Evaluates the delegate on every check, so its result can change between calls.
         /// </summary>
-        public static Condition Wrapped(System.Func<bool> e)
+        public static Condition Wrapped(System.Func<bool> func)
         {
-            return new WrappedCondition(e);
+            return new WrappedCondition(func);
         }
     }
 }

@@ -10,8 +10,8 @@ namespace TalreLia.Conditions
         {
             // Adds 1 so the play about to start is counted: after 19 finished plays the count is
             // 20.
-            int count = Calculator.PlayCountFromInstall() + 1;
-            return Calculator.CompareCount(count, this.count, compare);
+            int playCount = Calculator.PlayCountFromInstall() + 1;
+            return Calculator.CompareCount(playCount, count, compare);
         }
     }
 }

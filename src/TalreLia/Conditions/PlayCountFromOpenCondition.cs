@@ -9,8 +9,8 @@ namespace TalreLia.Conditions
 		public override bool IsSatisfied()
 		{
 			// Adds 1 so the current play is counted.
-			int count = Calculator.PlayCountFromOpen() + 1;
-			return Calculator.CompareCount(count, this.count, compare);
+			int playCount = Calculator.PlayCountFromOpen() + 1;
+			return Calculator.CompareCount(playCount, count, compare);
 		}
 	}
 }

@@ -147,7 +147,7 @@ namespace TalreLia.RemoteConfig
                 var monoBehaviours = go.GetComponentsInChildren<MonoBehaviour>(true);
                 foreach (var monoBehaviour in monoBehaviours)
                 {
-                    var dictionary = new Dictionary<MemberInfo, Func<object, string[]>>();
+                    var indexGetters = new Dictionary<MemberInfo, Func<object, string[]>>();
                     if (monoBehaviour == null) // 예외처리 ex) script is lost
                         continue;
 
@@ -166,7 +166,7 @@ namespace TalreLia.RemoteConfig
                                     var indexGetter = pullFromRemoteConfig.ToIndexGetter(field.FieldType);
                                     if (indexGetter != null)
                                     {
-                                        dictionary.Add(field, indexGetter);
+                                        indexGetters.Add(field, indexGetter);
                                     }
                                 }
                             }
@@ -183,16 +183,16 @@ namespace TalreLia.RemoteConfig
                                     var indexGetter = pullFromRemoteConfig.ToIndexGetter(property.PropertyType);
                                     if (indexGetter != null)
                                     {
-                                        dictionary.Add(property, indexGetter);
+                                        indexGetters.Add(property, indexGetter);
                                     }
                                 }
                             }
                         }
 
-                        if (dictionary.Count > 0)
+                        if (indexGetters.Count > 0)
                         {
                             remoteConfigBindings.Add(monoBehaviour.GetInstanceID().ToString(),
-                                new RemoteConfigBinding { Target = monoBehaviour, KeyedIndexGetter = dictionary });
+                                new RemoteConfigBinding { Target = monoBehaviour, KeyedIndexGetter = indexGetters });
                         }
                     }
                 }

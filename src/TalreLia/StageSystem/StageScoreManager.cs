@@ -246,7 +246,7 @@ namespace TalreLia.StageSystem
 
                 if (CoorperateWithAnalyticsManager)
                 {
-                    AnalyticsManager.Default.LogLevelSuccess(stageId.ToString(), (float)score);
+                    AnalyticsManager.Default.LogLevelSuccess(stageId.ToString(), score);
                 }
             }
             // もしもスタートが呼ばれていないならこっそり成功しとく。

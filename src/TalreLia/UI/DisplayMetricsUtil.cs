@@ -62,7 +62,7 @@ namespace TalreLia.UI
         public static float DpToPx(this int dp)
         {
             Init();
-            return (float)dp * Density / 120f;
+            return dp * Density / 120f;
         }
 
         public static float DpToPx(this float dp)
@@ -74,7 +74,7 @@ namespace TalreLia.UI
         public static float PxToDp(this int px)
         {
             Init();
-            return (float)px * 120.0f / Density;
+            return px * 120.0f / Density;
         }
 
         public static float PxToDp(this float px)
