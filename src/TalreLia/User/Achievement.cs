@@ -87,17 +87,17 @@ namespace TalreLia.User
 
         public override bool Equals(object obj)
         {
-            var item = obj as Achievement;
+            var other = obj as Achievement;
 
-            if (item == null)
+            if (other == null)
             {
                 return false;
             }
 
             // ProjectIDKeyにが両方空白ならEquals OR ProjectIDKeyが一致する
-            var isSameProjectIDKey = (string.IsNullOrEmpty(projectKey) && string.IsNullOrEmpty(item.projectKey)) || projectKey == item.projectKey;
+            var isSameProjectIDKey = (string.IsNullOrEmpty(projectKey) && string.IsNullOrEmpty(other.projectKey)) || projectKey == other.projectKey;
 
-            return type == item.type && isSameProjectIDKey && item.targetAchievementStage == targetAchievementStage && compare == item.compare;
+            return type == other.type && isSameProjectIDKey && other.targetAchievementStage == targetAchievementStage && compare == other.compare;
         }
 
         public override int GetHashCode()

@@ -23,14 +23,14 @@ namespace TalreLia.User
 			{
 				if (this.OnAchievementUnlocked != null)
 				{
-					List<Achievement> obj = (from kp in achievementContainers
+					List<Achievement> unlocked = (from kp in achievementContainers
 					select kp.Achievement).ToList<Achievement>();
 					AchievementManager.AchievementEventHandler onAchievementUnlocked = this.OnAchievementUnlocked;
 					if (onAchievementUnlocked == null)
 					{
 						return;
 					}
-					onAchievementUnlocked(obj);
+					onAchievementUnlocked(unlocked);
 				}
 			};
 		}
@@ -47,10 +47,10 @@ namespace TalreLia.User
 		public void CheckLoginAchievements()
 		{
 			StatisticsManager statisticsManager = AchievementsManager.Instance.StatisticsManager;
-			List<Achievement> list = this.FindCompletedAchievements(Achievement.AchievementType.ConsecutiveStaminaRecoveryCountAchievementType, statisticsManager.ConsecutiveStaminaRecoveryCount, "");
-			List<Achievement> list2 = this.FindCompletedAchievements(Achievement.AchievementType.ConsecutiveRewardVideoWatchCountAchievementType, statisticsManager.ConsecutiveRewardVideoWatchCount, "");
-			this.UnlockAchievement(list);
-			this.UnlockAchievement(list2);
+			List<Achievement> staminaRecoveryAchievements = this.FindCompletedAchievements(Achievement.AchievementType.ConsecutiveStaminaRecoveryCountAchievementType, statisticsManager.ConsecutiveStaminaRecoveryCount, "");
+			List<Achievement> rewardVideoAchievements = this.FindCompletedAchievements(Achievement.AchievementType.ConsecutiveRewardVideoWatchCountAchievementType, statisticsManager.ConsecutiveRewardVideoWatchCount, "");
+			this.UnlockAchievement(staminaRecoveryAchievements);
+			this.UnlockAchievement(rewardVideoAchievements);
 		}
 
 		public void CheckGameAchievements()
@@ -60,14 +60,14 @@ namespace TalreLia.User
 			int achievedPostCountOfTheDay = statisticsManager.AchievedPostCountOfTheDay;
 			int rewardVideoWatchCountOfTheDay = statisticsManager.RewardVideoWatchCountOfTheDay;
 			int staminaRecoveryCountOfTheDay = statisticsManager.StaminaRecoveryCountOfTheDay;
-			List<Achievement> list = this.FindCompletedAchievements(Achievement.AchievementType.PlayCountOfEachDayAchievementType, playCountOfTheDay, "");
-			List<Achievement> list2 = this.FindCompletedAchievements(Achievement.AchievementType.AchievedPostCountOfTheDayAchievementType, achievedPostCountOfTheDay, "");
-			List<Achievement> list3 = this.FindCompletedAchievements(Achievement.AchievementType.RewardVideoWatchCountOfTheDayAchievementType, rewardVideoWatchCountOfTheDay, "");
-			List<Achievement> list4 = this.FindCompletedAchievements(Achievement.AchievementType.StaminaRecoveryCountOfTheDayAchievementType, staminaRecoveryCountOfTheDay, "");
-			this.UnlockAchievement(list);
-			this.UnlockAchievement(list2);
-			this.UnlockAchievement(list3);
-			this.UnlockAchievement(list4);
+			List<Achievement> playCountAchievements = this.FindCompletedAchievements(Achievement.AchievementType.PlayCountOfEachDayAchievementType, playCountOfTheDay, "");
+			List<Achievement> postCountAchievements = this.FindCompletedAchievements(Achievement.AchievementType.AchievedPostCountOfTheDayAchievementType, achievedPostCountOfTheDay, "");
+			List<Achievement> rewardVideoAchievements = this.FindCompletedAchievements(Achievement.AchievementType.RewardVideoWatchCountOfTheDayAchievementType, rewardVideoWatchCountOfTheDay, "");
+			List<Achievement> staminaRecoveryAchievements = this.FindCompletedAchievements(Achievement.AchievementType.StaminaRecoveryCountOfTheDayAchievementType, staminaRecoveryCountOfTheDay, "");
+			this.UnlockAchievement(playCountAchievements);
+			this.UnlockAchievement(postCountAchievements);
+			this.UnlockAchievement(rewardVideoAchievements);
+			this.UnlockAchievement(staminaRecoveryAchievements);
 		}
 
 		/// <summary>
@@ -95,18 +95,18 @@ namespace TalreLia.User
 				this.data.UnlockedAchievementKeys = new List<string>();
 			}
 			// Taken as a list before any key is added, so the keys added do not change it.
-			List<AchievementBase> enumerable = (from a in completed
+			List<AchievementBase> newlyUnlocked = (from a in completed
 			where !this.data.UnlockedAchievementKeys.Contains(a.GetKey(false))
 			select a).ToList();
-			if (this.OnAchievementUnlocked != null && enumerable.OfType<Achievement>().Count<Achievement>() > 0)
+			if (this.OnAchievementUnlocked != null && newlyUnlocked.OfType<Achievement>().Count<Achievement>() > 0)
 			{
 				AchievementManager.AchievementEventHandler onAchievementUnlocked = this.OnAchievementUnlocked;
 				if (onAchievementUnlocked != null)
 				{
-					onAchievementUnlocked(enumerable.OfType<Achievement>().ToList<Achievement>());
+					onAchievementUnlocked(newlyUnlocked.OfType<Achievement>().ToList<Achievement>());
 				}
 			}
-			foreach (AchievementBase achievement in enumerable)
+			foreach (AchievementBase achievement in newlyUnlocked)
 			{
 				this.data.UnlockedAchievementKeys.Add(achievement.GetKey(false));
 				achievement.Unlock();
@@ -156,7 +156,7 @@ namespace TalreLia.User
 		/// </summary>
 		private void LoadData()
 		{
-			string unlocked = DataManager<SaveData>.Value.Get("AchievementDataKey", "");
+			string unlocked = DataManager<SaveData>.Value.Get(AchievementDataKey, "");
 			if (!string.IsNullOrEmpty(unlocked))
 			{
 				this.data = JsonUtility.FromJson<AchievementManager.AchievementData>(unlocked);
@@ -169,7 +169,7 @@ namespace TalreLia.User
 
 		private void SaveData()
 		{
-			DataManager<SaveData>.Value.Set("AchievementDataKey", JsonUtility.ToJson(this.data));
+			DataManager<SaveData>.Value.Set(AchievementDataKey, JsonUtility.ToJson(this.data));
 		}
 
 		/// <summary>
@@ -179,7 +179,7 @@ namespace TalreLia.User
 		[ContextMenu("Reset Data")]
 		public void ResetData()
 		{
-			DataManager<SaveData>.Value.Set("AchievementDataKey", "");
+			DataManager<SaveData>.Value.Set(AchievementDataKey, "");
 			foreach (AchievementBase achievementBase in this.achievements)
 			{
 				achievementBase.Lock();

@@ -115,12 +115,12 @@ namespace TalreLia.User.AchievementSystem
         protected T GetAchievement<T>(string key, string groupName) where T : Achievement
         {
             // Group entries are read back as a linked list keyed by the group name.
-            var function = store.GetValue<LinkedList<Achievement>>(groupName);
-            if (function is null)
+            var groupAchievements = store.GetValue<LinkedList<Achievement>>(groupName);
+            if (groupAchievements is null)
                 return default;
 
             // The cast throws if the stored entry is not of type T.
-            return (T) function.FirstOrDefault(a => a.Key == key);
+            return (T) groupAchievements.FirstOrDefault(a => a.Key == key);
         }
     }
 }
