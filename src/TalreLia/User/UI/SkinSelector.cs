@@ -132,10 +132,10 @@ namespace TalreLia.User.UI
 
                 }
 
-                skinsGauge.SetValue( max > 0 ? (float)current / (float)max : 0f );
+                skinsGauge.SetValue( max > 0 ? (float)current / max : 0f );
                 // Truncates rather than rounds: 2 of 3 gives 66; a group with no visible skins
                 // gives 0.
-                short mainValue = (short)( mainMax > 0 ? (float)mainCurrent / (float)mainMax * 100 : 0 );
+                short mainValue = (short)( mainMax > 0 ? (float)mainCurrent / mainMax * 100 : 0 );
                 // Puts the group heading before the header and description lines built above.
                 achievementText.text = $"{AppCore.Instance.GetMatchSkin().Group.Name} : {mainValue}%\n" + achievementText.text;
             } );
@@ -177,8 +177,7 @@ namespace TalreLia.User.UI
 
             foreach ( var group in skinGroups )
             {
-                var skinGroupObj = Instantiate( skinGroupItemprefab, skinGroupsContent );
-                var skinGroupItem = skinGroupObj.GetComponent<SkinGroupItem>();
+                var skinGroupItem = Instantiate( skinGroupItemprefab, skinGroupsContent ).GetComponent<SkinGroupItem>();
                 // The lambda captures each loop's own group variable, so each button selects its
                 // own group.
                 skinGroupItem.Button.onClick.AddListener( () => OnClickSkinGroup( group ) );
@@ -205,8 +204,7 @@ namespace TalreLia.User.UI
 
             foreach ( var skin in group.Skins )
             {
-                var skinItemObj = Instantiate( skinItemPrefab, skinsContent );
-                var skinItem = skinItemObj.GetComponent<SkinItem>();
+                var skinItem = Instantiate( skinItemPrefab, skinsContent ).GetComponent<SkinItem>();
                 skinItem.Button.onClick.AddListener( () => OnClickSkin( skin ) );
                 skinItem.LongPressableButton.AddPressending( () => OnLongPressSkin( skin ) );
                 skinItem.SetSkin( skin );

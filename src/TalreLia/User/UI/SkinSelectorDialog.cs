@@ -20,14 +20,14 @@ namespace TalreLia.User.UI
             int current = 0;
             foreach ( var group in AppCore.Instance.SkinData )
             {
-                foreach ( var sinSkin in group.Skins )
+                foreach ( var groupSkin in group.Skins )
                 {
-                    if ( !sinSkin.Condition.IsBlind )
+                    if ( !groupSkin.Condition.IsBlind )
                     {
                         max++;
                     }
 
-                    if ( sinSkin.IsReleased && !sinSkin.Condition.IsBlind )
+                    if ( groupSkin.IsReleased && !groupSkin.Condition.IsBlind )
                     {
                         current++;
                     }
@@ -36,7 +36,7 @@ namespace TalreLia.User.UI
 
             thumbnail.sprite = skin.Thumbnail;
             label.text = skin.Description;
-            gauge.SetValue( max > 0 ? (float)current / (float)max : 0f );
+            gauge.SetValue( max > 0 ? (float)current / max : 0f );
             gameObject.SetActive( true );
         }
 
